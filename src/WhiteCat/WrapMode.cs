@@ -1,0 +1,13 @@
+namespace WhiteCat
+{
+	public enum WrapMode
+	{
+		Once,			// play once
+		Loop,			// play from begin when reach end
+		PingPong,		// play backward when reach end
+		/// <summary>
+		/// Unlike Once, the final value is held after the end is reached.
+		/// </summary>
+		ClampForever,	// play frist forward and then go to last value and stop.
+	}
+}
