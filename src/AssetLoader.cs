@@ -104,6 +104,12 @@ public class AssetLoader : MonoBehaviour
         return result;
     }
 
+    /// <summary> 加载资源, name 为 Resources 下的完整路径 </summary>
+    public T LoadAsset<T>(string name) where T : UnityEngine.Object
+    {
+        return LoadAsset<T>(name, DefaultPath);
+    }
+
     /// <summary> 异步方式加载资源 @call-back : 返回加载后的对象 </summary>
     public void LoadAssetAsy(string name, string path, Action<UnityEngine.Object> callback)
     {

@@ -72,7 +72,7 @@ public class EffectAssetManager : AssetBufferBase
 
     public static void CreateEffect(string name, Vector3 pos, Action<GameObject> callback = null)
     {
-        if (RuntimeGlobalValue.QALevel==QualityLevel.Low && !includeList_Low.Contains(name))
+        if (RuntimeGlobalValue.QALevel==RuntimeGlobalValue.QualityLevel.Low && !includeList_Low.Contains(name))
         {
             if (callback != null)
                 callback(new GameObject("Empty_Effect"));
@@ -113,7 +113,7 @@ public class EffectAssetManager : AssetBufferBase
     /// </summary>
     public static void CreateEffect(string name, Transform parent, Action<GameObject> callback = null)
     {
-        if (RuntimeGlobalValue.QALevel == QualityLevel.Low && !includeList_Low.Contains(name))
+        if (RuntimeGlobalValue.QALevel == RuntimeGlobalValue.QualityLevel.Low && !includeList_Low.Contains(name))
         {
             if (callback != null)
                 callback(new GameObject("Empty_Effect"));

@@ -498,7 +498,7 @@ public class G_BaseMode : FSMState<GameFlow> {
 				} else if ( item.InnerData.type == InteractItemType.EndPoint ) {
 						// In normal mode the end point does nothing. Otherwise flow state 3 is
 						// assumed to be G_LevelMode.
-						if ( GameFlow.Instance.mode == GameMode.normal ) {
+						if ( GameFlow.Instance.mode == GameFlow.GameMode.Endless ) {
 								return ;
 						}
 

@@ -15,11 +15,11 @@ public class G_BossMode : G_BaseMode
         base.Reset();
         // Coming from a dungeon, the fight is staged high above the run track at y 3000; from
         // prayer it starts at ground level.
-        if (GameFlow.Instance.GetLastState() == (long)StateData.StateID.Dungeons)
+        if (GameFlow.Instance.GetLastState() == StateType.EndlessMode)
         {
             startPos = new Vector3(0f, 3000f, 5f);
         }
-        else if (GameFlow.Instance.GetLastState() == (long)StateData.StateID.Pray)
+        else if (GameFlow.Instance.GetLastState() == StateType.LevelMode)
         {
             startPos = new Vector3(0f, 0, 5f);
         }
@@ -34,7 +34,7 @@ public class G_BossMode : G_BaseMode
         // Reset runs after base.Enter so startPos is chosen from the state just left.
         Reset();
         pb = owner.LocalPlayerObj.GetComponent<PlayerBehaviour>();
-        if (owner.GetLastState() == (long)StateData.StateID.Dungeons)
+        if (owner.GetLastState() == StateType.EndlessMode)
         {
             // Only the dungeon path loads the boss scene group; OnBegin waits for that load, while
             // prayer begins at once.
@@ -43,7 +43,7 @@ public class G_BossMode : G_BaseMode
                 OnBegin(owner);
             }, -1);
         }
-        else if (owner.GetLastState() == (long)StateData.StateID.Pray)
+        else if (owner.GetLastState() == StateType.LevelMode)
         {
             OnBegin(owner);
         }
@@ -73,7 +73,7 @@ public class G_BossMode : G_BaseMode
         {
             overrunDistance += v.magnitude;
         };
-        pb.SetState((long)StateData.StateID.BossFight);
+        pb.SetState((long)PlayerState.eRun);
 
         AudioController.Instance.Play(GameCommon.SoundID.BossFight, true);
     }
@@ -92,9 +92,9 @@ public class G_BossMode : G_BaseMode
         {
             // A dead boss returns to dungeons only when the fight came from there; after prayer
             // the mode stays put.
-            if (owner.GetLastState() == (long)StateData.StateID.Dungeons)
+            if (owner.GetLastState() == StateType.EndlessMode)
             {
-                owner.SetState((long)StateData.StateID.Dungeons);
+                owner.SetState(StateType.EndlessMode);
             }
         }
     }

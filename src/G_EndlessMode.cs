@@ -9,6 +9,7 @@ using System.Collections.Generic;
 /// </summary>
 public class G_EndlessMode : G_BaseMode
 {
+    public const long MODEID = StateType.EndlessMode;
     public const int MaxCount = 8;
     public const int MinCount = 3;
 
@@ -67,7 +68,7 @@ public class G_EndlessMode : G_BaseMode
         else
         {
             // Coming back from travel keeps the current background; any other return swaps it.
-            if (GameFlow.Instance.GetLastState() != (long)StateData.StateID.Travel)
+            if (GameFlow.Instance.GetLastState() != StateType.TravelMode)
             {
                 SceneAssetManager.Instance.RePlaceBackground();
             }
@@ -112,10 +113,10 @@ public class G_EndlessMode : G_BaseMode
 
         // Placed again at startPos after the lifted placement above.
         pb.transform.position = startPos;
-        pb.SetState((long)StateData.StateID.Run);
+        pb.SetState((long)PlayerState.eRun);
 
         // Travel return skips adding RollControl, and an existing one is never duplicated.
-        if (owner.GetLastState() != (long)StateData.StateID.Travel && !pb.gameObject.GetComponent<RollControl>())
+        if (owner.GetLastState() != StateType.TravelMode && !pb.gameObject.GetComponent<RollControl>())
         {
             pb.gameObject.AddComponent<RollControl>();
         }
@@ -147,9 +148,9 @@ public class G_EndlessMode : G_BaseMode
         // Reward travel starts only in a plain run, not in relay, ghost, sprint or ring road; the
         // flag is cleared first so it triggers once.
         if (owner.OneTurnData.isRewardTime
-            && pb.CurrentState == (long)StateData.StateID.Run
+            && pb.CurrentState == (long)PlayerState.eRun
             && !pb.RelayOrGhostState
-            && pb.CurrentState != (long)StateData.StateID.Sprint
+            && pb.CurrentState != PawnState.TurboState
             && !pb.ringRoadState)
         {
             owner.OneTurnData.isRewardTime = false;
@@ -189,7 +190,7 @@ public class G_EndlessMode : G_BaseMode
 
         // Distance is reset to the player's z position after travel.
         overrunDistance = pb.transform.position.z;
-        pb.SetState((long)StateData.StateID.Run);
+        pb.SetState((long)PlayerState.eRun);
     }
 
     void CreateLoadQueue()

@@ -9,6 +9,7 @@ using UnityEngine;
 
 public class G_GuideMode : G_BaseMode
 {
+	public const long MODEID = StateType.GuideMode;
 	public enum EnterMode
 	{
 		OnGuide,

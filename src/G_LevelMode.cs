@@ -9,6 +9,7 @@ using System.Collections.Generic;
 /// </summary>
 public class G_LevelMode : G_BaseMode
 {	
+	public const long MODEID = StateType.LevelMode;
 	public Queue<string> fileQueue;
 	List<LevelData> levelDatas;
 	LevelData levelData;

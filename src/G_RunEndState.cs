@@ -6,6 +6,7 @@ using GameCommon;
 /// the whole run down on Exit.
 /// </summary>
 public class G_RunEndState : FSMState<GameFlow> {	
+	public const long MODEID = StateType.RunEnd;
 
 	public bool showReward;
 
@@ -39,7 +40,7 @@ public class G_RunEndState : FSMState<GameFlow> {
 				return;
 			}
 		}
-		if (GameFlow.Instance.mode == GameFlow.GameMode.EndlessRun)
+		if (GameFlow.Instance.mode == GameFlow.GameMode.Endless)
 		{			
 			if(UIManager.Instance.IsShowing("UI_ActionPro"))
 			{

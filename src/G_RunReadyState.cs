@@ -158,7 +158,7 @@ public class G_RunReadyState : FSMState<GameFlow>
 
 		EffectAssetManager.CreateEffect("eat_jinbi_tuowei",pb.transform,(GameObject o) => 
 		{
-            if (RuntimeGlobalValue.QALevel != QALevel.Low)
+            if (RuntimeGlobalValue.QALevel != RuntimeGlobalValue.QualityLevel.Low)
             {
                 // The coin trail control is attached only above the low quality level.
                 pb.Effect = o.AddComponent<CoinEffectControl>();
@@ -175,7 +175,7 @@ public class G_RunReadyState : FSMState<GameFlow>
 
 		owner.OneTurnData.Clear();
 
-		if (GameFlow.Instance.mode == GameFlow.GameMode.EndlessRun)
+		if (GameFlow.Instance.mode == GameFlow.GameMode.Endless)
 		{
 			owner.SetState(G_EndlessMode.MODEID);
 		}

@@ -4,6 +4,7 @@ using UnityEngine;
 /// Idle menu state. It plays the UI music and, in guide mode, moves straight on to the guide.
 /// </summary>
 public class G_WaitState : FSMState<GameFlow> {
+	public const long MODEID = StateType.Wait;
 	
 	public G_WaitState(long id)
 		: base(id)

@@ -40,7 +40,7 @@ public class GhostControl : MonoBehaviour
         (RuntimeGlobalValue.FollowCamera as FollowCamera_Normal).ForceSmoothY = false;
         FollowCameraBase.SetCamera(FollowCameraBase.CamType.Normal, pb.transform, 0f);
         pb.PawnContorl.enablePawnMove = true;
-        pb.SetState(GameCommon.PlayerState.Running);
+        pb.SetState((long)PlayerState.eRun);
         pb.PawnContorl.MoveDefault(-1f);
         // Counted per frame with Time.deltaTime, so pausing time also pauses the countdown.
         while (existTime > 0)

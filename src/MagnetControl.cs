@@ -12,7 +12,7 @@ public class MagnetControl : MonoBehaviour
         get
         {
             // Read on every scan, so entering or leaving RUSH changes the reach immediately.
-            return GameFlow.Instance.CurrentState == GameCommon.GAMESTATE.RUSH ? 8f : 2.5f;
+            return GameFlow.Instance.CurrentState == StateType.TravelMode ? 8f : 2.5f;
         }
     }
     float time = 0;

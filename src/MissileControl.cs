@@ -45,7 +45,7 @@ public class MissileControl : MonoBehaviour
 
         // In WCSTAGE the missile becomes a boss fireball: child model hidden, collider resized,
         // kinematic-free rigidbody added so triggers fire.
-        if (GameFlow.Instance.CurrentState == GameCommon.GAMESTATE.WCSTAGE)
+        if (GameFlow.Instance.CurrentState == StateType.BossMode)
         {
             transform.GetChild(0).gameObject.SetActive(false);
 

@@ -53,7 +53,7 @@ public class MonsterControl : MonoBehaviour
     void OnUpdate()
     {
         // Monsters freeze their triggers during RUSH.
-        if (GameFlow.Instance.CurrentState == GameCommon.GAMESTATE.RUSH)
+        if (GameFlow.Instance.CurrentState == StateType.TravelMode)
         {
             return;
         }

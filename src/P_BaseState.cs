@@ -23,22 +23,22 @@ public class P_BaseState : FSMState<UnitBehaviour>
 		#region Pet_Mount
 		// The player state is read before the wait; pets that are mounts get that state 0.3 s
 		// later.
-		GameCommon.PetState state = GameCommon.PetState.eStand;
+		PetState state = PetState.eStand;
 		
 		// Player states not listed leave mounts in eStand.
-		switch((GameCommon.PlayerState)pb.CurrentState)
+		switch((PlayerState)pb.CurrentState)
 		{
-		case GameCommon.PlayerState.eRun:
-            state = GameCommon.PetState.eRun;
+		case PlayerState.eRun:
+            state = PetState.eRun;
             break;
-		case GameCommon.PlayerState.eJump_1:
-			state = GameCommon.PetState.eJump;
+		case PlayerState.eJump_1:
+			state = PetState.eJump;
 			break;
-		case GameCommon.PlayerState.eStand:
-			state = GameCommon.PetState.eStand;
+		case PlayerState.eStand:
+			state = PetState.eStand;
 			break;
-		case GameCommon.PlayerState.eFall:
-			state = GameCommon.PetState.eFall;
+		case PlayerState.eFall:
+			state = PetState.eFall;
 			break;
 		}
 		

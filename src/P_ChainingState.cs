@@ -36,7 +36,7 @@ public class P_ChainingState : P_BaseState
 		// The loop animation starts only when the player is still chaining after the 1.067 s
 		// intro.
 		yield return new WaitForSeconds(1.067f);
-		if(owner.CurrentState == (long)GameCommon.PlayerState.eChaining)
+		if(owner.CurrentState == (long)PlayerState.eChaining)
 		{
 			owner.AnimStats.ChainingAnimation();
 		}

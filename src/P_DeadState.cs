@@ -22,7 +22,7 @@ public class P_DeadState : P_BaseState
 	{
 		base.Enter(owner);
 		GlobalEvent.NotifyAchieveChanged(AchieveData.eAchieveConditionType.Death, 1);
-		if(GameFlow.Instance.mode == GameFlow.GameMode.Normal)
+		if(GameFlow.Instance.mode == GameFlow.GameMode.Endless)
 		{
 			OnEnterDead(owner);
 		}

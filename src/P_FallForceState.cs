@@ -10,7 +10,7 @@ public class P_FallForceState : P_BaseState
 		base.Enter(owner);
 		// Switching to eFall at once runs the fall state's entry; gravity and fall speed are set
 		// afterwards.
-		owner.SetState((long)GameCommon.PlayerState.eFall);
+		owner.SetState((long)PlayerState.eFall);
 		owner.PawnContorl.gravity = 19.6f;
 		owner.PawnContorl.fallSpeed = -5f;
 	}

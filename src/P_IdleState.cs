@@ -17,7 +17,7 @@ public class P_IdleState : P_BaseState {
 		base.Run(owner);
 		if (owner.PawnContorl.isGrounded)
 		{
-			owner.SetState(GameCommon.StandardType.Move);
+			owner.SetState((long)PlayerState.eRun);
 		}
 	}
 

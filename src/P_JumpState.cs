@@ -37,7 +37,7 @@ public class P_JumpState : P_BaseState {
 		owner.PawnContorl.ShadowDepth(2);
 		if (owner.PawnContorl.fallSpeed < 0)
 		{
-			owner.SetState(StandardType.Fall);
+			owner.SetState((long)PlayerState.eFall);
 		}
 	}
 

@@ -53,7 +53,7 @@ public class P_SlideState : P_BaseState {
 			// height.
 			if ( (checkTop && hit.distance > saveHeight) || !checkTop)
 			{
-				owner.SetState(StandardType.Move);
+				owner.SetState((long)PlayerState.eRun);
 			} 
 		}
 	}

@@ -73,7 +73,7 @@ public class PathMoveControl : MonoBehaviour
 
     public static void DeathFly(PlayerBehaviour pb)
     {
-        pb.SetState(GameCommon.PlayerState.Dead);
+        pb.SetState((long)PlayerState.eDead);
     }
     #endregion
 

@@ -17,12 +17,12 @@ public class RollControl : MonoBehaviour
 	void Start()
 	{
 		pb = GameFlow.Instance.LocalPlayerObj.GetComponent<PlayerBehaviour>();
-		pb.SetState((int)EntityCommon.PlayerState.SHOW);
+		pb.SetState((int)PlayerState.eWait);
 		pb.PawnContorl.enablePawnMove = false;
 
 		// The intro counts as a fresh start only when the previous state was Idle or VICTORY. Taps
 		// are ignored then, and the start-of-level items are handed out on exit.
-		showStart = GameFlow.Instance.GetLastState() == (int)EntityCommon.PlayerState.Idle || GameFlow.Instance.GetLastState() == (int)EntityCommon.PlayerState.VICTORY;
+		showStart = GameFlow.Instance.GetLastState() == StateType.RunReady || GameFlow.Instance.GetLastState() == StateType.GuideMode;
 
 		if (BlackHole != null)
 			return;
@@ -34,7 +34,7 @@ public class RollControl : MonoBehaviour
 
 		foreach (RaycastHit hit in rayhit)
 		{
-			if (hit.transform.gameObject.layer == (int)EntityCommon.Layer.Default)
+			if (hit.transform.gameObject.layer == GlobalEnumDefine.LayerIdForDefault)
 			{
 				pb.transform.position = hit.point;
 				break;
@@ -118,7 +118,7 @@ public class RollControl : MonoBehaviour
 	void ExistOperate()
 	{
 		pb.PawnContorl.enablePawnMove = true;
-		pb.SetState((int)EntityCommon.PlayerState.Idle);
+		pb.SetState((int)PlayerState.eIdle);
 		GameFlow.Instance.CurrentMode.invincible = false;
 		GameObject.Destroy(BlackHole.gameObject);
 
@@ -146,7 +146,7 @@ public class RollControl : MonoBehaviour
 	{
 		if (GameFlow.Instance.mode == GameFlow.GameMode.Level)
 		{
-			int id = (GameFlow.Instance.GetState((int)EntityCommon.GAME_MODE.MODE_LEVEL) as G_LevelMode).NowLevelId;
+			int id = (GameFlow.Instance.GetState(StateType.LevelMode) as G_LevelMode).NowLevelId;
 
 			GameCommon.TaskData taskData = TaskAssetManager.Instance.GetMainTaskByLevelId(id);
 

@@ -182,11 +182,11 @@ public class RopeControl : MonoBehaviour
             {
                 CrossAnimation("run01", WrapMode.Loop, 0.5f, 0.14f, oritem - 0.1f);
             }
-            P_GraspingRopeState pgrs = pb.GetState((int)EntityCommon.PlayerState.GRASPING_ROPE) as P_GraspingRopeState;
+            P_GraspingRopeState pgrs = pb.GetState((int)PlayerState.eGraspingRope) as P_GraspingRopeState;
             pgrs.SetParam(axisObj);
-            if (pb.CurrentState != (int)EntityCommon.PlayerState.GRASPING_ROPE)
+            if (pb.CurrentState != (int)PlayerState.eGraspingRope)
             {
-                pb.SetState((int)EntityCommon.PlayerState.GRASPING_ROPE);
+                pb.SetState((int)PlayerState.eGraspingRope);
             }
         }
     }
@@ -199,7 +199,7 @@ public class RopeControl : MonoBehaviour
 
     public void CatoffRope()
     {
-        pb.SetState((int)EntityCommon.PlayerState.SWINGED_ROPE);
+        pb.SetState((int)PlayerState.eFall);
     }
 }
 

@@ -160,7 +160,7 @@ public class ScenceInteractItem : MonoBehaviour
 		// 生成碰撞体
 		Bounds groundBounds = go ? Helper.GetBounds(go) : new Bounds();
 		// A collider type of None is treated as Box.
-		IIParam_Collider.ColliderType colliderType = _colliderData.colliderType == IIParam_Collider.ColliderType.None ? IIParam_Collider.ColliderType.Box : _colliderData.colliderType;
+		IIParam_Collider.ColliderType colliderType = _colliderData.colliderType == IIParam_Collider.ColliderType.Default ? IIParam_Collider.ColliderType.Box : _colliderData.colliderType;
 		if (colliderType == IIParam_Collider.ColliderType.Mesh)
 		{
 			MeshCollider meshCollider = gameObject.AddComponent<MeshCollider>();
@@ -217,7 +217,7 @@ public class ScenceInteractItem : MonoBehaviour
 				sphereColli.isTrigger = true;
 			}
 		}
-		NGUITools.SetLayer(this.gameObject, (int)EntityCommon.Layer.InteractItem);
+		NGUITools.SetLayer(this.gameObject, GlobalEnumDefine.LayerIdForScenceInteract);
 	}
 
 	public void InteractWith(GameObject go)

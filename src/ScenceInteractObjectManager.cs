@@ -120,7 +120,7 @@ public class ScenceInteractObjectManager : MonoBehaviour
         {
             switch (GameFlow.Instance.CurrentState)
             {
-                case GameFlow.GameState.Endless:
+                case StateType.EndlessMode:
                     return 15;
             }
             return 30;
@@ -137,7 +137,7 @@ public class ScenceInteractObjectManager : MonoBehaviour
         {
             switch (GameFlow.Instance.CurrentState)
             {
-                case GameFlow.GameState.Endless:
+                case StateType.EndlessMode:
                     return 15;
             }
             return 30;
@@ -165,7 +165,7 @@ public class ScenceInteractObjectManager : MonoBehaviour
 
         // Cave levels and the Headside state in Endless mode load everything at once in AddObject,
         // so streaming is skipped.
-        if (GameFlow.Instance.CurrentState == GameFlow.GameState.CaveLevel || (GameFlow.Instance.CurrentState == GameFlow.GameState.Headside && GameFlow.Instance.mode == GameFlow.GameMode.Endless))
+        if (GameFlow.Instance.CurrentState == StateType.TravelMode || (GameFlow.Instance.CurrentState == StateType.BossMode && GameFlow.Instance.mode == GameFlow.GameMode.Endless))
         {
             return;
         }
@@ -225,11 +225,11 @@ public class ScenceInteractObjectManager : MonoBehaviour
         {
             // Level mode takes the next file from the level's queue; each event consumes one
             // entry.
-            fileName = (GameFlow.Instance.GetState(GameFlow.GameState.Level) as G_LevelMode).fileQueue.Dequeue();
+            fileName = (GameFlow.Instance.GetState(StateType.LevelMode) as G_LevelMode).fileQueue.Dequeue();
         }
         else
         {
-            fileName = "lm_" + sRoot.resName + (GameFlow.Instance.GetState(GameFlow.GameState.Endless) as G_EndlessMode).GetNextFile();
+            fileName = "lm_" + sRoot.resName + (GameFlow.Instance.GetState(StateType.EndlessMode) as G_EndlessMode).GetNextFile();
         }
         DataOwner_InteractItem iiContainer = LMAssets.LoadFile(fileName);
 
@@ -285,7 +285,7 @@ public class ScenceInteractObjectManager : MonoBehaviour
 
         // Abyss items and all items in cave or Headside states are set up at once under the scene
         // root and never enter the queues.
-        if (ii.type == InteractItemType.Abyss || GameFlow.Instance.CurrentState == GameFlow.GameState.CaveLevel || GameFlow.Instance.CurrentState == GameFlow.GameState.Headside)
+        if (ii.type == InteractItemType.Abyss || GameFlow.Instance.CurrentState == StateType.TravelMode || GameFlow.Instance.CurrentState == StateType.BossMode)
         {
             root.transform.parent = sRoot.transform;
             scenceInteractItem.worldPos = sRoot.transform.TransformPoint(Helper.ToUnityVector3(ii.position));
@@ -393,7 +393,7 @@ public class ScenceInteractObjectManager : MonoBehaviour
                 {
                     // In Headside state the mushroom's skinned mesh is hidden; it is checked first
                     // since not every model has one.
-                    if (GameFlow.Instance.CurrentState == GameFlow.GameState.Headside)
+                    if (GameFlow.Instance.CurrentState == StateType.BossMode)
                     {
                         if (item.GetComponentInChildren<SkinnedMeshRenderer>())
                         {

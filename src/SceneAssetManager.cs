@@ -97,13 +97,13 @@ public class SceneAssetManager : MonoBehaviour
         if (!SceneRootNow)
             return;
 
-        if (GameFlow.Instance.CurrentState == GameFlow.FLOW_STATE.LEVEL_GAME)
+        if (GameFlow.Instance.CurrentState == StateType.EndlessMode)
         {
             // Keeps at least four Normal segments ahead: with three or fewer cached, the next id
             // from endless mode is loaded.
             if (loadNext || GetCacheCount(SceneData.SceneType.Normal) <= 3)
             {
-                LoadSceneNext((GameFlow.Instance.GetState(GameFlow.FLOW_STATE.LEVEL_GAME) as G_EndlessMode).GetNextLoad());
+                LoadSceneNext((GameFlow.Instance.GetState(StateType.EndlessMode) as G_EndlessMode).GetNextLoad());
             }
 
             if (!loadNext)
@@ -392,7 +392,7 @@ public class SceneAssetManager : MonoBehaviour
         if (root && RuntimeGlobalValue.QALevel != RuntimeGlobalValue.QualityLevel.Fuck)
         {
             //背景
-            if (!data.additive || GameFlow.Instance.CurrentState == GameFlow.FLOW_STATE.QUICK_GAME)
+            if (!data.additive || GameFlow.Instance.CurrentState == StateType.LevelMode)
             {
                 yield return StartCoroutine("OnLoadBackground", root);
             }
@@ -429,7 +429,7 @@ public class SceneAssetManager : MonoBehaviour
             FollowCamera_BlackScreen fb = FindObjectOfType<FollowCamera_BlackScreen>();
             // In level play the screen fades to black for the swap and back afterwards, hiding the
             // gap while the old backdrop is destroyed and the new one loads.
-            if (fb && GameFlow.Instance.CurrentState == GameFlow.FLOW_STATE.LEVEL_GAME)
+            if (fb && GameFlow.Instance.CurrentState == StateType.EndlessMode)
                 fb.ToBlack(null, 2.0f);
 
             if (rootBG)
@@ -447,7 +447,7 @@ public class SceneAssetManager : MonoBehaviour
 
             rootBG.gameObject.name = "Root_BG";
 
-            if (fb && GameFlow.Instance.CurrentState == GameFlow.FLOW_STATE.LEVEL_GAME)
+            if (fb && GameFlow.Instance.CurrentState == StateType.EndlessMode)
                 fb.ToClear(null, 2.0f);
 
         }

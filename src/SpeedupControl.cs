@@ -45,11 +45,11 @@ public class SpeedupControl : MonoBehaviour
         }
 
         // In Endless and Level states the boost ends on its first frame.
-        if(GameFlow.Instance.CurrentState == GameFlow.GameState.Endless)
+        if(GameFlow.Instance.CurrentState == StateType.EndlessMode)
         {
             Destroy(this);
         }
-        if (GameFlow.Instance.CurrentState == GameFlow.GameState.Level)
+        if (GameFlow.Instance.CurrentState == StateType.LevelMode)
         {
             Destroy(this);
         }

@@ -37,7 +37,7 @@ public class TaskAssetManager : MonoBehaviour
             // on every access.
             if (loadedLevelId == default(int))
             {
-                G_LevelMode le = (G_LevelMode)GameFlow.Instance.GetState(GameElementState.LevelMode);
+                G_LevelMode le = (G_LevelMode)GameFlow.Instance.GetState(StateType.LevelMode);
                 loadedLevelId = le.NowLevelId;
             }
             return loadedLevelId;
@@ -842,7 +842,7 @@ public class TaskAssetManager : MonoBehaviour
                 directionUI = "UI_Ready";
                 break;
             case TaskData.eDirection.Pet:
-                directionUI = "UI_SelPet";
+                directionUI = "UI_Pets";
                 break;
             case TaskData.eDirection.Role:
                 directionUI = "UI_SelRole";

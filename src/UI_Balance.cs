@@ -37,7 +37,7 @@ public class UI_Balance : UIBase {
 	{
 		UIManager.Instance.ShowUI(typeof(UI_Menu).Name);
 		UIManager.Instance.CloseUI(typeof(UI_Balance).Name, true);
-		GameFlow.Instance.SetState(GameFlow.SystemState.ePlayS_Menu);
+		GameFlow.Instance.SetState(StateType.Wait);
 	}
 
 	private void ShowAgain()
@@ -47,7 +47,7 @@ public class UI_Balance : UIBase {
 		UIManager.Instance.ShowUI(typeof(UI_Ready).Name);
 		UIManager.Instance.ShowUI(typeof(UI_Coin).Name);
 		UIManager.Instance.CloseUI(typeof(UI_Balance).Name, true);
-		GameFlow.Instance.SetState(GameFlow.SystemState.ePlayS_Menu);
+		GameFlow.Instance.SetState(StateType.Wait);
 	}
 
 	private void ShowRank()
@@ -64,7 +64,7 @@ public class UI_Balance : UIBase {
 		if (clickedObj.name == "MenuButton")
 		{
 			// The rank-up screen takes priority only when the previous state was an actual run.
-			if (GameFlow.Instance.GetLastState()==GameFlow.SystemState.ePlayS_Play)
+			if (GameFlow.Instance.GetLastState()==StateType.EndlessMode)
 			{
 				if (gameObject.GetComponent<UI_Rank_ResultData>().IsRankUp())
 				{
@@ -76,7 +76,7 @@ public class UI_Balance : UIBase {
 		}
 		if (clickedObj.name == "AgainButton")
 		{
-			if (GameFlow.Instance.GetLastState()==GameFlow.SystemState.ePlayS_Play)
+			if (GameFlow.Instance.GetLastState()==StateType.EndlessMode)
 			{
 				if (gameObject.GetComponent<UI_Rank_ResultData>().IsRankUp())
 				{
@@ -160,7 +160,7 @@ public class UI_Balance : UIBase {
 	protected override void OnHide()
 	{
 		NGUITools.SetActive(BalancePanel, false);
-		GameFlow.Instance.SetState(GameFlow.SystemState.ePlayS_Menu);
+		GameFlow.Instance.SetState(StateType.Wait);
 		_parameterExtend = null;
 		// Uses the last digit of the displayed score. For example, "1234" gives 4. This must run
 		// before current is reset and needs Score.text to end in a digit.

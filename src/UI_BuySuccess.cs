@@ -128,7 +128,7 @@ public class UI_BuySuccess : UIBase
 
     IEnumerator Changescale()
     {
-        AudioController.Instance.Play(SoundID.UI_Back, false, (int)eSoundGroup.UI);
+        AudioController.Instance.Play(SoundID.UI_Back, false, AudioType.Sound);
         // Grows to Maxscale over 0.07s, then shrinks and fades over about 0.1s before closing,
         // roughly 0.17s in all.
         TweenScale.Begin(this.gameObject, 0.07f, Maxscale);
@@ -210,7 +210,7 @@ public class UI_BuySuccess : UIBase
 
     private void PlaySound()
     {
-        AudioController.Instance.Play(SoundID.ShowProps, false, (int)eSoundGroup.UI);
+        AudioController.Instance.Play(SoundID.ShowProps, false, AudioType.Sound);
     }
 
     private void SetObj(string objName)

@@ -260,12 +260,12 @@ public class UI_Guide_Finger : UIBase
 				anim ["flash"].wrapMode = WrapMode.Once;
 				anim.Play ("flash");
 			}
-			AudioController.Instance.Play(GameCommon.SoundID.PetEggBroken,false,SetMusicLayer.UI_Layer);
+			AudioController.Instance.Play(GameCommon.SoundID.PetEggBroken,false,AudioType.Sound);
 			EffectAssetManager.CreateEffect ("chongwudan_flash", egg.transform.position, delegate(GameObject o) {
 				EffectAssetManager.DestroyEffect(o,6);
 			});
 			yield return new WaitForSeconds (1);
-			AudioController.Instance.Play(GameCommon.SoundID.PetEvolve,false,SetMusicLayer.UI_Layer);
+			AudioController.Instance.Play(GameCommon.SoundID.PetEvolve,false,AudioType.Sound);
 			yield return new WaitForSeconds (1);
 			Destroy (egg);
 			

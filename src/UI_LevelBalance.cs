@@ -47,7 +47,7 @@ public class UI_LevelBalance : UIBase
 	{
 		base.OnShow();
 		// The level id is treated as one ahead of CurrentMainID.
-		int nolevelId = (GameFlow.Instance.GetState(GameMode.NONE_ENDLESS) as G_LevelMode).NowLevelId;
+		int nolevelId = (GameFlow.Instance.GetState(StateType.LevelMode) as G_LevelMode).NowLevelId;
 		if(SaveDataManager.CurrentMainID == nolevelId - 1){
 			if(TaskAssetManager.Instance.GetMainTaskState){
 				isCompleteTask = true;
@@ -65,7 +65,7 @@ public class UI_LevelBalance : UIBase
 			CustomerUpdateMono.Instance.SetTimer(2.5f, () =>
 			                                     {
 				UIManager.Instance.CloseUI("UI_LevelBalance");
-				GameFlow.Instance.SetState(GameMode.ENDLESS);
+				GameFlow.Instance.SetState(StateType.Wait);
 				UIManager.Instance.ShowUI("UI_LevelMode", UI_LevelMode.EnterMode.OpenLast);
 				if(G_GuideMode.IsOpenGuideMode){
 					UIManager.Instance.CloseAllUI();

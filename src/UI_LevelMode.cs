@@ -153,7 +153,7 @@ public class UI_LevelMode : UIBase {
             yield return StartCoroutine("OnOpenNext");
         }
 		
-        AudioController.Instance.Play(GameCommon.SoundID.Lightpillar, false, AudioController.AudioControllerType.Original);
+        AudioController.Instance.Play(GameCommon.SoundID.Lightpillar, false, AudioType.Sound);
         RuntimeGlobalValue.DisableInputEvent(false);
     }
 
@@ -172,7 +172,7 @@ public class UI_LevelMode : UIBase {
         {
             effectObj_Now.transform.position = pos;
             effectObj_Now.gameObject.SetActive(visible);
-            AudioController.Instance.Play(GameCommon.SoundID.Lightpillar, false, AudioController.AudioControllerType.Original);
+            AudioController.Instance.Play(GameCommon.SoundID.Lightpillar, false, AudioType.Sound);
         }
         if (effectObj_Now2)
         {
@@ -254,7 +254,7 @@ public class UI_LevelMode : UIBase {
     {
         // The 1.067 s wait below matches this clip before switching to the loop.
         points[currentProgress].PlayAnim("daikaiqi-tongguan", WrapMode.ClampForever);
-        AudioController.Instance.Play(GameCommon.SoundID.Pillar, false, AudioController.AudioControllerType.Original);
+        AudioController.Instance.Play(GameCommon.SoundID.Pillar, false, AudioType.Sound);
         SetEffect(points[currentProgress].transform.position, false);
         yield return new WaitForSeconds(1.067f);
         points[currentProgress].PlayAnim("tongguan", WrapMode.Loop, 0.5f);
@@ -291,7 +291,7 @@ public class UI_LevelMode : UIBase {
 
         if (clickedObj.name == "ReturnButton")
 		{
-            AudioController.Instance.Play(GameCommon.SoundID.ReturnKey, false, AudioController.AudioControllerType.NGUI);
+            AudioController.Instance.Play(GameCommon.SoundID.ReturnKey, false, AudioType.Button);
             Hide();
 			GameFlow.Instance.SetState(8L);
             UIManager.Instance.ShowUI("UI_Menu");

@@ -194,7 +194,7 @@ public class UI_Set : UIBase
     {
         base.Init();
         UIManager.RegisterUIEventHander(UIEventType.QualityChanged, OnEvent);
-        if(RuntimeGlobalValue.QALevel == QualityLevel.Low)
+        if(RuntimeGlobalValue.QALevel == RuntimeGlobalValue.QualityLevel.Low)
         {
             UIManager.UIEventNotify(UIEventType.QualityChanged, "Low");
         }

@@ -52,14 +52,14 @@ public class UI_TestPage : UIBase
             // Reads back the level id written into the label in Init.
             int levelId = int.Parse(clickedObj.GetComponentInChildren<UILabel>(true).text);
 
-            (GameFlow.Instance.GetState(StateInfo.LevelMode) as G_LevelMode).SetLevelId(levelId);
+            (GameFlow.Instance.GetState(StateType.LevelMode) as G_LevelMode).SetLevelId(levelId);
             // The level id is set on the level-mode state before the game mode switches.
             GameFlow.Instance.mode = GameFlow.GameMode.Level;
 
             UIManager.UIEventNotify (UIEventType.UIMenuPart,false);
             UIManager.Instance.CloseUI(typeof(UI_Set).Name);
             UIManager.Instance.CloseUI(typeof(UI_TaskAndAchieve).Name);
-            UIManager.Instance.ShowUI(typeof(UI_Ready).Name);
+            UIManager.Instance.ShowUI(typeof(UI_Ready).Name, GameFlow.GameMode.Level);
         }
 
         if (clickedObj.name == "Test")

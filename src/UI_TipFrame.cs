@@ -4,6 +4,12 @@ using System.Collections.Generic;
 
 public class UI_TipFrame : UIBase
 {
+    /// <summary> ShowTip 的 Btncount </summary>
+    public static class Type
+    {
+        public const int GetOnlyBtn = 1;
+    }
+
     public GameObject OneBtnObj;
     public GameObject TwoBtnObj;
     

@@ -71,7 +71,7 @@ public class UpgradeManager : MonoSingleton<UpgradeManager>
             if (RuntimeGlobalValue.Setting.resVersion < settingOnFly.resVersion)
             {
                 bool startUpgrade = false;
-                UI_TipFrame.ShowTip("提示", "发现新版本是否更新?", MessageBoxType.OKCancel, delegate(bool b)
+                UI_TipFrame.ShowTip("提示", "发现新版本是否更新?", 2, delegate(bool b)
                 {
                     startUpgrade = b;
                     UIManager.Instance.CloseUI("UI_TipFrame",false);

@@ -22,7 +22,7 @@ public class UI_PauseMenu : UIBase
          // Normal mode goes back to the ready screen; in other modes only the state is changed
          // here.
          GameFlow.Instance.SetState(2);
-         if (GameFlow.Instance.mode == GameFlow.Mode.Normal)
+         if (GameFlow.Instance.mode == GameFlow.GameMode.Endless)
          {
             UIManager.Instance.CloseUI("UI_PauseMenu",false);
             UIManager.Instance.CloseUI("UI_Main",false);
@@ -36,7 +36,7 @@ public class UI_PauseMenu : UIBase
 		 Time.timeScale = 1;
 
          GameFlow.Instance.SetState(2);
-         if (GameFlow.Instance.mode == GameFlow.Mode.Normal)
+         if (GameFlow.Instance.mode == GameFlow.GameMode.Endless)
          {
              UIManager.Instance.CloseUI("UI_PauseMenu", false);
              UIManager.Instance.CloseUI("UI_Main", false);

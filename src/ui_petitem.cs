@@ -51,7 +51,7 @@ public class UI_PetItem : MonoBehaviour
         // A level of 0 means the pet isn't owned yet.
         if (PetAssetManager.Instance.GetPetLevel(ID) != 0)//有该宠物
         {
-            UIManager.Instance.CloseUI("UI_PetsSel", false);
+            UIManager.Instance.CloseUI("UI_Pets", false);
             UI_Pets.ID = ID;
             UI_Pets.posID = PosID;
             UIManager.Instance.ShowUI("UI_Pets", null, UIManager.UIRootType.Normal);

@@ -9,5 +9,6 @@ namespace WhiteCat
 		/// Unlike Once, the final value is held after the end is reached.
 		/// </summary>
 		ClampForever,	// play frist forward and then go to last value and stop.
+		Stop,			// play once and stop at the end (PathMoveControl tears down after one duration).
 	}
 }

@@ -1,0 +1,82 @@
+// The start: does the host's part that Unity's player does. It loads the first scene, runs the
+// frame loop and reads commands, one a line, from a file named as the first argument or from
+// standard input: wait SECONDS, click NAME, swipe up|down|left|right, tap, key NAME, type TEXT,
+// screen, prefs KEY..., quit.
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+    public const string FirstScene = "Main";
+
+    public static int Main(string[] args)
+    {
+        TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+        Boot();
+        string line;
+        while ((line = input.ReadLine()) != null)
+        {
+            string output = Do(line);
+            if (output == null) break;
+            if (output.Length > 0) Console.WriteLine(output);
+        }
+        Application.Quit();
+        return 0;
+    }
+
+    /// <summary>Loads the first scene and runs its first frame.</summary>
+    public static void Boot()
+    {
+        Host.LoadFirstScene(FirstScene);
+        Host.Step();
+    }
+
+    /// <summary>Runs one command; returns what it prints, or null for quit.</summary>
+    public static string Do(string line)
+    {
+        line = line.Trim();
+        if (line.Length == 0 || line.StartsWith("#")) return "";
+        int space = line.IndexOf(' ');
+        string verb = space < 0 ? line : line.Substring(0, space);
+        string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+        switch (verb)
+        {
+            case "wait":
+                Host.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+                return "";
+            case "click":
+                bool hit = UICamera.Click(arg);
+                Host.Step();
+                return hit ? "" : "no clickable object named " + arg;
+            case "swipe":
+                EasyTouch.RaiseSwipe((EasyTouch.SwipeType)Enum.Parse(typeof(EasyTouch.SwipeType), arg, true));
+                Host.Step();
+                return "";
+            case "tap":
+                EasyTouch.RaiseTap();
+                Host.Step();
+                return "";
+            case "key":
+                Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+                Host.Step();
+                return "";
+            case "type":
+                UIInput.Type(arg);
+                Host.Step();
+                return "";
+            case "screen":
+                return ScreenDump.Text();
+            case "prefs":
+                System.Text.StringBuilder sb = new System.Text.StringBuilder();
+                foreach (string key in arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    sb.AppendLine(key + " = " + (PlayerPrefs.Raw(key) ?? "(none)"));
+                }
+                return sb.ToString().TrimEnd();
+            case "quit":
+                return null;
+        }
+        return "unknown command: " + line;
+    }
+}

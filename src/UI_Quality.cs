@@ -1,0 +1,62 @@
+using UnityEngine;
+using System;
+using GameCommon;
+
+/// <summary>
+/// 画质设置 (settings bar "UI_Menu_Set"): one toggle per quality level, named
+/// "UI_Quality_" + the RuntimeGlobalValue.QualityLevel name. Choosing one sets
+/// RuntimeGlobalValue.QALevel, keeps it in GameSetting.txt (GameSetting.qualityLevel, read again at
+/// the next start) and sends UIEventType.QualityChanged ("Low" or "Normal") so the screens turn their
+/// effects off or on. "ReturnButton" closes it.
+/// </summary>
+public class UI_Quality : UIBase
+{
+	private const string Prefix = "UI_Quality_";
+
+	public UIToggle[] levels;	//画质选项
+
+	protected override void OnShow()
+	{
+		base.OnShow();
+		ShowCurrent();
+	}
+
+	void ShowCurrent()
+	{
+		string current = Prefix + RuntimeGlobalValue.QALevel.ToString();
+		for (int i = 0; i < levels.Length; i++)
+		{
+			levels[i].value = levels[i].name == current;
+		}
+	}
+
+	void SetQuality(RuntimeGlobalValue.QualityLevel level)
+	{
+		RuntimeGlobalValue.QALevel = level;
+		RuntimeGlobalValue.Setting.qualityLevel = (int)level;
+		UpgradeManager.instance.SaveConfig(RuntimeGlobalValue.Setting);
+		UIManager.UIEventNotify(UIEventType.QualityChanged, level == RuntimeGlobalValue.QualityLevel.Low ? "Low" : "Normal");
+		ShowCurrent();
+	}
+
+	public override void OnClickEventEntry(GameObject clickedObj)
+	{
+		base.OnClickEventEntry(clickedObj);
+
+		if (clickedObj.name == "ReturnButton")
+		{
+			AudioController.Instance.Play(SoundID.ReturnKey, false, 6);
+			Hide();
+			return;
+		}
+		if (clickedObj.name.StartsWith(Prefix))
+		{
+			RuntimeGlobalValue.QualityLevel level;
+			if (Enum.TryParse(clickedObj.name.Substring(Prefix.Length), out level))
+			{
+				AudioController.Instance.Play(SoundID.PressKey, false, 6);
+				SetQuality(level);
+			}
+		}
+	}
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <summary>
+/// Level run start tip: the level's main task name and goal (RollControl shows it when a level run
+/// begins). It hides itself after showTime seconds.
+/// </summary>
+public class UI_RunningTaskDesc : UIBase
+{
+	public UILabel taskName;		//任务名称
+	public UILabel taskDetails;		//任务目标
+	public float showTime = 3f;		//显示时间
+
+	public static void ShowImmediately(string name, string details)
+	{
+		string[] parameter = new string[] { name, details };
+		if (UIManager.Instance.IsShowing(typeof(UI_RunningTaskDesc).Name))
+		{
+			(UIManager.Instance.GetUI(typeof(UI_RunningTaskDesc).Name) as UI_RunningTaskDesc).SetData(parameter);
+		}
+		else
+		{
+			UIManager.Instance.ShowUI(typeof(UI_RunningTaskDesc).Name, parameter, UIManager.UIRootType.Normal);
+		}
+	}
+
+	protected override void OnShow()
+	{
+		base.OnShow();
+		SetData((string[])_parameterExtend);
+	}
+
+	void SetData(string[] parameter)
+	{
+		taskName.text = parameter[0];
+		taskDetails.text = parameter[1];
+		CancelInvoke("AutoHide");
+		Invoke("AutoHide", showTime);
+	}
+
+	void AutoHide()
+	{
+		Hide();
+	}
+
+	protected override void OnHide()
+	{
+		base.OnHide();
+		CancelInvoke("AutoHide");
+	}
+}
