@@ -32,10 +32,11 @@ public class UI_Quality : UIBase
 
 	void SetQuality(RuntimeGlobalValue.QualityLevel level)
 	{
+		// QALevel lives in RuntimeGlobalValue.Setting, which SaveConfig writes to GameSetting.txt.
 		RuntimeGlobalValue.QALevel = level;
-		RuntimeGlobalValue.Setting.qualityLevel = (int)level;
 		UpgradeManager.instance.SaveConfig(RuntimeGlobalValue.Setting);
-		UIManager.UIEventNotify(UIEventType.QualityChanged, level == RuntimeGlobalValue.QualityLevel.Low ? "Low" : "Normal");
+		// The screens turn their effects off for "Low", which the lowest level (Fuck) needs too.
+		UIManager.UIEventNotify(UIEventType.QualityChanged, level <= RuntimeGlobalValue.QualityLevel.Low ? "Low" : "Normal");
 		ShowCurrent();
 	}
 

@@ -20,24 +20,14 @@ public class UI_RunningTask : UIBase
 		parmeterDic["current"] = currentCount;
 		parmeterDic["max"] = maxCount;
 		parmeterDic["type"] = type;
-		if (UIManager.Instance.IsShowing(typeof(UI_RunningTask).Name))
-		{
-			(UIManager.Instance.GetUI(typeof(UI_RunningTask).Name) as UI_RunningTask).SetData(parmeterDic);
-		}
-		else
-		{
-			UIManager.Instance.ShowUI(typeof(UI_RunningTask).Name, parmeterDic, UIManager.UIRootType.Normal);
-		}
+		// Showing it again while it is up puts the new tip in place of the old one.
+		UIManager.Instance.ShowUI(typeof(UI_RunningTask).Name, parmeterDic, UIManager.UIRootType.Normal);
 	}
 
 	protected override void OnShow()
 	{
 		base.OnShow();
-		SetData((Dictionary<string, object>)_parameterExtend);
-	}
-
-	void SetData(Dictionary<string, object> parmeterDic)
-	{
+		Dictionary<string, object> parmeterDic = (Dictionary<string, object>)_parameterExtend;
 		int current = (int)parmeterDic["current"];
 		int max = (int)parmeterDic["max"];
 		taskText.text = parmeterDic["text"].ToString();

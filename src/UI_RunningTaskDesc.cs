@@ -12,25 +12,13 @@ public class UI_RunningTaskDesc : UIBase
 
 	public static void ShowImmediately(string name, string details)
 	{
-		string[] parameter = new string[] { name, details };
-		if (UIManager.Instance.IsShowing(typeof(UI_RunningTaskDesc).Name))
-		{
-			(UIManager.Instance.GetUI(typeof(UI_RunningTaskDesc).Name) as UI_RunningTaskDesc).SetData(parameter);
-		}
-		else
-		{
-			UIManager.Instance.ShowUI(typeof(UI_RunningTaskDesc).Name, parameter, UIManager.UIRootType.Normal);
-		}
+		UIManager.Instance.ShowUI(typeof(UI_RunningTaskDesc).Name, new string[] { name, details }, UIManager.UIRootType.Normal);
 	}
 
 	protected override void OnShow()
 	{
 		base.OnShow();
-		SetData((string[])_parameterExtend);
-	}
-
-	void SetData(string[] parameter)
-	{
+		string[] parameter = (string[])_parameterExtend;
 		taskName.text = parameter[0];
 		taskDetails.text = parameter[1];
 		CancelInvoke("AutoHide");
