@@ -50,10 +50,14 @@ public static class Program
                 Host.Step();
                 return hit ? "" : "no clickable object named " + arg;
             case "swipe":
-                EasyTouch.RaiseSwipe((EasyTouch.SwipeType)Enum.Parse(typeof(EasyTouch.SwipeType), arg, true));
+                EasyTouch.SwipeType dir = (EasyTouch.SwipeType)Enum.Parse(typeof(EasyTouch.SwipeType), arg, true);
+                Host.PressMouse(dir == EasyTouch.SwipeType.Left ? -100f : dir == EasyTouch.SwipeType.Right ? 100f : 0f,
+                    dir == EasyTouch.SwipeType.Down ? -100f : dir == EasyTouch.SwipeType.Up ? 100f : 0f);
+                EasyTouch.RaiseSwipe(dir);
                 Host.Step();
                 return "";
             case "tap":
+                Host.PressMouse();
                 EasyTouch.RaiseTap();
                 Host.Step();
                 return "";

@@ -35,7 +35,6 @@ public class PlayerAssetManager
         }
 
         GameObject tempO = UnityEngine.Object.Instantiate(temp) as GameObject;
-        tempO.name = name;
         tempO.transform.localPosition = Vector3.zero;
         UIManager.SetLayerRecursively(tempO, layer);
         return tempO;

@@ -101,6 +101,10 @@ public class UI_PetItem : MonoBehaviour
         {
             paymode = 1;//金币购买宠物为1
         }
+        else if (Buypetforpay.spriteName == "Petchip")
+        {
+            paymode = 3;//碎片购买宠物为3
+        }
         // The level label is read as the price and must hold a plain integer, or Parse throws.
         if (GameFlow.Pay(paymode, System.Int32.Parse(PetLV.text)))
         {

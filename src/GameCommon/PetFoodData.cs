@@ -28,6 +28,7 @@ namespace GameCommon
 		{
 			Coin = 1,
 			Diamond = 2,
+			Petchip = 3,
 		}
 		public CostType CType	= CostType.Coin;
 		// Price

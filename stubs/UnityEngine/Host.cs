@@ -70,6 +70,9 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode key) { Input.Press(key); }
 
+		/// <summary>A finger on the screen for the next frame (mouse button 0 and one touch), moved by (dx, dy) pixels.</summary>
+		public static void PressMouse(float dx = 0f, float dy = 0f) { Input.PressFinger(new Vector2(dx, dy)); }
+
 		/// <summary>Runs frames for this many seconds of unscaled time (0.02 s a frame).</summary>
 		public static void Run(float seconds)
 		{

@@ -9,6 +9,8 @@ namespace UnityEngine
 		static HashSet<KeyCode> pending = new HashSet<KeyCode>();
 		static HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static HashSet<KeyCode> up = new HashSet<KeyCode>();
+		static Touch[] fingerTouches;
+		static bool fingerFrame;
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKey(KeyCode key) { return down.Contains(key); }
@@ -30,12 +32,27 @@ namespace UnityEngine
 
 		internal static void Press(KeyCode key) { pending.Add(key); }
 
+		/// <summary>A finger on the screen for the next frame: mouse button 0 down and one touch at the centre,
+		/// moved by delta (phase Moved; Began when it does not move).</summary>
+		internal static void PressFinger(Vector2 delta)
+		{
+			pending.Add(KeyCode.Mouse0);
+			Touch t = new Touch();
+			t.position = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			t.deltaPosition = delta;
+			t.tapCount = 1;
+			t.phase = delta == Vector2.zero ? TouchPhase.Began : TouchPhase.Moved;
+			fingerTouches = new Touch[] { t };
+		}
+
 		/// <summary>Keys pressed since the last frame are down this frame; last frame's keys are up.</summary>
 		internal static void BeginFrame()
 		{
 			up = down;
 			down = pending;
 			pending = new HashSet<KeyCode>();
+			if (fingerTouches != null) { touches = fingerTouches; fingerTouches = null; fingerFrame = true; }
+			else if (fingerFrame) { touches = new Touch[0]; fingerFrame = false; }
 		}
 
 		internal static void Reset()
@@ -46,6 +63,8 @@ namespace UnityEngine
 			mousePosition = Vector3.zero;
 			acceleration = Vector3.zero;
 			touches = new Touch[0];
+			fingerTouches = null;
+			fingerFrame = false;
 		}
 	}
 

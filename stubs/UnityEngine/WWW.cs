@@ -1,10 +1,11 @@
 // Stand-in for UnityEngine.WWW (Unity 4 engine): file:// URLs and the Android form jar:file://<dataPath>!/assets/X
 // (read from <dataPath>/StreamingAssets/X) are read at once; http:// is a real request, sent to the GAME_SERVER
-// setting in place of the URL's scheme, host and port.
+// setting in place of the URL's scheme, host and port; while one is on its way the frames keep to the wall clock.
 using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -12,6 +13,24 @@ namespace UnityEngine
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		/// <summary>http requests on their way; while there are any, each frame lasts its 0.02 s of wall clock,
+		/// so a server is given the time the game's own timeouts (counted in frames) allow it.</summary>
+		static int s_pending;
+		static readonly System.Diagnostics.Stopwatch s_clock = System.Diagnostics.Stopwatch.StartNew();
+		static long s_lastFrameMs;
+
+		static WWW()
+		{
+			Host.OnFrame += delegate
+			{
+				if (Volatile.Read(ref s_pending) > 0)
+				{
+					long wait = (long)(Time.FrameStep * 1000) - (s_clock.ElapsedMilliseconds - s_lastFrameMs);
+					if (wait > 0) Thread.Sleep((int)wait);
+				}
+				s_lastFrameMs = s_clock.ElapsedMilliseconds;
+			};
+		}
 
 		readonly string m_url;
 		byte[] m_bytes = new byte[0];
@@ -70,6 +89,7 @@ namespace UnityEngine
 
 		void Request(string url)
 		{
+			Interlocked.Increment(ref s_pending);
 			s_client.GetAsync(url).ContinueWith((Task<HttpResponseMessage> t) =>
 			{
 				try
@@ -86,6 +106,7 @@ namespace UnityEngine
 					m_error = e.GetBaseException().Message;
 				}
 				m_done = true;
+				Interlocked.Decrement(ref s_pending);
 			});
 		}
 

@@ -7,13 +7,13 @@ using Xunit;
 /// </summary>
 public class StartTests
 {
-    /// <summary> Waits half a second at a time until the screen dump holds the text; returns every dump seen. </summary>
-    static string WaitForScreen(GameSession game, string text, int tries = 30)
+    /// <summary> Runs a frame at a time until the screen dump holds the text (at most the seconds given); returns every dump seen. </summary>
+    static string WaitForScreen(GameSession game, string text, float seconds = 15)
     {
         string seen = "";
-        for (int i = 0; i < tries; i++)
+        for (int i = 0; i < seconds * 50; i++)
         {
-            game.Do("wait 0.5");
+            game.Do("wait 0.02");
             string screen = game.Screen();
             seen += screen;
             if (screen.Contains(text)) break;
@@ -44,7 +44,7 @@ public class StartTests
             string seen = WaitForScreen(game, "检查失败..");
             Assert.Contains("UI_LoadingStart(Clone)", seen);
             Assert.Contains("检查失败..", seen);
-            for (int i = 0; i < 20 && game.Screen().Contains("UI_LoadingStart"); i++) game.Do("wait 0.5");
+            game.Do("wait 3");
 
             Assert.True(File.Exists(Path.Combine(game.DataDir, "AssetBundles", "Config", "FileAssets.assetbundle")));
             object flow = GameFlow(game);
@@ -63,7 +63,7 @@ public class StartTests
             + "\"Key_DiamondCount\":30,\"Key_BloodCount\":5,\"Key_LastLoginDate\":\"an earlier day\"}";
         using (var game = new GameSession(prefs))
         {
-            WaitForScreen(game, "UI_Menu(Clone)");
+            WaitForScreen(game, "UI_Set(Clone)");
             string screen = game.Screen();
             Assert.DoesNotContain("UI_ShowCG", screen);
             Assert.Contains("UI_Menu(Clone)", screen);

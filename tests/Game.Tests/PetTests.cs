@@ -1,0 +1,120 @@
+using System;
+using System.Reflection;
+using Xunit;
+
+/// <summary>
+/// Pets (JOBS.md J14, J15): the pet screen opened from the menu (UI_Menu_Pets, through UI_GiftSend),
+/// buying a pet (its name asked by UI_Name, paid through GameFlow.Pay), feeding it to its next level
+/// and evolving it (UI_SelSkill); pet chips as a price; a pet's skill fired from UI_Main in a run.
+/// The table's pets: 1 penguin (1000 coins, skill pet, wants Milk x2 and Apple x1 at level 1),
+/// 2 wolf (30 pet chips, mount), 3 cat (20 diamonds).
+/// </summary>
+public class PetTests
+{
+    static string Prefs(string extra)
+    {
+        // Past the tutorial, today's login reward already taken: the menu comes up with no popup.
+        // Key_PetDataInit 1 keeps the first-start reset of the pet data from clearing the foods given.
+        return "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_UnlockSelmode\":2,"
+            + "\"Key_IsRecReward\":1,\"Key_LastLoginDate\":\"" + DateTime.Now.Date.ToString() + "\","
+            + "\"Key_PetDataInit\":1," + extra + "}";
+    }
+
+    static void ToMenu(GameSession game)
+    {
+        for (int i = 0; i < 20 && !game.Screen().Contains("click UI_Menu_Pets"); i++) game.Do("wait 1");
+    }
+
+    [Fact]
+    public void PetBoughtNamedFedToItsNextLevelAndEvolved()
+    {
+        using (var game = new GameSession(Prefs("\"Key_CoinCount\":5000,\"Key_PetFoodID3\":5,\"Key_PetFoodID1\":5")))
+        {
+            ToMenu(game);
+            game.Do("click UI_Menu_Pets", "wait 1", "click UI_PetItem1", "wait 1");
+            Assert.Contains("label Title: 宠物的名字", game.Screen());
+
+            game.Do("type 小企鹅", "click ButtonOk", "wait 1");
+            Assert.Contains("label ThingDescript: 宠物购买成功", game.Screen());
+            Assert.Equal("4000", game.Pref("Key_CoinCount"));
+            Assert.Equal("1", game.Pref("Key_PetLevelID1"));
+            Assert.Equal("1", game.Pref("Key_PetPosID2"));
+
+            game.Do("click UI_BuySucRightBtn", "wait 1");
+            string screen = game.Screen();
+            Assert.Contains("label PetName: 小企鹅", screen);
+            Assert.Contains("label DesiredFoods: 牛奶 X2\\n苹果 X1", screen);
+            Assert.DoesNotContain("click UI_Pets_Upgrade", screen);
+
+            game.Do("click Milk", "click Milk", "click Apple", "wait 0.5");
+            Assert.Equal("3", game.Pref("Key_PetFoodID3"));
+            Assert.Equal("4", game.Pref("Key_PetFoodID1"));
+            Assert.Contains("click UI_Pets_Upgrade", game.Screen());
+
+            game.Do("click UI_Pets_Upgrade", "wait 0.5");
+            screen = game.Screen();
+            Assert.Equal("2", game.Pref("Key_PetLevelID1"));
+            Assert.Contains("label Level: 2", screen);
+            Assert.Contains("label DesiredFoods: 牛奶 X3\\n苹果 X2", screen);
+
+            // Level 2 grants an evolution: the choice screen offers the two skills of the first group.
+            game.Do("click UI_Pets_Evolve", "wait 2");
+            screen = game.Screen();
+            Assert.Contains("label Desc1: 技能回复时间5", screen);
+            Assert.Contains("label Desc2: 技能持续时间1", screen);
+
+            game.Do("click UI_SelSkill_Sel1", "wait 1");
+            screen = game.Screen();
+            Assert.Equal("1", game.Pref("Key_PetSkillID11"));
+            Assert.Contains("UI_Pets(Clone)", screen);
+            Assert.DoesNotContain("click UI_Pets_Evolve", screen);
+        }
+    }
+
+    [Fact]
+    public void BuyingWithTooFewChipsIsRefused()
+    {
+        using (var game = new GameSession(Prefs("\"Key_CollectPetchip\":10")))
+        {
+            ToMenu(game);
+            game.Do("click UI_Menu_Pets", "wait 1");
+            Assert.Contains("sprite PayType: Petchip", game.Screen());
+
+            game.Do("click UI_PetItem2", "wait 1", "click ButtonOk", "wait 1");
+            Assert.Contains("label Content: 您的碎片不足，努力收集吧", game.Screen());
+            Assert.Equal("10", game.Pref("Key_CollectPetchip"));
+            Assert.Equal("0", game.Pref("Key_PetLevelID2") ?? "0");
+            Assert.Equal("0", game.Pref("Key_PetPosID1") ?? "0");
+        }
+    }
+
+    [Fact]
+    public void PetSkillFiresInARun()
+    {
+        // The penguin in slot 2, evolved with "开局释放技能" (group 2, skill 10): its skill is ready at the start.
+        using (var game = new GameSession(Prefs("\"Key_PetLevelID1\":1,\"Key_PetPosID2\":1,\"Key_PetSkillID12\":10")))
+        {
+            ToMenu(game);
+            game.Do("click UI_Menu_StartButton", "wait 1", "click EndlessMode", "wait 1", "click ButtonOk", "wait 1", "click UI_Ready_Go");
+            for (int i = 0; i < 20 && !game.Screen().Contains("click PetSkillButton"); i++) game.Do("wait 0.5");
+
+            Type skill = game.Type("PetSkillControl");
+            Assert.Null(FindObject(game, skill));
+            game.Do("click PetSkillButton", "wait 0.5");
+            string screen = game.Screen();
+            Assert.Contains("UI_RunningFlush(Clone)", screen);
+            Assert.Contains("label SkillName: 冰破星辰", screen);
+            Assert.NotNull(FindObject(game, skill));
+
+            // The skill lasts its duration (5 s at level 1), then the pet charges again.
+            game.Do("wait 5");
+            Assert.Null(FindObject(game, skill));
+        }
+    }
+
+    static object FindObject(GameSession game, Type type)
+    {
+        MethodInfo find = game.Type("UnityEngine.Object").GetMethod("FindObjectOfType", new Type[] { typeof(Type) });
+        return find.Invoke(null, new object[] { type });
+    }
+}

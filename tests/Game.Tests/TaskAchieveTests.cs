@@ -1,0 +1,90 @@
+using System;
+using Xunit;
+
+/// <summary>
+/// Tasks and achievements (JOBS.md J16, J17): the menu's "UI_Menu_Task" opens UI_TaskAndAchieve (main,
+/// daily and timed tasks), "UI_Menu_ChengJiu" opens UI_Achievement. Progress comes from the run and the
+/// other screens through GlobalEvent; a done task or a reached achievement shows "GetReward".
+/// </summary>
+public class TaskAchieveTests
+{
+    static string Prefs(string extra)
+    {
+        // Past the tutorial, today's login reward already taken (no popup); today's four daily tasks
+        // are the table's four in order, so the coin task (收集金币) is daily slot 0.
+        return "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_IsRecReward\":1,"
+            + "\"Key_IsBuyExperienceGift\":1,\"Key_LastLoginDate\":\"" + DateTime.Now.Date.ToString() + "\","
+            + "\"key_daily0\":0,\"key_daily1\":1,\"key_daily2\":2,\"key_daily3\":3,\"key_time0\":0,\"key_time1\":1," + extra + "}";
+    }
+
+    static void ToMenu(GameSession game)
+    {
+        for (int i = 0; i < 20 && !game.Screen().Contains("UI_Menu(Clone)"); i++) game.Do("wait 1");
+    }
+
+    [Fact]
+    public void CoinsTakenInARunCompleteTheDailyCoinTaskWhoseRewardIsClaimedOnce()
+    {
+        using (var game = new GameSession(Prefs("\"Key_Daily\":2,\"Key_DiamondCount\":0")))
+        {
+            ToMenu(game);
+            // Level 1: the runner takes the coins on the way until it falls, then back to the menu.
+            game.Do("click UI_Menu_StartButton", "wait 1", "click LevelMode", "wait 3", "click Go", "wait 30",
+                "click UI_Retrun_Btn", "wait 3", "click ReturnButton", "wait 1", "click ReturnButton", "wait 3");
+            Assert.Contains("sprite Taskhasreward", game.Screen());
+
+            game.Do("click UI_Menu_Task", "wait 1");
+            string tasks = game.Screen();
+            Assert.Contains("label Details: 收集10个金币", tasks);
+            Assert.Contains("click GetReward", tasks);
+
+            game.Do("click GetReward", "wait 1");
+            Assert.Equal("10", game.Pref("Key_DiamondCount"));
+            Assert.Equal("-1.0", game.Pref("key_dailyProgress0"));
+            string after = game.Screen();
+            Assert.Contains("label Complete: 已完成", after);
+            Assert.DoesNotContain("click GetReward", after);
+            Assert.Contains("no clickable object", game.Do("click GetReward"));
+            Assert.Equal("10", game.Pref("Key_DiamondCount"));
+        }
+    }
+
+    [Fact]
+    public void DailyTasksStayLockedUntilTheGuideUnlocksThem()
+    {
+        using (var game = new GameSession(Prefs("\"Key_Daily\":0")))
+        {
+            ToMenu(game);
+            game.Do("click UI_Menu_Task", "wait 1");
+            Assert.DoesNotContain("label Name: 收集金币", game.Screen());
+            game.Do("click LockCollider", "wait 1");
+            Assert.Contains("sprite Tip: UI_LockTip_font4", game.Screen());
+        }
+    }
+
+    [Fact]
+    public void AReachedAchievementIsClaimedOnce()
+    {
+        using (var game = new GameSession(Prefs("\"Key_CoinCount\":38000,\"Key_DiamondCount\":0")))
+        {
+            ToMenu(game);
+            // Unlocking a role reaches 新伙伴 (解锁1个角色), whose reward is 1000 coins and 5 diamonds.
+            game.Do("click UI_Menu_SelRole", "wait 1", "click UI_SelRole_Role2", "click UI_SelRole_Unlock",
+                "click ReturnButton", "wait 1");
+            Assert.Contains("sprite Achieventhasreward", game.Screen());
+
+            game.Do("click UI_Menu_ChengJiu", "wait 1");
+            string list = game.Screen();
+            Assert.Contains("label AchieveName: 新伙伴", list);
+            Assert.Contains("click GetReward", list);
+
+            game.Do("click GetReward", "wait 1");
+            Assert.Equal("1000", game.Pref("Key_CoinCount"));
+            Assert.Equal("5", game.Pref("Key_DiamondCount"));
+            Assert.Equal("2", game.Pref("Key_AchieveType6"));
+            Assert.DoesNotContain("click GetReward", game.Screen());
+            Assert.Contains("no clickable object", game.Do("click GetReward"));
+            Assert.Equal("1000", game.Pref("Key_CoinCount"));
+        }
+    }
+}
