@@ -164,6 +164,7 @@ public class UpgradeManager : MonoSingleton<UpgradeManager>
                 downLoadList = MiniJSON_ForGC.JsonDecode(list) as ArrayList;
             }
         }));
+        if (settingOnFly.resVersion == 0) yield break;
 
         string shortUrl = string.Empty;
         string savePath = string.Empty;

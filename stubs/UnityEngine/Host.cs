@@ -84,6 +84,9 @@ namespace UnityEngine
 		public static void Step()
 		{
 			if (HasQuit) return;
+			// A Destroy called between frames (a click, swipe or key of the start) belongs to the frame that
+			// handled that input, so it takes effect before this frame's coroutines resume.
+			RunDestroys();
 			Frame++;
 			Time.Advance();
 			Input.BeginFrame();

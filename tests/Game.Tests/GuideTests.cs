@@ -34,6 +34,7 @@ public class GuideTests
         object player = flow.GetType().GetProperty("LocalPlayerObj").GetValue(flow);
         if (player == null) return "no player";
         object pb = player.GetType().GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(game.Type("PlayerBehaviour")).Invoke(player, null);
+        if (pb == null) return "no player";
         object state = pb.GetType().GetProperty("CurrentState").GetValue(pb);
         object tr = player.GetType().GetProperty("transform").GetValue(player);
         object pos = tr.GetType().GetProperty("position").GetValue(tr);
@@ -44,7 +45,13 @@ public class GuideTests
             object rt = r.GetType().GetProperty("transform").GetValue(r);
             roots += " " + r.GetType().GetProperty("name").GetValue(r) + "@" + rt.GetType().GetProperty("position").GetValue(rt);
         }
-        return "state " + state + " pos " + pos + " flow " + flow.GetType().GetProperty("CurrentState").GetValue(flow) + roots;
+        string roots = "";
+        foreach (object r in (Array)game.Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new[] { typeof(Type) }).Invoke(null, new object[] { game.Type("SceneRoot") }))
+        {
+            object rt = r.GetType().GetProperty("transform").GetValue(r);
+            roots += " " + r.GetType().GetField("resName").GetValue(r) + "@" + rt.GetType().GetProperty("position").GetValue(rt);
+        }
+        return roots + " state " + state + " pos " + pos + " flow " + flow.GetType().GetProperty("CurrentState").GetValue(flow) + " ts " + game.Type("UnityEngine.Time").GetProperty("timeScale").GetValue(null);
     }
 
     [Fact]
@@ -71,7 +78,7 @@ public class GuideTests
                         output.WriteLine("  after " + Probe(game));
                     }
                 }
-                if (i % 10 == 0) output.WriteLine(i + " " + Probe(game));
+                if (i % 5 == 0) output.WriteLine(i + " " + Probe(game));
                 game.Do("wait 0.1");
             }
             output.WriteLine(screen);

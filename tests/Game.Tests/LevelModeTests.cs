@@ -1,80 +1,218 @@
 using System;
-using System.Reflection;
+using System.Text.RegularExpressions;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>
+/// Level mode as a player meets it: the map from the menu, a level run to its end, the results
+/// (next level opened, the chest of a level passed before, the retry after a death), the pause
+/// menu and the boss level.
+/// </summary>
 public class LevelModeTests
 {
-    readonly ITestOutputHelper output;
-    public LevelModeTests(ITestOutputHelper output) { this.output = output; }
+    const string Saved = "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_CoinCount\":5000";
 
-    const string Saved = "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_CoinCount\":5000}";
+    /// <summary> Waits a tenth of a second at a time until the screen dump holds the text; returns that dump. </summary>
+    static string WaitFor(GameSession game, string text, float seconds = 15f)
+    {
+        string screen = "";
+        for (float t = 0; t < seconds; t += 0.1f)
+        {
+            screen = game.Screen();
+            if (screen.Contains(text)) return screen;
+            game.Do("wait 0.1");
+        }
+        throw new Exception("no \"" + text + "\" on the screen:\n" + screen);
+    }
+
+    static int Distance(string screen)
+    {
+        Match m = Regex.Match(screen, "label Distance: (\\d+)");
+        return m.Success ? int.Parse(m.Groups[1].Value) : -1;
+    }
+
+    /// <summary> Runs until the distance shown reaches the value. </summary>
+    static void RunTo(GameSession game, int distance)
+    {
+        for (int i = 0; i < 600 && Distance(game.Screen()) < distance; i++) game.Do("wait 0.1");
+    }
+
+    /// <summary> From the menu through the mode choice to the map, with the start panel of the current level up. </summary>
+    static void OpenMap(GameSession game)
+    {
+        WaitFor(game, "click UI_Menu_StartButton");
+        game.Do("click UI_Menu_StartButton");
+        WaitFor(game, "click LevelMode");
+        game.Do("click LevelMode");
+        WaitFor(game, "click Go");
+    }
+
+    static long FlowState(GameSession game)
+    {
+        object flow = game.Type("GameFlow").GetField("Instance").GetValue(null);
+        return (long)flow.GetType().GetProperty("CurrentState").GetValue(flow);
+    }
+
+    /// <summary> Level 1 has one monster at 58 m and its end point at 76 m; a jump just before treads on the monster. </summary>
+    static void RunLevelOneToItsEnd(GameSession game)
+    {
+        game.Do("click Go");
+        WaitFor(game, "UI_Main(Clone)");
+        RunTo(game, 55);
+        game.Do("swipe up");
+        WaitFor(game, "UI_LevelBalance(Clone)", 30f);
+    }
 
     [Fact]
-    public void Probe()
+    public void LevelOneRunToItsEndSavesTheProgressAndTheCoins()
     {
-        using (var game = new GameSession(Saved))
+        using (var game = new GameSession(Saved + "}"))
         {
-            output.WriteLine(game.Do("wait 1", "screen", "wait 2", "screen", "wait 4", "screen", "click UI_Menu_StartButton", "wait 1", "click LevelMode", "wait 5", "click Go", "wait 4", "screen"));
-            object flow = game.Type("GameFlow").GetField("Instance").GetValue(null);
-            var player = (UnityEngine_ObjectProxy)null;
-            bool jumped = false;
-            for (int i = 0; i < 200; i++)
-            {
-                object obj = flow.GetType().GetProperty("LocalPlayerObj").GetValue(flow);
-                object tr = obj.GetType().GetProperty("transform").GetValue(obj);
-                object pos = tr.GetType().GetProperty("position").GetValue(tr);
-                Type pbT = game.Type("PlayerBehaviour");
-                object pb = obj.GetType().GetMethod("GetComponent", new Type[] { typeof(Type) }).Invoke(obj, new object[] { pbT });
-                object st = pb.GetType().GetProperty("CurrentState").GetValue(pb);
-                object et = game.Type("EasyTouch").GetField("enable", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)?.GetValue(null);
-                output.WriteLine(i + " pos " + pos + " state " + st + " flow " + flow.GetType().GetProperty("CurrentState").GetValue(flow) + " et " + et);
-                if (!jumped && ((UnityEngine_V)null == null) && pos.ToString().Contains(", 5") && double.Parse(pos.ToString().Trim('(', ')').Split(',')[2]) > JumpAt) { jumped = true; game.Do("swipe up"); }
-                game.Do(jumped ? "wait 0.1" : "wait 0.5");
-                if (st.ToString() == "10") break;
-            }
+            OpenMap(game);
+            Assert.Contains("label TaskTitle: 第1关", game.Screen());
+            RunLevelOneToItsEnd(game);
+            Assert.Equal("4", game.Pref("Key_BloodCount"));
+
+            string balance = game.Screen();
+            int coins = int.Parse(Regex.Match(balance, "label Coin: (\\d+)").Groups[1].Value);
+            Assert.True(coins > 0);
+            Assert.Equal((5000 + coins).ToString(), game.Pref("Key_CoinCount"));
+            Assert.Equal("1", game.Pref("Key_HasRunToEnd"));
+
+            // Back on the map, the finished main task is claimed: its reward, and the next level opens.
+            WaitFor(game, "click Get");
+            game.Do("click Get");
+            string map = WaitFor(game, "label TaskTitle: 第2关");
+            Assert.Contains("click Go", map);
+            Assert.Equal((5000 + coins + 500).ToString(), game.Pref("Key_CoinCount"));
+            Assert.Equal("1", game.Pref("Key_LevelProgress"));
+            Assert.Equal("1", game.Pref("Key_CurrentMainID"));
         }
     }
-    
+
     [Fact]
-    public void Probe2()
+    public void ADeathThenAgainCostsAStaminaAndRestarts()
     {
-        using (var game = new GameSession(Saved))
+        using (var game = new GameSession(Saved + "}"))
         {
-            var err = new System.IO.StringWriter(); Console.SetError(err); Console.SetOut(err);
-            game.Do("wait 7", "click UI_Menu_StartButton", "wait 1", "click LevelMode", "wait 5", "click Go", "wait 3");
-            game.Type("Debuger").GetField("EnableLog").SetValue(null, true);
-            game.Do("wait 22");
-            output.WriteLine("----before again"); { object sam = game.Type("SceneAssetManager").GetField("Instance").GetValue(null); output.WriteLine(" roots " + ((System.Collections.ICollection)sam.GetType().GetField("_SceneRootCache", BindingFlags.NonPublic|BindingFlags.Instance).GetValue(sam)).Count); } 
+            OpenMap(game);
+            game.Do("click Go");
+            WaitFor(game, "UI_Main(Clone)");
+
+            // No jump: the monster at 58 m meets the runner from the side.
+            string revive = WaitFor(game, "UI_LevelRevive(Clone)", 30f);
+            Assert.InRange(Distance(revive), 50, 60);
+            Assert.Equal("0.0", game.Pref("Key_MainTaskProgress"));
+            Assert.Equal("4", game.Pref("Key_BloodCount"));
+
             game.Do("click UI_Again_Btn");
-            for (int i = 0; i < 6; i++)
-            {
-                Type sii = game.Type("ScenceInteractItem");
-                var all = (Array)game.Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new Type[] { typeof(Type) }).Invoke(null, new object[] { sii });
-                string line = i + ": " + all.Length + " items;";
-                foreach (object o in all)
-                {
-                    object tr = o.GetType().GetProperty("transform").GetValue(o);
-                    object data = sii.GetProperty("InnerData").GetValue(o);
-                    object go = o.GetType().GetProperty("gameObject").GetValue(o);
-                    line += " " + (data == null ? "?" : data.GetType().GetField("type").GetValue(data)) + "@" + tr.GetType().GetProperty("position").GetValue(tr) + (go.GetType().GetProperty("activeInHierarchy").GetValue(go));
-                }
-                output.WriteLine(line);
-                object mgr = game.Type("ScenceInteractObjectManager").GetProperty("Instance").GetValue(null);
-                output.WriteLine(" allRoot " + mgr.GetType().GetField("allRoot", BindingFlags.NonPublic|BindingFlags.Instance).GetValue(mgr)
-                  + " ready " + ((System.Collections.ICollection)mgr.GetType().GetField("readyQueue", BindingFlags.NonPublic|BindingFlags.Instance).GetValue(mgr)).Count
-                  + " done " + ((System.Collections.ICollection)mgr.GetType().GetField("doneQueue", BindingFlags.NonPublic|BindingFlags.Instance).GetValue(mgr)).Count);
-                var rq = (System.Collections.IEnumerable)mgr.GetType().GetField("readyQueue", BindingFlags.NonPublic|BindingFlags.Instance).GetValue(mgr);
-                foreach (object h in rq) { object hgo = h.GetType().GetProperty("gameObject").GetValue(h); output.WriteLine(" head " + h.GetType().GetField("worldPos").GetValue(h) + " destroyed " + (h.Equals(null)) + " active " + hgo.GetType().GetProperty("activeInHierarchy").GetValue(hgo) + " player " + mgr.GetType().GetProperty("cachedTransform").GetValue(mgr).GetType().GetProperty("position").GetValue(mgr.GetType().GetProperty("cachedTransform").GetValue(mgr))); break; }
-                object sam = game.Type("SceneAssetManager").GetField("Instance").GetValue(null);
-                output.WriteLine(" roots " + ((System.Collections.ICollection)sam.GetType().GetField("_SceneRootCache", BindingFlags.NonPublic|BindingFlags.Instance).GetValue(sam)).Count);
-                game.Do(i < 3 ? "wait 0.02" : "wait 1");
-            }
-            output.WriteLine(err.ToString());
+            string again = game.Screen();
+            Assert.DoesNotContain("UI_LevelRevive", again);
+            Assert.Equal(0, Distance(again));
+            Assert.Equal("3", game.Pref("Key_BloodCount"));
+            Assert.Equal(3L, FlowState(game));
+
+            // The level runs again from its start, with its coins back in place.
+            game.Do("wait 8");
+            string running = game.Screen();
+            Assert.InRange(Distance(running), 5, 40);
+            int points = int.Parse(Regex.Match(running, "label Points: (\\d+)").Groups[1].Value);
+            Assert.True(points > Distance(running));
         }
     }
 
-    class UnityEngine_ObjectProxy { }
-    class UnityEngine_V { }
-    static double JumpAt = double.Parse(Environment.GetEnvironmentVariable("JUMPAT") ?? "56");
+    [Fact]
+    public void WithoutStaminaGoShowsTheTipAndNothingStarts()
+    {
+        using (var game = new GameSession(Saved + ",\"Key_BloodCount\":0}"))
+        {
+            OpenMap(game);
+            game.Do("click Go", "wait 3");
+            string screen = game.Screen();
+            Assert.Contains("label Content: 没有体力了,快去商店购买吧", screen);
+            Assert.DoesNotContain("UI_Main", screen);
+            Assert.Equal(8L, FlowState(game));
+            Assert.Equal("0", game.Pref("Key_BloodCount"));
+        }
+    }
+
+    [Fact]
+    public void ALevelPassedBeforeEndsWithTheChest()
+    {
+        using (var game = new GameSession(Saved + ",\"Key_LevelProgress\":1,\"Key_CurrentMainID\":1}"))
+        {
+            OpenMap(game);
+            Assert.Contains("label TaskTitle: 第2关", game.Screen());
+            game.Do("click ReturnButton", "wait 0.5");
+
+            // A tap on level 1 of the map opens its start panel again.
+            game.Do("click LevelPoint1");
+            Assert.Contains("label TaskTitle: 第1关(已完成)", WaitFor(game, "click Go"));
+            RunLevelOneToItsEnd(game);
+
+            string reward = WaitFor(game, "click Continue", 10f);
+            game.Do("wait 4");
+            reward = game.Screen();
+            bool diamonds = reward.Contains("sprite Icon: Diamond") && game.Pref("Key_DiamondCount") == "5";
+            bool magnet = reward.Contains("sprite Icon: Magnet_Global") && game.Pref("Key_MagentProoCount") == "1";
+            bool coins = reward.Contains("sprite Icon: Coin") && game.Pref("Key_CoinCount") == "5300";
+            Assert.True(diamonds || magnet || coins, reward);
+            Assert.Equal("1", game.Pref("Key_LevelProgress"));
+
+            game.Do("click Continue");
+            WaitFor(game, "click Go");
+            Assert.Equal(8L, FlowState(game));
+        }
+    }
+
+    [Fact]
+    public void ThePauseMenuStopsTheRunUntilContinue()
+    {
+        using (var game = new GameSession(Saved + "}"))
+        {
+            OpenMap(game);
+            game.Do("click Go");
+            WaitFor(game, "UI_Main(Clone)");
+            RunTo(game, 5);
+            game.Do("click PauseButton");
+            int paused = Distance(game.Screen());
+            game.Do("wait 2");
+            Assert.Contains("click UI_PauseMenu_ContinueGamebg", game.Screen());
+            Assert.Equal(paused, Distance(game.Screen()));
+
+            game.Do("click UI_PauseMenu_ContinueGamebg", "wait 2");
+            Assert.DoesNotContain("UI_PauseMenu", game.Screen());
+            Assert.True(Distance(game.Screen()) > paused);
+
+            // Back to the menu ends the run.
+            game.Do("click PauseButton", "click UI_PauseMenu_ReturnMenubg");
+            WaitFor(game, "click UI_Menu_StartButton");
+            Assert.Equal(8L, FlowState(game));
+        }
+    }
+
+    [Fact]
+    public void TheBossLevelEndsAfterTheBossFalls()
+    {
+        using (var game = new GameSession(Saved + ",\"Key_LevelProgress\":9,\"Key_CurrentMainID\":9}"))
+        {
+            OpenMap(game);
+            Assert.Contains("label TaskTitle: 第10关", game.Screen());
+            game.Do("click Go");
+            Assert.Contains("sprite GameStartLogo: boss来袭", WaitFor(game, "boss来袭"));
+            Assert.Equal(10L, FlowState(game));
+
+            object flow = game.Type("GameFlow").GetField("Instance").GetValue(null);
+            object player = flow.GetType().GetProperty("LocalPlayerObj").GetValue(flow);
+            object pb = player.GetType().GetMethod("GetComponent", new Type[] { typeof(Type) }).Invoke(player, new object[] { game.Type("PlayerBehaviour") });
+            object boss = pb.GetType().GetField("FightingBoss").GetValue(pb);
+            game.Do("wait 5");
+            Assert.Equal("Chase", boss.GetType().GetField("State").GetValue(boss).ToString());
+            game.Do("wait 28");
+            Assert.Equal("Death", boss.GetType().GetField("State").GetValue(boss).ToString());
+
+            // The runner goes on to the end of the level: the results, then the map with the task to claim.
+            WaitFor(game, "click Get", 30f);
+            Assert.Equal("1", game.Pref("Key_HasRunToEnd"));
+        }
+    }
 }

@@ -17,7 +17,7 @@ public class RoleTests
 
     static void ToRoles(GameSession game)
     {
-        for (int i = 0; i < 20 && !game.Screen().Contains("UI_Menu(Clone)"); i++) game.Do("wait 1");
+        for (int i = 0; i < 20 && !game.Screen().Contains("click UI_Menu_StartButton"); i++) game.Do("wait 1");
         game.Do("click UI_Menu_SelRole", "wait 1");
     }
 
@@ -86,9 +86,20 @@ public class RoleTests
             Assert.DoesNotContain("click UI_BuyBtn", screen);
             Assert.DoesNotContain("click UI_UseBtn", screen);
 
+            // The menu's preview and the next run wear it.
             game.Do("click ReturnButton", "wait 2", "click ReturnButton", "wait 2");
             Assert.Contains("click UI_Menu_SelRole", game.Screen());
-            Assert.Equal("5", game.Pref("Key_CurUseClothers"));
+            object preShow = game.Type("UI_Menu_PreShow").GetField("Instance").GetValue(null);
+            Assert.StartsWith("grace_huanzhuang", Name(preShow.GetType().GetField("Role").GetValue(preShow)));
+
+            game.Do("click UI_Menu_StartButton", "wait 1", "click LevelMode", "wait 3", "click Go", "wait 4");
+            object flow = game.Type("GameFlow").GetField("Instance").GetValue(null);
+            Assert.StartsWith("grace_huanzhuang", Name(flow.GetType().GetProperty("LocalPlayerObj").GetValue(flow)));
         }
+    }
+
+    static string Name(object unityObject)
+    {
+        return (string)unityObject.GetType().GetProperty("name").GetValue(unityObject);
     }
 }

@@ -19,7 +19,7 @@ public class TaskAchieveTests
 
     static void ToMenu(GameSession game)
     {
-        for (int i = 0; i < 20 && !game.Screen().Contains("UI_Menu(Clone)"); i++) game.Do("wait 1");
+        for (int i = 0; i < 20 && !game.Screen().Contains("click UI_Menu_StartButton"); i++) game.Do("wait 1");
     }
 
     [Fact]

@@ -1,0 +1,124 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Xunit;
+
+/// <summary>
+/// The settings bar on the menu (quality, the test page) and quitting with the back key.
+/// </summary>
+public class SettingsTests
+{
+    const string AtMenu = "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_CoinCount\":5000,"
+        + "\"Key_Lasttime\":\"an earlier time\"}";
+
+    static void WaitForMenu(GameSession game)
+    {
+        for (int i = 0; i < 500 && !game.Screen().Contains("UI_Set(Clone)"); i++) game.Do("wait 0.02");
+        Assert.Contains("UI_Set(Clone)", game.Screen());
+    }
+
+    static bool HasQuit(GameSession game)
+    {
+        return (bool)game.Type("UnityEngine.Host").GetProperty("HasQuit").GetValue(null);
+    }
+
+    static GameObjectView Find(GameSession game, string name)
+    {
+        return new GameObjectView(game.Type("UnityEngine.GameObject").GetMethod("Find", new[] { typeof(string) }).Invoke(null, new object[] { name }));
+    }
+
+    /// <summary> A menu object held in a field of a shown screen. </summary>
+    static GameObjectView ScreenObject(GameSession game, string screen, string field)
+    {
+        object uiManager = game.Type("UIManager").GetProperty("Instance").GetValue(null);
+        object ui = uiManager.GetType().GetMethod("GetUI", new[] { typeof(string) }).Invoke(uiManager, new object[] { screen });
+        object value = ui.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui);
+        if (value is Array) value = ((Array)value).GetValue(0);
+        if (value.GetType().Name != "GameObject") value = value.GetType().GetProperty("gameObject").GetValue(value);
+        return new GameObjectView(value);
+    }
+
+    sealed class GameObjectView
+    {
+        readonly object go;
+        public GameObjectView(object go) { this.go = go; }
+        public bool Exists { get { return go != null; } }
+        public bool Active { get { return (bool)go.GetType().GetProperty("activeSelf").GetValue(go); } }
+    }
+
+    [Fact]
+    public void BackKeyAsksToQuit_NoKeepsPlaying_YesSavesLasttime()
+    {
+        using (var game = new GameSession(AtMenu))
+        {
+            WaitForMenu(game);
+
+            game.Do("key Escape");
+            Assert.Contains("label Content: 是否退出游戏?", game.Screen());
+            game.Do("click UI_TipFrame_BtnNo", "wait 1");
+            Assert.DoesNotContain("是否退出游戏?", game.Screen());
+            Assert.False(HasQuit(game));
+            Assert.Equal("an earlier time", game.Pref("Key_Lasttime"));
+
+            // The exit dialog of the Android side answers yes: the game quits and saves the time.
+            game.Do("key Escape", "click UI_TipFrame_BtnYes");
+            Assert.True(HasQuit(game));
+            string saved = game.Pref("Key_Lasttime");
+            Assert.NotEqual("an earlier time", saved);
+            Assert.Contains(saved, File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json")));
+        }
+    }
+
+    [Fact]
+    public void ChoosingLowQualityHidesTheMenuEffects()
+    {
+        using (var game = new GameSession(AtMenu))
+        {
+            WaitForMenu(game);
+            Assert.True(ScreenObject(game, "UI_Menu", "XunbaoLG").Active);
+            Assert.True(ScreenObject(game, "UI_Coin", "Effectmanager").Active);
+            game.Do("tap");
+            Assert.True(Find(game, "pingmu_dianji(Clone)").Exists);
+
+            game.Do("wait 1", "click UI_Menu_Set", "click UI_Quality_Low", "click ReturnButton");
+            Assert.DoesNotContain("UI_Quality(Clone)", game.Screen());
+            Assert.False(ScreenObject(game, "UI_Menu", "XunbaoLG").Active);
+            Assert.False(ScreenObject(game, "UI_Coin", "Effectmanager").Active);
+            Assert.False(ScreenObject(game, "UI_Blood", "Effect").Active);
+            object light = game.Type("RuntimeGlobalValue").GetField("GlbDirLit").GetValue(null);
+            object lightComp = light.GetType().GetMethod("GetComponent", new[] { typeof(string) }).Invoke(light, new object[] { "Light" });
+            Assert.False((bool)lightComp.GetType().GetProperty("enabled").GetValue(lightComp));
+            Assert.Contains("\"qualityLevel\":1", File.ReadAllText(Path.Combine(game.DataDir, "GameSetting.txt")));
+
+            // Low quality makes no tap effect either.
+            game.Do("tap");
+            Assert.False(Find(game, "pingmu_dianji(Clone)").Exists);
+        }
+    }
+
+    [Fact]
+    public void TestPageStartsThePickedLevel()
+    {
+        using (var game = new GameSession(AtMenu))
+        {
+            WaitForMenu(game);
+            game.Do("click UI_Menu_LiBao1");
+            string screen = game.Screen();
+            Assert.Contains("label LevelId: 1", screen);
+            Assert.Contains("label LevelId: 10", screen);
+
+            // The last of the level buttons (level 10), then the run's preparation screen.
+            game.Do("click LevelItem");
+            Assert.Contains("UI_Ready(Clone)", game.Screen());
+            Assert.DoesNotContain("UI_TestPage(Clone)", game.Screen());
+            game.Do("click UI_Ready_Go", "wait 3");
+
+            object flow = game.Type("GameFlow").GetField("Instance").GetValue(null);
+            Assert.Equal("Level", flow.GetType().GetField("mode").GetValue(flow).ToString());
+            Assert.Equal(3L, Convert.ToInt64(flow.GetType().GetProperty("CurrentState").GetValue(flow)));
+            object levelMode = flow.GetType().GetProperty("CurrentMode").GetValue(flow);
+            Assert.Equal(10, levelMode.GetType().GetProperty("NowLevelId").GetValue(levelMode));
+            Assert.Contains("UI_Main(Clone)", game.Screen());
+        }
+    }
+}
