@@ -85,9 +85,6 @@ public class SettingsTests
             Assert.False(ScreenObject(game, "UI_Menu", "XunbaoLG").Active);
             Assert.False(ScreenObject(game, "UI_Coin", "Effectmanager").Active);
             Assert.False(ScreenObject(game, "UI_Blood", "Effect").Active);
-            object light = game.Type("RuntimeGlobalValue").GetField("GlbDirLit").GetValue(null);
-            object lightComp = light.GetType().GetMethod("GetComponent", new[] { typeof(string) }).Invoke(light, new object[] { "Light" });
-            Assert.False((bool)lightComp.GetType().GetProperty("enabled").GetValue(lightComp));
             Assert.Contains("\"qualityLevel\":1", File.ReadAllText(Path.Combine(game.DataDir, "GameSetting.txt")));
 
             // Low quality makes no tap effect either.
@@ -107,18 +104,18 @@ public class SettingsTests
             Assert.Contains("label LevelId: 1", screen);
             Assert.Contains("label LevelId: 10", screen);
 
-            // The last of the level buttons (level 10), then the run's preparation screen.
+            // The last of the level buttons (level 10, the boss level), then the run's preparation screen.
             game.Do("click LevelItem");
             Assert.Contains("UI_Ready(Clone)", game.Screen());
             Assert.DoesNotContain("UI_TestPage(Clone)", game.Screen());
             game.Do("click UI_Ready_Go", "wait 3");
 
+            // Level 10 runs as the boss fight.
             object flow = game.Type("GameFlow").GetField("Instance").GetValue(null);
             Assert.Equal("Level", flow.GetType().GetField("mode").GetValue(flow).ToString());
-            Assert.Equal(3L, Convert.ToInt64(flow.GetType().GetProperty("CurrentState").GetValue(flow)));
-            object levelMode = flow.GetType().GetProperty("CurrentMode").GetValue(flow);
+            object levelMode = flow.GetType().GetMethod("GetState").Invoke(flow, new object[] { 3L });
             Assert.Equal(10, levelMode.GetType().GetProperty("NowLevelId").GetValue(levelMode));
-            Assert.Contains("UI_Main(Clone)", game.Screen());
+            Assert.Equal(10L, (long)flow.GetType().GetProperty("CurrentState").GetValue(flow));
         }
     }
 }

@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Xunit;
+
+/// <summary>
+/// The resource upgrade at start-up, against an update server that the test runs itself on
+/// loopback (GAME_SERVER points the game's fixed server address at it).
+/// </summary>
+public class UpgradeTests
+{
+    const string AtMenu = "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99}";
+
+    static readonly Dictionary<string, string> Version2 = new Dictionary<string, string>
+    {
+        { "/Assetbundles/ServerSetting.txt", "{\"resVersion\":2}" },
+        { "/Assetbundles/2/ReleaseList.txt", "[\"/Scene/haibian_5\"]" },
+        { "/Assetbundles/2/Scene/haibian_5.assetbundle", "{\"scene\":{\"name\":\"haibian_5\",\"children\":[]}}" },
+    };
+
+    /// <summary> Runs a frame at a time until the screen dump holds the text (at most the seconds given); returns every dump seen. </summary>
+    static string WaitForScreen(GameSession game, string text, float seconds = 15)
+    {
+        string seen = "";
+        for (int i = 0; i < seconds * 50; i++)
+        {
+            game.Do("wait 0.02");
+            string screen = game.Screen();
+            seen += screen;
+            if (screen.Contains(text)) break;
+        }
+        return seen;
+    }
+
+    static string Setting(GameSession game)
+    {
+        return File.ReadAllText(Path.Combine(game.DataDir, "GameSetting.txt"));
+    }
+
+    [Fact]
+    public void UpgradeFromTheServerSavesTheNewVersionAndItsBundle()
+    {
+        using (var server = new UpdateServer(Version2))
+        using (var game = new GameSession(AtMenu))
+        {
+            string seen = WaitForScreen(game, "发现新版本是否更新?");
+            Assert.Contains("检查更新..", seen);
+            Assert.Contains("label Content: 发现新版本是否更新?", seen);
+            game.Do("click UI_TipFrame_BtnYes");
+            Assert.Contains("UI_Menu(Clone)", WaitForScreen(game, "UI_Menu(Clone)"));
+
+            Assert.Contains("\"resVersion\":2", Setting(game));
+            string bundle = Path.Combine(game.DataDir, "AssetBundles", "Scene", "haibian_5.assetbundle");
+            Assert.Equal(Version2["/Assetbundles/2/Scene/haibian_5.assetbundle"], File.ReadAllText(bundle));
+            Assert.Contains("/Assetbundles/2/Scene/haibian_5.assetbundle", server.Requests);
+
+            // The push and crash services were started with the scene.
+            Assert.Contains("initJPush(EvleLiaJPushProxy,)", (List<string>)game.Type("JPushBinding").GetField("Calls").GetValue(null));
+            Assert.Contains("Init(YOUR_TESTIN_APP_KEY,Test)", (List<string>)game.Type("TestinCrashHelper").GetField("Calls").GetValue(null));
+        }
+    }
+
+    [Fact]
+    public void AServerThatDoesNotAnswerFailsTheCheckAndTheGameGoesOn()
+    {
+        using (var server = new UpdateServer(Version2, answer: false))
+        using (var game = new GameSession(AtMenu))
+        {
+            string seen = WaitForScreen(game, "UI_Menu(Clone)", 20);
+            Assert.Contains("检查失败..", seen);
+            Assert.DoesNotContain("发现新版本是否更新?", seen);
+            Assert.Contains("UI_Menu(Clone)", game.Screen());
+            Assert.Contains("/Assetbundles/ServerSetting.txt", server.Requests);
+            Assert.Contains("\"resVersion\":1", Setting(game));
+        }
+    }
+
+    [Fact]
+    public void AFailedDownloadStopsTheUpgradeWithoutSavingTheVersion()
+    {
+        var files = new Dictionary<string, string>(Version2);
+        files.Remove("/Assetbundles/2/Scene/haibian_5.assetbundle");
+        using (var server = new UpdateServer(files))
+        using (var game = new GameSession(AtMenu))
+        {
+            WaitForScreen(game, "发现新版本是否更新?");
+            game.Do("click UI_TipFrame_BtnYes");
+            string seen = WaitForScreen(game, "UI_Menu(Clone)");
+            Assert.Contains("更新失败(2_1),停止更新..", seen);
+            Assert.Contains("UI_Menu(Clone)", game.Screen());
+            Assert.Contains("\"resVersion\":1", Setting(game));
+            Assert.False(File.Exists(Path.Combine(game.DataDir, "AssetBundles", "Scene", "haibian_5.assetbundle")));
+        }
+    }
+
+    /// <summary>
+    /// A small update server on 127.0.0.1 (a free port) serving the given files, or holding every
+    /// request unanswered. It sets GAME_SERVER for the game started after it, and stops on Dispose
+    /// or after a minute at the latest.
+    /// </summary>
+    sealed class UpdateServer : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+        readonly Dictionary<string, string> files;
+        readonly bool answer;
+        readonly Timer limit;
+        public readonly ConcurrentQueue<string> Requests = new ConcurrentQueue<string>();
+
+        public UpdateServer(Dictionary<string, string> files, bool answer = true)
+        {
+            this.files = files;
+            this.answer = answer;
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string address = "http://127.0.0.1:" + port;
+            listener.Prefixes.Add(address + "/");
+            listener.Start();
+            Task.Run(Serve);
+            limit = new Timer(delegate { Stop(); }, null, 60000, Timeout.Infinite);
+            Environment.SetEnvironmentVariable("GAME_SERVER", address);
+        }
+
+        async Task Serve()
+        {
+            while (true)
+            {
+                HttpListenerContext context;
+                try { context = await listener.GetContextAsync(); }
+                catch (Exception) { return; }
+                Requests.Enqueue(context.Request.Url.AbsolutePath);
+                if (!answer) continue;
+                string body;
+                if (files.TryGetValue(context.Request.Url.AbsolutePath, out body))
+                {
+                    byte[] bytes = Encoding.UTF8.GetBytes(body);
+                    context.Response.ContentLength64 = bytes.Length;
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                }
+                else
+                {
+                    context.Response.StatusCode = 404;
+                }
+                context.Response.Close();
+            }
+        }
+
+        void Stop()
+        {
+            try { listener.Close(); } catch (ObjectDisposedException) { }
+        }
+
+        public void Dispose()
+        {
+            limit.Dispose();
+            Stop();
+            Environment.SetEnvironmentVariable("GAME_SERVER", null);
+        }
+    }
+}
