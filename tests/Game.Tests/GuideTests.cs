@@ -39,13 +39,6 @@ public class GuideTests
         object tr = player.GetType().GetProperty("transform").GetValue(player);
         object pos = tr.GetType().GetProperty("position").GetValue(tr);
         string roots = "";
-        Type obj = game.Type("UnityEngine.Object");
-        foreach (object r in (Array)obj.GetMethod("FindObjectsOfType", new[] { typeof(Type) }).Invoke(null, new object[] { game.Type("UnityEngine.BoxCollider") }))
-        {
-            object rt = r.GetType().GetProperty("transform").GetValue(r);
-            roots += " " + r.GetType().GetProperty("name").GetValue(r) + "@" + rt.GetType().GetProperty("position").GetValue(rt);
-        }
-        string roots = "";
         foreach (object r in (Array)game.Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new[] { typeof(Type) }).Invoke(null, new object[] { game.Type("SceneRoot") }))
         {
             object rt = r.GetType().GetProperty("transform").GetValue(r);

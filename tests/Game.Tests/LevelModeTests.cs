@@ -52,14 +52,14 @@ public class LevelModeTests
         return (long)flow.GetType().GetProperty("CurrentState").GetValue(flow);
     }
 
-    /// <summary> Level 1 has one monster at 58 m and its end point at 76 m; a jump just before treads on the monster. </summary>
-    static void RunLevelOneToItsEnd(GameSession game)
+    /// <summary> Level 1 has one monster at 58 m and its end point at 76 m; a jump at 56 m treads on the monster. </summary>
+    static string RunLevelOneToItsEnd(GameSession game, string results)
     {
         game.Do("click Go");
         WaitFor(game, "UI_Main(Clone)");
-        RunTo(game, 55);
+        RunTo(game, 56);
         game.Do("swipe up");
-        WaitFor(game, "UI_LevelBalance(Clone)", 30f);
+        return WaitFor(game, results, 30f);
     }
 
     [Fact]
@@ -69,10 +69,10 @@ public class LevelModeTests
         {
             OpenMap(game);
             Assert.Contains("label TaskTitle: 第1关", game.Screen());
-            RunLevelOneToItsEnd(game);
+            RunLevelOneToItsEnd(game, "UI_LevelBalance(Clone)");
             Assert.Equal("4", game.Pref("Key_BloodCount"));
 
-            string balance = game.Screen();
+            string balance = WaitFor(game, "label Score: ");
             int coins = int.Parse(Regex.Match(balance, "label Coin: (\\d+)").Groups[1].Value);
             Assert.True(coins > 0);
             Assert.Equal((5000 + coins).ToString(), game.Pref("Key_CoinCount"));
@@ -147,11 +147,11 @@ public class LevelModeTests
             // A tap on level 1 of the map opens its start panel again.
             game.Do("click LevelPoint1");
             Assert.Contains("label TaskTitle: 第1关(已完成)", WaitFor(game, "click Go"));
-            RunLevelOneToItsEnd(game);
+            RunLevelOneToItsEnd(game, "UI_LevelReward(Clone)");
 
-            string reward = WaitFor(game, "click Continue", 10f);
+            // The chest opens for about three seconds before its reward shows.
             game.Do("wait 4");
-            reward = game.Screen();
+            string reward = game.Screen();
             bool diamonds = reward.Contains("sprite Icon: Diamond") && game.Pref("Key_DiamondCount") == "5";
             bool magnet = reward.Contains("sprite Icon: Magnet_Global") && game.Pref("Key_MagentProoCount") == "1";
             bool coins = reward.Contains("sprite Icon: Coin") && game.Pref("Key_CoinCount") == "5300";
