@@ -1,65 +1,90 @@
 using System;
-using System.Reflection;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>
+/// Endless mode (JOBS.md J7, J9, J11d): the mode is picked in UI_SelectMode, the player names
+/// himself, UI_Ready starts the run; with no swipe the runner meets the first road's monster about
+/// 26 m in and dies, and the revive offers follow: the ghost potion and the relay (UI_ActionPro,
+/// refused by letting its time run out), then UI_Revive for 5 diamonds; refused, the run ends in
+/// UI_Balance.
+/// </summary>
 public class EndlessTests
 {
-    readonly ITestOutputHelper output;
-    public EndlessTests(ITestOutputHelper output) { this.output = output; }
-
     static string Prefs(string extra)
     {
+        // Past the tutorial, endless unlocked, today's login reward taken: the menu comes up with no popup.
         return "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_UnlockSelmode\":2,\"Key_IsRecReward\":1,"
             + "\"Key_LastLoginDate\":\"" + DateTime.Now.Date.ToString() + "\"," + extra + "}";
     }
 
-    static object Get(object o, string name)
+    /// <summary>Waits up to the given game seconds for a text on the screen; returns the screen.</summary>
+    static string WaitFor(GameSession game, string text, int seconds)
     {
-        Type t = o as Type ?? o.GetType();
-        object target = o is Type ? null : o;
-        const BindingFlags F = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
-        for (Type x = t; x != null; x = x.BaseType)
+        string screen = game.Screen();
+        for (int i = 0; i < seconds * 4 && !screen.Contains(text); i++)
         {
-            var p = x.GetProperty(name, F); if (p != null) return p.GetValue(target);
-            var f = x.GetField(name, F); if (f != null) return f.GetValue(target);
+            game.Do("wait 0.25");
+            screen = game.Screen();
         }
-        throw new ArgumentException(name);
+        Assert.Contains(text, screen);
+        return screen;
     }
 
     [Fact]
-    public void Probe()
+    public void RunToDeathWithEveryOfferRefusedEndsInTheBalanceAndSavesTheHighScore()
     {
-        string probe = Environment.GetEnvironmentVariable("PROBE") ?? "";
-        using (var game = new GameSession(Prefs(Environment.GetEnvironmentVariable("PROBE_PREFS") ?? "\"Key_CoinCount\":5000")))
+        using (var game = new GameSession(Prefs("\"Key_GhostDrugProCount\":1,\"Key_RolerelayProCount\":1")))
         {
-            game.Do("wait 7", "click UI_Menu_StartButton", "wait 1", "click EndlessMode", "wait 1", "click ButtonOk", "wait 1");
-            foreach (string c in (Environment.GetEnvironmentVariable("PROBE_PRE") ?? "").Split(';')) if (c.Length > 0) game.Do(c);
+            WaitFor(game, "UI_Menu(Clone)", 20);
+            game.Do("click UI_Menu_StartButton", "wait 1", "click EndlessMode", "wait 1");
+            WaitFor(game, "label Title: 你的名字", 1);
+
+            game.Do("type 傻瓜", "click ButtonOk", "wait 0.5");
+            Assert.Contains("label Content: 不能包含敏感词汇", game.Screen());
+            Assert.Null(game.Pref("Key_EndlessMode_PlayerName"));
+
+            game.Do("click UI_TipFrame_BtnKnow", "type Neo", "click ButtonOk", "wait 1");
+            Assert.Equal("Neo", game.Pref("Key_EndlessMode_PlayerName"));
+            WaitFor(game, "label PlayerName: Neo", 1);
+
             game.Do("click UI_Ready_Go");
-            object flow = Get(game.Type("GameFlow"), "Instance");
-            var done = new System.Collections.Generic.List<string>();
-            for (int i = 0; i < 600; i++)
-            {
-                object data = Get(flow, "OneTurnData");
-                object player = Get(flow, "LocalPlayerObj");
-                string ps = "";
-                if (player != null)
-                {
-                    object pb = player.GetType().GetMethod("GetComponent", new Type[] { typeof(Type) }).Invoke(player, new object[] { game.Type("PlayerBehaviour") });
-                    object pos = Get(Get(player, "transform"), "position");
-                    ps = pb == null ? "" : (" pstate " + Get(pb, "CurrentState") + " pos " + pos);
-                }
-                string scr = game.Screen();
-                string shows = "";
-                foreach (string l in scr.Split('\n')) if (l.Contains("(Clone)")) shows += l.Trim() + " ";
-                output.WriteLine(i * 0.25 + "s flow " + Get(flow, "CurrentState") + " m " + Get(data, "meters") + " coins " + Get(data, "coins") + ps + " | " + shows);
-                if (probe.Contains("reward") && i == 40) data.GetType().GetProperty("isRewardTime").SetValue(data, true);
-                int m = (int)Get(data, "meters");
-                foreach (string a in (Environment.GetEnvironmentVariable("PROBE_AT") ?? "").Split(',')) if (a.Length > 0 && m >= int.Parse(a) && !done.Contains(a)) { done.Add(a); game.Do("swipe up"); }
-                if (scr.Contains("UI_Balance(Clone)")) { output.WriteLine(scr); break; }
-                foreach (string c in (Environment.GetEnvironmentVariable("PROBE_CLICK") ?? "").Split(';')) if (c.Length > 0 && scr.Contains("click " + c)) game.Do("click " + c);
-                game.Do("wait 0.25");
-            }
+            WaitFor(game, "click GhostDrug", 30);
+            Assert.Contains("click ActionRelay", game.Screen());
+            WaitFor(game, "UI_Revive(Clone)", 10);
+            game.Do("click UI_Revive_No");
+            string screen = WaitFor(game, "UI_Balance(Clone)", 10);
+
+            string best = game.Pref("Key_HighScoreInEndless");
+            Assert.True(int.Parse(best) > 0);
+            Assert.Contains("label HighScore: " + best, screen);
+            Assert.Contains("label Meter: 26", screen);
+            Assert.Contains("click AgainButton", screen);
+            // Refused offers leave the items unspent.
+            Assert.Equal("1", game.Pref("Key_GhostDrugProCount"));
+            Assert.Equal("1", game.Pref("Key_RolerelayProCount"));
+
+            game.Do("click MenuButton", "wait 1");
+            Assert.Contains("click UI_Menu_Rank", WaitFor(game, "UI_Menu(Clone)", 2));
+        }
+    }
+
+    [Fact]
+    public void DiamondReviveWithTooFewDiamondsIsRefusedAndTheRunEnds()
+    {
+        using (var game = new GameSession(Prefs("\"Key_EndlessMode_PlayerName\":\"Neo\",\"Key_DiamondCount\":4")))
+        {
+            WaitFor(game, "UI_Menu(Clone)", 20);
+            game.Do("click UI_Menu_StartButton", "wait 1", "click EndlessMode", "wait 1", "click UI_Ready_Go");
+            WaitFor(game, "label Price: 5", 30);
+
+            game.Do("click UI_Revive_Yes", "wait 0.2");
+            Assert.Contains("label Content: 您的钻石数量不足，请去商店购买哦！", game.Screen());
+            Assert.Equal("4", game.Pref("Key_DiamondCount"));
+
+            game.Do("click UI_TipFrame_BtnKnow");
+            string screen = WaitFor(game, "UI_Balance(Clone)", 10);
+            Assert.Contains("label Meter: 26", screen);
+            Assert.Equal("4", game.Pref("Key_DiamondCount"));
         }
     }
 }

@@ -72,7 +72,9 @@ public class LevelModeTests
             RunLevelOneToItsEnd(game, "UI_LevelBalance(Clone)");
             Assert.Equal("4", game.Pref("Key_BloodCount"));
 
-            string balance = WaitFor(game, "label Score: ");
+            // The score and the coins show once the finish clip (0.9 s) has played.
+            game.Do("wait 1");
+            string balance = game.Screen();
             int coins = int.Parse(Regex.Match(balance, "label Coin: (\\d+)").Groups[1].Value);
             Assert.True(coins > 0);
             Assert.Equal((5000 + coins).ToString(), game.Pref("Key_CoinCount"));
