@@ -1256,7 +1256,7 @@ public class G_GuideMode : G_BaseMode
 		// Guide 11 is set before entering level 9, so the glide lesson runs after that level's
 		// cutscene.
 		SaveDataManager.GuideProgress = 11;
-		SetParam(EnterMode.None);
+		SetParam(EnterMode.BeforeLevel);
 		(GameFlow.Instance.GetState(3L) as G_LevelMode).SetLevelId(9);
 		UIManager.Instance.CloseAllUI();
 		GameFlow.Instance.mode = GameFlow.GameMode.Level;

@@ -75,6 +75,8 @@ public class UIManager : MonoBehaviour
             _uiDict[name] = ui;
         }
         ui.Show(param);
+        // The guide waits on this to learn which screen the player opened.
+        UIEventNotify(UIEventType.OnShowUI, ui.transform);
     }
 
     /// <summary> Hides the screen; with isDestroy it is destroyed and made anew on its next show. </summary>

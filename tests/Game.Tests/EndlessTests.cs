@@ -30,13 +30,20 @@ public class EndlessTests
         return screen;
     }
 
+    /// <summary>From the start to the endless mode's first screen: the menu, UI_SelectMode, "EndlessMode".</summary>
+    static void ToEndless(GameSession game)
+    {
+        WaitFor(game, "click UI_Menu_StartButton", 20);
+        Assert.Equal("", game.Do("click UI_Menu_StartButton", "wait 1"));
+        Assert.Equal("", game.Do("click EndlessMode", "wait 1"));
+    }
+
     [Fact]
     public void RunToDeathWithEveryOfferRefusedEndsInTheBalanceAndSavesTheHighScore()
     {
         using (var game = new GameSession(Prefs("\"Key_GhostDrugProCount\":1,\"Key_RolerelayProCount\":1")))
         {
-            WaitFor(game, "UI_Menu(Clone)", 20);
-            game.Do("click UI_Menu_StartButton", "wait 1", "click EndlessMode", "wait 1");
+            ToEndless(game);
             WaitFor(game, "label Title: 你的名字", 1);
 
             game.Do("type 傻瓜", "click ButtonOk", "wait 0.5");
@@ -52,10 +59,14 @@ public class EndlessTests
             Assert.Contains("click ActionRelay", game.Screen());
             WaitFor(game, "UI_Revive(Clone)", 10);
             game.Do("click UI_Revive_No");
-            string screen = WaitFor(game, "UI_Balance(Clone)", 10);
+            WaitFor(game, "UI_Balance(Clone)", 10);
+            // A tap skips the score's count-up.
+            game.Do("key Mouse0");
+            string screen = game.Screen();
 
             string best = game.Pref("Key_HighScoreInEndless");
             Assert.True(int.Parse(best) > 0);
+            Assert.Contains("label Score: " + best, screen);
             Assert.Contains("label HighScore: " + best, screen);
             Assert.Contains("label Meter: 26", screen);
             Assert.Contains("click AgainButton", screen);
@@ -73,9 +84,10 @@ public class EndlessTests
     {
         using (var game = new GameSession(Prefs("\"Key_EndlessMode_PlayerName\":\"Neo\",\"Key_DiamondCount\":4")))
         {
-            WaitFor(game, "UI_Menu(Clone)", 20);
-            game.Do("click UI_Menu_StartButton", "wait 1", "click EndlessMode", "wait 1", "click UI_Ready_Go");
-            WaitFor(game, "label Price: 5", 30);
+            ToEndless(game);
+            WaitFor(game, "click UI_Ready_Go", 1);
+            game.Do("click UI_Ready_Go");
+            WaitFor(game, "click UI_Revive_Yes", 30);
 
             game.Do("click UI_Revive_Yes", "wait 0.2");
             Assert.Contains("label Content: 您的钻石数量不足，请去商店购买哦！", game.Screen());
