@@ -20,7 +20,7 @@ public class RollControl : MonoBehaviour
 		pb.SetState((int)PlayerState.eWait);
 		pb.PawnContorl.enablePawnMove = false;
 
-		// The intro counts as a fresh start only when the previous state was Idle or VICTORY. Taps
+		// The intro counts as a fresh start only when the previous state was RunReady or GuideMode. Taps
 		// are ignored then, and the start-of-level items are handed out on exit.
 		showStart = GameFlow.Instance.GetLastState() == StateType.RunReady || GameFlow.Instance.GetLastState() == StateType.GuideMode;
 

@@ -159,7 +159,7 @@ public class ScenceInteractItem : MonoBehaviour
 
 		// 生成碰撞体
 		Bounds groundBounds = go ? Helper.GetBounds(go) : new Bounds();
-		// A collider type of None is treated as Box.
+		// A collider type of Default is treated as Box.
 		IIParam_Collider.ColliderType colliderType = _colliderData.colliderType == IIParam_Collider.ColliderType.Default ? IIParam_Collider.ColliderType.Box : _colliderData.colliderType;
 		if (colliderType == IIParam_Collider.ColliderType.Mesh)
 		{
