@@ -21,11 +21,32 @@ public class PlayerAssetManager
     }
 
     //加载生成玩家
+    /// <summary>
+    /// The runner: an object of that name holding the model as a child, so ChangePlayerModel can
+    /// swap the model. A missing model leaves the runner empty.
+    /// </summary>
     public static GameObject CreatePlayer(string name, int layer)
     {
-        UnityEngine.Object temp = AssetLoader.Instance.LoadAsset(name, AssetLoader.PlayerPath);
+        GameObject runner = new GameObject(name);
+        runner.layer = layer;
+        GameObject model = AssetLoader.Instance.LoadAsset(name, AssetLoader.PlayerPath) as GameObject;
+        if (model == null)
+        {
+            Debuger.Log("Not Find Player Model=" + name);
+            return runner;
+        }
+        AssetLoader.AttachObject(model, runner, true);
+        return runner;
+    }
 
-        // A missing model gives an empty object of that name rather than null.
+    //生成展示用角色
+    /// <summary>
+    /// The model itself (its root holds the Animation and is tagged Player). A missing model gives
+    /// an empty object of that name rather than null.
+    /// </summary>
+    public static GameObject CreatRole(string name, int layer)
+    {
+        UnityEngine.Object temp = AssetLoader.Instance.LoadAsset(name, AssetLoader.PlayerPath);
         if (temp == null)
         {
             Debuger.Log("Not Find Player Model=" + name);
@@ -38,12 +59,6 @@ public class PlayerAssetManager
         tempO.transform.localPosition = Vector3.zero;
         UIManager.SetLayerRecursively(tempO, layer);
         return tempO;
-    }
-
-    //生成展示用角色
-    public static GameObject CreatRole(string name, int layer)
-    {
-        return CreatePlayer(name, layer);
     }
 
     /// <summary>

@@ -83,6 +83,7 @@ public class RoleTests
             Assert.StartsWith("5,1;", game.Pref("Key_IshasClothers"));
             // Bought and worn: no buy or wear button is left for it.
             string screen = game.Screen();
+            Assert.Contains("时装购买成功,已使用！", screen);
             Assert.DoesNotContain("click UI_BuyBtn", screen);
             Assert.DoesNotContain("click UI_UseBtn", screen);
 
