@@ -1,25 +1,18 @@
-using System;
 using UnityEngine;
 
 /// <summary>
 /// Half of the brightness curve for UnlitTextureColor: Begin runs the value from normal (0.5) to
 /// white (1), Back runs it from where it is to normal, BackFromWhite from white to normal.
 /// </summary>
-public class CurveChangeHalf : MonoBehaviour
+public class CurveChangeHalf : CurveChange
 {
-    public event Action<float> mEventStart;
-    public event Action<float> mEventUpdate;
-    public event Action<float> mEventFinish;
-
     public float duration = 0.5f;
-    public float normalValue = 0.5f;
-    public float whiteValue = 1f;
 
     float value = 0.5f;
     float from;
     float to;
-    float time;
-    bool running = false;
+
+    protected override float Duration { get { return duration; } }
 
     public void Begin()
     {
@@ -41,36 +34,12 @@ public class CurveChangeHalf : MonoBehaviour
         this.from = from;
         this.to = to;
         value = from;
-        time = 0f;
-        running = true;
-        if (mEventStart != null)
-        {
-            mEventStart(value);
-        }
+        Run(value);
     }
 
-    void Update()
+    protected override float ValueAt(float k)
     {
-        if (!running)
-        {
-            return;
-        }
-
-        time += Time.deltaTime;
-        float k = Mathf.Clamp01(time / duration);
         value = Mathf.Lerp(from, to, k);
-        if (mEventUpdate != null)
-        {
-            mEventUpdate(value);
-        }
-
-        if (k >= 1f)
-        {
-            running = false;
-            if (mEventFinish != null)
-            {
-                mEventFinish(value);
-            }
-        }
+        return value;
     }
 }

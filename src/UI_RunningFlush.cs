@@ -6,7 +6,7 @@ using GameCommon;
 /// skill (PetType.Skill) or the mount ride (PetType.Mount), with that pet's skill name. It hides itself
 /// after showTime seconds.
 /// </summary>
-public class UI_RunningFlush : UIBase
+public class UI_RunningFlush : UI_RunningTip
 {
 	public GameObject skillFlush;	//技能宠物闪屏
 	public GameObject mountFlush;	//坐骑宠物闪屏
@@ -32,18 +32,6 @@ public class UI_RunningFlush : UIBase
 			}
 		}
 
-		CancelInvoke("AutoHide");
-		Invoke("AutoHide", showTime);
-	}
-
-	void AutoHide()
-	{
-		Hide();
-	}
-
-	protected override void OnHide()
-	{
-		base.OnHide();
-		CancelInvoke("AutoHide");
+		HideAfter(showTime);
 	}
 }

@@ -6,7 +6,7 @@ using GameCommon;
 /// In-run task tip: TaskAssetManager shows a task's progress ("跑步 200/800") when it passes 25%,
 /// 50% and 100%. The tip hides itself after showTime seconds; a new tip replaces the one shown.
 /// </summary>
-public class UI_RunningTask : UIBase
+public class UI_RunningTask : UI_RunningTip
 {
 	public UILabel taskText;		//任务描述
 	public UILabel taskProgress;	//任务进度 "当前/目标"
@@ -34,8 +34,20 @@ public class UI_RunningTask : UIBase
 		taskProgress.text = string.Format("{0}/{1}", Mathf.Min(current, max), max);
 		taskType.spriteName = parmeterDic["type"].ToString();
 		// Each new tip starts its own display time.
+		HideAfter(showTime);
+	}
+}
+
+/// <summary>
+/// A tip shown in a run that hides itself some seconds after each show; showing it again starts the
+/// time anew, and closing it early drops the pending hide.
+/// </summary>
+public abstract class UI_RunningTip : UIBase
+{
+	protected void HideAfter(float seconds)
+	{
 		CancelInvoke("AutoHide");
-		Invoke("AutoHide", showTime);
+		Invoke("AutoHide", seconds);
 	}
 
 	void AutoHide()

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Level run start tip: the level's main task name and goal (RollControl shows it when a level run
 /// begins). It hides itself after showTime seconds.
 /// </summary>
-public class UI_RunningTaskDesc : UIBase
+public class UI_RunningTaskDesc : UI_RunningTip
 {
 	public UILabel taskName;		//任务名称
 	public UILabel taskDetails;		//任务目标
@@ -21,18 +21,6 @@ public class UI_RunningTaskDesc : UIBase
 		string[] parameter = (string[])_parameterExtend;
 		taskName.text = parameter[0];
 		taskDetails.text = parameter[1];
-		CancelInvoke("AutoHide");
-		Invoke("AutoHide", showTime);
-	}
-
-	void AutoHide()
-	{
-		Hide();
-	}
-
-	protected override void OnHide()
-	{
-		base.OnHide();
-		CancelInvoke("AutoHide");
+		HideAfter(showTime);
 	}
 }

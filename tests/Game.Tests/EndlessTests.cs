@@ -1,4 +1,3 @@
-using System;
 using Xunit;
 
 /// <summary>
@@ -13,19 +12,13 @@ public class EndlessTests
     static string Prefs(string extra)
     {
         // Past the tutorial, endless unlocked, today's login reward taken: the menu comes up with no popup.
-        return "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_UnlockSelmode\":2,\"Key_IsRecReward\":1,"
-            + "\"Key_LastLoginDate\":\"" + DateTime.Now.Date.ToString() + "\"," + extra + "}";
+        return GameSession.MenuPrefs("\"Key_UnlockSelmode\":2," + GameSession.LoginTakenToday + "," + extra);
     }
 
     /// <summary>Waits up to the given game seconds for a text on the screen; returns the screen.</summary>
     static string WaitFor(GameSession game, string text, int seconds)
     {
-        string screen = game.Screen();
-        for (int i = 0; i < seconds * 4 && !screen.Contains(text); i++)
-        {
-            game.Do("wait 0.25");
-            screen = game.Screen();
-        }
+        string screen = game.WaitFor(text, seconds, 0.25f);
         Assert.Contains(text, screen);
         return screen;
     }

@@ -54,6 +54,68 @@ public sealed class GameSession : IDisposable
 
     public string Screen() { return Do("screen"); }
 
+    /// <summary>
+    /// Waits `step` game seconds at a time until the screen dump holds the text, for at most the seconds
+    /// given; returns the last dump (the caller checks it if the text must have come).
+    /// </summary>
+    public string WaitFor(string text, float seconds, float step)
+    {
+        string wait = "wait " + step.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        int tries = (int)Math.Round(seconds / (double)step);
+        string screen = Screen();
+        for (int i = 0; i < tries && !screen.Contains(text); i++)
+        {
+            Do(wait);
+            screen = Screen();
+        }
+        return screen;
+    }
+
+    /// <summary> Runs a frame at a time until the screen dump holds the text (at most the seconds given); returns every dump seen. </summary>
+    public string ScreensUntil(string text, float seconds = 15)
+    {
+        string seen = "";
+        for (int i = 0; i < seconds * 50; i++)
+        {
+            Do("wait 0.02");
+            string screen = Screen();
+            seen += screen;
+            if (screen.Contains(text)) break;
+        }
+        return seen;
+    }
+
+    /// <summary> Saved progress past the tutorial, so that the start goes to the menu; `extra` adds "key":value pairs. </summary>
+    public static string MenuPrefs(string extra = "")
+    {
+        return "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99" + (extra == "" ? "" : "," + extra) + "}";
+    }
+
+    /// <summary> Saved values of today's login reward already taken: the menu comes up with no login popup. </summary>
+    public static string LoginTakenToday
+    {
+        get { return "\"Key_IsRecReward\":1,\"Key_LastLoginDate\":\"" + DateTime.Now.Date.ToString() + "\""; }
+    }
+
+    /// <summary> The value of a game class's static "Instance" field (GameFlow, UI_Menu_PreShow, ...). </summary>
+    public object Instance(string type)
+    {
+        return Type(type).GetField("Instance").GetValue(null);
+    }
+
+    /// <summary> GameFlow's current state, as its enum's number. </summary>
+    public long FlowState()
+    {
+        object flow = Instance("GameFlow");
+        return (long)flow.GetType().GetProperty("CurrentState").GetValue(flow);
+    }
+
+    /// <summary> The text of a file in the game's data folder. </summary>
+    public string DataText(string file)
+    {
+        return File.ReadAllText(Path.Combine(DataDir, file));
+    }
+
     public string Pref(string key)
     {
         return (string)Type("UnityEngine.PlayerPrefs").GetMethod("Raw").Invoke(null, new object[] { key });

@@ -7,32 +7,20 @@ using Xunit;
 /// </summary>
 public class GuideTests
 {
-    /// <summary> Runs a tenth of a second at a time until the screen dump holds the text (at most the seconds given). </summary>
-    static string WaitForScreen(GameSession game, string text, float seconds = 20)
-    {
-        string screen = game.Screen();
-        for (int i = 0; i < seconds * 10 && !screen.Contains(text); i++)
-        {
-            game.Do("wait 0.1");
-            screen = game.Screen();
-        }
-        return screen;
-    }
-
     [Fact]
     public void FirstStartPlaysTheStoryAndTheFingerTipsThenOpensTheMenu()
     {
         using (var game = new GameSession())
         {
-            WaitForScreen(game, "UI_ShowCG(Clone)");
+            game.WaitFor("UI_ShowCG(Clone)", 20, 0.1f);
             game.Do("click Background", "click Background", "click Background", "click Background");
 
             // The opening cutscene talks by itself, with only a skip button over it.
-            string screen = WaitForScreen(game, "这里就是书中的世界吗？", 40);
+            string screen = game.WaitFor("这里就是书中的世界吗？", 40, 0.1f);
             Assert.Contains("click UI_SkipButton", screen);
-            Assert.Contains("我们跑过去吧！", WaitForScreen(game, "我们跑过去吧！", 10));
+            Assert.Contains("我们跑过去吧！", game.WaitFor("我们跑过去吧！", 10, 0.1f));
 
-            Assert.Contains("新手教学", WaitForScreen(game, "新手教学"));
+            Assert.Contains("新手教学", game.WaitFor("新手教学", 20, 0.1f));
             game.Do("click UI_TipFrame_BtnYes");
 
             // Each tip stops the run until the player makes the move the finger asks for.
@@ -71,12 +59,12 @@ public class GuideTests
     {
         using (var game = new GameSession("{\"Key_IsFirstGame\":1}"))
         {
-            WaitForScreen(game, "click UI_SkipButton", 40);
+            game.WaitFor("click UI_SkipButton", 40, 0.1f);
             game.Do("click UI_SkipButton");
-            Assert.Contains("是否体验操作引导", WaitForScreen(game, "新手教学", 5));
+            Assert.Contains("是否体验操作引导", game.WaitFor("新手教学", 5, 0.1f));
             game.Do("click UI_TipFrame_BtnNo");
 
-            string screen = WaitForScreen(game, "UI_Menu(Clone)", 10);
+            string screen = game.WaitFor("UI_Menu(Clone)", 10, 0.1f);
             Assert.Contains("UI_Menu(Clone)", screen);
             Assert.DoesNotContain("label Tip: 跳起来躲过它！", screen);
             Assert.Equal("2", game.Pref("Key_GuideProgress"));
@@ -91,7 +79,7 @@ public class GuideTests
             + "\"Key_FingerGuid_Jump\":1,\"Key_FingerGuid_Slide\":1}";
         using (var game = new GameSession(prefs))
         {
-            Assert.Contains("click UI_SelBtn2", WaitForScreen(game, "UI_InsPetSel(Clone)", 30));
+            Assert.Contains("click UI_SelBtn2", game.WaitFor("UI_InsPetSel(Clone)", 30, 0.1f));
             game.Do("click UI_SelBtn2", "wait 0.5");
             Assert.Equal("1", game.Pref("Key_PetLevelID3"));
             Assert.Equal("3", game.Pref("Key_PetPosID3"));
@@ -105,7 +93,7 @@ public class GuideTests
             // Rubbing the egg (four times back and forth) hatches it; then the pet is named.
             Assert.Contains("sprite TouchFinger:", game.Screen());
             for (int i = 0; i < 4; i++) game.Do("swipe right", "swipe left");
-            Assert.Contains("你的名字", WaitForScreen(game, "UI_Name(Clone)", 10));
+            Assert.Contains("你的名字", game.WaitFor("UI_Name(Clone)", 10, 0.1f));
             game.Do("type 小白", "click ButtonOk", "wait 1");
 
             string screen = game.Screen();

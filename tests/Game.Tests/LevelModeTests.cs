@@ -9,18 +9,13 @@ using Xunit;
 /// </summary>
 public class LevelModeTests
 {
-    const string Saved = "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_CoinCount\":5000";
+    const string Coins = "\"Key_CoinCount\":5000";
 
     /// <summary> Waits a tenth of a second at a time until the screen dump holds the text; returns that dump. </summary>
     static string WaitFor(GameSession game, string text, float seconds = 15f)
     {
-        string screen = "";
-        for (float t = 0; t < seconds; t += 0.1f)
-        {
-            screen = game.Screen();
-            if (screen.Contains(text)) return screen;
-            game.Do("wait 0.1");
-        }
+        string screen = game.WaitFor(text, seconds, 0.1f);
+        if (screen.Contains(text)) return screen;
         throw new Exception("no \"" + text + "\" on the screen:\n" + screen);
     }
 
@@ -46,12 +41,6 @@ public class LevelModeTests
         WaitFor(game, "click Go");
     }
 
-    static long FlowState(GameSession game)
-    {
-        object flow = game.Type("GameFlow").GetField("Instance").GetValue(null);
-        return (long)flow.GetType().GetProperty("CurrentState").GetValue(flow);
-    }
-
     /// <summary> Level 1 has one monster at 58 m and its end point at 76 m; a jump at 56 m treads on the monster. </summary>
     static string RunLevelOneToItsEnd(GameSession game, string results)
     {
@@ -65,7 +54,7 @@ public class LevelModeTests
     [Fact]
     public void LevelOneRunToItsEndSavesTheProgressAndTheCoins()
     {
-        using (var game = new GameSession(Saved + "}"))
+        using (var game = new GameSession(GameSession.MenuPrefs(Coins)))
         {
             OpenMap(game);
             Assert.Contains("label TaskTitle: 第1关", game.Screen());
@@ -94,7 +83,7 @@ public class LevelModeTests
     [Fact]
     public void ADeathThenAgainCostsAStaminaAndRestarts()
     {
-        using (var game = new GameSession(Saved + "}"))
+        using (var game = new GameSession(GameSession.MenuPrefs(Coins)))
         {
             OpenMap(game);
             game.Do("click Go");
@@ -111,7 +100,7 @@ public class LevelModeTests
             Assert.DoesNotContain("UI_LevelRevive", again);
             Assert.Equal(0, Distance(again));
             Assert.Equal("3", game.Pref("Key_BloodCount"));
-            Assert.Equal(3L, FlowState(game));
+            Assert.Equal(3L, game.FlowState());
 
             // The level runs again from its start, with its coins back in place.
             game.Do("wait 8");
@@ -125,14 +114,14 @@ public class LevelModeTests
     [Fact]
     public void WithoutStaminaGoShowsTheTipAndNothingStarts()
     {
-        using (var game = new GameSession(Saved + ",\"Key_BloodCount\":0}"))
+        using (var game = new GameSession(GameSession.MenuPrefs(Coins + ",\"Key_BloodCount\":0")))
         {
             OpenMap(game);
             game.Do("click Go", "wait 3");
             string screen = game.Screen();
             Assert.Contains("label Content: 没有体力了,快去商店购买吧", screen);
             Assert.DoesNotContain("UI_Main", screen);
-            Assert.Equal(8L, FlowState(game));
+            Assert.Equal(8L, game.FlowState());
             Assert.Equal("0", game.Pref("Key_BloodCount"));
         }
     }
@@ -140,7 +129,7 @@ public class LevelModeTests
     [Fact]
     public void ALevelPassedBeforeEndsWithTheChest()
     {
-        using (var game = new GameSession(Saved + ",\"Key_LevelProgress\":1,\"Key_CurrentMainID\":1}"))
+        using (var game = new GameSession(GameSession.MenuPrefs(Coins + ",\"Key_LevelProgress\":1,\"Key_CurrentMainID\":1")))
         {
             OpenMap(game);
             Assert.Contains("label TaskTitle: 第2关", game.Screen());
@@ -162,14 +151,14 @@ public class LevelModeTests
 
             game.Do("click Continue");
             WaitFor(game, "click Go");
-            Assert.Equal(8L, FlowState(game));
+            Assert.Equal(8L, game.FlowState());
         }
     }
 
     [Fact]
     public void ThePauseMenuStopsTheRunUntilContinue()
     {
-        using (var game = new GameSession(Saved + "}"))
+        using (var game = new GameSession(GameSession.MenuPrefs(Coins)))
         {
             OpenMap(game);
             game.Do("click Go");
@@ -188,22 +177,22 @@ public class LevelModeTests
             // Back to the menu ends the run.
             game.Do("click PauseButton", "click UI_PauseMenu_ReturnMenubg");
             WaitFor(game, "click UI_Menu_StartButton");
-            Assert.Equal(8L, FlowState(game));
+            Assert.Equal(8L, game.FlowState());
         }
     }
 
     [Fact]
     public void TheBossLevelEndsAfterTheBossFalls()
     {
-        using (var game = new GameSession(Saved + ",\"Key_LevelProgress\":9,\"Key_CurrentMainID\":9}"))
+        using (var game = new GameSession(GameSession.MenuPrefs(Coins + ",\"Key_LevelProgress\":9,\"Key_CurrentMainID\":9")))
         {
             OpenMap(game);
             Assert.Contains("label TaskTitle: 第10关", game.Screen());
             game.Do("click Go");
             Assert.Contains("sprite GameStartLogo: boss来袭", WaitFor(game, "boss来袭"));
-            Assert.Equal(10L, FlowState(game));
+            Assert.Equal(10L, game.FlowState());
 
-            object flow = game.Type("GameFlow").GetField("Instance").GetValue(null);
+            object flow = game.Instance("GameFlow");
             object player = flow.GetType().GetProperty("LocalPlayerObj").GetValue(flow);
             object pb = player.GetType().GetMethod("GetComponent", new Type[] { typeof(Type) }).Invoke(player, new object[] { game.Type("PlayerBehaviour") });
             object boss = pb.GetType().GetField("FightingBoss").GetValue(pb);

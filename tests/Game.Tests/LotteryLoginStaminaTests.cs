@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -11,14 +10,9 @@ public class LotteryLoginStaminaTests
     static string Prefs(string extra, bool loginTaken = true)
     {
         string login = loginTaken
-            ? "\"Key_IsRecReward\":1,\"Key_LastLoginDate\":\"" + DateTime.Now.Date.ToString() + "\","
+            ? GameSession.LoginTakenToday + ","
             : "\"Key_LastLoginDate\":\"" + DateTime.Now.Date.AddDays(-1).ToString() + "\",";
-        return "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99," + login + extra + "}";
-    }
-
-    static void ToMenu(GameSession game)
-    {
-        for (int i = 0; i < 20 && !game.Screen().Contains("UI_Menu(Clone)"); i++) game.Do("wait 1");
+        return GameSession.MenuPrefs(login + extra);
     }
 
     [Fact]
@@ -26,7 +20,7 @@ public class LotteryLoginStaminaTests
     {
         using (var game = new GameSession(Prefs("\"Key_LuckyCoinCount\":1")))
         {
-            ToMenu(game);
+            game.WaitFor("UI_Menu(Clone)", 20, 1);
             game.Do("click UI_Menu_Lottery", "wait 1", "click Lottery_StartButton", "wait 5");
             Match tip = Regex.Match(game.Screen(), "获得：(\\D+?)(\\d+)个");
             Assert.True(tip.Success, "no prize tip");
@@ -50,7 +44,7 @@ public class LotteryLoginStaminaTests
     {
         using (var game = new GameSession(Prefs("\"Key_CoinCount\":0")))
         {
-            ToMenu(game);
+            game.WaitFor("UI_Menu(Clone)", 20, 1);
             game.Do("click UI_Menu_Lottery", "wait 1", "click Lottery_StartButton", "wait 5");
             string screen = game.Screen();
             Assert.Contains("幸运金币不足", screen);
@@ -64,19 +58,19 @@ public class LotteryLoginStaminaTests
         string saved;
         using (var game = new GameSession(Prefs("\"Key_RewarDays\":3,\"Key_CoinCount\":100", loginTaken: false)))
         {
-            ToMenu(game);
+            game.WaitFor("UI_Menu(Clone)", 20, 1);
             Assert.Contains("UI_EveryDayLogin", game.Screen());
             game.Do("click UI_EveryDayLogin_RewardBtn", "wait 1");
             Assert.Contains("label ThingNum: X8000", game.Screen());
             Assert.Equal("8100", game.Pref("Key_CoinCount"));
             Assert.Equal("4", game.Pref("Key_RewarDays"));
             game.Type("UnityEngine.PlayerPrefs").GetMethod("Save").Invoke(null, null);
-            saved = File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json"));
+            saved = game.DataText("PlayerPrefs.json");
         }
         // Started again the same day: no popup, nothing given again.
         using (var game = new GameSession(saved))
         {
-            ToMenu(game);
+            game.WaitFor("UI_Menu(Clone)", 20, 1);
             game.Do("wait 1");
             Assert.DoesNotContain("UI_EveryDayLogin", game.Screen());
             Assert.Equal("8100", game.Pref("Key_CoinCount"));
@@ -88,7 +82,7 @@ public class LotteryLoginStaminaTests
     {
         using (var game = new GameSession(Prefs("\"Key_BloodCount\":1")))
         {
-            ToMenu(game);
+            game.WaitFor("UI_Menu(Clone)", 20, 1);
             Assert.Matches("label Recoverbloodtime: \\d+:\\d+", game.Screen());
             Assert.Equal("1", game.Pref("Key_BloodCount"));
             game.Do("wait 600");
@@ -102,7 +96,7 @@ public class LotteryLoginStaminaTests
         string lastQuit = DateTime.Now.AddHours(-1).ToString();
         using (var game = new GameSession(Prefs("\"Key_BloodCount\":1,\"Key_Lasttime\":\"" + lastQuit + "\"", loginTaken: false)))
         {
-            ToMenu(game);
+            game.WaitFor("UI_Menu(Clone)", 20, 1);
             Assert.Equal("5", game.Pref("Key_BloodCount"));
         }
     }

@@ -15,14 +15,8 @@ public class PetTests
     {
         // Past the tutorial, today's login reward already taken: the menu comes up with no popup.
         // Key_PetDataInit 1 keeps the first-start reset of the pet data from clearing the foods given.
-        return "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_UnlockSelmode\":2,"
-            + "\"Key_IsRecReward\":1,\"Key_LastLoginDate\":\"" + DateTime.Now.Date.ToString() + "\","
-            + "\"Key_PetDataInit\":1," + extra + "}";
-    }
-
-    static void ToMenu(GameSession game)
-    {
-        for (int i = 0; i < 20 && !game.Screen().Contains("click UI_Menu_Pets"); i++) game.Do("wait 1");
+        return GameSession.MenuPrefs("\"Key_UnlockSelmode\":2," + GameSession.LoginTakenToday + ","
+            + "\"Key_PetDataInit\":1," + extra);
     }
 
     [Fact]
@@ -30,7 +24,7 @@ public class PetTests
     {
         using (var game = new GameSession(Prefs("\"Key_CoinCount\":5000,\"Key_PetFoodID3\":5,\"Key_PetFoodID1\":5")))
         {
-            ToMenu(game);
+            game.WaitFor("click UI_Menu_Pets", 20, 1);
             game.Do("click UI_Menu_Pets", "wait 1", "click UI_PetItem1", "wait 1");
             Assert.Contains("label Title: 宠物的名字", game.Screen());
 
@@ -76,7 +70,7 @@ public class PetTests
     {
         using (var game = new GameSession(Prefs("\"Key_CollectPetchip\":10")))
         {
-            ToMenu(game);
+            game.WaitFor("click UI_Menu_Pets", 20, 1);
             game.Do("click UI_Menu_Pets", "wait 1");
             Assert.Contains("sprite PayType: Petchip", game.Screen());
 
@@ -94,9 +88,9 @@ public class PetTests
         // The penguin in slot 2, evolved with "开局释放技能" (group 2, skill 10): its skill is ready at the start.
         using (var game = new GameSession(Prefs("\"Key_PetLevelID1\":1,\"Key_PetPosID2\":1,\"Key_PetSkillID12\":10")))
         {
-            ToMenu(game);
+            game.WaitFor("click UI_Menu_Pets", 20, 1);
             game.Do("click UI_Menu_StartButton", "wait 1", "click EndlessMode", "wait 1", "click ButtonOk", "wait 1", "click UI_Ready_Go");
-            for (int i = 0; i < 20 && !game.Screen().Contains("click PetSkillButton"); i++) game.Do("wait 0.5");
+            game.WaitFor("click PetSkillButton", 10, 0.5f);
 
             Type skill = game.Type("PetSkillControl");
             Assert.Null(FindObject(game, skill));

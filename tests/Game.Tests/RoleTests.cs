@@ -1,4 +1,3 @@
-using System;
 using Xunit;
 
 /// <summary>
@@ -11,13 +10,12 @@ public class RoleTests
     static string Prefs(string extra)
     {
         // Past the tutorial, today's login reward already taken: the menu comes up with no popup.
-        return "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_IsRecReward\":1,"
-            + "\"Key_IsBuyExperienceGift\":1,\"Key_LastLoginDate\":\"" + DateTime.Now.Date.ToString() + "\"," + extra + "}";
+        return GameSession.MenuPrefs(GameSession.LoginTakenToday + ",\"Key_IsBuyExperienceGift\":1," + extra);
     }
 
     static void ToRoles(GameSession game)
     {
-        for (int i = 0; i < 20 && !game.Screen().Contains("click UI_Menu_StartButton"); i++) game.Do("wait 1");
+        game.WaitFor("click UI_Menu_StartButton", 20, 1);
         game.Do("click UI_Menu_SelRole", "wait 1");
     }
 
@@ -90,11 +88,11 @@ public class RoleTests
             // The menu's preview and the next run wear it.
             game.Do("click ReturnButton", "wait 2", "click ReturnButton", "wait 2");
             Assert.Contains("click UI_Menu_SelRole", game.Screen());
-            object preShow = game.Type("UI_Menu_PreShow").GetField("Instance").GetValue(null);
+            object preShow = game.Instance("UI_Menu_PreShow");
             Assert.StartsWith("grace_huanzhuang", Name(preShow.GetType().GetField("Role").GetValue(preShow)));
 
             game.Do("click UI_Menu_StartButton", "wait 1", "click LevelMode", "wait 3", "click Go", "wait 4");
-            object flow = game.Type("GameFlow").GetField("Instance").GetValue(null);
+            object flow = game.Instance("GameFlow");
             Assert.StartsWith("grace_huanzhuang", Name(flow.GetType().GetProperty("LocalPlayerObj").GetValue(flow)));
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using Xunit;
 
@@ -8,13 +7,12 @@ using Xunit;
 /// </summary>
 public class SettingsTests
 {
-    const string AtMenu = "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_CoinCount\":5000,"
-        + "\"Key_Lasttime\":\"an earlier time\"}";
+    static readonly string AtMenu = GameSession.MenuPrefs("\"Key_CoinCount\":5000,"
+        + "\"Key_Lasttime\":\"an earlier time\"");
 
     static void WaitForMenu(GameSession game)
     {
-        for (int i = 0; i < 500 && !game.Screen().Contains("UI_Set(Clone)"); i++) game.Do("wait 0.02");
-        Assert.Contains("UI_Set(Clone)", game.Screen());
+        Assert.Contains("UI_Set(Clone)", game.WaitFor("UI_Set(Clone)", 10, 0.02f));
     }
 
     static bool HasQuit(GameSession game)
@@ -65,7 +63,7 @@ public class SettingsTests
             Assert.True(HasQuit(game));
             string saved = game.Pref("Key_Lasttime");
             Assert.NotEqual("an earlier time", saved);
-            Assert.Contains(saved, File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json")));
+            Assert.Contains(saved, game.DataText("PlayerPrefs.json"));
         }
     }
 
@@ -85,7 +83,7 @@ public class SettingsTests
             Assert.False(ScreenObject(game, "UI_Menu", "XunbaoLG").Active);
             Assert.False(ScreenObject(game, "UI_Coin", "Effectmanager").Active);
             Assert.False(ScreenObject(game, "UI_Blood", "Effect").Active);
-            Assert.Contains("\"qualityLevel\":1", File.ReadAllText(Path.Combine(game.DataDir, "GameSetting.txt")));
+            Assert.Contains("\"qualityLevel\":1", game.DataText("GameSetting.txt"));
 
             // Low quality makes no tap effect either.
             game.Do("tap");
@@ -111,11 +109,11 @@ public class SettingsTests
             game.Do("click UI_Ready_Go", "wait 3");
 
             // Level 10 runs as the boss fight.
-            object flow = game.Type("GameFlow").GetField("Instance").GetValue(null);
+            object flow = game.Instance("GameFlow");
             Assert.Equal("Level", flow.GetType().GetField("mode").GetValue(flow).ToString());
             object levelMode = flow.GetType().GetMethod("GetState").Invoke(flow, new object[] { 3L });
             Assert.Equal(10, levelMode.GetType().GetProperty("NowLevelId").GetValue(levelMode));
-            Assert.Equal(10L, (long)flow.GetType().GetProperty("CurrentState").GetValue(flow));
+            Assert.Equal(10L, game.FlowState());
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using Xunit;
 
 /// <summary>
@@ -12,13 +11,7 @@ public class ShopTests
     static string Prefs(string extra)
     {
         // Past the tutorial, today's login reward already taken: the menu comes up with no popup.
-        return "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_IsRecReward\":1,"
-            + "\"Key_LastLoginDate\":\"" + DateTime.Now.Date.ToString() + "\"," + extra + "}";
-    }
-
-    static void ToMenu(GameSession game)
-    {
-        for (int i = 0; i < 20 && !game.Screen().Contains("UI_Menu(Clone)"); i++) game.Do("wait 1");
+        return GameSession.MenuPrefs(GameSession.LoginTakenToday + "," + extra);
     }
 
     [Fact]
@@ -26,7 +19,7 @@ public class ShopTests
     {
         using (var game = new GameSession(Prefs("\"Key_DiamondCount\":50,\"Key_BloodCount\":5")))
         {
-            ToMenu(game);
+            game.WaitFor("UI_Menu(Clone)", 20, 1);
             game.Do("click UI_Menu_BloodBtn+", "wait 1", "click 0_Sprite_Bg", "wait 1");
             Assert.Equal("25", game.Pref("Key_BloodCount"));
             Assert.Equal("20", game.Pref("Key_DiamondCount"));
@@ -44,7 +37,7 @@ public class ShopTests
     {
         using (var game = new GameSession(Prefs("\"Key_DiamondCount\":10,\"Key_BloodCount\":5")))
         {
-            ToMenu(game);
+            game.WaitFor("UI_Menu(Clone)", 20, 1);
             game.Do("click UI_Menu_BloodBtn+", "wait 1", "click 0_Sprite_Bg", "wait 1");
             Assert.Contains("您的钻石数量不足，请去商店购买哦！", game.Screen());
             Assert.Equal("5", game.Pref("Key_BloodCount"));
@@ -57,7 +50,7 @@ public class ShopTests
     {
         using (var game = new GameSession(Prefs("\"Key_CoinCount\":100")))
         {
-            ToMenu(game);
+            game.WaitFor("UI_Menu(Clone)", 20, 1);
             game.Do("click UI_Menu_CoinBtn+", "wait 1", "click 0_Sprite_Bg", "wait 1");
             Assert.Equal("100", game.Pref("Key_CoinCount"));
             Assert.DoesNotContain("UI_BuySuccess", game.Screen());
@@ -69,7 +62,7 @@ public class ShopTests
     {
         using (var game = new GameSession(Prefs("\"Key_CoinCount\":100")))
         {
-            ToMenu(game);
+            game.WaitFor("UI_Menu(Clone)", 20, 1);
             game.Type("AndroidBridge").GetField("PayAnswer").SetValue(null, 1);
             game.Do("click UI_Menu_CoinBtn+", "wait 1", "click 0_Sprite_Bg", "wait 1");
             Assert.Equal("15100", game.Pref("Key_CoinCount"));

@@ -7,25 +7,6 @@ using Xunit;
 /// </summary>
 public class StartTests
 {
-    /// <summary> Runs a frame at a time until the screen dump holds the text (at most the seconds given); returns every dump seen. </summary>
-    static string WaitForScreen(GameSession game, string text, float seconds = 15)
-    {
-        string seen = "";
-        for (int i = 0; i < seconds * 50; i++)
-        {
-            game.Do("wait 0.02");
-            string screen = game.Screen();
-            seen += screen;
-            if (screen.Contains(text)) break;
-        }
-        return seen;
-    }
-
-    static object GameFlow(GameSession game)
-    {
-        return game.Type("GameFlow").GetField("Instance").GetValue(null);
-    }
-
     [Fact]
     public void FirstStartPlaysTheIntroThenBeginsTheTutorialRun()
     {
@@ -41,16 +22,16 @@ public class StartTests
             Assert.Equal("1", game.Pref("Key_IsFirstGame"));
 
             // No update server answers: the check fails and the start goes on.
-            string seen = WaitForScreen(game, "检查失败..");
+            string seen = game.ScreensUntil("检查失败..");
             Assert.Contains("UI_LoadingStart(Clone)", seen);
             Assert.Contains("检查失败..", seen);
             game.Do("wait 3");
 
             Assert.True(File.Exists(Path.Combine(game.DataDir, "AssetBundles", "Config", "FileAssets.assetbundle")));
-            object flow = GameFlow(game);
+            object flow = game.Instance("GameFlow");
             Assert.NotNull(flow.GetType().GetProperty("LocalPlayerObj").GetValue(flow));
             Assert.Equal("Level", flow.GetType().GetField("mode").GetValue(flow).ToString());
-            Assert.NotEqual(8L, (long)flow.GetType().GetProperty("CurrentState").GetValue(flow));
+            Assert.NotEqual(8L, game.FlowState());
             Assert.Equal("1", game.Pref("Key_GuideProgress"));
             Assert.DoesNotContain("UI_Menu(Clone)", game.Screen());
         }
@@ -59,11 +40,11 @@ public class StartTests
     [Fact]
     public void SavedProgressStartsAtTheMenuWithTheDailyLogin()
     {
-        string prefs = "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_CoinCount\":5000,"
-            + "\"Key_DiamondCount\":30,\"Key_BloodCount\":5,\"Key_LastLoginDate\":\"an earlier day\"}";
+        string prefs = GameSession.MenuPrefs("\"Key_CoinCount\":5000,"
+            + "\"Key_DiamondCount\":30,\"Key_BloodCount\":5,\"Key_LastLoginDate\":\"an earlier day\"");
         using (var game = new GameSession(prefs))
         {
-            WaitForScreen(game, "UI_Set(Clone)");
+            game.ScreensUntil("UI_Set(Clone)");
             string screen = game.Screen();
             Assert.DoesNotContain("UI_ShowCG", screen);
             Assert.Contains("UI_Menu(Clone)", screen);
@@ -77,10 +58,9 @@ public class StartTests
 
             // The role preview stands in the menu scene.
             Assert.Equal("UI_xuanren", game.Type("UnityEngine.Application").GetProperty("loadedLevelName").GetValue(null));
-            object preShow = game.Type("UI_Menu_PreShow").GetField("Instance").GetValue(null);
+            object preShow = game.Instance("UI_Menu_PreShow");
             Assert.NotNull(preShow.GetType().GetField("Role").GetValue(preShow));
-            object flow = GameFlow(game);
-            Assert.Equal(8L, (long)flow.GetType().GetProperty("CurrentState").GetValue(flow));
+            Assert.Equal(8L, game.FlowState());
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using Xunit;
 
 /// <summary>
@@ -12,14 +11,8 @@ public class TaskAchieveTests
     {
         // Past the tutorial, today's login reward already taken (no popup); today's four daily tasks
         // are the table's four in order, so the coin task (收集金币) is daily slot 0.
-        return "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99,\"Key_IsRecReward\":1,"
-            + "\"Key_IsBuyExperienceGift\":1,\"Key_LastLoginDate\":\"" + DateTime.Now.Date.ToString() + "\","
-            + "\"key_daily0\":0,\"key_daily1\":1,\"key_daily2\":2,\"key_daily3\":3,\"key_time0\":0,\"key_time1\":1," + extra + "}";
-    }
-
-    static void ToMenu(GameSession game)
-    {
-        for (int i = 0; i < 20 && !game.Screen().Contains("click UI_Menu_StartButton"); i++) game.Do("wait 1");
+        return GameSession.MenuPrefs(GameSession.LoginTakenToday + ",\"Key_IsBuyExperienceGift\":1,"
+            + "\"key_daily0\":0,\"key_daily1\":1,\"key_daily2\":2,\"key_daily3\":3,\"key_time0\":0,\"key_time1\":1," + extra);
     }
 
     [Fact]
@@ -27,7 +20,7 @@ public class TaskAchieveTests
     {
         using (var game = new GameSession(Prefs("\"Key_Daily\":2,\"Key_DiamondCount\":0")))
         {
-            ToMenu(game);
+            game.WaitFor("click UI_Menu_StartButton", 20, 1);
             // Level 1: the runner takes the coins on the way until it falls, then back to the menu.
             game.Do("click UI_Menu_StartButton", "wait 1", "click LevelMode", "wait 3", "click Go", "wait 30",
                 "click UI_Retrun_Btn", "wait 3", "click ReturnButton", "wait 1", "click ReturnButton", "wait 3");
@@ -54,7 +47,7 @@ public class TaskAchieveTests
     {
         using (var game = new GameSession(Prefs("\"Key_Daily\":0")))
         {
-            ToMenu(game);
+            game.WaitFor("click UI_Menu_StartButton", 20, 1);
             game.Do("click UI_Menu_Task", "wait 1");
             Assert.DoesNotContain("label Name: 收集金币", game.Screen());
             game.Do("click LockCollider", "wait 1");
@@ -67,7 +60,7 @@ public class TaskAchieveTests
     {
         using (var game = new GameSession(Prefs("\"Key_CoinCount\":38000,\"Key_DiamondCount\":0")))
         {
-            ToMenu(game);
+            game.WaitFor("click UI_Menu_StartButton", 20, 1);
             // Unlocking a role reaches 新伙伴 (解锁1个角色), whose reward is 1000 coins and 5 diamonds.
             game.Do("click UI_Menu_SelRole", "wait 1", "click UI_SelRole_Role2", "click UI_SelRole_Unlock",
                 "click ReturnButton", "wait 1");

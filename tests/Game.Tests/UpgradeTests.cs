@@ -15,7 +15,7 @@ using Xunit;
 /// </summary>
 public class UpgradeTests
 {
-    const string AtMenu = "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":99,\"Key_GuideProgress\":99}";
+    static readonly string AtMenu = GameSession.MenuPrefs();
 
     static readonly Dictionary<string, string> Version2 = new Dictionary<string, string>
     {
@@ -24,38 +24,19 @@ public class UpgradeTests
         { "/Assetbundles/2/Scene/haibian_5.assetbundle", "{\"scene\":{\"name\":\"haibian_5\",\"children\":[]}}" },
     };
 
-    /// <summary> Runs a frame at a time until the screen dump holds the text (at most the seconds given); returns every dump seen. </summary>
-    static string WaitForScreen(GameSession game, string text, float seconds = 15)
-    {
-        string seen = "";
-        for (int i = 0; i < seconds * 50; i++)
-        {
-            game.Do("wait 0.02");
-            string screen = game.Screen();
-            seen += screen;
-            if (screen.Contains(text)) break;
-        }
-        return seen;
-    }
-
-    static string Setting(GameSession game)
-    {
-        return File.ReadAllText(Path.Combine(game.DataDir, "GameSetting.txt"));
-    }
-
     [Fact]
     public void UpgradeFromTheServerSavesTheNewVersionAndItsBundle()
     {
         using (var server = new UpdateServer(Version2))
         using (var game = new GameSession(AtMenu))
         {
-            string seen = WaitForScreen(game, "发现新版本是否更新?");
+            string seen = game.ScreensUntil("发现新版本是否更新?");
             Assert.Contains("检查更新..", seen);
             Assert.Contains("label Content: 发现新版本是否更新?", seen);
             game.Do("click UI_TipFrame_BtnYes");
-            Assert.Contains("UI_Menu(Clone)", WaitForScreen(game, "UI_Menu(Clone)"));
+            Assert.Contains("UI_Menu(Clone)", game.ScreensUntil("UI_Menu(Clone)"));
 
-            Assert.Contains("\"resVersion\":2", Setting(game));
+            Assert.Contains("\"resVersion\":2", game.DataText("GameSetting.txt"));
             string bundle = Path.Combine(game.DataDir, "AssetBundles", "Scene", "haibian_5.assetbundle");
             Assert.Equal(Version2["/Assetbundles/2/Scene/haibian_5.assetbundle"], File.ReadAllText(bundle));
             Assert.Contains("/Assetbundles/2/Scene/haibian_5.assetbundle", server.Requests);
@@ -72,12 +53,12 @@ public class UpgradeTests
         using (var server = new UpdateServer(Version2, answer: false))
         using (var game = new GameSession(AtMenu))
         {
-            string seen = WaitForScreen(game, "UI_Menu(Clone)", 20);
+            string seen = game.ScreensUntil("UI_Menu(Clone)", 20);
             Assert.Contains("检查失败..", seen);
             Assert.DoesNotContain("发现新版本是否更新?", seen);
             Assert.Contains("UI_Menu(Clone)", game.Screen());
             Assert.Contains("/Assetbundles/ServerSetting.txt", server.Requests);
-            Assert.Contains("\"resVersion\":1", Setting(game));
+            Assert.Contains("\"resVersion\":1", game.DataText("GameSetting.txt"));
         }
     }
 
@@ -89,12 +70,12 @@ public class UpgradeTests
         using (var server = new UpdateServer(files))
         using (var game = new GameSession(AtMenu))
         {
-            WaitForScreen(game, "发现新版本是否更新?");
+            game.ScreensUntil("发现新版本是否更新?");
             game.Do("click UI_TipFrame_BtnYes");
-            string seen = WaitForScreen(game, "UI_Menu(Clone)");
+            string seen = game.ScreensUntil("UI_Menu(Clone)");
             Assert.Contains("更新失败(2_1),停止更新..", seen);
             Assert.Contains("UI_Menu(Clone)", game.Screen());
-            Assert.Contains("\"resVersion\":1", Setting(game));
+            Assert.Contains("\"resVersion\":1", game.DataText("GameSetting.txt"));
             Assert.False(File.Exists(Path.Combine(game.DataDir, "AssetBundles", "Scene", "haibian_5.assetbundle")));
         }
     }
