@@ -1,7 +1,7 @@
 // The start: does the host's part that Unity's player does. It loads the first scene, runs the
 // frame loop and reads commands, one a line, from a file named as the first argument or from
-// standard input: wait SECONDS, click NAME, swipe up|down|left|right, tap, key NAME, type TEXT,
-// screen, prefs KEY..., quit.
+// standard input: wait SECONDS, click NAME [N], swipe up|down|left|right, tap, key NAME, type TEXT,
+// screen, prefs KEY..., quit. Once the game has quit, no command is run.
 using System;
 using System.IO;
 using UnityEngine;
@@ -32,9 +32,10 @@ public static class Program
         Host.Step();
     }
 
-    /// <summary>Runs one command; returns what it prints, or null for quit.</summary>
+    /// <summary>Runs one command; returns what it prints, or null for quit (or when the game has quit).</summary>
     public static string Do(string line)
     {
+        if (Host.HasQuit) return null;
         line = line.Trim();
         if (line.Length == 0 || line.StartsWith("#")) return "";
         int space = line.IndexOf(' ');
@@ -46,7 +47,9 @@ public static class Program
                 Host.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
                 return "";
             case "click":
-                bool hit = UICamera.Click(arg);
+                string[] words = arg.Split(' ');
+                int nth;
+                bool hit = words.Length == 2 && int.TryParse(words[1], out nth) ? UICamera.Click(words[0], nth) : UICamera.Click(arg);
                 Host.Step();
                 return hit ? "" : "no clickable object named " + arg;
             case "swipe":

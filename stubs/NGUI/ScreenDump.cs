@@ -15,46 +15,74 @@ public static class ScreenDump
 	public static string Text()
 	{
 		StringBuilder sb = new StringBuilder();
+		foreach (KeyValuePair<string, List<GameObject>> section in Sections())
+		{
+			sb.Append(section.Key).Append('\n');
+			foreach (GameObject go in section.Value)
+			{
+				foreach (string line in Items(go)) sb.Append("  ").Append(line).Append('\n');
+			}
+		}
+		return sb.ToString();
+	}
+
+	/// <summary>
+	/// The clickable objects of that name, in the order the dump lists them.
+	/// </summary>
+	internal static List<GameObject> Clickables(string objectName)
+	{
+		List<GameObject> found = new List<GameObject>();
+		foreach (KeyValuePair<string, List<GameObject>> section in Sections())
+		{
+			foreach (GameObject go in section.Value)
+			{
+				if (go.name == objectName && UICamera.Clickable(go)) found.Add(go);
+			}
+		}
+		return found;
+	}
+
+	/// <summary>
+	/// The dump's sections in order, each a header and the objects that give it a line.
+	/// </summary>
+	static List<KeyValuePair<string, List<GameObject>>> Sections()
+	{
+		List<KeyValuePair<string, List<GameObject>>> sections = new List<KeyValuePair<string, List<GameObject>>>();
 		foreach (Transform root in Roots())
 		{
 			if (root.GetComponent<UIRoot>() == null && root.GetComponent<UIPanel>() == null
 				&& root.GetComponentInChildren<UICamera>() == null) continue;
 
-			List<string> loose = new List<string>();
-			StringBuilder screens = new StringBuilder();
+			List<GameObject> loose = new List<GameObject>();
+			List<KeyValuePair<string, List<GameObject>>> screens = new List<KeyValuePair<string, List<GameObject>>>();
 			for (int i = 0; i < root.childCount; i++) Walk(root.GetChild(i), loose, screens);
 
-			if (loose.Count > 0) Section(sb, root.name, loose);
-			sb.Append(screens);
+			if (loose.Count > 0) sections.Add(new KeyValuePair<string, List<GameObject>>(root.name, loose));
+			sections.AddRange(screens);
 		}
-		return sb.ToString();
+		return sections;
 	}
 
-	static void Walk(Transform t, List<string> lines, StringBuilder screens)
+	static void Walk(Transform t, List<GameObject> objects, List<KeyValuePair<string, List<GameObject>>> screens)
 	{
 		if (!t.gameObject.activeSelf) return;
 		if (IsScreen(t.gameObject))
 		{
-			List<string> own = new List<string>();
-			StringBuilder inner = new StringBuilder();
-			Items(t.gameObject, own);
+			List<GameObject> own = new List<GameObject>();
+			List<KeyValuePair<string, List<GameObject>>> inner = new List<KeyValuePair<string, List<GameObject>>>();
+			if (Items(t.gameObject).Count > 0) own.Add(t.gameObject);
 			for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), own, inner);
-			Section(screens, t.name, own);
-			screens.Append(inner);
+			screens.Add(new KeyValuePair<string, List<GameObject>>(t.name, own));
+			screens.AddRange(inner);
 			return;
 		}
-		Items(t.gameObject, lines);
-		for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), lines, screens);
+		if (Items(t.gameObject).Count > 0) objects.Add(t.gameObject);
+		for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), objects, screens);
 	}
 
-	static void Section(StringBuilder sb, string header, List<string> lines)
+	static List<string> Items(GameObject go)
 	{
-		sb.Append(header).Append('\n');
-		foreach (string line in lines) sb.Append("  ").Append(line).Append('\n');
-	}
-
-	static void Items(GameObject go, List<string> lines)
-	{
+		List<string> lines = new List<string>();
 		UILabel label = go.GetComponent<UILabel>();
 		if (label != null && label.enabled)
 		{
@@ -64,6 +92,7 @@ public static class ScreenDump
 		UISprite sprite = go.GetComponent<UISprite>();
 		if (sprite != null && sprite.enabled) lines.Add("sprite " + go.name + ": " + sprite.spriteName);
 		if (UICamera.Clickable(go)) lines.Add("click " + go.name);
+		return lines;
 	}
 
 	/// <summary>

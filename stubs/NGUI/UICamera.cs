@@ -40,6 +40,20 @@ public class UICamera : MonoBehaviour
 		{
 			if (go.name == objectName && Clickable(go)) target = go;
 		}
+		return Click(target);
+	}
+
+	/// <summary>
+	/// Clicks the nth (from 1) clickable object of that name in the screen dump's order.
+	/// </summary>
+	public static bool Click(string objectName, int nth)
+	{
+		System.Collections.Generic.List<GameObject> found = ScreenDump.Clickables(objectName);
+		return Click(nth >= 1 && nth <= found.Count ? found[nth - 1] : null);
+	}
+
+	static bool Click(GameObject target)
+	{
 		if (target == null) return false;
 
 		UICamera before = current;

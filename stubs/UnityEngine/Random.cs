@@ -1,15 +1,16 @@
-// Stand-in for UnityEngine.Random (Unity 4 engine): System.Random inside, fixed start seed so runs repeat.
+// Stand-in for UnityEngine.Random (Unity 4 engine): System.Random inside, seeded anew at each start as Unity does;
+// a test that needs a known draw sets seed itself.
 namespace UnityEngine
 {
 	public static class Random
 	{
-		const int StartSeed = 12345;
-		static int s_Seed = StartSeed;
-		static System.Random s_Rng = new System.Random(StartSeed);
+		static int s_Seed;
+		static System.Random s_Rng;
 
 		static Random()
 		{
-			Host.OnReset += () => seed = StartSeed;
+			seed = new System.Random().Next();
+			Host.OnReset += () => seed = new System.Random().Next();
 		}
 
 		public static int seed

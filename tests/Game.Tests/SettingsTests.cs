@@ -64,6 +64,9 @@ public class SettingsTests
             string saved = game.Pref("Key_Lasttime");
             Assert.NotEqual("an earlier time", saved);
             Assert.Contains(saved, game.DataText("PlayerPrefs.json"));
+
+            // The program ends there: the command after it is not run.
+            Assert.Null(game.Type("Program").GetMethod("Do").Invoke(null, new object[] { "click UI_Menu_Lottery" }));
         }
     }
 
