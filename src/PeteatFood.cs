@@ -18,8 +18,8 @@ public class PeteatFood : MonoBehaviour
 		{
 			return false;
 		}
-		GameCommon.PetFoodData.FoodType food;
-		if (!System.Enum.TryParse(savefood.name, out food) || PetAssetManager.Instance.GetFoodCount((int)food) <= 0)
+		GameCommon.PetFoodData.FoodType food = GameCommon.Utility.StringToEnum<GameCommon.PetFoodData.FoodType>(savefood.name);
+		if (PetAssetManager.Instance.GetFoodCount((int)food) <= 0)
 		{
 			return false;
 		}

@@ -159,11 +159,8 @@ public class UI_Pets : UIBase
 
 		for (int i = 0; i < foods.Length; i++)
 		{
-			PetFoodData.FoodType type;
-			if (System.Enum.TryParse(foods[i].name, out type))
-			{
-				foods[i].transform.Find("Count").GetComponent<UILabel>().text = PetAssetManager.Instance.GetFoodCount((int)type).ToString();
-			}
+			PetFoodData.FoodType type = Utility.StringToEnum<PetFoodData.FoodType>(foods[i].name);
+			foods[i].transform.Find("Count").GetComponent<UILabel>().text = PetAssetManager.Instance.GetFoodCount((int)type).ToString();
 		}
 
 		// Level rows run up to MaxLevel-1, so a pet at the top level has none.
@@ -214,7 +211,7 @@ public class UI_Pets : UIBase
 		{
 			return;
 		}
-		PetFoodData.FoodType type = (PetFoodData.FoodType)System.Enum.Parse(typeof(PetFoodData.FoodType), food.name);
+		PetFoodData.FoodType type = Utility.StringToEnum<PetFoodData.FoodType>(food.name);
 		Dictionary<PetFoodData.FoodType, int> desired = PetAssetManager.Instance.GetDesiredFoods(ID);
 		if (desired == null || !desired.ContainsKey(type) || desired[type] <= 0)
 		{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using GameCommon;
 
 /// <summary>
@@ -52,12 +51,8 @@ public class UI_Quality : UIBase
 		}
 		if (clickedObj.name.StartsWith(Prefix))
 		{
-			RuntimeGlobalValue.QualityLevel level;
-			if (Enum.TryParse(clickedObj.name.Substring(Prefix.Length), out level))
-			{
-				AudioController.Instance.Play(SoundID.PressKey, false, 6);
-				SetQuality(level);
-			}
+			AudioController.Instance.Play(SoundID.PressKey, false, 6);
+			SetQuality(Utility.StringToEnum<RuntimeGlobalValue.QualityLevel>(clickedObj.name.Substring(Prefix.Length)));
 		}
 	}
 }

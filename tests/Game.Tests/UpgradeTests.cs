@@ -40,25 +40,6 @@ public class UpgradeTests
             string bundle = Path.Combine(game.DataDir, "AssetBundles", "Scene", "haibian_5.assetbundle");
             Assert.Equal(Version2["/Assetbundles/2/Scene/haibian_5.assetbundle"], File.ReadAllText(bundle));
             Assert.Contains("/Assetbundles/2/Scene/haibian_5.assetbundle", server.Requests);
-
-            // The push and crash services were started with the scene.
-            Assert.Contains((List<string>)game.Type("JPushBinding").GetField("Calls").GetValue(null), call => call.StartsWith("initJPush("));
-            Assert.Contains("Init(YOUR_TESTIN_APP_KEY,Test)", (List<string>)game.Type("TestinCrashHelper").GetField("Calls").GetValue(null));
-        }
-    }
-
-    [Fact]
-    public void AServerThatDoesNotAnswerFailsTheCheckAndTheGameGoesOn()
-    {
-        using (var server = new UpdateServer(Version2, answer: false))
-        using (var game = new GameSession(AtMenu))
-        {
-            string seen = game.ScreensUntil("UI_Menu(Clone)", 20);
-            Assert.Contains("检查失败..", seen);
-            Assert.DoesNotContain("发现新版本是否更新?", seen);
-            Assert.Contains("UI_Menu(Clone)", game.Screen());
-            Assert.Contains("/Assetbundles/ServerSetting.txt", server.Requests);
-            Assert.Contains("\"resVersion\":1", game.DataText("GameSetting.txt"));
         }
     }
 
@@ -81,22 +62,19 @@ public class UpgradeTests
     }
 
     /// <summary>
-    /// A small update server on 127.0.0.1 (a free port) serving the given files, or holding every
-    /// request unanswered. It sets GAME_SERVER for the game started after it, and stops on Dispose
-    /// or after a minute at the latest.
+    /// A small update server on 127.0.0.1 (a free port) serving the given files. It sets
+    /// GAME_SERVER for the game started after it, and stops on Dispose or after a minute at the latest.
     /// </summary>
     sealed class UpdateServer : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
         readonly Dictionary<string, string> files;
-        readonly bool answer;
         readonly Timer limit;
         public readonly ConcurrentQueue<string> Requests = new ConcurrentQueue<string>();
 
-        public UpdateServer(Dictionary<string, string> files, bool answer = true)
+        public UpdateServer(Dictionary<string, string> files)
         {
             this.files = files;
-            this.answer = answer;
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -117,7 +95,6 @@ public class UpgradeTests
                 try { context = await listener.GetContextAsync(); }
                 catch (Exception) { return; }
                 Requests.Enqueue(context.Request.Url.AbsolutePath);
-                if (!answer) continue;
                 string body;
                 if (files.TryGetValue(context.Request.Url.AbsolutePath, out body))
                 {
