@@ -54,8 +54,9 @@ public class AchieveAssetManager : MonoBehaviour
             {
                 continue;
             }
-            float step = (float)pair.Value / (data.Condition[pair.Key] * type);
-            progress = reached ? Mathf.Max(progress, step) : progress + step;
+            int goal = data.Condition[pair.Key] * type;
+            // Increments are added as whole counts, so that the goal reached gives exactly 1.
+            progress = reached ? Mathf.Max(progress, (float)pair.Value / goal) : (Mathf.RoundToInt(progress * goal) + pair.Value) / (float)goal;
             SaveDataManager.SetAchieveProgress(data.ID, Mathf.Min(progress, 1f));
         }
     }

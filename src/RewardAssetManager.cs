@@ -11,7 +11,7 @@ public class RewardAssetManager : MonoBehaviour
     public static RewardAssetManager Instance = null;
 
     /// <summary>
-    /// Level chests draw one of the rows ChestRewardID+1 .. ChestRewardID+99.
+    /// Level n's chest draws one of the rows n*ChestRewardID+1 .. n*ChestRewardID+99.
     /// </summary>
     const int ChestRewardID = 100;
 
@@ -81,11 +81,17 @@ public class RewardAssetManager : MonoBehaviour
         UIManager.UIEventNotify(UIEventType.UpdataCoinData, true);
     }
 
+    List<RewardData> GetLevelChests(int levelId)
+    {
+        int first = levelId * ChestRewardID;
+        return RewardDataList.FindAll(c => c.ID > first && c.ID < first + ChestRewardID);
+    }
+
     //关卡宝箱可能的奖励
     public Dictionary<RewardData.eRewardType, int> GetLevelRewardList(int levelId)
     {
         Dictionary<RewardData.eRewardType, int> result = new Dictionary<RewardData.eRewardType, int>();
-        foreach (RewardData data in RewardDataList.FindAll(c => c.ID > ChestRewardID && c.ID < ChestRewardID + 100))
+        foreach (RewardData data in GetLevelChests(levelId))
         {
             foreach (KeyValuePair<RewardData.eRewardType, int> item in data.RewardList)
             {
@@ -98,7 +104,7 @@ public class RewardAssetManager : MonoBehaviour
     //开关卡宝箱: draws one chest row at random, grants it and returns its id
     public int GetLevelReward(int levelId)
     {
-        List<RewardData> chests = RewardDataList.FindAll(c => c.ID > ChestRewardID && c.ID < ChestRewardID + 100);
+        List<RewardData> chests = GetLevelChests(levelId);
         if (chests.Count == 0)
         {
             return 0;

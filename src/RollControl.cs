@@ -21,7 +21,7 @@ public class RollControl : MonoBehaviour
 		pb.PawnContorl.enablePawnMove = false;
 
 		// The intro counts as a fresh start only when the previous state was RunReady or GuideMode. Taps
-		// are ignored then, and the start-of-level items are handed out on exit.
+		// are ignored then, and the start items are handed out on exit.
 		showStart = GameFlow.Instance.GetLastState() == StateType.RunReady || GameFlow.Instance.GetLastState() == StateType.GuideMode;
 
 		if (BlackHole != null)
@@ -126,10 +126,7 @@ public class RollControl : MonoBehaviour
 
 		if (showStart)
 		{ //开局时操作
-			if (GameFlow.Instance.mode == GameFlow.GameMode.Level)
-			{
-				GameStart();
-			}
+			GameStart();
 
 			UIManager.UIEventNotify(UIEventType.ShowLogoEffect, "quest-start");
 		}

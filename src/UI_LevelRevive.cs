@@ -40,6 +40,8 @@ public class UI_LevelRevive : UIBase
 		addblood.onClick = (sender) => {
 			
 			Destroy(addblood);
+			// The run ends first (its teardown), as the pause menu's return does.
+			GameFlow.Instance.SetState(2L);
 			UIManager.Instance.CloseAllUI(false);
 			GameFlow.Instance.SetState(8L);
 			UIManager.Instance.ShowUI(typeof(UI_Shop).Name, UI_Shop.UI_Shop2_Type.Blood);

@@ -34,8 +34,8 @@ public class UI_Quality : UIBase
 		// QALevel lives in RuntimeGlobalValue.Setting, which SaveConfig writes to GameSetting.txt.
 		RuntimeGlobalValue.QALevel = level;
 		UpgradeManager.instance.SaveConfig(RuntimeGlobalValue.Setting);
-		// The screens turn their effects off for "Low", which the lowest level (Fuck) needs too.
-		UIManager.UIEventNotify(UIEventType.QualityChanged, level <= RuntimeGlobalValue.QualityLevel.Low ? "Low" : "Normal");
+		// As UI_Set does at the start: only Low turns the screens' effects off.
+		UIManager.UIEventNotify(UIEventType.QualityChanged, level == RuntimeGlobalValue.QualityLevel.Low ? "Low" : "Normal");
 		ShowCurrent();
 	}
 

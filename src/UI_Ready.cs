@@ -12,8 +12,9 @@ public class UI_Ready : UIBase
 	public UILabel playerName;	//玩家名字
 	public UILabel highScore;	//无尽模式最高分
 	/// <summary>
-	/// 道具: one object per start item, named after its ProType (ProtectionPro, StartAddSpeedPro,
-	/// MagentPro, RolerelayPro, GhostDrugPro); a click on it buys one. Its children: "Count" (UILabel,
+	/// 道具: one object per start item that a run uses, named after its ProType (StartAddSpeedPro and
+	/// MagentPro, handed out at the run's start; RolerelayPro and GhostDrugPro, offered at a death in
+	/// endless); a click on it buys one. Its children: "Count" (UILabel,
 	/// items held), "Price" (UILabel, the price) and "PayType" (UISprite, "Coin" or "Diamond").
 	/// Items missing from the ItemsData table are hidden.
 	/// </summary>

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
@@ -90,6 +91,26 @@ public class EndlessTests
             string screen = WaitFor(game, "UI_Balance(Clone)", 10);
             Assert.Contains("label Meter: 26", screen);
             Assert.Equal("4", game.Pref("Key_DiamondCount"));
+        }
+    }
+
+    [Fact]
+    public void StartItemsBoughtOnUI_ReadyAreUsedInTheRun()
+    {
+        using (var game = new GameSession(Prefs("\"Key_EndlessMode_PlayerName\":\"Neo\",\"Key_CoinCount\":5000")))
+        {
+            ToEndless(game);
+            // No run uses the shield: it is not sold.
+            Assert.DoesNotContain("ProtectionPro", WaitFor(game, "click UI_Ready_Go", 1));
+            game.Do("click StartAddSpeedPro", "click MagentPro", "click UI_Ready_Go");
+            Assert.Equal("3700", game.Pref("Key_CoinCount"));
+
+            WaitFor(game, "click StartSprint", 15);
+            game.Do("click StartSprint", "wait 5");
+            Assert.Equal("0", game.Pref("Key_StartAddSpeedProCount"));
+            Assert.Equal("0", game.Pref("Key_MagentProoCount"));
+            // The sprint carries the runner past the monster that ends a plain run at 26 m.
+            Assert.True(int.Parse(Regex.Match(game.Screen(), "label Distance: (\\d+)").Groups[1].Value) > 40);
         }
     }
 }

@@ -112,6 +112,25 @@ public class LevelModeTests
     }
 
     [Fact]
+    public void TheStaminaPlusOfTheRetryScreenEndsTheRunBeforeTheShop()
+    {
+        using (var game = new GameSession(GameSession.MenuPrefs(Coins)))
+        {
+            OpenMap(game);
+            game.Do("click Go");
+            WaitFor(game, "UI_LevelRevive(Clone)", 30f);
+            game.Do("click UI_Menu_BloodBtn+");
+            WaitFor(game, "UI_Shop(Clone)");
+            game.Do("click ReturnButton");
+
+            // The next run is a new one: from its start to the monster at 58 m.
+            OpenMap(game);
+            game.Do("click Go");
+            Assert.InRange(Distance(WaitFor(game, "UI_LevelRevive(Clone)", 30f)), 50, 60);
+        }
+    }
+
+    [Fact]
     public void WithoutStaminaGoShowsTheTipAndNothingStarts()
     {
         using (var game = new GameSession(GameSession.MenuPrefs(Coins + ",\"Key_BloodCount\":0")))

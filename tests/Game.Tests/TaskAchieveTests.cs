@@ -80,4 +80,19 @@ public class TaskAchieveTests
             Assert.Equal("1000", game.Pref("Key_CoinCount"));
         }
     }
+
+    [Fact]
+    public void TheFiftiethJumpReachesTheJumpAchievement()
+    {
+        // 49 of 跳跃50次's 50 jumps, as the game saves them.
+        using (var game = new GameSession(Prefs("\"Key_AchieveProgress4\":0.9799996,\"Key_LuckyCoinCount\":0")))
+        {
+            game.WaitFor("click UI_Menu_StartButton", 20, 1);
+            game.Do("click UI_Menu_StartButton", "wait 1", "click LevelMode", "wait 3", "click Go", "wait 9", "swipe up", "wait 30",
+                "click UI_Retrun_Btn", "wait 3", "click ReturnButton", "wait 1", "click ReturnButton", "wait 3");
+            game.Do("click UI_Menu_ChengJiu", "wait 1", "click GetReward", "wait 1");
+            Assert.Equal("3", game.Pref("Key_LuckyCoinCount"));
+            Assert.Equal("2", game.Pref("Key_AchieveType4"));
+        }
+    }
 }
