@@ -23,11 +23,6 @@ public class Cutscene : MonoBehaviour
 		get { return isPlaying; }
 	}
 
-	public float currentTime
-	{
-		get { return time; }
-	}
-
 	/// <summary>
 	/// Starts from time 0. The events and actions are collected now (from this object and its
 	/// children, inactive ones too) and run from the next Update on.

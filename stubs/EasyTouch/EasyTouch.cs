@@ -14,13 +14,9 @@ public class EasyTouch : MonoBehaviour
 	}
 
 	public delegate void TouchDownHandler(Gesture gesture);
-	public delegate void SimpleTapHandler(Gesture gesture);
-	public delegate void SwipeHandler(Gesture gesture);
 	public delegate void SwipeEndHandler(Gesture gesture);
 
 	public static event TouchDownHandler On_TouchDown;
-	public static event SimpleTapHandler On_SimpleTap;
-	public static event SwipeHandler On_Swipe;
 	public static event SwipeEndHandler On_SwipeEnd;
 
 	static bool enable = true;
@@ -42,8 +38,6 @@ public class EasyTouch : MonoBehaviour
 	public static void ResetAll()
 	{
 		On_TouchDown = null;
-		On_SimpleTap = null;
-		On_Swipe = null;
 		On_SwipeEnd = null;
 		enable = true;
 		touchCamera = null;
@@ -54,19 +48,9 @@ public class EasyTouch : MonoBehaviour
 		EasyTouch.enable = enable;
 	}
 
-	public static bool GetEnabled()
-	{
-		return enable;
-	}
-
 	public static void SetCamera(Camera cam)
 	{
 		touchCamera = cam;
-	}
-
-	public static Camera GetCamera()
-	{
-		return touchCamera;
 	}
 
 	static Vector2 ScreenCenter()
@@ -88,25 +72,16 @@ public class EasyTouch : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A short touch at the screen centre: On_TouchDown, then On_SimpleTap.
+	/// A short touch at the screen centre: On_TouchDown.
 	/// </summary>
 	public static void RaiseTap()
 	{
-		if (!enable)
-			return;
 		RaiseTouchDown();
-		if (On_SimpleTap != null)
-		{
-			Gesture g = new Gesture();
-			g.position = ScreenCenter();
-			g.swipe = SwipeType.None;
-			On_SimpleTap(g);
-		}
 	}
 
 	/// <summary>
 	/// A swipe of SwipeLength pixels from the screen centre: On_TouchDown at the start (moving in
-	/// the swipe's direction), then On_Swipe and On_SwipeEnd at the end point.
+	/// the swipe's direction), then On_SwipeEnd at the end point.
 	/// </summary>
 	public static void RaiseSwipe(SwipeType dir)
 	{
@@ -117,17 +92,12 @@ public class EasyTouch : MonoBehaviour
 		else if (dir == SwipeType.Right) d = new Vector2(SwipeLength, 0f);
 		else if (dir == SwipeType.Up) d = new Vector2(0f, SwipeLength);
 		else if (dir == SwipeType.Down) d = new Vector2(0f, -SwipeLength);
-		Vector2 start = ScreenCenter();
 		RaiseTouchDown(d.x, d.y);
 
 		Gesture g = new Gesture();
-		g.startPosition = start;
-		g.position = start + d;
+		g.position = ScreenCenter() + d;
 		g.deltaPosition = d;
 		g.swipe = dir;
-		g.swipeLength = d.magnitude;
-		if (enable && On_Swipe != null)
-			On_Swipe(g);
 		if (enable && On_SwipeEnd != null)
 			On_SwipeEnd(g);
 	}

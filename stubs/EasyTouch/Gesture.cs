@@ -3,9 +3,7 @@ using UnityEngine;
 
 public class Gesture
 {
-	public Vector2 startPosition;
 	public Vector2 position;
 	public Vector2 deltaPosition;
 	public EasyTouch.SwipeType swipe;
-	public float swipeLength;
 }

@@ -378,15 +378,8 @@ public class UIScrollView : MonoBehaviour
 
 public class UIDragScrollView : MonoBehaviour
 {
-	public UIScrollView scrollView;
 }
 
 public class UIDragDropItem : MonoBehaviour
 {
-	/// <summary>
-	/// Called when the dragged item is let go over surface; nothing drags here.
-	/// </summary>
-	protected virtual void OnDragDropRelease(GameObject surface)
-	{
-	}
 }

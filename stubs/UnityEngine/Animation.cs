@@ -139,24 +139,10 @@ namespace UnityEngine
 			}
 		}
 
-		public int GetClipCount() { return States.Count; }
-
 		public AnimationClip GetClip(string name)
 		{
 			AnimationState s = Find(name);
 			return s != null ? s.clip : null;
-		}
-
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			if (clip == null) return;
-			RemoveClip(newName);
-			States.Add(new AnimationState { owner = this, name = newName, clip = clip });
-		}
-
-		public void RemoveClip(string clipName)
-		{
-			States.RemoveAll(s => s.name == clipName);
 		}
 
 		public bool IsPlaying(string name)
@@ -198,11 +184,6 @@ namespace UnityEngine
 		{
 			AnimationState s = Find(name);
 			if (s != null) { s.enabled = false; s.time = 0f; s.weight = 0f; }
-		}
-
-		public void Rewind()
-		{
-			foreach (AnimationState s in States) s.time = 0f;
 		}
 
 		public void Sample()

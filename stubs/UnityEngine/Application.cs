@@ -48,8 +48,6 @@ namespace UnityEngine
 
 		public static string dataPath { get { return s_dataPath; } }
 
-		public static string streamingAssetsPath { get { return s_dataPath + "/StreamingAssets"; } }
-
 		public static string persistentDataPath
 		{
 			get
@@ -79,11 +77,7 @@ namespace UnityEngine
 
 		public static string loadedLevelName { get; internal set; }
 
-		public static bool isLoadingLevel { get { return Host.IsLoadingLevel; } }
-
 		public static void LoadLevel(string name) { Host.QueueLevel(name, false, null); }
-
-		public static void LoadLevelAdditive(string name) { Host.QueueLevel(name, true, null); }
 
 		public static AsyncOperation LoadLevelAsync(string levelName)
 		{

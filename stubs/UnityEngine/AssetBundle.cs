@@ -94,11 +94,6 @@ namespace UnityEngine
 			return go != null && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
 		}
 
-		public AssetBundleRequest LoadAsync(string name, Type type)
-		{
-			return new AssetBundleRequest { asset = Load(name, type), done = true };
-		}
-
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			loaded.Remove(this);

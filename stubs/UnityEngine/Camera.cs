@@ -8,7 +8,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float depth;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public int cullingMask = -1;
@@ -27,22 +26,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static Camera[] allCameras
-		{
-			get
-			{
-				System.Collections.Generic.List<Camera> list = new System.Collections.Generic.List<Camera>();
-				foreach (Camera c in Object.FindObjectsOfType<Camera>())
-				{
-					if (c != null && c.enabled && c.gameObject.activeInHierarchy) list.Add(c);
-				}
-				return list.ToArray();
-			}
-		}
-
 		public float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 
 		// Half extents of the view at distance 1 (perspective) or at any distance (orthographic).
 		float HalfHeight(float z)
@@ -82,11 +66,6 @@ namespace UnityEngine
 		public Vector3 ScreenToViewportPoint(Vector3 position)
 		{
 			return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z);
-		}
-
-		public Vector3 ViewportToScreenPoint(Vector3 position)
-		{
-			return new Vector3(position.x * Screen.width, position.y * Screen.height, position.z);
 		}
 
 		public Ray ViewportPointToRay(Vector3 position)

@@ -81,12 +81,10 @@ namespace UnityEngine
 		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f;
 		public float height = 2f;
-		public float slopeLimit = 45f;
 		public float stepOffset = 0.3f;
 
 		public bool isGrounded { get; private set; }
 		public Vector3 velocity { get; private set; }
-		public CollisionFlags collisionFlags { get; private set; }
 
 		internal override Bounds WorldBounds()
 		{
@@ -120,7 +118,6 @@ namespace UnityEngine
 			float dt = Time.deltaTime;
 			velocity = dt > 0f ? delta / dt : Vector3.zero;
 			isGrounded = grounded;
-			collisionFlags = flags;
 			return flags;
 		}
 	}

@@ -163,13 +163,6 @@ namespace UnityEngine
 			entries.RemoveAll(e => e.cancelled);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-		{
-			foreach (Entry e in entries)
-				if (!e.cancelled && e.owner == (object)owner && (methodName == null || e.methodName == methodName)) return true;
-			return false;
-		}
-
 		internal static void Run()
 		{
 			if (entries.Count == 0) return;

@@ -415,8 +415,6 @@ namespace UnityEngine
 			pendingLevels.Add(new KeyValuePair<string, KeyValuePair<bool, AsyncOperation>>(name, new KeyValuePair<bool, AsyncOperation>(additive, op)));
 		}
 
-		internal static bool IsLoadingLevel { get { return pendingLevels.Count > 0; } }
-
 		static void RunLevelLoads()
 		{
 			for (int guard = 0; guard < 100 && pendingLevels.Count > 0; guard++)

@@ -8,21 +8,16 @@ namespace UnityEngine
 	{
 		static HashSet<KeyCode> pending = new HashSet<KeyCode>();
 		static HashSet<KeyCode> down = new HashSet<KeyCode>();
-		static HashSet<KeyCode> up = new HashSet<KeyCode>();
 		static Touch[] fingerTouches;
 		static bool fingerFrame;
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKey(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
 		public static Vector3 mousePosition { get; set; }
-
-		public static Vector3 acceleration { get; set; }
 
 		public static Touch[] touches { get; set; } = new Touch[0];
 
@@ -32,23 +27,20 @@ namespace UnityEngine
 
 		internal static void Press(KeyCode key) { pending.Add(key); }
 
-		/// <summary>A finger on the screen for the next frame: mouse button 0 down and one touch at the centre,
+		/// <summary>A finger on the screen for the next frame: mouse button 0 down and one touch,
 		/// moved by delta (phase Moved; Began when it does not move).</summary>
 		internal static void PressFinger(Vector2 delta)
 		{
 			pending.Add(KeyCode.Mouse0);
 			Touch t = new Touch();
-			t.position = new Vector2(Screen.width / 2f, Screen.height / 2f);
 			t.deltaPosition = delta;
-			t.tapCount = 1;
 			t.phase = delta == Vector2.zero ? TouchPhase.Began : TouchPhase.Moved;
 			fingerTouches = new Touch[] { t };
 		}
 
-		/// <summary>Keys pressed since the last frame are down this frame; last frame's keys are up.</summary>
+		/// <summary>Keys pressed since the last frame are down this frame.</summary>
 		internal static void BeginFrame()
 		{
-			up = down;
 			down = pending;
 			pending = new HashSet<KeyCode>();
 			if (fingerTouches != null) { touches = fingerTouches; fingerTouches = null; fingerFrame = true; }
@@ -59,9 +51,7 @@ namespace UnityEngine
 		{
 			pending = new HashSet<KeyCode>();
 			down = new HashSet<KeyCode>();
-			up = new HashSet<KeyCode>();
 			mousePosition = Vector3.zero;
-			acceleration = Vector3.zero;
 			touches = new Touch[0];
 			fingerTouches = null;
 			fingerFrame = false;
@@ -70,11 +60,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 

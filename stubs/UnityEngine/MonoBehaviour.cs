@@ -6,8 +6,6 @@ namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (!CanStart()) return null;
@@ -62,10 +60,6 @@ namespace UnityEngine
 		public void CancelInvoke() { Invokes.Cancel(this, null); }
 
 		public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
-
-		public bool IsInvoking(string methodName) { return Invokes.IsInvoking(this, methodName); }
-
-		public bool IsInvoking() { return Invokes.IsInvoking(this, null); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -205,8 +205,6 @@ namespace UnityEngine
 	public class TrailRenderer : Renderer
 	{
 		public float time = 5f;
-		public float startWidth = 1f;
-		public float endWidth = 1f;
 	}
 
 	public class Skybox : Behaviour
@@ -222,7 +220,6 @@ namespace UnityEngine
 		public static float fogDensity;
 		public static float fogStartDistance;
 		public static float fogEndDistance;
-		public static Color ambientLight;
 		public static Material skybox;
 
 		static RenderSettings()
@@ -239,7 +236,6 @@ namespace UnityEngine
 			fogDensity = 0.01f;
 			fogStartDistance = 0f;
 			fogEndDistance = 300f;
-			ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
 			skybox = null;
 		}
 	}

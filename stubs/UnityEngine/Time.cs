@@ -32,8 +32,6 @@ namespace UnityEngine
 		/// <summary>Unscaled game time since the start (frames × 0.02 s), not the wall clock.</summary>
 		public static float realtimeSinceStartup { get { return (float)unscaledDouble; } }
 
-		public static int frameCount { get { return Host.Frame; } }
-
 		public static float timeScale
 		{
 			get { return m_timeScale; }

@@ -65,16 +65,5 @@ namespace UnityEngine
 			cache[name] = best;
 			return best;
 		}
-
-		/// <summary>Any class by full name (e.g. "UnityEngine.AudioClip").</summary>
-		internal static Type FindByFullName(string fullName)
-		{
-			foreach (Assembly a in Assemblies())
-			{
-				Type t = a.GetType(fullName);
-				if (t != null) return t;
-			}
-			return null;
-		}
 	}
 }
