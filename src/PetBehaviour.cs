@@ -27,7 +27,6 @@ public class PetBehaviour : UnitBehaviour
 	float followTime;
 	float energy = 0;
 	float lastProgress = -1;
-	bool mainShowing = false;
 
 	public bool PetRenderOff
 	{
@@ -106,15 +105,19 @@ public class PetBehaviour : UnitBehaviour
 		}
 		energy = Mathf.Min(energy + Time.deltaTime, SkillCoolDown);
 		float progress = SkillCoolDown > 0 ? energy / SkillCoolDown : 1f;
-		// Sent when the value changes, and again when UI_Main comes up, since it hides the buttons
-		// until the first value arrives.
-		bool showing = UIManager.Instance.IsShowing("UI_Main");
-		if (showing && (progress != lastProgress || !mainShowing))
+		// Sent when the value changes, and again while UI_Main's button is off: every show of
+		// UI_Main hides the buttons until a value arrives.
+		UI_Main main = UIManager.Instance.GetUI("UI_Main") as UI_Main;
+		if (main == null || !main.IsShowing)
+		{
+			return;
+		}
+		UISprite sprite = PType == GameCommon.PetType.Skill ? main.petSkillSprite : main.petMountSprite;
+		if (progress != lastProgress || !sprite.transform.parent.gameObject.activeSelf)
 		{
 			UIManager.UIEventNotify(PType == GameCommon.PetType.Skill ? UIEventType.CD_PetSkill : UIEventType.CD_PetMount, progress);
 			lastProgress = progress;
 		}
-		mainShowing = showing;
 	}
 
 	void OnSkillUsed(string eventId, object para)

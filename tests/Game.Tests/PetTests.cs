@@ -106,6 +106,43 @@ public class PetTests
         }
     }
 
+    [Fact]
+    public void PetButtonsComeBackAfterTheRewardRideAndBothSkillsFire()
+    {
+        // The wolf (mount, 40 s to charge) in slot 1, the penguin charged from the start in slot 2.
+        using (var game = new GameSession(Prefs("\"Key_PetLevelID1\":1,\"Key_PetLevelID2\":1,\"Key_PetPosID1\":2,"
+            + "\"Key_PetPosID2\":1,\"Key_PetSkillID12\":10,\"Key_EndlessMode_PlayerName\":\"Neo\"")))
+        {
+            game.WaitFor("click UI_Menu_Pets", 20, 1);
+            game.Do("click UI_Menu_StartButton", "wait 1", "click EndlessMode", "wait 1", "click UI_Ready_Go");
+            // Jumping all the way clears the monsters up to the reward portal; the ride (state 6) comes back to state 4.
+            RunJumping(game, 6);
+            RunJumping(game, 4);
+            // The run's start-over intro shows UI_Main again while it is shown.
+            for (int i = 0; i < 8; i++)
+            {
+                game.Do("swipe up", "wait 0.5");
+            }
+            string screen = game.Screen();
+            Assert.Contains("click PetSkillButton", screen);
+            Assert.Contains("click PetMountButton", screen);
+
+            Type skill = game.Type("PetSkillControl");
+            game.Do("click PetMountButton", "wait 0.5", "click PetSkillButton", "wait 0.5");
+            MethodInfo find = game.Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new Type[] { typeof(Type) });
+            Assert.Equal(2, ((Array)find.Invoke(null, new object[] { skill })).Length);
+        }
+    }
+
+    static void RunJumping(GameSession game, long state)
+    {
+        for (int i = 0; i < 120 && game.FlowState() != state; i++)
+        {
+            game.Do("swipe up", "wait 0.5");
+        }
+        Assert.Equal(state, game.FlowState());
+    }
+
     static object FindObject(GameSession game, Type type)
     {
         MethodInfo find = game.Type("UnityEngine.Object").GetMethod("FindObjectOfType", new Type[] { typeof(Type) });
