@@ -296,6 +296,7 @@ public class GameFlow : FSMOwner<GameFlow>
         GameObject petObj = PetAssetManager.CreatPet(PetAssetManager.Instance.GetModel(petID), ModelLoadType.LocalPet, true);
         DontDestroyOnLoad(petObj);
         PetBehaviour pb = petObj.AddComponent<PetBehaviour>();
+        pb.PetID = petID;
         pb.PType = PetAssetManager.Instance.GetPetType(petID);
         pb.SkillType = PetAssetManager.Instance.GetSkillType(petID);
         pb.SkillData = PetAssetManager.Instance.GetSkillData(petID);

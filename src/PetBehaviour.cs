@@ -9,6 +9,7 @@ using System.Collections.Generic;
 /// </summary>
 public class PetBehaviour : UnitBehaviour
 {
+	public int PetID;
 	public GameCommon.PetType PType;
 	public GameCommon.PetSkillType SkillType;
 	public float SkillData;
@@ -185,10 +186,11 @@ public class PetBehaviour : UnitBehaviour
 	}
 
 	/// <summary>
-	/// Coins give a pet nothing; only gems charge its skill.
+	/// A coin the runner takes feeds the first pet: its intimacy grows by a quarter (type 3).
 	/// </summary>
 	public void EatCoin()
 	{
+		PetAssetManager.Instance.SetPetIntimate(PetID, 3);
 	}
 
 	public void EatGem(ScenceInteractItem item)
