@@ -174,6 +174,12 @@ public class PetBehaviour : UnitBehaviour
 			return;
 		}
 		Vector3 target = followTarget.transform.position + followTarget.transform.rotation * followPos;
+		// A ground pet keeps its height while the runner jumps or falls, and takes his height again
+		// when he lands or is carried (a ride, a rope).
+		if (IsGrounded && followTarget.PawnContorl.enablePawnMove && !followTarget.PawnContorl.isGrounded)
+		{
+			target.y = transform.position.y;
+		}
 		if (followTime <= 0)
 		{
 			transform.position = target;
