@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A place on a screen showing a model: the pet in slot petPos (1-3, nothing when the slot is
-/// empty), or the current role when petPos is 0.
+/// empty), or the current role in its worn costume when petPos is 0.
 /// </summary>
 public class UI_Position : MonoBehaviour
 {
@@ -26,7 +26,7 @@ public class UI_Position : MonoBehaviour
         DestoryModel();
         if (petPos == 0)
         {
-            model = PlayerAssetManager.CreatRole(RoleAssetmanager.Instance.GetRoleData(SaveDataManager.CurrentRoleID), layer);
+            model = PlayerAssetManager.Instance.CreatroleForUI(layer);
         }
         else
         {
