@@ -9,6 +9,7 @@ using System.Collections.Generic;
 /// </summary>
 public class PetBehaviour : UnitBehaviour
 {
+	public int PetID;
 	public GameCommon.PetType PType;
 	public GameCommon.PetSkillType SkillType;
 	public float SkillData;
@@ -27,7 +28,6 @@ public class PetBehaviour : UnitBehaviour
 	float followTime;
 	float energy = 0;
 	float lastProgress = -1;
-	bool mainShowing = false;
 
 	public bool PetRenderOff
 	{
@@ -106,15 +106,19 @@ public class PetBehaviour : UnitBehaviour
 		}
 		energy = Mathf.Min(energy + Time.deltaTime, SkillCoolDown);
 		float progress = SkillCoolDown > 0 ? energy / SkillCoolDown : 1f;
-		// Sent when the value changes, and again when UI_Main comes up, since it hides the buttons
-		// until the first value arrives.
-		bool showing = UIManager.Instance.IsShowing("UI_Main");
-		if (showing && (progress != lastProgress || !mainShowing))
+		// Sent when the value changes, and again while UI_Main's button is off: every show of
+		// UI_Main hides the buttons until a value arrives.
+		UI_Main main = UIManager.Instance.GetUI("UI_Main") as UI_Main;
+		if (main == null || !main.IsShowing)
+		{
+			return;
+		}
+		UISprite sprite = PType == GameCommon.PetType.Skill ? main.petSkillSprite : main.petMountSprite;
+		if (progress != lastProgress || !sprite.transform.parent.gameObject.activeSelf)
 		{
 			UIManager.UIEventNotify(PType == GameCommon.PetType.Skill ? UIEventType.CD_PetSkill : UIEventType.CD_PetMount, progress);
 			lastProgress = progress;
 		}
-		mainShowing = showing;
 	}
 
 	void OnSkillUsed(string eventId, object para)
@@ -170,6 +174,12 @@ public class PetBehaviour : UnitBehaviour
 			return;
 		}
 		Vector3 target = followTarget.transform.position + followTarget.transform.rotation * followPos;
+		// A ground pet keeps its height while the runner jumps or falls, and takes his height again
+		// when he lands or is carried (a ride, a rope).
+		if (IsGrounded && followTarget.PawnContorl.enablePawnMove && !followTarget.PawnContorl.isGrounded)
+		{
+			target.y = transform.position.y;
+		}
 		if (followTime <= 0)
 		{
 			transform.position = target;
@@ -182,10 +192,11 @@ public class PetBehaviour : UnitBehaviour
 	}
 
 	/// <summary>
-	/// Coins give a pet nothing; only gems charge its skill.
+	/// A coin the runner takes feeds the first pet: its intimacy grows by a quarter (type 3).
 	/// </summary>
 	public void EatCoin()
 	{
+		PetAssetManager.Instance.SetPetIntimate(PetID, 3);
 	}
 
 	public void EatGem(ScenceInteractItem item)
