@@ -313,6 +313,7 @@ public class G_GuideMode : G_BaseMode
 		{
 			yield return null;
 		}
+		UIManager.Instance.CloseUI("UI_LevelConversation", true);
 		yield return new WaitForSeconds(0.5f);
 		RuntimeGlobalValue.FollowCameraObj.SetActive(true);
 		pb.AnimStats._animation.gameObject.SetActive(true);
