@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Base of the runner and its pets. It owns the state machine (the runner's P_* states; pets
 /// register their own), the Pawn that moves the runner and the clip calls of its model. The runner
-/// also takes its swipes here: up jumps (then double jump, a third jump with a pet's E_AddJump3, then
-/// glide), down slides.
+/// also takes its swipes here: up jumps (also off a climbing wall; then double jump, a third jump with
+/// a pet's E_AddJump3, then glide), down slides.
 /// </summary>
 public class UnitBehaviour : FSMOwner<UnitBehaviour>
 {
@@ -115,10 +115,15 @@ public class UnitBehaviour : FSMOwner<UnitBehaviour>
 		{
 			return;
 		}
+		// While the guide's finger waits for a jump or a slide (its status 0), only that move counts.
+		if (GameFlow.Instance.CurrentState == G_GuideMode.MODEID && (SaveDataManager.FingerGuide_JumpStatus == 0 && gesture.swipe != EasyTouch.SwipeType.Up || SaveDataManager.FingerGuide_SlideStatus == 0 && gesture.swipe != EasyTouch.SwipeType.Down))
+		{
+			return;
+		}
 		long state = CurrentState;
 		if (gesture.swipe == EasyTouch.SwipeType.Up)
 		{
-			if (state == (long)PlayerState.eRun || state == (long)PlayerState.eSlide || state == (long)PlayerState.eSlideRoad)
+			if (state == (long)PlayerState.eRun || state == (long)PlayerState.eSlide || state == (long)PlayerState.eSlideRoad || state == (long)PlayerState.eClimbingWall)
 			{
 				SetState((long)PlayerState.eJump_1);
 			}

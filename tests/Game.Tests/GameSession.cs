@@ -110,6 +110,26 @@ public sealed class GameSession : IDisposable
         return (long)flow.GetType().GetProperty("CurrentState").GetValue(flow);
     }
 
+    /// <summary>
+    /// Runs the first track of levels 1 to 10, the tutorial's, making the moves it asks for: a jump over
+    /// the monster at z 12.4, a slide under the one at 23, a jump and a second one over the tall one at 28.7.
+    /// </summary>
+    public void PassTheTutorialTrack()
+    {
+        object flow = Instance("GameFlow");
+        object player = flow.GetType().GetProperty("LocalPlayerObj").GetValue(flow);
+        object transform = player.GetType().GetProperty("transform").GetValue(player);
+        PropertyInfo position = transform.GetType().GetProperty("position");
+        FieldInfo z = position.PropertyType.GetField("z");
+        float[] at = { 11.2f, 21.7f, 26.6f, 27.6f };
+        string[] swipes = { "up", "down", "up", "up" };
+        for (int m = 0; m < at.Length; m++)
+        {
+            for (int i = 0; i < 2000 && (float)z.GetValue(position.GetValue(transform)) < at[m]; i++) Do("wait 0.02");
+            Do("swipe " + swipes[m]);
+        }
+    }
+
     /// <summary> The text of a file in the game's data folder. </summary>
     public string DataText(string file)
     {

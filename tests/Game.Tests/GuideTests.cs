@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
@@ -7,6 +8,51 @@ using Xunit;
 /// </summary>
 public class GuideTests
 {
+    /// <summary> The move each finger's tip asks for. </summary>
+    static readonly Dictionary<string, string> Moves = new Dictionary<string, string> {
+        { "跳起来躲过它！", "up" }, { "快铲一下~！", "down" }, { "跳过去！", "up" }, { "再来一下~", "up" },
+        { "跳上去！", "up" }, { "跳得更高！", "up" }, { "快到顶儿了！", "up" } };
+
+    /// <summary> Every tip of the lessons, in order: the fingers' and those between them. </summary>
+    static readonly string[] Tips = { "跳起来躲过它！", "好险！", "快铲一下~！", "撞到就糟啦~", "跳过去！", "再来一下~",
+        "好悬啊！", "跳上去！", "跳得更高！", "快到顶儿了！", "身手矫健！" };
+
+    /// <summary>
+    /// Accepts the lessons and plays them to the menu, making at each finger the move it asks for (first
+    /// the other move, with `wrongFirst`, which must leave the finger up); returns the tips as they came.
+    /// </summary>
+    static List<string> PlayLessons(GameSession game, bool wrongFirst)
+    {
+        Assert.Contains("是否体验操作引导", game.WaitFor("新手教学", 20, 0.1f));
+        game.Do("click UI_TipFrame_BtnYes");
+        var tips = new List<string>();
+        string screen = "", last = null;
+        for (int i = 0; i < 600 && !screen.Contains("UI_Menu(Clone)"); i++)
+        {
+            game.Do("wait 0.1");
+            screen = game.Screen();
+            Match tip = Regex.Match(screen, "label Tip: (\\S+)");
+            string shown = tip.Success ? tip.Groups[1].Value : null;
+            if (shown != null && shown != last)
+            {
+                tips.Add(shown);
+                string move;
+                if (Moves.TryGetValue(shown, out move))
+                {
+                    if (wrongFirst)
+                    {
+                        game.Do("swipe " + (move == "up" ? "down" : "up"), "wait 1");
+                        Assert.Contains("label Tip: " + shown, game.Screen());
+                    }
+                    game.Do("swipe " + move);
+                }
+            }
+            last = shown;
+        }
+        Assert.Contains("UI_Menu(Clone)", screen);
+        return tips;
+    }
+
     [Fact]
     public void FirstStartPlaysTheStoryAndTheFingerTipsThenOpensTheMenu()
     {
@@ -20,37 +66,28 @@ public class GuideTests
             Assert.Contains("click UI_SkipButton", screen);
             Assert.Contains("我们跑过去吧！", game.WaitFor("我们跑过去吧！", 10, 0.1f));
 
-            Assert.Contains("新手教学", game.WaitFor("新手教学", 20, 0.1f));
-            game.Do("click UI_TipFrame_BtnYes");
-
-            // Each tip stops the run until the player makes the move the finger asks for.
-            var moves = new Dictionary<string, string> {
-                { "跳起来躲过它！", "up" }, { "快铲一下~！", "down" }, { "跳过去！", "up" }, { "再来一下~", "up" },
-                { "跳上去！", "up" }, { "跳得更高！", "up" }, { "快到顶儿了！", "up" } };
-            var asked = new List<string>();
-            for (int i = 0; i < 600 && !screen.Contains("UI_Menu(Clone)"); i++)
-            {
-                game.Do("wait 0.1");
-                screen = game.Screen();
-                foreach (var move in moves)
-                {
-                    if (screen.Contains("label Tip: " + move.Key) && !asked.Contains(move.Key))
-                    {
-                        asked.Add(move.Key);
-                        game.Do("swipe " + move.Value);
-                    }
-                }
-            }
-            Assert.Contains("跳起来躲过它！", asked);
-            Assert.Contains("快铲一下~！", asked);
-            Assert.Contains("再来一下~", asked);
+            // Each finger stops the run until the player makes its move; the wrong swipe changes nothing.
+            Assert.Equal(Tips, PlayLessons(game, true));
 
             // The menu, where the guide's next finger points at the start button.
-            Assert.Contains("UI_Menu(Clone)", screen);
-            Assert.Contains("sprite TaskFinger: UI_Guide_Finger", screen);
+            Assert.Contains("sprite TaskFinger: UI_Guide_Finger", game.Screen());
             Assert.Equal("2", game.Pref("Key_GuideProgress"));
             Assert.Equal("1", game.Pref("Key_StoryProgress"));
             Assert.Equal("1", game.Pref("Key_FingerGuid_Jump"));
+        }
+    }
+
+    [Fact]
+    public void SkippingTheStoryStartsTheLessonsOnce()
+    {
+        using (var game = new GameSession("{\"Key_IsFirstGame\":1}"))
+        {
+            // Skipped at its second line, once the first cutscene's fade is over.
+            game.WaitFor("神奇的娃娃就在前面！", 40, 0.1f);
+            game.Do("click UI_SkipButton");
+            Assert.Equal(Tips, PlayLessons(game, false));
+            Assert.Equal("2", game.Pref("Key_GuideProgress"));
+            Assert.Equal("1", game.Pref("Key_StoryProgress"));
         }
     }
 
@@ -59,16 +96,20 @@ public class GuideTests
     {
         using (var game = new GameSession("{\"Key_IsFirstGame\":1}"))
         {
-            game.WaitFor("click UI_SkipButton", 40, 0.1f);
+            game.WaitFor("神奇的娃娃就在前面！", 40, 0.1f);
             game.Do("click UI_SkipButton");
             Assert.Contains("是否体验操作引导", game.WaitFor("新手教学", 5, 0.1f));
             game.Do("click UI_TipFrame_BtnNo");
 
-            string screen = game.WaitFor("UI_Menu(Clone)", 10, 0.1f);
-            Assert.Contains("UI_Menu(Clone)", screen);
-            Assert.DoesNotContain("label Tip: 跳起来躲过它！", screen);
+            // The menu, with the guide going on at the start button, as after a plain decline.
+            game.WaitFor("sprite TaskFinger: UI_Guide_Finger", 10, 0.1f);
+            game.Do("wait 3");
+            string screen = game.Screen();
+            Assert.Contains("sprite TaskFinger: UI_Guide_Finger", screen);
+            Assert.DoesNotContain("新手教学", screen);
             Assert.Equal("2", game.Pref("Key_GuideProgress"));
             Assert.Equal("1", game.Pref("Key_StoryProgress"));
+            Assert.Empty((List<string>)game.Type("UnityEngine.Host").GetField("Errors").GetValue(null));
         }
     }
 

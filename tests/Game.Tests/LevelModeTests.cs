@@ -41,11 +41,15 @@ public class LevelModeTests
         WaitFor(game, "click Go");
     }
 
-    /// <summary> Level 1 has one monster at 58 m and its end point at 76 m; a jump at 56 m treads on the monster. </summary>
+    /// <summary>
+    /// Level 1 is the tutorial's track, then a monster at 58 m and its end point at 76 m; a jump at 56 m
+    /// treads on the monster.
+    /// </summary>
     static string RunLevelOneToItsEnd(GameSession game, string results)
     {
         game.Do("click Go");
         WaitFor(game, "UI_Main(Clone)");
+        game.PassTheTutorialTrack();
         RunTo(game, 56);
         game.Do("swipe up");
         return WaitFor(game, results, 30f);
@@ -89,9 +93,9 @@ public class LevelModeTests
             game.Do("click Go");
             WaitFor(game, "UI_Main(Clone)");
 
-            // No jump: the monster at 58 m meets the runner from the side.
+            // No jump: the tutorial track's first monster, at 10 m, meets the runner from the side.
             string revive = WaitFor(game, "UI_LevelRevive(Clone)", 30f);
-            Assert.InRange(Distance(revive), 50, 60);
+            Assert.InRange(Distance(revive), 8, 12);
             Assert.Equal("0.0", game.Pref("Key_MainTaskProgress"));
             Assert.Equal("4", game.Pref("Key_BloodCount"));
 
@@ -191,6 +195,7 @@ public class LevelModeTests
             game.Do("click Go");
             Assert.Contains("sprite GameStartLogo: boss来袭", WaitFor(game, "boss来袭"));
             Assert.Equal(10L, game.FlowState());
+            game.PassTheTutorialTrack();
 
             object flow = game.Instance("GameFlow");
             object player = flow.GetType().GetProperty("LocalPlayerObj").GetValue(flow);

@@ -21,9 +21,11 @@ public class TaskAchieveTests
         using (var game = new GameSession(Prefs("\"Key_Daily\":2,\"Key_DiamondCount\":0")))
         {
             game.WaitFor("click UI_Menu_StartButton", 20, 1);
-            // Level 1: the runner takes the coins on the way until it falls, then back to the menu.
-            game.Do("click UI_Menu_StartButton", "wait 1", "click LevelMode", "wait 3", "click Go", "wait 30",
-                "click UI_Retrun_Btn", "wait 3", "click ReturnButton", "wait 1", "click ReturnButton", "wait 3");
+            // Level 1: past the tutorial's track the runner takes the coins on the way until it falls, then
+            // back to the menu.
+            game.Do("click UI_Menu_StartButton", "wait 1", "click LevelMode", "wait 3", "click Go", "wait 4");
+            game.PassTheTutorialTrack();
+            game.Do("wait 20", "click UI_Retrun_Btn", "wait 3", "click ReturnButton", "wait 1", "click ReturnButton", "wait 3");
             Assert.Contains("sprite Taskhasreward", game.Screen());
 
             game.Do("click UI_Menu_Task", "wait 1");
