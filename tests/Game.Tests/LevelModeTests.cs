@@ -127,10 +127,10 @@ public class LevelModeTests
             WaitFor(game, "UI_Shop(Clone)");
             game.Do("click ReturnButton");
 
-            // The next run is a new one: from its start to the monster at 58 m.
+            // The next run is a new one: from its start to the tutorial track's first monster, at 10 m.
             OpenMap(game);
             game.Do("click Go");
-            Assert.InRange(Distance(WaitFor(game, "UI_LevelRevive(Clone)", 30f)), 50, 60);
+            Assert.InRange(Distance(WaitFor(game, "UI_LevelRevive(Clone)", 30f)), 8, 12);
         }
     }
 
