@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// The in-run items and obstacles, one test per layout that places them (LMAssets_2), each run from
+/// the menu: what every kind in the layout does to the runner, the run and its results when he meets
+/// it.
+/// </summary>
+public class InRunItemTests
+{
+    /// <summary> A public field or property of a game object, by name. </summary>
+    static object Get(object o, string member)
+    {
+        Type t = o.GetType();
+        var f = t.GetField(member);
+        return f != null ? f.GetValue(o) : t.GetProperty(member).GetValue(o);
+    }
+
+    static object Flow(GameSession game) { return game.Instance("GameFlow"); }
+
+    /// <summary> The component of the type on a game object or component's object (Unity's null if none). </summary>
+    static object Component(GameSession game, object o, string type)
+    {
+        object go = Get(o, "gameObject");
+        return go.GetType().GetMethod("GetComponent", new Type[] { typeof(Type) }).Invoke(go, new object[] { game.Type(type) });
+    }
+
+    static object Player(GameSession game) { return Component(game, Get(Flow(game), "LocalPlayerObj"), "PlayerBehaviour"); }
+
+    static bool Has(GameSession game, string component) { return !Component(game, Player(game), component).Equals(null); }
+
+    static float Speed(GameSession game) { return (float)Get(Get(Player(game), "PawnContorl"), "moveSpeed"); }
+
+    static int Turn(GameSession game, string counter) { return (int)Get(Get(Flow(game), "OneTurnData"), counter); }
+
+    static bool Invincible(GameSession game) { return (bool)Get(Get(Flow(game), "CurrentMode"), "invincible"); }
+
+    /// <summary> How many items of the kind the layout still holds (met items are recycled). </summary>
+    static int Items(GameSession game, string kind)
+    {
+        object manager = game.Type("ScenceInteractObjectManager").GetProperty("Instance").GetValue(null);
+        object type = Enum.Parse(game.Type("GameCommon.InteractItemType"), kind);
+        return (int)Get(manager.GetType().GetMethod("GetItemsByType").Invoke(manager, new object[] { type }), "Count");
+    }
+
+    /// <summary>
+    /// Runs a tenth of a second at a time until the runner is past z (at most 30 s); returns his
+    /// state and z at each step.
+    /// </summary>
+    static List<(long state, float z)> RunTo(GameSession game, float z)
+    {
+        var steps = new List<(long, float)>();
+        for (int i = 0; i < 300; i++)
+        {
+            game.Do("wait 0.1");
+            object pb = Player(game);
+            float at = (float)Get(Get(Get(pb, "transform"), "position"), "z");
+            steps.Add(((long)Get(pb, "CurrentState"), at));
+            if (at > z) break;
+        }
+        return steps;
+    }
+
+    /// <summary> From the menu to the run of the level: the map, its start panel, Go. </summary>
+    static GameSession StartLevel(int level)
+    {
+        var game = new GameSession(GameSession.MenuPrefs("\"Key_CoinCount\":5000,\"Key_LevelProgress\":" + (level - 1) + ",\"Key_CurrentMainID\":" + (level - 1)));
+        foreach (string button in new[] { "UI_Menu_StartButton", "LevelMode", "Go" })
+        {
+            game.WaitFor("click " + button, 15, 0.1f);
+            game.Do("click " + button);
+        }
+        game.WaitFor("UI_Main(Clone)", 15, 0.1f);
+        return game;
+    }
+
+    [Fact]
+    public void Level2PickupsAndPropsAddUpInTheResults()
+    {
+        using (var game = StartLevel(2))
+        {
+            // Five coins, then the diamond counts as 20 coins and the big coin as 100.
+            RunTo(game, 12.5f);
+            Assert.Equal(25, Turn(game, "coins"));
+            RunTo(game, 14.5f);
+            Assert.Equal(125, Turn(game, "coins"));
+            // The gem is taken (no coins); the feather is a pet chip.
+            RunTo(game, 20.5f);
+            Assert.Equal(0, Items(game, "Gem"));
+            Assert.Equal(125, Turn(game, "coins"));
+            Assert.Equal(1, Turn(game, "petDebris"));
+
+            // Speed-up: the run speed its data gives (5) and the logo; speed-down: 2 less for 4 s.
+            RunTo(game, 26.5f);
+            Assert.Equal(5f, Speed(game));
+            Assert.Contains("sprite GameStartLogo: 加速前进", game.Screen());
+            RunTo(game, 34.5f);
+            Assert.Equal(3f, Speed(game));
+            game.Do("wait 4");
+            Assert.Equal(5f, Speed(game));
+
+            // The gold converter turns the silver and copper coins ahead into gold ones.
+            Assert.True(Has(game, "GoldConverterControl"));
+            RunTo(game, 50.5f);
+            Assert.Equal(127, Turn(game, "coins"));
+            Assert.Equal(0, Turn(game, "silverCoins") + Turn(game, "copperCoins"));
+            // The full-screen coin pulls in the monster ahead as a coin.
+            RunTo(game, 58.5f);
+            game.Do("wait 0.5");
+            Assert.Equal(128, Turn(game, "coins"));
+            Assert.Equal(0, Items(game, "SmallMonster"));
+
+            Assert.Contains("UI_LevelBalance(Clone)", game.WaitFor("UI_LevelBalance(Clone)", 15, 0.5f));
+            // The results bank the run's coins once the finish clip has played.
+            game.Do("wait 1");
+            Assert.Equal("5128", game.Pref("Key_CoinCount"));
+            Assert.Equal("1", game.Pref("Key_CollectPetchip"));
+        }
+    }
+
+    [Fact]
+    public void Level3TrapsAreSurvivedInvincibleButTheAbyssKills()
+    {
+        using (var game = StartLevel(3))
+        {
+            // The block and the random block bounce the runner off (eJump_Monster); the random
+            // block lets out one of its random items.
+            Assert.Contains(RunTo(game, 9), s => s.state == 4);
+            Assert.Contains(RunTo(game, 14), s => s.state == 4);
+            object randomItem = game.Type("UnityEngine.Object").GetMethod("FindObjectOfType", new Type[] { typeof(Type) }).Invoke(null, new object[] { game.Type("RandomBlockControl") });
+            object kind = Get(Get(Component(game, randomItem, "ScenceInteractItem"), "InnerData"), "type");
+            Assert.Contains(kind.ToString(), new[] { "Shield", "Magnet", "FullScreenCoin", "Diamond" });
+
+            // Invincible: the big monster, the missile flying at him, the falling stalactite and
+            // the bramble leave him running.
+            RunTo(game, 24.5f);
+            Assert.True(Invincible(game));
+            List<(long state, float z)> steps = RunTo(game, 39.5f);
+            Assert.DoesNotContain(steps, s => s.state == 10);
+            Assert.Equal(0, Items(game, "BigMonster") + Items(game, "Missile") + Items(game, "Stalactite"));
+
+            // The abyss kills even the invincible runner: the level's revive screen.
+            RunTo(game, 40.5f);
+            Assert.True(Invincible(game));
+            Assert.Equal(10L, (long)Get(Player(game), "CurrentState"));
+            Assert.Contains("click UI_Again_Btn", game.WaitFor("UI_LevelRevive(Clone)", 5, 0.5f));
+        }
+    }
+
+    [Fact]
+    public void Level4MoversCarryTheRunnerToTheEnd()
+    {
+        using (var game = StartLevel(4))
+        {
+            // The mushroom throws him along its path (eJumpFly), the flight item carries him
+            // invincible (eFly); each ends in a fall back to the run.
+            List<(long state, float z)> steps = RunTo(game, 17);
+            Assert.Contains(steps, s => s.state == 8);
+            steps = RunTo(game, 26);
+            Assert.Contains(steps, s => s.state == 7);
+            Assert.True(Invincible(game));
+            steps = RunTo(game, 36);
+            Assert.False(Invincible(game));
+            Assert.Equal(0L, steps.Last().state);
+
+            // The black hole pulls him in and lets him out 6 m on; the transport puts him 8 m on.
+            steps = RunTo(game, 45);
+            Assert.Contains(steps, s => s.z > 45.9f && s.z < 46.3f);
+            steps = RunTo(game, 55);
+            Assert.Contains(steps.Zip(steps.Skip(1)), p => p.Second.z - p.First.z > 7);
+            // The chain takes him up along it (eChaining) and lets him fall at its end.
+            steps = RunTo(game, 73);
+            Assert.Contains(steps, s => s.state == 15);
+
+            Assert.Contains("UI_LevelBalance(Clone)", game.WaitFor("UI_LevelBalance(Clone)", 15, 0.5f));
+            Assert.Equal("3", game.Pref("Key_LevelProgress"));
+        }
+    }
+}
