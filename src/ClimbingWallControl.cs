@@ -1,13 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Puts the player on a climbing wall until they rise above its top, then makes them jump off.
+/// Puts the player on a climbing wall. The climbing state holds him there, sliding slowly down to
+/// its foot, until a swipe up makes him jump off it (the climbing jump, turned to the wall's pitch).
 /// The climbing state removes this control when it is left.
 /// </summary>
 public class ClimbingWallControl : MonoBehaviour
 {
     PlayerBehaviour pb;
-    float top;
 
     /// <summary>
     /// simpleData is the turn after the climb (180 = run back the other way); empty keeps 0.
@@ -20,16 +20,24 @@ public class ClimbingWallControl : MonoBehaviour
         {
             pitch = float.Parse(item.InnerData.simpleData);
         }
-        // The wall's top is the top of its collider, or 3 above the item without one.
-        top = item.collider != null ? item.collider.bounds.max.y : item.transform.position.y + 3f;
 
         (pb.GetState((long)PlayerState.eClimbingWall) as P_ClimbingWallState).SetParam(pitch);
         pb.SetState((long)PlayerState.eClimbingWall);
     }
 
-    void Update()
+    void OnEnable()
     {
-        if (pb && pb.CurrentState == (long)PlayerState.eClimbingWall && pb.transform.position.y > top)
+        EasyTouch.On_SwipeEnd += On_SwipeEnd;
+    }
+
+    void OnDisable()
+    {
+        EasyTouch.On_SwipeEnd -= On_SwipeEnd;
+    }
+
+    void On_SwipeEnd(Gesture gesture)
+    {
+        if (gesture.swipe == EasyTouch.SwipeType.Up && pb && pb.CurrentState == (long)PlayerState.eClimbingWall)
         {
             pb.SetState((long)PlayerState.eJump_1);
         }

@@ -73,6 +73,8 @@ public class SlideControl : MonoBehaviour
         FollowCameraBase.SetCamera(FollowCameraBase.CamType.Normal, pb.transform, 1.0f);
 
         Destroy(moveTarget.gameObject);
+        // Destroy waits for the frame's end; disabled, LateUpdate no longer pins the unparented player.
+        enabled = false;
         Destroy(this);
     }
 }

@@ -116,6 +116,12 @@ public class UnitBehaviour : FSMOwner<UnitBehaviour>
 			return;
 		}
 		long state = CurrentState;
+		// Hanging from a rope, a swipe lets go: the rope node he hangs from tells its rope.
+		if (state == (long)PlayerState.eGraspingRope)
+		{
+			transform.parent.GetComponent<RopeNodeControl>().CatoffRope();
+			return;
+		}
 		if (gesture.swipe == EasyTouch.SwipeType.Up)
 		{
 			if (state == (long)PlayerState.eRun || state == (long)PlayerState.eSlide || state == (long)PlayerState.eSlideRoad)

@@ -29,7 +29,11 @@ public class InRunItemTests
 
     static object Player(GameSession game) { return Component(game, Get(Flow(game), "LocalPlayerObj"), "PlayerBehaviour"); }
 
-    static bool Has(GameSession game, string component) { return !Component(game, Player(game), component).Equals(null); }
+    static bool Has(GameSession game, string component)
+    {
+        object found = Component(game, Player(game), component);
+        return found != null && !found.Equals(null);
+    }
 
     static float Speed(GameSession game) { return (float)Get(Get(Player(game), "PawnContorl"), "moveSpeed"); }
 
@@ -37,12 +41,20 @@ public class InRunItemTests
 
     static bool Invincible(GameSession game) { return (bool)Get(Get(Flow(game), "CurrentMode"), "invincible"); }
 
-    /// <summary> How many items of the kind the layout still holds (met items are recycled). </summary>
-    static int Items(GameSession game, string kind)
+    /// <summary> The items of the kind the layout still holds (met items are recycled). </summary>
+    static System.Collections.IList Items(GameSession game, string kind)
     {
         object manager = game.Type("ScenceInteractObjectManager").GetProperty("Instance").GetValue(null);
         object type = Enum.Parse(game.Type("GameCommon.InteractItemType"), kind);
-        return (int)Get(manager.GetType().GetMethod("GetItemsByType").Invoke(manager, new object[] { type }), "Count");
+        return (System.Collections.IList)manager.GetType().GetMethod("GetItemsByType").Invoke(manager, new object[] { type });
+    }
+
+    /// <summary> Whether the model of the layout's (first) item of the kind plays its animation. </summary>
+    static bool Playing(GameSession game, string kind)
+    {
+        object item = Items(game, kind)[0];
+        object anim = item.GetType().GetMethod("GetComponentInChildren", new Type[] { typeof(Type) }).Invoke(item, new object[] { game.Type("UnityEngine.Animation") });
+        return (bool)Get(anim, "isPlaying");
     }
 
     /// <summary>
@@ -64,9 +76,9 @@ public class InRunItemTests
     }
 
     /// <summary> From the menu to the run of the level: the map, its start panel, Go. </summary>
-    static GameSession StartLevel(int level)
+    static GameSession StartLevel(int level, string extra = "")
     {
-        var game = new GameSession(GameSession.MenuPrefs("\"Key_CoinCount\":5000,\"Key_LevelProgress\":" + (level - 1) + ",\"Key_CurrentMainID\":" + (level - 1)));
+        var game = new GameSession(GameSession.MenuPrefs("\"Key_CoinCount\":5000,\"Key_LevelProgress\":" + (level - 1) + ",\"Key_CurrentMainID\":" + (level - 1) + extra));
         foreach (string button in new[] { "UI_Menu_StartButton", "LevelMode", "Go" })
         {
             game.WaitFor("click " + button, 15, 0.1f);
@@ -88,7 +100,7 @@ public class InRunItemTests
             Assert.Equal(125, Turn(game, "coins"));
             // The gem is taken (no coins); the feather is a pet chip.
             RunTo(game, 20.5f);
-            Assert.Equal(0, Items(game, "Gem"));
+            Assert.Empty(Items(game, "Gem"));
             Assert.Equal(125, Turn(game, "coins"));
             Assert.Equal(1, Turn(game, "petDebris"));
 
@@ -110,7 +122,7 @@ public class InRunItemTests
             RunTo(game, 58.5f);
             game.Do("wait 0.5");
             Assert.Equal(128, Turn(game, "coins"));
-            Assert.Equal(0, Items(game, "SmallMonster"));
+            Assert.Empty(Items(game, "SmallMonster"));
 
             Assert.Contains("UI_LevelBalance(Clone)", game.WaitFor("UI_LevelBalance(Clone)", 15, 0.5f));
             // The results bank the run's coins once the finish clip has played.
@@ -139,7 +151,7 @@ public class InRunItemTests
             Assert.True(Invincible(game));
             List<(long state, float z)> steps = RunTo(game, 39.5f);
             Assert.DoesNotContain(steps, s => s.state == 10);
-            Assert.Equal(0, Items(game, "BigMonster") + Items(game, "Missile") + Items(game, "Stalactite"));
+            Assert.Equal(0, Items(game, "BigMonster").Count + Items(game, "Missile").Count + Items(game, "Stalactite").Count);
 
             // The abyss kills even the invincible runner: the level's revive screen.
             RunTo(game, 40.5f);
@@ -176,6 +188,99 @@ public class InRunItemTests
 
             Assert.Contains("UI_LevelBalance(Clone)", game.WaitFor("UI_LevelBalance(Clone)", 15, 0.5f));
             Assert.Equal("3", game.Pref("Key_LevelProgress"));
+        }
+    }
+
+    [Fact]
+    public void Level5GroundPiecesSlideCarryAndCrumble()
+    {
+        using (var game = StartLevel(5))
+        {
+            // The first slide road puts him in its slide (eSlideRoad), the second brings its
+            // controller, the third slows him back and ends it.
+            Assert.Contains(RunTo(game, 8.5f), s => s.state == 21);
+            RunTo(game, 12.5f);
+            Assert.True(Has(game, "SlideRoadController"));
+            RunTo(game, 18.5f);
+            Assert.False(Has(game, "SlideRoadController"));
+            Assert.Equal(0L, (long)Get(Player(game), "CurrentState"));
+
+            // In the puddle he slides (eSlide) with his own update off, and runs again out of it.
+            RunTo(game, 25);
+            Assert.Equal(5L, (long)Get(Player(game), "CurrentState"));
+            Assert.False((bool)Get(Player(game), "enabled"));
+            RunTo(game, 28.5f);
+            Assert.Equal(0L, (long)Get(Player(game), "CurrentState"));
+            Assert.True((bool)Get(Player(game), "enabled"));
+
+            // The water cart going his way carries him faster than he runs (0.35 m a tenth).
+            List<(long state, float z)> steps = RunTo(game, 36);
+            Assert.Contains(steps.Zip(steps.Skip(1)), p => p.Second.z - p.First.z > 0.5f);
+
+            // The crumbling brick goes a moment after he steps on it.
+            RunTo(game, 46);
+            Assert.Single(Items(game, "BrickDisintegrate"));
+            RunTo(game, 47.2f);
+            Assert.Empty(Items(game, "BrickDisintegrate"));
+
+            // The slide carries him on its mover along its path, then lets him run on.
+            RunTo(game, 55);
+            Assert.Equal("Slide_Obj", Get(Get(Get(Player(game), "transform"), "parent"), "name"));
+            Assert.True((bool)Get(Player(game), "ringRoadState"));
+            RunTo(game, 64);
+            Assert.Null(Get(Get(Player(game), "transform"), "parent"));
+            Assert.False((bool)Get(Player(game), "ringRoadState"));
+
+            Assert.Contains("UI_LevelBalance(Clone)", game.WaitFor("UI_LevelBalance(Clone)", 15, 0.5f));
+        }
+    }
+
+    [Fact]
+    public void Level6CameraFiguresWallAndRope()
+    {
+        using (var game = StartLevel(6, ",\"Key_HasRunToEnd\":1"))
+        {
+            // The camera item zooms the follow camera 2 in and back.
+            object camera = game.Type("RuntimeGlobalValue").GetField("FollowCamera").GetValue(null);
+            Func<float> offset = () => (float)Get(Get(camera, "posOffset"), "magnitude");
+            float normal = offset();
+            RunTo(game, 6.5f);
+            game.Do("wait 0.6");
+            Assert.Equal(normal - 2, offset(), 2);
+            game.Do("wait 1.5");
+            Assert.Equal(normal, offset(), 2);
+
+            // The stone figures play their animation as he comes within 10 m; with the level's end
+            // reached before, the box plays its change as it is placed (30 m ahead of him).
+            Assert.False(Playing(game, "StoneFigures"));
+            RunTo(game, 16.2f);
+            Assert.True(Playing(game, "StoneFigures"));
+            Assert.Empty(Items(game, "ActivityBlock"));
+            RunTo(game, 20.2f);
+            Assert.True(Playing(game, "ActivityBlock"));
+
+            // Jumping at the climbing wall he sticks to it and slides to its foot; a swipe up jumps
+            // off it and he runs on.
+            RunTo(game, 27.8f);
+            game.Do("swipe up");
+            List<(long state, float z)> steps = RunTo(game, 29.3f);
+            game.Do("wait 1");
+            Assert.Equal(16L, (long)Get(Player(game), "CurrentState"));
+            Assert.Equal(steps.Last().z, RunTo(game, 0).Last().z, 2);
+            game.Do("swipe up");
+            Assert.Equal(1L, (long)Get(Player(game), "CurrentState"));
+
+            // Jumping at the rope he catches it and hangs; any swipe lets go, he falls and runs on.
+            RunTo(game, 36.8f);
+            game.Do("swipe up", "wait 0.5");
+            Assert.Equal(19L, (long)Get(Player(game), "CurrentState"));
+            game.Do("wait 1");
+            Assert.Equal(19L, (long)Get(Player(game), "CurrentState"));
+            game.Do("swipe down");
+            Assert.Equal(12L, (long)Get(Player(game), "CurrentState"));
+            Assert.Null(Get(Get(Player(game), "transform"), "parent"));
+
+            Assert.Contains("UI_LevelBalance(Clone)", game.WaitFor("UI_LevelBalance(Clone)", 15, 0.5f));
         }
     }
 }
