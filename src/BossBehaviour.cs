@@ -2,9 +2,11 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// The boss of the boss stage, on the Boss interact item made by GameFlow.CreateBoss. It roars,
-/// chases the runner at the distance it was created at for fightTime seconds, and then falls
-/// (Death), which ends the fight in G_BossMode. The runner has to stay alive that long.
+/// The boss of the boss stage, on the Boss interact item made by GameFlow.CreateBoss. It roars
+/// (UI_Main shows the player's face), chases the runner at the distance it was created at for
+/// fightTime seconds (UI_Main shows its face as it comes on; its attack is the layout's missiles,
+/// fireballs in this stage), and then falls (Death), which ends the fight in G_BossMode. The runner
+/// has to stay alive that long.
 /// </summary>
 public class BossBehaviour : MonoBehaviour
 {
@@ -20,6 +22,7 @@ public class BossBehaviour : MonoBehaviour
 	public string runClip = "run";
 	public string roarClip = "roar";
 	public string deathClip = "dead";
+	public string faceSprite = "boss_01";
 
 	PlayerBehaviour pb;
 	Animation _animation;
@@ -42,6 +45,7 @@ public class BossBehaviour : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 
 		State = eBossState.Chase;
+		UIManager.UIEventNotify(UIEventType.BossFaceControl, faceSprite);
 		Play(runClip, WrapMode.Loop);
 		float time = fightTime;
 		while (time > 0)

@@ -283,9 +283,9 @@ public class ScenceInteractObjectManager : MonoBehaviour
         ScenceInteractItem scenceInteractItem = root.AddComponent<ScenceInteractItem>();
         scenceInteractItem.id = ++_Guid;
 
-        // Abyss items and all items in cave or Headside states are set up at once under the scene
-        // root and never enter the queues.
-        if (ii.type == InteractItemType.Abyss || GameFlow.Instance.CurrentState == StateType.TravelMode || GameFlow.Instance.CurrentState == StateType.BossMode)
+        // Abyss items and all items of the travel, reward and boss stages are set up at once under
+        // the scene root and never enter the queues.
+        if (ii.type == InteractItemType.Abyss || GameFlow.Instance.CurrentState == StateType.TravelMode || GameFlow.Instance.CurrentState == StateType.RewardMode || GameFlow.Instance.CurrentState == StateType.BossMode)
         {
             root.transform.parent = sRoot.transform;
             scenceInteractItem.worldPos = sRoot.transform.TransformPoint(Helper.ToUnityVector3(ii.position));

@@ -11,7 +11,7 @@ using Xunit;
 public class InRunItemTests
 {
     /// <summary> A public field or property of a game object, by name. </summary>
-    static object Get(object o, string member)
+    internal static object Get(object o, string member)
     {
         Type t = o.GetType();
         var f = t.GetField(member);
@@ -42,7 +42,7 @@ public class InRunItemTests
     static bool Invincible(GameSession game) { return (bool)Get(Get(Flow(game), "CurrentMode"), "invincible"); }
 
     /// <summary> The items of the kind the layout still holds (met items are recycled). </summary>
-    static System.Collections.IList Items(GameSession game, string kind)
+    internal static System.Collections.IList Items(GameSession game, string kind)
     {
         object manager = game.Type("ScenceInteractObjectManager").GetProperty("Instance").GetValue(null);
         object type = Enum.Parse(game.Type("GameCommon.InteractItemType"), kind);
@@ -61,7 +61,7 @@ public class InRunItemTests
     /// Runs a tenth of a second at a time until the runner is past z (at most 30 s); returns his
     /// state and z at each step.
     /// </summary>
-    static List<(long state, float z)> RunTo(GameSession game, float z)
+    internal static List<(long state, float z)> RunTo(GameSession game, float z)
     {
         var steps = new List<(long, float)>();
         for (int i = 0; i < 300; i++)
@@ -281,6 +281,38 @@ public class InRunItemTests
             Assert.Null(Get(Get(Player(game), "transform"), "parent"));
 
             Assert.Contains("UI_LevelBalance(Clone)", game.WaitFor("UI_LevelBalance(Clone)", 15, 0.5f));
+        }
+    }
+
+    /// <summary> Runs a tenth of a second at a time until done (at most 60 s). </summary>
+    static void RunUntil(GameSession game, Func<bool> done)
+    {
+        for (int i = 0; i < 600 && !done(); i++) game.Do("wait 0.1");
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void TheRewardFlightMeetsItsLayoutsCoins()
+    {
+        using (var game = new GameSession(GameSession.MenuPrefs("\"Key_UnlockSelmode\":2," + GameSession.LoginTakenToday + ",\"Key_EndlessMode_PlayerName\":\"Neo\"")))
+        {
+            foreach (string button in new[] { "UI_Menu_StartButton", "EndlessMode", "UI_Ready_Go" })
+            {
+                game.WaitFor("click " + button, 20, 0.25f);
+                game.Do("click " + button);
+            }
+            game.WaitFor("UI_Main(Clone)", 15, 0.1f);
+            // A jump treads on the first road's monster; the third road's portal starts the flight.
+            RunTo(game, 27.9f);
+            game.Do("swipe up");
+            RunUntil(game, () => game.FlowState() == 6);
+            int coins = Turn(game, "coins");
+
+            // Rising to the top of the flight (swipes up), he takes the six coins of lm_jiangli_1.
+            RunUntil(game, () => (long)Get(Player(game), "CurrentState") == 17);
+            for (int i = 0; i < 20; i++) game.Do("swipe up");
+            RunUntil(game, () => game.FlowState() == 4);
+            Assert.Equal(coins + 6, Turn(game, "coins"));
         }
     }
 }

@@ -198,7 +198,18 @@ public class LevelModeTests
             object boss = pb.GetType().GetField("FightingBoss").GetValue(pb);
             game.Do("wait 5");
             Assert.Equal("Chase", boss.GetType().GetField("State").GetValue(boss).ToString());
-            game.Do("wait 28");
+            // Its face shows as it comes on; its attack: the layout's missiles fly at the runner
+            // as fireballs (their model hidden), and he jumps each one.
+            Assert.Contains("sprite BossFace: boss_01", game.Screen());
+            foreach (float jumpAt in new[] { 86.9f, 101.9f })
+            {
+                InRunItemTests.RunTo(game, jumpAt);
+                game.Do("swipe up");
+            }
+            object fireball = InRunItemTests.Get(InRunItemTests.Items(game, "Missile")[0], "transform");
+            object model = fireball.GetType().GetMethod("GetChild").Invoke(fireball, new object[] { 0 });
+            Assert.False((bool)InRunItemTests.Get(InRunItemTests.Get(model, "gameObject"), "activeSelf"));
+            game.Do("wait 5");
             Assert.Equal("Death", boss.GetType().GetField("State").GetValue(boss).ToString());
 
             // The runner goes on to the end of the level: the results, then the map with the task to claim.
