@@ -98,9 +98,10 @@ public class InRunItemTests
             Assert.Equal(25, Turn(game, "coins"));
             RunTo(game, 14.5f);
             Assert.Equal(125, Turn(game, "coins"));
-            // The gem is taken (no coins); the feather is a pet chip.
-            RunTo(game, 20.5f);
+            // The gem and the key are taken (no coins); the feather is a pet chip.
+            RunTo(game, 22.5f);
             Assert.Empty(Items(game, "Gem"));
+            Assert.Empty(Items(game, "Key"));
             Assert.Equal(125, Turn(game, "coins"));
             Assert.Equal(1, Turn(game, "petDebris"));
 
