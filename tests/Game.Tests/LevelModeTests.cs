@@ -150,27 +150,30 @@ public class LevelModeTests
     }
 
     [Fact]
-    public void ALevelPassedBeforeEndsWithTheChest()
+    public void ALevelPassedBeforeEndsWithItsOwnChest()
     {
-        using (var game = new GameSession(GameSession.MenuPrefs(Coins + ",\"Key_LevelProgress\":1,\"Key_CurrentMainID\":1")))
+        using (var game = new GameSession(GameSession.MenuPrefs(Coins + ",\"Key_LevelProgress\":2,\"Key_CurrentMainID\":2")))
         {
             OpenMap(game);
-            Assert.Contains("label TaskTitle: 第2关", game.Screen());
+            Assert.Contains("label TaskTitle: 第3关", game.Screen());
             game.Do("click ReturnButton", "wait 0.5");
 
-            // A tap on level 1 of the map opens its start panel again.
-            game.Do("click LevelPoint1");
-            Assert.Contains("label TaskTitle: 第1关(已完成)", WaitFor(game, "click Go"));
-            RunLevelOneToItsEnd(game, "UI_LevelReward(Clone)");
+            // A tap on level 2 of the map opens its start panel again, with level 2's chest rows (201-203).
+            game.Do("click LevelPoint2");
+            string panel = WaitFor(game, "click Go");
+            Assert.Contains("label TaskTitle: 第2关(已完成)", panel);
+            Assert.Contains("label Count: X400", panel);
+            game.Do("click Go");
+            WaitFor(game, "UI_LevelReward(Clone)", 60f);
 
             // The chest opens for about three seconds before its reward shows.
             game.Do("wait 4");
             string reward = game.Screen();
-            bool diamonds = reward.Contains("sprite Icon: Diamond") && game.Pref("Key_DiamondCount") == "5";
-            bool magnet = reward.Contains("sprite Icon: Magnet_Global") && game.Pref("Key_MagentProoCount") == "1";
-            bool coins = reward.Contains("sprite Icon: Coin") && game.Pref("Key_CoinCount") == "5300";
-            Assert.True(diamonds || magnet || coins, reward);
-            Assert.Equal("1", game.Pref("Key_LevelProgress"));
+            bool diamonds = reward.Contains("sprite Icon: Diamond") && game.Pref("Key_DiamondCount") == "6";
+            bool sprint = reward.Contains("sprite Icon: Sprint") && game.Pref("Key_StartAddSpeedProCount") == "1";
+            bool coins = reward.Contains("sprite Icon: Coin") && game.Pref("Key_CoinCount") == "5400";
+            Assert.True(diamonds || sprint || coins, reward);
+            Assert.Equal("2", game.Pref("Key_LevelProgress"));
 
             game.Do("click Continue");
             WaitFor(game, "click Go");

@@ -90,9 +90,9 @@ public class TaskAchieveTests
         using (var game = new GameSession(Prefs("\"Key_AchieveProgress4\":0.9799996,\"Key_LuckyCoinCount\":0")))
         {
             game.WaitFor("click UI_Menu_StartButton", 20, 1);
-            game.Do("click UI_Menu_StartButton", "wait 1", "click LevelMode", "wait 3", "click Go", "wait 4");
-            game.PassTheTutorialTrack();
-            game.Do("wait 20", "click UI_Retrun_Btn", "wait 3", "click ReturnButton", "wait 1", "click ReturnButton", "wait 3");
+            // One jump a few metres into level 1, then back to the menu from the pause menu.
+            game.Do("click UI_Menu_StartButton", "wait 1", "click LevelMode", "wait 3", "click Go", "wait 8", "swipe up", "wait 1",
+                "click PauseButton", "click UI_PauseMenu_ReturnMenubg", "wait 3");
             game.Do("click UI_Menu_ChengJiu", "wait 1", "click GetReward", "wait 1");
             Assert.Equal("3", game.Pref("Key_LuckyCoinCount"));
             Assert.Equal("2", game.Pref("Key_AchieveType4"));
