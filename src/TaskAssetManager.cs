@@ -793,8 +793,7 @@ public class TaskAssetManager : MonoBehaviour
         }
         else
         {
-            // Non-main missions read the daily progress store, even for timed missions.
-            uiIndex.Add("button", TmpSaveData.getDailyProgress(id).ToString());
+            uiIndex.Add("button", (type == TaskData.eTaskType.Time ? TmpSaveData.getTimeProgress(TmpSaveData.getTimeID(id)) : TmpSaveData.getDailyProgress(id)).ToString());
         }
 
         return uiIndex;

@@ -86,11 +86,11 @@ public class UpgradeManager : MonoSingleton<UpgradeManager>
                 if (startUpgrade == false) yield break;
             }
 
-            // Versions are applied one at a time. The prefix increment bumps the local version
-            // before its download; a failed step zeroes the server value, which ends the loop.
+            // Versions are applied one at a time. Each step records its version once its files are
+            // in; a failed step zeroes the server value, which ends the loop.
             while (RuntimeGlobalValue.Setting.resVersion < settingOnFly.resVersion)
             {
-                yield return StartCoroutine("UpgradeOneVersion", ++RuntimeGlobalValue.Setting.resVersion);             
+                yield return StartCoroutine("UpgradeOneVersion", RuntimeGlobalValue.Setting.resVersion + 1);             
             }
         }
         yield return null;
@@ -213,8 +213,7 @@ public class UpgradeManager : MonoSingleton<UpgradeManager>
                 }));
             }
 
-            // Stops on the first failure without saving, so the incremented version is not written
-            // to disk.
+            // Stops on the first failure; the version stays the last one installed.
             if(isError)
             {
                 settingOnFly.resVersion = 0;
@@ -223,8 +222,8 @@ public class UpgradeManager : MonoSingleton<UpgradeManager>
                 yield break;
             }
         }
-        // Persists the version incremented in Checking only after every file in this version
-        // succeeded.
+        // Records and persists the version only after every file in this version succeeded.
+        RuntimeGlobalValue.Setting.resVersion = version;
         SaveConfig(RuntimeGlobalValue.Setting);
     }
 

@@ -18,11 +18,13 @@ public sealed class GameSession : IDisposable
     readonly MethodInfo doCommand;
     public readonly string DataDir;
 
-    public GameSession(string prefsJson = null)
+    /// <summary> Starts the game on saved values, and on a GameSetting.txt (that of an earlier start) when one is given. </summary>
+    public GameSession(string prefsJson = null, string gameSetting = null)
     {
         DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataDir);
         if (prefsJson != null) File.WriteAllText(Path.Combine(DataDir, "PlayerPrefs.json"), prefsJson);
+        if (gameSetting != null) File.WriteAllText(Path.Combine(DataDir, "GameSetting.txt"), gameSetting);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         context = new Isolation();
         Type program = Type("Program");

@@ -98,4 +98,61 @@ public class TaskAchieveTests
             Assert.Equal("2", game.Pref("Key_AchieveType4"));
         }
     }
+
+    /// <summary> From the menu, the level shown on the map run to its end and back to the menu. </summary>
+    static void RunALevel(GameSession game, bool tutorialTrack)
+    {
+        game.Do("click UI_Menu_StartButton", "wait 1", "click LevelMode");
+        game.WaitFor("click Go", 15, 0.1f);
+        game.Do("click Go", "wait 4");
+        if (tutorialTrack)
+        {
+            // Level 1: the tutorial's track, then a jump at 56 m onto the monster before the end.
+            game.PassTheTutorialTrack();
+            for (int i = 0; i < 600 && !game.Screen().Contains("label Distance: 56"); i++) game.Do("wait 0.1");
+            game.Do("swipe up");
+        }
+        game.WaitFor("click Get", 60, 0.5f);
+        game.Do("click ReturnButton", "wait 1", "click ReturnButton", "wait 3", "click UI_Menu_Task", "wait 1");
+    }
+
+    /// <summary> The screen dump's lines from one tab's label to the next tab's. </summary>
+    static string Tab(string screen, string tab, string next)
+    {
+        int from = screen.IndexOf("label " + tab);
+        return next == null ? screen.Substring(from) : screen.Substring(from, screen.IndexOf("label " + next) - from);
+    }
+
+    [Fact]
+    public void TheTimedTaskIsClaimableOnlyOnceItsGoalIsReached()
+    {
+        // 590 s online: the timed task 5分钟内收集50个金币 (time slot 0) opens about 10 s after the start.
+        // 26 coins taken earlier today: the daily coin task is done, not yet claimed.
+        using (var game = new GameSession(Prefs("\"Key_Daily\":2,\"Key_DiamondCount\":0,\"key_onlineTime\":590,"
+            + "\"GetCoin\":26,\"key_dailyProgress0\":1.0")))
+        {
+            game.WaitFor("click UI_Menu_StartButton", 20, 1);
+            game.Do("wait 12");
+            RunALevel(game, true);
+            // Level 1's 17 coins make 43 of the 50.
+            string tasks = game.Screen();
+            string timed = Tab(tasks, "TimeTab", null);
+            Assert.Contains("label Details: 5分钟内收集50个金币", timed);
+            Assert.Contains("label Progress_Current: 43", timed);
+            Assert.DoesNotContain("click GetReward", timed);
+            Assert.Contains("click GetReward", Tab(tasks, "MainTab", "DailyTab"));
+            Assert.Contains("click GetReward", Tab(tasks, "DailyTab", "TimeTab"));
+
+            // The daily task's 10 diamonds and the main task's 500 coins; then level 2's coins reach the 50.
+            game.Do("click GetReward", "wait 1", "click GetReward", "wait 1", "click ReturnButton", "wait 2");
+            Assert.Equal("10", game.Pref("Key_DiamondCount"));
+            Assert.Equal("517", game.Pref("Key_CoinCount"));
+            RunALevel(game, false);
+            Assert.Contains("click GetReward", Tab(game.Screen(), "TimeTab", null));
+            int coins = int.Parse(game.Pref("Key_CoinCount"));
+            game.Do("click TimeTab", "click GetReward", "wait 1");
+            Assert.Equal(coins + 1000, int.Parse(game.Pref("Key_CoinCount")));
+            Assert.Equal("15", game.Pref("Key_DiamondCount"));
+        }
+    }
 }

@@ -44,10 +44,11 @@ public class UpgradeTests
     }
 
     [Fact]
-    public void AFailedDownloadStopsTheUpgradeWithoutSavingTheVersion()
+    public void AFailedDownloadStopsTheUpgradeAndItsVersionIsOfferedAgain()
     {
         var files = new Dictionary<string, string>(Version2);
         files.Remove("/Assetbundles/2/Scene/haibian_5.assetbundle");
+        string setting;
         using (var server = new UpdateServer(files))
         using (var game = new GameSession(AtMenu))
         {
@@ -58,6 +59,18 @@ public class UpgradeTests
             Assert.Contains("UI_Menu(Clone)", game.Screen());
             Assert.Contains("\"resVersion\":1", game.DataText("GameSetting.txt"));
             Assert.False(File.Exists(Path.Combine(game.DataDir, "AssetBundles", "Scene", "haibian_5.assetbundle")));
+
+            // A quality change saves the settings again: the quality, and still the version installed.
+            game.Do("wait 1", "click UI_Menu_Set", "click UI_Quality_Low", "click ReturnButton");
+            setting = game.DataText("GameSetting.txt");
+            Assert.Contains("\"qualityLevel\":1", setting);
+            Assert.Contains("\"resVersion\":1", setting);
+        }
+        // The next start offers version 2 again.
+        using (var server = new UpdateServer(files))
+        using (var game = new GameSession(AtMenu, setting))
+        {
+            Assert.Contains("label Content: 发现新版本是否更新?", game.ScreensUntil("发现新版本是否更新?"));
         }
     }
 
