@@ -114,7 +114,8 @@ public sealed class GameSession : IDisposable
 
     /// <summary>
     /// Runs the first track of levels 1 to 10, the tutorial's, making the moves it asks for: a jump over
-    /// the monster at z 12.4, a slide under the one at 23, a jump and a second one over the tall one at 28.7.
+    /// the monster at z 12.4, a slide under the one at 23, a jump and a second one over the tall one at
+    /// 29.6, then a jump off each of the three climbing walls up the step, as the runner holds on to it.
     /// </summary>
     public void PassTheTutorialTrack()
     {
@@ -129,6 +130,14 @@ public sealed class GameSession : IDisposable
         {
             for (int i = 0; i < 2000 && (float)z.GetValue(position.GetValue(transform)) < at[m]; i++) Do("wait 0.02");
             Do("swipe " + swipes[m]);
+        }
+        object pb = player.GetType().GetMethod("GetComponent", new Type[] { typeof(Type) }).Invoke(player, new object[] { Type("PlayerBehaviour") });
+        PropertyInfo state = pb.GetType().GetProperty("CurrentState");
+        const long climbing = 16;
+        for (int wall = 0; wall < 3; wall++)
+        {
+            for (int i = 0; i < 2000 && (long)state.GetValue(pb) != climbing; i++) Do("wait 0.02");
+            Do("swipe up");
         }
     }
 

@@ -18,8 +18,9 @@ public class GuideTests
         "好悬啊！", "跳上去！", "跳得更高！", "快到顶儿了！", "身手矫健！" };
 
     /// <summary>
-    /// Accepts the lessons and plays them to the menu, making at each finger the move it asks for (first
-    /// the other move, with `wrongFirst`, which must leave the finger up); returns the tips as they came.
+    /// Accepts the lessons and plays them to the menu, making at each finger the move it asks for once the
+    /// game has paused on it (first the other move, with `wrongFirst`, which must leave the finger up);
+    /// returns the tips as they came.
     /// </summary>
     static List<string> PlayLessons(GameSession game, bool wrongFirst)
     {
@@ -39,6 +40,8 @@ public class GuideTests
                 string move;
                 if (Moves.TryGetValue(shown, out move))
                 {
+                    game.Do("wait 1");
+                    Assert.Equal(0f, (float)game.Type("UnityEngine.Time").GetProperty("timeScale").GetValue(null));
                     if (wrongFirst)
                     {
                         game.Do("swipe " + (move == "up" ? "down" : "up"), "wait 1");
