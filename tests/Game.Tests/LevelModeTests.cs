@@ -12,7 +12,7 @@ public class LevelModeTests
     const string Coins = "\"Key_CoinCount\":5000";
 
     /// <summary> Waits a tenth of a second at a time until the screen dump holds the text; returns that dump. </summary>
-    static string WaitFor(GameSession game, string text, float seconds = 15f)
+    internal static string WaitFor(GameSession game, string text, float seconds = 15f)
     {
         string screen = game.WaitFor(text, seconds, 0.1f);
         if (screen.Contains(text)) return screen;
@@ -32,7 +32,7 @@ public class LevelModeTests
     }
 
     /// <summary> From the menu through the mode choice to the map, with the start panel of the current level up. </summary>
-    static void OpenMap(GameSession game)
+    internal static void OpenMap(GameSession game)
     {
         WaitFor(game, "click UI_Menu_StartButton");
         game.Do("click UI_Menu_StartButton");
@@ -45,7 +45,7 @@ public class LevelModeTests
     /// Level 1 is the tutorial's track, then a monster at 58 m and its end point at 76 m; a jump at 56 m
     /// treads on the monster.
     /// </summary>
-    static string RunLevelOneToItsEnd(GameSession game, string results)
+    internal static string RunLevelOneToItsEnd(GameSession game, string results)
     {
         game.Do("click Go");
         WaitFor(game, "UI_Main(Clone)");

@@ -102,17 +102,16 @@ public class TaskAchieveTests
     /// <summary> From the menu, the level shown on the map run to its end and back to the menu. </summary>
     static void RunALevel(GameSession game, bool tutorialTrack)
     {
-        game.Do("click UI_Menu_StartButton", "wait 1", "click LevelMode");
-        game.WaitFor("click Go", 15, 0.1f);
-        game.Do("click Go", "wait 4");
+        LevelModeTests.OpenMap(game);
         if (tutorialTrack)
         {
-            // Level 1: the tutorial's track, then a jump at 56 m onto the monster before the end.
-            game.PassTheTutorialTrack();
-            for (int i = 0; i < 600 && !game.Screen().Contains("label Distance: 56"); i++) game.Do("wait 0.1");
-            game.Do("swipe up");
+            LevelModeTests.RunLevelOneToItsEnd(game, "click Get");
         }
-        game.WaitFor("click Get", 60, 0.5f);
+        else
+        {
+            game.Do("click Go");
+            LevelModeTests.WaitFor(game, "click Get", 60f);
+        }
         game.Do("click ReturnButton", "wait 1", "click ReturnButton", "wait 3", "click UI_Menu_Task", "wait 1");
     }
 
