@@ -230,10 +230,10 @@ public class UI_SelRole : UIBase
     {
         base.OnClickEventEntry(clickedObj);
         // Linshi is 0 right after OnHide resets it, so the first click of a visit starts from the
-        // saved current role rather than from no role.
+        // role OnShow previewed (the guide role, else the saved current role) rather than from no role.
         if (Linshi == 0)
         {
-            Linshi = SaveDataManager.CurrentRoleID;
+            Linshi = roleidtoGuide == 0 ? SaveDataManager.CurrentRoleID : roleidtoGuide;
         }
         if (clickedObj.name == "UI_SelRole_Use")
         {
@@ -519,9 +519,10 @@ public class UI_SelRole : UIBase
         UIManager.Instance.ShowUI(typeof(UI_Set).Name, null, UIManager.UIRootType.Normal);
         UIManager.Instance.ShowUI(typeof(UI_Coin).Name, null, UIManager.UIRootType.Normal);//UI_coin界面
 
-        // The scale is restored to 1 so the next time the screen opens it is not left at the
-        // shrunken 0.8.
+        // The scale and alpha are restored to 1 so the next time the screen opens it is not left
+        // at the shrunken 0.8 or faded out.
         this.gameObject.transform.localScale = Vector3.one;
+        TweenAlpha.Begin(this.gameObject, 0f, 1f);
 
     }
     //人物升级

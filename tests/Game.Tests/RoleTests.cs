@@ -67,6 +67,41 @@ public class RoleTests
     }
 
     [Fact]
+    public void TheScreenIsOpaqueAgainWhenReopenedAfterReturn()
+    {
+        using (var game = new GameSession(Prefs("\"Key_CoinCount\":5000")))
+        {
+            ToRoles(game);
+            game.Do("click ReturnButton", "wait 2");
+            Assert.Contains("click UI_Menu_SelRole", game.Screen());
+            game.Do("click UI_Menu_SelRole", "wait 1");
+            object uiManager = game.Type("UIManager").GetProperty("Instance").GetValue(null);
+            object selRole = uiManager.GetType().GetMethod("GetUI").Invoke(uiManager, new object[] { "UI_SelRole" });
+            object panel = selRole.GetType().GetMethod("GetComponent", new[] { typeof(System.Type) }).Invoke(selRole, new object[] { game.Type("UIPanel") });
+            Assert.Equal(1f, (float)panel.GetType().GetProperty("alpha").GetValue(panel));
+        }
+    }
+
+    [Fact]
+    public void TheRoleGuideLevelsUpTheRoleItShows()
+    {
+        // Guide step 8 opens the role screen on role 1 while role 2 is the saved one.
+        string prefs = "{\"Key_IsFirstGame\":1,\"Key_StoryProgress\":9,\"Key_GuideProgress\":8,\"Key_IsBuyExperienceGift\":1,"
+            + GameSession.LoginTakenToday + ",\"Key_CoinCount\":5000,\"Key_CurrentRoleID\":2,\"Key_JoeLevel\":1}";
+        using (var game = new GameSession(prefs))
+        {
+            game.WaitFor("sprite RoleFinger", 20, 1);
+            game.Do("click UI_Menu_SelRole", "wait 0.2");
+            Assert.Contains("label LevelCoin: 1000", game.Screen());
+            game.Do("click UI_SelRole_BtnLevel", "wait 1");
+            Assert.Equal("2", game.Pref("Key_GraceLevel"));
+            Assert.Equal("1", game.Pref("Key_JoeLevel"));
+            Assert.Equal("4000", game.Pref("Key_CoinCount"));
+            Assert.Equal("2", game.Pref("Key_CurrentRoleID"));
+        }
+    }
+
+    [Fact]
     public void ACostumeIsBoughtWithDiamondsAndWorn()
     {
         using (var game = new GameSession(Prefs("\"Key_DiamondCount\":150")))
