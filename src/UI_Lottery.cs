@@ -112,9 +112,6 @@ public class UI_Lottery : UIBase
 				// starts.
 				if(!isBegin)
 				{
-					// 刷新幸运金币显示
-					ShowUpdate();
-
 					//广播事件
 					GlobalEvent.NotyfyTaskChangedOther(GameCommon.TaskData.eTaskConditionType_Other.LuckyDraw,1);
 
@@ -148,6 +145,8 @@ public class UI_Lottery : UIBase
 
 					// 消耗幸运金币
 					SaveDataManager.LuckyCoinCount -= expendCount;
+					// 刷新幸运金币显示
+					ShowUpdate();
 					AudioController.Instance.Play(GameCommon.SoundID.LuckyWheelStart, true, 2);
 
 				}

@@ -40,6 +40,21 @@ public class LotteryLoginStaminaTests
     }
 
     [Fact]
+    public void StartingADrawShowsTheCoinsAndSpinsLeftAfterItsCost()
+    {
+        using (var game = new GameSession(Prefs("\"Key_LuckyCoinCount\":3")))
+        {
+            game.WaitFor("UI_Menu(Clone)", 20, 1);
+            game.Do("click UI_Menu_Lottery", "wait 1");
+            Assert.Contains("label LuckycoinCount: 3", game.Screen());
+            game.Do("click Lottery_StartButton", "wait 0.1");
+            string screen = game.Screen();
+            Assert.Contains("label LuckycoinCount: 2", screen);
+            Assert.Contains("label RemainTimes: 2", screen);
+        }
+    }
+
+    [Fact]
     public void DrawWithoutALuckyCoinIsRefused()
     {
         using (var game = new GameSession(Prefs("\"Key_CoinCount\":0")))
