@@ -16,6 +16,7 @@ public class UI_TestPage : UIBase
         // The template is detached, cloned once per level and then destroyed, so only the clones
         // stay under the parent.
         Transform t = levelItemObj.transform.parent;
+        Vector3 pos = levelItemObj.transform.localPosition;
         levelItemObj.transform.parent = null;
         for (int i = 0; i < levelDatas.Count; i++)
         {
@@ -25,7 +26,7 @@ public class UI_TestPage : UIBase
             obj.transform.localScale = Vector3.one;
             // Each clone sits 100 units further right; level 3 at index 2 is 200 units from the
             // template.
-            obj.transform.localPosition = levelItemObj.transform.localPosition + Vector3.right * 100 * i;
+            obj.transform.localPosition = pos + Vector3.right * 100 * i;
             obj.GetComponentInChildren<UILabel>(true).text = levelDatas[i].id.ToString();
         }
         Destroy(levelItemObj);

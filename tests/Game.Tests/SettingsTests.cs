@@ -105,6 +105,21 @@ public class SettingsTests
             Assert.Contains("label LevelId: 1", screen);
             Assert.Contains("label LevelId: 10", screen);
 
+            // The row of level buttons starts at the template's spot in the row (its parent sits
+            // at x -450), each 100 further right.
+            object uiManager = game.Type("UIManager").GetProperty("Instance").GetValue(null);
+            object page = uiManager.GetType().GetMethod("GetUI").Invoke(uiManager, new object[] { "UI_TestPage" });
+            object pageTransform = page.GetType().GetProperty("transform").GetValue(page);
+            object levels = pageTransform.GetType().GetMethod("Find").Invoke(pageTransform, new object[] { "Levels" });
+            MethodInfo child = levels.GetType().GetMethod("GetChild");
+            for (int i = 0; i < 10; i++)
+            {
+                object item = child.Invoke(levels, new object[] { i });
+                object local = item.GetType().GetProperty("localPosition").GetValue(item);
+                Assert.Equal(100f * i, (float)local.GetType().GetField("x").GetValue(local));
+                Assert.Equal(0f, (float)local.GetType().GetField("y").GetValue(local));
+            }
+
             // The last of the level buttons (level 10, the boss level), then the run's preparation screen.
             game.Do("click LevelItem");
             Assert.Contains("UI_Ready(Clone)", game.Screen());
