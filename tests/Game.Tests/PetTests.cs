@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using Xunit;
 
@@ -131,6 +132,30 @@ public class PetTests
             game.Do("click PetMountButton", "wait 0.5", "click PetSkillButton", "wait 0.5");
             MethodInfo find = game.Type("UnityEngine.Object").GetMethod("FindObjectsOfType", new Type[] { typeof(Type) });
             Assert.Equal(2, ((Array)find.Invoke(null, new object[] { skill })).Length);
+        }
+    }
+
+    [Fact]
+    public void ThePetScreenLetsGoOfItsSkillTextsOnceDestroyed()
+    {
+        using (var game = new GameSession(Prefs("\"Key_CoinCount\":5000")))
+        {
+            game.WaitFor("click UI_Menu_Pets", 20, 1);
+            game.Do("click UI_Menu_Pets", "wait 1", "click ReturnButton", "wait 1");
+            // Choosing a level on the map closes and destroys every screen, the pet screen with them.
+            game.Do("click UI_Menu_StartButton", "wait 1", "click LevelMode", "wait 3", "click Go");
+            Assert.Contains("UI_Main(Clone)", game.WaitFor("UI_Main(Clone)", 10, 0.5f));
+
+            Type eventType = game.Type("UIEventType");
+            var handlers = (IDictionary)game.Type("UIManager").GetField("_handlers", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            object key = Enum.Parse(eventType, "Playlveffect");
+            if (handlers.Contains(key))
+            {
+                foreach (Delegate handler in (IEnumerable)handlers[key])
+                {
+                    Assert.NotEqual("UI_PetSkillItem", handler.Target.GetType().Name);
+                }
+            }
         }
     }
 
