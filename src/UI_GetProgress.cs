@@ -57,12 +57,16 @@ public class UI_GetProgress : MonoBehaviour {
     }
 
     /// <summary>
-    /// The handler stays registered until OnFinish runs, since Awake adds it and only this method
-    /// removes it.
+    /// Closes the tip; the handler is also removed when the tip is destroyed any other way.
     /// </summary>
     public void OnFinish()
     {
         Destroy(this.gameObject);
+        UIManager.UnregisterUIEventHander(UIEventType.UIShowTip, OnEvent);
+    }
+
+    void OnDestroy()
+    {
         UIManager.UnregisterUIEventHander(UIEventType.UIShowTip, OnEvent);
     }
 }
