@@ -25,11 +25,14 @@ public class UI_PetItem : MonoBehaviour
     void Awake()
     {
    
-          // Registered in Awake with no matching removal, so the handler lives as long as the
-          // registry keeps it.
+          // Registered in Awake and removed in OnDestroy.
           UIManager.RegisterUIEventHander(UIEventType.IsShowPetskill, OnEvent);
         
         
+    }
+    void OnDestroy()
+    {
+        UIManager.UnregisterUIEventHander(UIEventType.IsShowPetskill, OnEvent);
     }
     void Start()
     {
