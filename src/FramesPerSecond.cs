@@ -68,7 +68,7 @@ public class FramesPerSecond : MonoBehaviour
     {
         timeleft -= Time.deltaTime;
         // Adds up the instantaneous rates scaled by timeScale, so paused time counts as 0 fps.
-        accum += Time.timeScale / Time.deltaTime;
+        accum += Time.deltaTime > 0 ? Time.timeScale / Time.deltaTime : 0;
         ++frames;
 
         if (timeleft <= 0.0)
