@@ -329,9 +329,9 @@ public class UI_Guide_Finger : UIBase
 		while (true) {
 			yield return null;
 			if (TouchFinger.active) {
-				if (Input.GetMouseButton (0)) {
-					// GetTouch(0) is read before touchCount is checked, so this path assumes a
-					// touch exists while the button is held.
+				if (Input.GetMouseButton (0) && Input.touchCount > 0) {
+					// GetTouch(0) is read only while a touch exists, as a held mouse button alone
+					// has none.
 					float t = Input.GetTouch (0).deltaPosition.x;
 					if (t > 0 || t < 0) {
 						if (Input.touchCount > 0) {
