@@ -164,6 +164,7 @@ public class UI_ActionPro : UIBase {
 				// left unchanged.
 				sprintCount=1;
 				Hide();
+				break;
 			}
 		}
 	}
