@@ -24,7 +24,7 @@ public class UI_Balance : UIBase {
 	/// <summary>
 	/// The shown score counts up from current toward score in Update. OnHide puts it back to 1.
 	/// </summary>
-	private int current = 1;
+	private float current = 1;
 	/// <summary>
 	/// 进度条的速度
 	/// </summary>
@@ -199,8 +199,8 @@ public class UI_Balance : UIBase {
 	
 	private void Update()
 	{
-		// The int cast truncates each step, so the count moves by whole points per frame.
-		current = (int)Mathf.MoveTowards(current, score, speed * Time.deltaTime);
+		// The count keeps its fraction, so a step under one point per frame still adds up.
+		current = Mathf.MoveTowards(current, score, speed * Time.deltaTime);
 		// The looping count sound plays on channel 1 every frame until Stop(1) below.
 		AudioController.Instance.Play(SoundID.Points,true,1);
 		// A tap skips the count-up straight to the final score.
@@ -209,6 +209,6 @@ public class UI_Balance : UIBase {
 			current = score;
 			AudioController.Instance.Stop(1);
 		}
-		Score.text = current.ToString();
+		Score.text = ((int)current).ToString();
 	}
 }

@@ -91,6 +91,10 @@ public class EndlessTests
             string screen = WaitFor(game, "UI_Balance(Clone)", 10);
             Assert.Contains("label Meter: 26", screen);
             Assert.Equal("4", game.Pref("Key_DiamondCount"));
+
+            // Untapped, the score counts up to the run's score in about 3 seconds.
+            game.Do("wait 4");
+            Assert.Contains("label Score: " + game.Pref("Key_HighScoreInEndless"), game.Screen());
         }
     }
 
