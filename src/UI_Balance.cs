@@ -122,8 +122,8 @@ public class UI_Balance : UIBase {
 		Dictionary<string, int> dicData = (Dictionary<string, int>)_parameterExtend;
 		score = int.Parse(dicData["finalScore"].ToString());
 		// Integer division, so the count-up to the final score takes about 3 seconds. For example,
-		// a score of 900 gives a speed of 300 per second.
-		speed = score / 3;
+		// a score of 900 gives a speed of 300 per second; at least 1, so a score of 0 to 2 is reached.
+		speed = Mathf.Max(score / 3, 1);
 		Meter.text = dicData["finalMeter"].ToString();
 		HighScore.text = dicData["highScore"].ToString();
 		Coin.text = dicData["goldCoin"].ToString();
