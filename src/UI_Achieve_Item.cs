@@ -33,13 +33,13 @@ public class UI_Achieve_Item : MonoBehaviour {
 	}
 	/// <summary>
 	/// Shows exactly one of the AchieveState buttons: index 1 while progress is below 1, index 0
-	/// once progress reaches 1.
+	/// once progress reaches 1, index 2 at -1 (every stage drawn).
 	/// </summary>
 	public void BtnState()
 	{
 	
 		progress = AchieveAssetManager.Instance.GetProgress(ID);
-		if(progress < 1f)
+		if(progress < 1f && progress != -1)
 		{		
 
 			for(int i=0;i<AchieveState.Length;i++)

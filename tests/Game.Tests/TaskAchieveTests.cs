@@ -84,6 +84,21 @@ public class TaskAchieveTests
     }
 
     [Fact]
+    public void AnAchievementWhoseLastStageIsDrawnShowsItDone()
+    {
+        // 新伙伴's third and last stage reached, not yet drawn.
+        using (var game = new GameSession(Prefs("\"Key_AchieveType6\":3,\"Key_AchieveProgress6\":1.0")))
+        {
+            game.WaitFor("click UI_Menu_StartButton", 20, 1);
+            game.Do("click UI_Menu_ChengJiu", "wait 1", "click GetReward", "wait 1");
+            Assert.Equal("4", game.Pref("Key_AchieveType6"));
+            string row = Tab(game.Screen(), "AchieveName: 新伙伴", "AchieveName: 闯关");
+            Assert.Contains("label Finished: 已领取", row);
+            Assert.DoesNotContain("未完成", row);
+        }
+    }
+
+    [Fact]
     public void TheFiftiethJumpReachesTheJumpAchievement()
     {
         // 49 of 跳跃50次's 50 jumps, as the game saves them.
