@@ -53,7 +53,9 @@ public class UI_Menu : UIBase
 
 	private void SetTimebtn()
 	{
-		// -1 means no timed task. The icon only changes while the menu is showing.
+		// -1 means no timed task. The icon only changes while the menu is showing; the flag keeps
+		// the state for OnLoadUILevel.
+		UI_Menu.Isshowtimeiconbtn = TmpSaveData.currentTimeNum != -1;
 		if (TmpSaveData.currentTimeNum != -1)
 		{
 			if (UIManager.Instance.IsShowing(typeof(UI_Menu).Name))

@@ -138,6 +138,23 @@ public class TaskAchieveTests
     }
 
     [Fact]
+    public void TheTimedTaskIconStaysOnTheMenuShownAgainFromTheMap()
+    {
+        // 590 s online: the timed task opens about 10 s after the start and its icon shows on the menu.
+        using (var game = new GameSession(Prefs("\"key_onlineTime\":590")))
+        {
+            game.WaitFor("click UI_Menu_StartButton", 20, 1);
+            Assert.Contains("click TimetaskIconbutton", game.WaitFor("click TimetaskIconbutton", 15, 1));
+            // The map and back: the menu loads its scene again.
+            LevelModeTests.OpenMap(game);
+            game.Do("click ReturnButton", "wait 1", "click ReturnButton", "wait 3");
+            string menu = game.Screen();
+            Assert.Contains("click UI_Menu_StartButton", menu);
+            Assert.Contains("click TimetaskIconbutton", menu);
+        }
+    }
+
+    [Fact]
     public void TheTimedTaskIsClaimableOnlyOnceItsGoalIsReached()
     {
         // 590 s online: the timed task 5分钟内收集50个金币 (time slot 0) opens about 10 s after the start.
