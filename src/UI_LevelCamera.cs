@@ -80,9 +80,9 @@ public class UI_LevelCamera : MonoBehaviour
 	/// <param name="targetPos"> 目标位置. </param>
 	public void MoveToCenter(Vector3 targetPos, float t = 1)
 	{
-		// StopCoroutine by name only stops coroutines that were started by that name, not ones
-		// started through an IEnumerator.
-		StopCoroutine ("MoveTo");
+		// Stops a swipe's glide, as a touch does: it was started through an IEnumerator, which
+		// StopCoroutine by name does not stop.
+		StopAllCoroutines ();
 		Vector3 pos = transform.position;
 
 		pos.z = targetPos.z + focusOffset;
@@ -101,7 +101,7 @@ public class UI_LevelCamera : MonoBehaviour
 
     public void MoveTo(float z)
     {
-        StopCoroutine("MoveTo");
+        StopAllCoroutines();
 
         Vector3 pos = transform.position;
         pos.z = z;

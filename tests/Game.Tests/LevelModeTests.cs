@@ -182,6 +182,22 @@ public class LevelModeTests
     }
 
     [Fact]
+    public void ALevelTappedAfterASwipeOnTheMapIsCentred()
+    {
+        using (var game = new GameSession(GameSession.MenuPrefs(Coins)))
+        {
+            OpenMap(game);
+            // The swipe glides the camera on along the map; the tap on level 1 brings it back.
+            game.Do("click ReturnButton", "wait 0.5", "swipe left", "wait 1", "click LevelPoint1", "wait 2");
+            Assert.Contains("label TaskTitle: 第1关", game.Screen());
+            object camera = game.Type("UnityEngine.Object").GetMethod("FindObjectOfType", new[] { typeof(Type) }).Invoke(null, new object[] { game.Type("UI_LevelCamera") });
+            object position = InRunItemTests.Get(InRunItemTests.Get(camera, "transform"), "position");
+            // Level 1 stands at z 10, the camera 2.5 past it.
+            Assert.Equal(12.5f, (float)position.GetType().GetField("z").GetValue(position), 2);
+        }
+    }
+
+    [Fact]
     public void ThePauseMenuStopsTheRunUntilContinue()
     {
         using (var game = new GameSession(GameSession.MenuPrefs(Coins)))
