@@ -202,7 +202,7 @@ public class UI_LevelMode : UIBase {
     bool IsFogPoint(UI_LevelPoint p)
     {
         // A fog point needs a non-zero endZ and an open effect.
-        return !p.endZ.Equals(0) && !(p.openEffect).Equals(null);
+        return !p.endZ.Equals(0) && p.openEffect != null;
     }
 
     IEnumerator OnDissipateFog(int idx)

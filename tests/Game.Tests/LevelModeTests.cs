@@ -198,6 +198,20 @@ public class LevelModeTests
     }
 
     [Fact]
+    public void AMapWithAFogPointWithoutItsEffectStillOpens()
+    {
+        using (var game = new GameSession(GameSession.MenuPrefs(Coins)))
+        {
+            WaitFor(game, "click UI_Menu_StartButton");
+            // Level 3 of the unpacked map holds the camera back at z 35, with no fog effect set.
+            string map = System.IO.Path.Combine(game.DataDir, "AssetBundles", "Scene", "xuantu_1.assetbundle");
+            System.IO.File.WriteAllText(map, System.IO.File.ReadAllText(map).Replace("\"levelId\": 3}", "\"levelId\": 3, \"endZ\": 35}"));
+            OpenMap(game);
+            Assert.Contains("label TaskTitle: 第1关", game.Screen());
+        }
+    }
+
+    [Fact]
     public void ThePauseMenuStopsTheRunUntilContinue()
     {
         using (var game = new GameSession(GameSession.MenuPrefs(Coins)))
