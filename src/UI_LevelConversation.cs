@@ -24,12 +24,14 @@ public class UI_LevelConversation : UIBase
     private bool onlySkipButton = false;
 
     /// <summary>
-    /// Destroys every figure plus the shared holder and camera; the holder and camera are created
-    /// only once, so calling this mid-scene leaves later calls with missing objects.
+    /// Destroys every figure plus the shared holder and camera, after taking the mask back out of
+    /// the holder; the next step builds the holder and camera again.
     /// </summary>
     public void UnloadAsset()
     {
         targetObjs.ForEach(go => Destroy(go));
+        targetObjs.Clear();
+        levelMask.transform.parent = transform;
         Destroy(_uiObj);
         Destroy(_conversationCamera);
     }

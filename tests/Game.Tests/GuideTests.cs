@@ -147,4 +147,26 @@ public class GuideTests
             Assert.Equal("%E5%B0%8F%E7%99%BD", game.Pref("Key_PetNameID3"));
         }
     }
+
+    [Fact]
+    public void AConversationUnloadedMidwayBuildsItsMaskAgainForTheNextLine()
+    {
+        string prefs = "{\"Key_IsFirstGame\":1,\"Key_GuideProgress\":3,\"Key_StoryProgress\":2,"
+            + "\"Key_FingerGuid_Jump\":1,\"Key_FingerGuid_Slide\":1}";
+        using (var game = new GameSession(prefs))
+        {
+            game.WaitFor("UI_InsPetSel(Clone)", 30, 0.1f);
+            game.Do("click UI_SelBtn2", "wait 0.5");
+            Assert.Contains("这只宠物会一直陪着你！", game.Screen());
+
+            // Its figures, holder and camera unloaded, as the guide does, before the next line.
+            object uiManager = game.Type("UIManager").GetProperty("Instance").GetValue(null);
+            object ui = uiManager.GetType().GetMethod("GetUI").Invoke(uiManager, new object[] { "UI_LevelConversation" });
+            ui.GetType().GetMethod("UnloadAsset").Invoke(ui, null);
+            game.Do("tap", "wait 0.5");
+            string screen = game.Screen();
+            Assert.Contains("快摸摸宠物蛋，让它出来吧！", screen);
+            Assert.Contains("_UIObj\n  sprite Mask: black", screen.Replace("\r", ""));
+        }
+    }
 }
