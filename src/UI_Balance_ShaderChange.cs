@@ -22,6 +22,10 @@ public class UI_Balance_ShaderChange : MonoBehaviour {
 		mIsUpdate = true;
 	}
 
+	private void OnEnable() {
+		mIsUpdate = true;
+	}
+
 	private void LateUpdate() {
 		// Waits until a model child exists, because models are attached after Start.
 		if (mIsUpdate && transform.childCount>0) {
