@@ -84,6 +84,21 @@ public class TaskAchieveTests
     }
 
     [Fact]
+    public void AnAchievementWhoseLastStageIsDrawnShowsItDone()
+    {
+        // 新伙伴's third and last stage reached, not yet drawn.
+        using (var game = new GameSession(Prefs("\"Key_AchieveType6\":3,\"Key_AchieveProgress6\":1.0")))
+        {
+            game.WaitFor("click UI_Menu_StartButton", 20, 1);
+            game.Do("click UI_Menu_ChengJiu", "wait 1", "click GetReward", "wait 1");
+            Assert.Equal("4", game.Pref("Key_AchieveType6"));
+            string row = Tab(game.Screen(), "AchieveName: 新伙伴", "AchieveName: 闯关");
+            Assert.Contains("label Finished: 已领取", row);
+            Assert.DoesNotContain("未完成", row);
+        }
+    }
+
+    [Fact]
     public void TheFiftiethJumpReachesTheJumpAchievement()
     {
         // 49 of 跳跃50次's 50 jumps, as the game saves them.
@@ -120,6 +135,23 @@ public class TaskAchieveTests
     {
         int from = screen.IndexOf("label " + tab);
         return next == null ? screen.Substring(from) : screen.Substring(from, screen.IndexOf("label " + next) - from);
+    }
+
+    [Fact]
+    public void TheTimedTaskIconStaysOnTheMenuShownAgainFromTheMap()
+    {
+        // 590 s online: the timed task opens about 10 s after the start and its icon shows on the menu.
+        using (var game = new GameSession(Prefs("\"key_onlineTime\":590")))
+        {
+            game.WaitFor("click UI_Menu_StartButton", 20, 1);
+            Assert.Contains("click TimetaskIconbutton", game.WaitFor("click TimetaskIconbutton", 15, 1));
+            // The map and back: the menu loads its scene again.
+            LevelModeTests.OpenMap(game);
+            game.Do("click ReturnButton", "wait 1", "click ReturnButton", "wait 3");
+            string menu = game.Screen();
+            Assert.Contains("click UI_Menu_StartButton", menu);
+            Assert.Contains("click TimetaskIconbutton", menu);
+        }
     }
 
     [Fact]
