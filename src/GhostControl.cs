@@ -65,7 +65,7 @@ public class GhostControl : MonoBehaviour
 
     static Material changeTarget;
     /// <summary>
-    /// Static, so the saved materials are shared by every call; renderers are restored in the same
+    /// Static, so the restore reads what the last change saved; renderers are restored in the same
     /// order they were recorded.
     /// </summary>
     static List<Material> playerMaterial = new List<Material>();
@@ -74,6 +74,7 @@ public class GhostControl : MonoBehaviour
     {
         if (changed)
         {
+            playerMaterial.Clear();
             changeTarget = AssetLoader.Instance.LoadMaterial("ghost_mat", "Prefabs/");
             if (GameFlow.Instance.LocalPlayerObj)
             {
@@ -110,8 +111,8 @@ public class GhostControl : MonoBehaviour
                 {
                     if (meshes[i].sharedMaterials.Length > 1)
                     {
-                        meshes[i].sharedMaterials = new Material[2] { playerMaterial[index], playerMaterial[index + 1] };
-                        index = meshes[i].sharedMaterials.Length - 1;
+                        meshes[i].sharedMaterials = new Material[2] { playerMaterial[i + index], playerMaterial[i + index + 1] };
+                        index += meshes[i].sharedMaterials.Length - 1;
                     }
                     else
                     {

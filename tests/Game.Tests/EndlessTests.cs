@@ -113,4 +113,62 @@ public class EndlessTests
             Assert.True(int.Parse(Regex.Match(game.Screen(), "label Distance: (\\d+)").Groups[1].Value) > 40);
         }
     }
+
+    /// <summary> A child of the runner with a SkinnedMeshRenderer wearing new materials of the names given. </summary>
+    static object Dress(GameSession game, string name, params string[] materials)
+    {
+        object flow = game.Instance("GameFlow");
+        object player = flow.GetType().GetProperty("LocalPlayerObj").GetValue(flow);
+        object child = System.Activator.CreateInstance(game.Type("UnityEngine.GameObject"), name);
+        object transform = child.GetType().GetProperty("transform").GetValue(child);
+        transform.GetType().GetProperty("parent").SetValue(transform, player.GetType().GetProperty("transform").GetValue(player));
+        object renderer = child.GetType().GetMethod("AddComponent", new[] { typeof(System.Type) }).Invoke(child, new object[] { game.Type("UnityEngine.SkinnedMeshRenderer") });
+        System.Type material = game.Type("UnityEngine.Material");
+        System.Array worn = System.Array.CreateInstance(material, materials.Length);
+        for (int i = 0; i < materials.Length; i++)
+        {
+            object m = System.Activator.CreateInstance(material);
+            material.GetProperty("name").SetValue(m, materials[i]);
+            worn.SetValue(m, i);
+        }
+        renderer.GetType().GetProperty("sharedMaterials").SetValue(renderer, worn);
+        return renderer;
+    }
+
+    static string Worn(object renderer)
+    {
+        var names = new System.Collections.Generic.List<string>();
+        foreach (object m in (System.Array)renderer.GetType().GetProperty("sharedMaterials").GetValue(renderer))
+        {
+            names.Add(m == null ? "-" : (string)m.GetType().GetProperty("name").GetValue(m));
+        }
+        return string.Join(" ", names);
+    }
+
+    [Fact]
+    public void EachGhostReviveGivesTheRunnerBackHisOwnMaterials()
+    {
+        using (var game = new GameSession(Prefs("\"Key_EndlessMode_PlayerName\":\"Neo\",\"Key_GhostDrugProCount\":2")))
+        {
+            ToEndless(game);
+            for (int run = 1; run <= 2; run++)
+            {
+                WaitFor(game, "click UI_Ready_Go", 5);
+                game.Do("click UI_Ready_Go");
+                // A one-material part, then a two-material one.
+                WaitFor(game, "UI_Main(Clone)", 15);
+                object body = Dress(game, "Body" + run, "body" + run);
+                object face = Dress(game, "Face" + run, "skin" + run, "eyes" + run);
+                WaitFor(game, "click GhostDrug", 30);
+                game.Do("click GhostDrug", "wait 3");
+                Assert.NotEqual("body" + run, Worn(body));
+
+                WaitFor(game, "click AgainButton", 40);
+                Assert.Equal("body" + run, Worn(body));
+                Assert.Equal("skin" + run + " eyes" + run, Worn(face));
+                game.Do("click AgainButton");
+            }
+            Assert.Equal("0", game.Pref("Key_GhostDrugProCount"));
+        }
+    }
 }
