@@ -83,7 +83,7 @@ public class GhostControl : MonoBehaviour
                 {
                     if (meshes[i].sharedMaterials.Length > 1)
                     {
-                        for (int x = 0; x < meshes[i].renderer.materials.Length; x++)
+                        for (int x = 0; x < meshes[i].sharedMaterials.Length; x++)
                         {
                             playerMaterial.Add(meshes[i].sharedMaterials[x]);
                         }
