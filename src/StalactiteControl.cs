@@ -91,7 +91,7 @@ public class StalactiteControl : MonoBehaviour
             {
                 // When the stalactite comes within 0.2 of the floor, physics is removed, the break
                 // animation plays and the item is recycled after 0.9 s.
-                if (transform.localPosition.y <= dangbanPos.y + 0.2f)
+                if (transform.position.y <= dangbanPos.y + 0.2f)
                 {
                     if (transform.GetComponent<Rigidbody>() != null)
                     {

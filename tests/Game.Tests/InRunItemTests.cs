@@ -163,6 +163,31 @@ public class InRunItemTests
     }
 
     [Fact]
+    public void AStalactiteUnderALoweredParentBreaksOnTheFloor()
+    {
+        using (var game = StartLevel(3))
+        {
+            // Level 3's stalactite (6 m up at z 36) hung under a parent 10 m down, and put 3 m to
+            // the side, out of the runner's way.
+            RunTo(game, 30);
+            object item = Items(game, "Stalactite")[0];
+            Type vector = game.Type("UnityEngine.Vector3");
+            object ledge = Get(Activator.CreateInstance(game.Type("UnityEngine.GameObject"), "Ledge"), "transform");
+            ledge.GetType().GetProperty("position").SetValue(ledge, Activator.CreateInstance(vector, 0f, -10f, 0f));
+            object trans = Get(item, "transform");
+            trans.GetType().GetProperty("parent").SetValue(trans, ledge);
+            trans.GetType().GetProperty("position").SetValue(trans, Activator.CreateInstance(vector, 3f, 6f, 36f));
+
+            // It shakes and falls under its own body, which it drops as it breaks on the floor (y 0).
+            Func<bool> falling = () => { object body = Component(game, item, "UnityEngine.Rigidbody"); return body != null && !body.Equals(null); };
+            for (int i = 0; i < 150 && !falling(); i++) game.Do("wait 0.02");
+            for (int i = 0; i < 150 && falling(); i++) game.Do("wait 0.02");
+            Assert.False(falling());
+            Assert.InRange((float)Get(Get(trans, "position"), "y"), -0.5f, 0.2f);
+        }
+    }
+
+    [Fact]
     public void Level4MoversCarryTheRunnerToTheEnd()
     {
         using (var game = StartLevel(4))
