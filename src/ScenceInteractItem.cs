@@ -85,7 +85,7 @@ public class ScenceInteractItem : MonoBehaviour
 		// still counts as from above.
 		upDown = (InnerData.type == InteractItemType.SmallMonster || InnerData.type == InteractItemType.RandomBlock || InnerData.type == InteractItemType.ActivityBlock) && upDown > 0.08f ? upDown - 0.08f : upDown;
 		float forwardBack = Mathf.Cos(Mathf.Atan(colliderSize.y / colliderSize.z));
-		float rightLeft = Mathf.Cos(Mathf.Atan(colliderSize.x / colliderSize.y));
+		float rightLeft = Mathf.Cos(Mathf.Atan(colliderSize.y / colliderSize.x));
 		// If no test passes, touchSide keeps its previous value.
 		if (Vector3.Dot(localV, Vector3.up) > upDown)
 		{

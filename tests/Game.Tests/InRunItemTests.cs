@@ -188,6 +188,30 @@ public class InRunItemTests
     }
 
     [Fact]
+    public void ATouchOnTheSideOfATallItemComesFromTheRight()
+    {
+        using (var game = new GameSession(GameSession.MenuPrefs()))
+        {
+            game.Do("wait 1");
+            // An item 1 m wide and 4 m tall, touched on its right face near the top (the toucher
+            // 0.6 m right of its centre and 1.5 m up), as the physics reports a trigger touch.
+            Type gameObject = game.Type("UnityEngine.GameObject");
+            Func<string, string, object> made = (name, component) =>
+            {
+                object go = Activator.CreateInstance(gameObject, name);
+                return gameObject.GetMethod("AddComponent", new Type[] { typeof(Type) }).Invoke(go, new object[] { game.Type(component) });
+            };
+            object item = made("Tall", "ScenceInteractItem");
+            item.GetType().GetField("colliderSize").SetValue(item, Activator.CreateInstance(game.Type("UnityEngine.Vector3"), 1f, 4f, 1f));
+            object toucher = made("Toucher", "UnityEngine.BoxCollider");
+            object at = Get(toucher, "transform");
+            at.GetType().GetProperty("position").SetValue(at, Activator.CreateInstance(game.Type("UnityEngine.Vector3"), 0.6f, 1.5f, 0f));
+            item.GetType().GetMethod("SendMessage", new Type[] { typeof(string), typeof(object) }).Invoke(item, new object[] { "OnTriggerEnter", toucher });
+            Assert.Equal("Right", Get(item, "touchSide").ToString());
+        }
+    }
+
+    [Fact]
     public void Level4MoversCarryTheRunnerToTheEnd()
     {
         using (var game = StartLevel(4))
