@@ -25,8 +25,8 @@ public class PondingControl : MonoBehaviour
     }
 
     /// <summary>
-    /// The 5 to 0 transition exists only for this call. The removal afterwards is for 0 to 5, so
-    /// the 5 to 0 transition is the one left registered.
+    /// The 5 to 0 transition exists only for this call. The removal afterwards takes the event (0)
+    /// before the state it leaves (5), so it drops that 5 to 0 transition and 0 to 5 stays.
     /// </summary>
     public void OutStepWater()
     {
