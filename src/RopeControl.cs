@@ -38,7 +38,7 @@ public class RopeControl : MonoBehaviour
         // must be contiguous from Bone001.
         for (int i = 0; i < 10; ++i)
         {
-            string path = "Bone00" + (i + 1);
+            string path = "Bone" + (i + 1).ToString("000");
             Transform tran = Helper.FindChildByName(this.transform, path);
             if (tran != null)
             {
