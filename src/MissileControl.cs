@@ -56,7 +56,7 @@ public class MissileControl : MonoBehaviour
             EffectAssetManager.CreateEffect("BOSS_huoqiu_2", transform, o => 
             {
                 effectObj = o;
-                effectObj.SetActive(false);
+                effectObj.SetActive(soundPlayed);
             });
             bossMode = true;
         }
@@ -93,9 +93,10 @@ public class MissileControl : MonoBehaviour
             {
                 AudioController.Instance.Play(GameCommon.SoundID.FireBall, false, 2);
                 soundPlayed = true;
-                // The fireball effect is created asynchronously and is assumed present by the time
-                // the player closes in.
-                effectObj.SetActive(true);
+                // The fireball effect is created asynchronously; if it is not there yet, its
+                // callback shows it.
+                if (effectObj != null)
+                    effectObj.SetActive(true);
             }
             transform.Translate(transform.forward * Time.deltaTime * speed, Space.World);
         }
