@@ -186,6 +186,11 @@ public class G_EndlessMode : G_BaseMode
             GameFlow.Instance.OneTurnData.meters = (int)overrunDistance;
             UIManager.UIEventNotify(UIEventType.ShowDisctance, overrunDistance);
             GlobalEvent.NotifyTaskChanged(GameCommon.TaskData.eTaskConditionType.RunOverMeter, (int)overrunDistance);
+            GlobalEvent.NotifyAchieveChanged(GameCommon.AchieveData.eAchieveConditionType.RunOverMeter, (int)overrunDistance);
+            if (playerId == 2 || playerId == 4)
+            {
+                GlobalEvent.NotifyTaskChanged(GameCommon.TaskData.eTaskConditionType.RunOverMeterByBoy, (int)overrunDistance);
+            }
         };
 
         // Distance is reset to the player's z position after travel.

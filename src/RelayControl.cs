@@ -18,8 +18,6 @@ public class RelayControl : MonoBehaviour
         // players at once.
         SetOldPlayer();
         SetNewPlayer();
-        // SetNewPlayer also raises UseRelay, so one relay notifies it twice.
-        GlobalEvent.NotifyTaskChanged(GameCommon.TaskData.eTaskConditionType.UseRelay, 1);
         // One relay item is used up for each relay.
         SaveDataManager.RolerelayProCount--;
         StartCoroutine("OnRelay");

@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -111,6 +113,32 @@ public class EndlessTests
             Assert.Equal("0", game.Pref("Key_MagentProoCount"));
             // The sprint carries the runner past the monster that ends a plain run at 26 m.
             Assert.True(int.Parse(Regex.Match(game.Screen(), "label Distance: (\\d+)").Groups[1].Value) > 40);
+        }
+    }
+
+    [Fact]
+    public void ARelayCountsOnceAndTheNewRunnersMetersGoOnToTheAchievement()
+    {
+        using (var game = new GameSession(Prefs("\"Key_EndlessMode_PlayerName\":\"Neo\",\"Key_RolerelayProCount\":1")))
+        {
+            ToEndless(game);
+            WaitFor(game, "click UI_Ready_Go", 1);
+            game.Do("click UI_Ready_Go");
+            WaitFor(game, "click ActionRelay", 30);
+            // 26 m of the 1000 m achievement.
+            Assert.Equal("0.026", game.Pref("Key_AchieveProgress1"));
+
+            game.Do("click ActionRelay", "wait 5");
+            Assert.Equal("0", game.Pref("Key_RolerelayProCount"));
+            object tasks = game.Instance("TaskAssetManager");
+            IDictionary run = (IDictionary)tasks.GetType().GetField("oneShotCondition", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tasks);
+            Assert.Equal(1, run[System.Enum.Parse(game.Type("GameCommon.TaskData+eTaskConditionType"), "UseRelay")]);
+
+            // The new runner runs on from the revive point; his meters count toward the achievement.
+            game.Do("wait 5");
+            int meters = int.Parse(Regex.Match(game.Screen(), "label Distance: (\\d+)").Groups[1].Value);
+            Assert.True(meters > 40);
+            Assert.InRange(float.Parse(game.Pref("Key_AchieveProgress1"), System.Globalization.CultureInfo.InvariantCulture), (meters - 1) / 1000f, (meters + 1) / 1000f);
         }
     }
 }
