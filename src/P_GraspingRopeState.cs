@@ -75,7 +75,8 @@ public class P_GraspingRopeState : P_BaseState {
 	public override void Exit(UnitBehaviour owner)
 	{
 		base.Exit(owner);
-		target.OuttoRope();
+		if (target)
+			target.OuttoRope();
 		owner.PawnContorl.SetRotation(0);
 		owner.transform.rotation = Quaternion.identity;
 		RuntimeGlobalValue.FollowCamera.enableFollow = true;

@@ -22,7 +22,8 @@ public class P_RewardTimeState : P_BaseState {
 		// Subscribed on every Enter. Exit's -= removes it, because delegates with the same target
 		// and method compare equal.
 		EasyTouch.On_TouchDown += new EasyTouch.TouchDownHandler (On_TouchDown);
-		saveLightRotation =  RuntimeGlobalValue.GlbDirLit.transform.rotation;
+		if(RuntimeGlobalValue.GlbDirLit)
+			saveLightRotation =  RuntimeGlobalValue.GlbDirLit.transform.rotation;
 		owner.PawnContorl.enablePawnMove = false;
 		owner.AnimStats.FlyingAnimation();
 		followTarget = new GameObject("_TimeRewardObj").transform;
@@ -71,6 +72,7 @@ public class P_RewardTimeState : P_BaseState {
 		owner.transform.parent = null;
 		// The player must be unparented first, or it would be destroyed with the rig.
 		GameObject.Destroy(followTarget.gameObject);
-		RuntimeGlobalValue.GlbDirLit.transform.rotation = saveLightRotation;
+		if(RuntimeGlobalValue.GlbDirLit)
+			RuntimeGlobalValue.GlbDirLit.transform.rotation = saveLightRotation;
 	}
 }

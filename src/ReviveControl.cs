@@ -40,10 +40,10 @@ public class ReviveControl : MonoBehaviour
         Vector3 point = Vector3.zero;
         if (list.Count > 0)
         {
-            // This picks the nearest revive point ahead of deadPos. If none is ahead, indexing the
-            // empty list throws, and if the list is empty the point stays at the origin.
-            list = list.FindAll((Vector3 c) => c.z > deadPos.z);
-            point = list.OrderBy((Vector3 c) => c.z).ToList()[0];
+            // This picks the nearest revive point ahead of deadPos, or the nearest behind it if none
+            // is ahead. If the list is empty the point stays at the origin.
+            List<Vector3> ahead = list.FindAll((Vector3 c) => c.z > deadPos.z);
+            point = ahead.Count > 0 ? ahead.OrderBy((Vector3 c) => c.z).ToList()[0] : list.OrderBy((Vector3 c) => c.z).Last();
         }
         revivePoint = point;
         StartCoroutine("setPosition");
