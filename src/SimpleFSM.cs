@@ -146,9 +146,6 @@ public class FSMManager<T>
     public void SetCurrentState(FSMState<T> state)
     {
         if (state == null) return;
-        // The previous state is recorded as the target here, and the call below then overwrites it
-        // with the actual previous state.
-        lastStateId = state.ID;
         SetCurrentState(state.ID);
     }
     public void RevertLastState()

@@ -316,4 +316,29 @@ public class InRunItemTests
             Assert.Equal(coins + 6, Turn(game, "coins"));
         }
     }
+
+    /// <summary> A runner state that refuses entry. </summary>
+    class Refusing : FSMState<object>
+    {
+        public Refusing(long id) : base(id) { }
+        public override bool Check(object owner) { return false; }
+    }
+
+    [Fact]
+    public void ARefusedTransitionKeepsTheStateToRevertTo()
+    {
+        // Run, then slide; the slide's transition to a state that refuses entry leaves him sliding,
+        // and a revert goes back to the run.
+        var fsm = new FSMManager<object>(new object());
+        fsm.AddState(new FSMState<object>(0));
+        fsm.AddState(new FSMState<object>(5));
+        fsm.AddState(new Refusing(7));
+        fsm.AddTransition(5, 7);
+        fsm.SetCurrentState(0);
+        fsm.SetCurrentState(5);
+        fsm.PerformTransition(7);
+        Assert.Equal(5, fsm.CurrentState);
+        fsm.RevertLastState();
+        Assert.Equal(0, fsm.CurrentState);
+    }
 }
