@@ -368,9 +368,8 @@ public class G_BaseMode : FSMState<GameFlow> {
 						//飞行道具
 						AudioController.Instance.Play( SoundID.Fly, false, 3 ) ;
 						pb.SetState( 7L ) ;
-						// Flight counts as one invincibility holder. It is released only by the
-						// path-completion callbacks below; with no move parameter nothing releases
-						// it here.
+						// Flight counts as one invincibility holder. It is released by the
+						// path-completion callbacks below, or at once with no move parameter.
 						invincible = true ;
 
 						IIParam_Move move = item.InnerData.GetParam<IIParam_Move>() ;
@@ -387,6 +386,8 @@ public class G_BaseMode : FSMState<GameFlow> {
 												invincible = false ;
 										}, false ) ;
 								}
+						} else {
+								invincible = false ;
 						}
 
 						// The item is recycled right after the path is started, so the move

@@ -1147,16 +1147,17 @@ public class G_GuideMode : G_BaseMode
 		UIManagerHelper.ChangeDisplayOrder_2D(taskButton, 1);
 		UIManager.Instance.ShowUI("UI_Guide_Finger", null, UIManager.UIRootType.Top);
 		string uiName = string.Empty;
-		UIManager.RegisterUIEventHander(UIEventType.OnShowUI, delegate(UIEventType t, object o)
+		System.Action<UIEventType, object> onShowUI = delegate(UIEventType t, object o)
 		{
 			uiName = (o as Transform).GetComponent<UIBase>().GetType().Name;
-		});
+		};
+		UIManager.RegisterUIEventHander(UIEventType.OnShowUI, onShowUI);
 		// This waits for the first UI opened after the hint; the finger UI itself does not count.
-		// The handler stays registered afterwards.
 		while (uiName == string.Empty || uiName == "UI_Guide_Finger")
 		{
 			yield return null;
 		}
+		UIManager.UnregisterUIEventHander(UIEventType.OnShowUI, onShowUI);
 		if (uiName == "UI_TaskAndAchieve")
 		{
 			UIManager.Instance.CloseUI("UI_Mask_Common", true);

@@ -24,8 +24,8 @@ public class P_FlyState : P_BaseState {
 		}
 		AudioController.Instance.Play(GameCommon.SoundID.StartGliding, false, 4);
 		// effectObj is assigned asynchronously by the callback, so Exit may destroy null if it
-		// comes first.
-		EffectAssetManager.CreateEffect("ggtx_feixing_all",EffectAssetManager.PlayerMountPoint.mp_back,owner.transform,(o)=>{effectObj = o;});
+		// comes first; an effect that comes after the flight has ended is destroyed at once.
+		EffectAssetManager.CreateEffect("ggtx_feixing_all",EffectAssetManager.PlayerMountPoint.mp_back,owner.transform,(o)=>{effectObj = o; if (owner.CurrentState != ID) GameObject.Destroy(o);});
 		SceneAssetManager.Instance.UpdateCache(true);
 	}
 
@@ -39,9 +39,9 @@ public class P_FlyState : P_BaseState {
 		Vector3 offsetPos = cachedTransform.position - lastPos;
 		lastPos = cachedTransform.position;
 
-		// Rotation is only updated when both x and z moved, which avoids LookRotation on a zero
+		// Rotation is only updated when x or z moved, which avoids LookRotation on a zero
 		// vector.
-		if (offsetPos.x != 0 && offsetPos.z != 0)
+		if (offsetPos.x != 0 || offsetPos.z != 0)
 			owner.AnimStats._animation.transform.rotation = Quaternion.LookRotation(new Vector3(offsetPos.x, 0, offsetPos.z));
 	}
 

@@ -97,8 +97,9 @@ public class P_JumpFlyState : P_BaseState {
 
 		Vector3 offsetPos = cachedTransform.position - lastPos;
 		lastPos = cachedTransform.position;
-		// This call is unguarded. A zero xz offset passes a zero vector to LookRotation.
-		owner.AnimStats._animation.transform.rotation = Quaternion.LookRotation(new Vector3(offsetPos.x, 0, offsetPos.z));
+		// A zero xz offset would pass a zero vector to LookRotation, so the rotation is kept then.
+		if (offsetPos.x != 0 || offsetPos.z != 0)
+			owner.AnimStats._animation.transform.rotation = Quaternion.LookRotation(new Vector3(offsetPos.x, 0, offsetPos.z));
 	}
 
 	public override void Exit(UnitBehaviour owner)
