@@ -141,4 +141,33 @@ public class EndlessTests
             Assert.InRange(float.Parse(game.Pref("Key_AchieveProgress1"), System.Globalization.CultureInfo.InvariantCulture), (meters - 1) / 1000f, (meters + 1) / 1000f);
         }
     }
+
+    [Fact]
+    public void ADiamondReviveBeyondTheLastRevivePointTakesTheNearestBehind()
+    {
+        using (var game = new GameSession(Prefs("\"Key_EndlessMode_PlayerName\":\"Neo\"")))
+        {
+            ToEndless(game);
+            WaitFor(game, "click UI_Ready_Go", 1);
+            game.Do("click UI_Ready_Go");
+            WaitFor(game, "UI_Main(Clone)", 15);
+            game.Do("wait 2");
+
+            // No run dies past the loaded roads' revive points (the last at 282 m); the revive is
+            // handed such a death point as the dead state hands it his.
+            object flow = game.Instance("GameFlow");
+            object player = flow.GetType().GetProperty("LocalPlayerObj").GetValue(flow);
+            object pb = player.GetType().GetMethod("GetComponent", new System.Type[] { typeof(System.Type) }).Invoke(player, new object[] { game.Type("PlayerBehaviour") });
+            object diamond = System.Enum.Parse(game.Type("ReviveControl+ReviveType"), "Diamond");
+            object deadPos = System.Activator.CreateInstance(game.Type("UnityEngine.Vector3"), 0f, 0f, 1000f);
+            game.Type("ReviveControl").GetMethod("SetRevive").Invoke(null, new object[] { pb, diamond, deadPos, null });
+            game.Do("wait 3");
+            System.Func<float> z = () => (float)InRunItemTests.Get(InRunItemTests.Get(InRunItemTests.Get(pb, "transform"), "position"), "z");
+            float revived = z();
+            Assert.InRange(revived, 282f, 290f);
+            // He runs on from there.
+            game.Do("wait 2");
+            Assert.True(z() > revived + 5);
+        }
+    }
 }
