@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 /// <summary>
@@ -314,6 +315,23 @@ public class InRunItemTests
             for (int i = 0; i < 20; i++) game.Do("swipe up");
             RunUntil(game, () => game.FlowState() == 4);
             Assert.Equal(coins + 6, Turn(game, "coins"));
+        }
+    }
+
+    [Fact]
+    public void TheRewardFlightStateGoesInAndOutWithNoLight()
+    {
+        using (var game = StartLevel(2))
+        {
+            // No scene light: the state the reward mode puts the runner in, then the fall out of it.
+            game.Type("RuntimeGlobalValue").GetField("GlbDirLit").SetValue(null, null);
+            object pb = Player(game);
+            MethodInfo setState = pb.GetType().GetMethod("SetState");
+            setState.Invoke(pb, new object[] { 17L });
+            Assert.Equal("_TimeRewardObj", Get(Get(Get(pb, "transform"), "parent"), "name"));
+            setState.Invoke(pb, new object[] { 12L });
+            Assert.Null(Get(Get(pb, "transform"), "parent"));
+            Assert.True((bool)Get(Get(pb, "PawnContorl"), "enablePawnMove"));
         }
     }
 
