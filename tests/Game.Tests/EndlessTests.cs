@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -173,6 +175,61 @@ public class EndlessTests
                 game.Do("click AgainButton");
             }
             Assert.Equal("0", game.Pref("Key_GhostDrugProCount"));
+        }
+    }
+
+    [Fact]
+    public void ARelayCountsOnceAndTheNewRunnersMetersGoOnToTheAchievement()
+    {
+        using (var game = new GameSession(Prefs("\"Key_EndlessMode_PlayerName\":\"Neo\",\"Key_RolerelayProCount\":1")))
+        {
+            ToEndless(game);
+            WaitFor(game, "click UI_Ready_Go", 1);
+            game.Do("click UI_Ready_Go");
+            WaitFor(game, "click ActionRelay", 30);
+            // 26 m of the 1000 m achievement.
+            Assert.Equal("0.026", game.Pref("Key_AchieveProgress1"));
+
+            game.Do("click ActionRelay", "wait 5");
+            Assert.Equal("0", game.Pref("Key_RolerelayProCount"));
+            object tasks = game.Instance("TaskAssetManager");
+            IDictionary run = (IDictionary)tasks.GetType().GetField("oneShotCondition", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tasks);
+            Assert.Equal(1, run[System.Enum.Parse(game.Type("GameCommon.TaskData+eTaskConditionType"), "UseRelay")]);
+
+            // The new runner runs on from the revive point; his meters count toward the achievement.
+            game.Do("wait 5");
+            int meters = int.Parse(Regex.Match(game.Screen(), "label Distance: (\\d+)").Groups[1].Value);
+            Assert.True(meters > 40);
+            Assert.InRange(float.Parse(game.Pref("Key_AchieveProgress1"), System.Globalization.CultureInfo.InvariantCulture), (meters - 1) / 1000f, (meters + 1) / 1000f);
+        }
+    }
+
+    [Fact]
+    public void ADiamondReviveBeyondTheLastRevivePointTakesTheNearestBehind()
+    {
+        using (var game = new GameSession(Prefs("\"Key_EndlessMode_PlayerName\":\"Neo\"")))
+        {
+            ToEndless(game);
+            WaitFor(game, "click UI_Ready_Go", 1);
+            game.Do("click UI_Ready_Go");
+            WaitFor(game, "UI_Main(Clone)", 15);
+            game.Do("wait 2");
+
+            // No run dies past the loaded roads' revive points (the last at 282 m); the revive is
+            // handed such a death point as the dead state hands it his.
+            object flow = game.Instance("GameFlow");
+            object player = flow.GetType().GetProperty("LocalPlayerObj").GetValue(flow);
+            object pb = player.GetType().GetMethod("GetComponent", new System.Type[] { typeof(System.Type) }).Invoke(player, new object[] { game.Type("PlayerBehaviour") });
+            object diamond = System.Enum.Parse(game.Type("ReviveControl+ReviveType"), "Diamond");
+            object deadPos = System.Activator.CreateInstance(game.Type("UnityEngine.Vector3"), 0f, 0f, 1000f);
+            game.Type("ReviveControl").GetMethod("SetRevive").Invoke(null, new object[] { pb, diamond, deadPos, null });
+            game.Do("wait 3");
+            System.Func<float> z = () => (float)InRunItemTests.Get(InRunItemTests.Get(InRunItemTests.Get(pb, "transform"), "position"), "z");
+            float revived = z();
+            Assert.InRange(revived, 282f, 290f);
+            // He runs on from there.
+            game.Do("wait 2");
+            Assert.True(z() > revived + 5);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 /// <summary>
@@ -364,5 +365,47 @@ public class InRunItemTests
             RunUntil(game, () => game.FlowState() == 4);
             Assert.Equal(coins + 6, Turn(game, "coins"));
         }
+    }
+
+    [Fact]
+    public void TheRewardFlightStateGoesInAndOutWithNoLight()
+    {
+        using (var game = StartLevel(2))
+        {
+            // No scene light: the state the reward mode puts the runner in, then the fall out of it.
+            game.Type("RuntimeGlobalValue").GetField("GlbDirLit").SetValue(null, null);
+            object pb = Player(game);
+            MethodInfo setState = pb.GetType().GetMethod("SetState");
+            setState.Invoke(pb, new object[] { 17L });
+            Assert.Equal("_TimeRewardObj", Get(Get(Get(pb, "transform"), "parent"), "name"));
+            setState.Invoke(pb, new object[] { 12L });
+            Assert.Null(Get(Get(pb, "transform"), "parent"));
+            Assert.True((bool)Get(Get(pb, "PawnContorl"), "enablePawnMove"));
+        }
+    }
+
+    /// <summary> A runner state that refuses entry. </summary>
+    class Refusing : FSMState<object>
+    {
+        public Refusing(long id) : base(id) { }
+        public override bool Check(object owner) { return false; }
+    }
+
+    [Fact]
+    public void ARefusedTransitionKeepsTheStateToRevertTo()
+    {
+        // Run, then slide; the slide's transition to a state that refuses entry leaves him sliding,
+        // and a revert goes back to the run.
+        var fsm = new FSMManager<object>(new object());
+        fsm.AddState(new FSMState<object>(0));
+        fsm.AddState(new FSMState<object>(5));
+        fsm.AddState(new Refusing(7));
+        fsm.AddTransition(5, 7);
+        fsm.SetCurrentState(0);
+        fsm.SetCurrentState(5);
+        fsm.PerformTransition(7);
+        Assert.Equal(5, fsm.CurrentState);
+        fsm.RevertLastState();
+        Assert.Equal(0, fsm.CurrentState);
     }
 }
