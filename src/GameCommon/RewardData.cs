@@ -49,7 +49,7 @@ namespace GameCommon
 			// Both columns must be present; the ID and count lists are paired by position, so they
 			// need the same element count.
 			if (dict.ContainsKey("RewardID") && dict.ContainsKey("RewardCount")) {
-				if (Utility.StringToString(dict["RewardID"].ToString(),string.Empty) != null)
+				if (Utility.StringToString(dict["RewardID"].ToString(),string.Empty) != string.Empty)
 				{
 					int L1 = Utility.StringToString(dict["RewardID"].ToString(), string.Empty).Length;
 					int L2 = Utility.StringToString(dict["RewardCount"].ToString(), string.Empty).Length;

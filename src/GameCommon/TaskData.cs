@@ -104,8 +104,8 @@ namespace GameCommon
 
         public override Hashtable SerializeTable()
         {
-			// Condition, Condition_Other and their parameters are read but not written here, so a
-			// round trip through this table loses them.
+			// Condition and Condition_Other are written in the bracketed list form Deserialize reads,
+			// e.g. "[GameOneShot,GetCoin]" with "[1,5]"; an empty one is written as empty text.
 			Hashtable result = new Hashtable();
 			result["ID"] = ID;
 			// TaskType and Direction are stored as enum values, not names.
@@ -118,6 +118,10 @@ namespace GameCommon
 			result["Direction"] = Direction;
 			result["LevelModeID"] = LevelModeID;
 			result["RunToEnd"] = RunToEnd;
+			result["ConditionID"] = Condition.Count == 0 ? string.Empty : "[" + string.Join(",", Condition.Keys) + "]";
+			result["ConditionParam"] = Condition.Count == 0 ? string.Empty : "[" + string.Join(",", Condition.Values) + "]";
+			result["Condition_OtherID"] = Condition_Other.Count == 0 ? string.Empty : "[" + string.Join(",", Condition_Other.Keys) + "]";
+			result["Condition_OtherParam"] = Condition_Other.Count == 0 ? string.Empty : "[" + string.Join(",", Condition_Other.Values) + "]";
 			return result;
         }
 
@@ -132,7 +136,7 @@ namespace GameCommon
 			// ID and param lists are paired by position, so both must have the same element count,
 			// wrapped in one bracket pair, e.g. "[1,2]" with "[500,3]".
 			if (dict.ContainsKey("ConditionID") && dict.ContainsKey("ConditionParam") && dict["ConditionID"] != null ) {
-				if (Utility.StringToString(dict["ConditionID"].ToString(),string.Empty) != null)
+				if (Utility.StringToString(dict["ConditionID"].ToString(),string.Empty) != string.Empty)
 				{
 					int L1 = Utility.StringToString(dict["ConditionID"].ToString(), string.Empty).Length;
 					int L2 = Utility.StringToString(dict["ConditionParam"].ToString(), string.Empty).Length;
@@ -170,7 +174,7 @@ namespace GameCommon
 			if (dict.ContainsKey("LevelModeID")) { LevelModeID = Utility.StringToInt32(dict["LevelModeID"].ToString(), 0); }
 			// Other conditions follow the same paired, bracketed list format as ConditionID.
 			if (dict.ContainsKey("Condition_OtherID") && dict.ContainsKey("Condition_OtherParam") && dict["Condition_OtherID"] != null ) {
-				if (Utility.StringToString(dict["Condition_OtherID"].ToString(),string.Empty) != null)
+				if (Utility.StringToString(dict["Condition_OtherID"].ToString(),string.Empty) != string.Empty)
 				{
 					int L1 = Utility.StringToString(dict["Condition_OtherID"].ToString(), string.Empty).Length;
 					int L2 = Utility.StringToString(dict["Condition_OtherParam"].ToString(), string.Empty).Length;

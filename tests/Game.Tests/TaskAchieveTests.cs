@@ -1,3 +1,7 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
 using Xunit;
 
 /// <summary>
@@ -152,6 +156,41 @@ public class TaskAchieveTests
             game.Do("click TimeTab", "click GetReward", "wait 1");
             Assert.Equal(coins + 1000, int.Parse(game.Pref("Key_CoinCount")));
             Assert.Equal("15", game.Pref("Key_DiamondCount"));
+        }
+    }
+
+    /// <summary> Table rows (JSON) as the game's loader reads them: IDataCell.DeserializeList, as DataFileManager.GetData calls it. </summary>
+    static IList Rows(GameSession game, string type, string json)
+    {
+        MethodInfo load = game.Type("GameCommon.IDataCell").GetMethod("DeserializeList").MakeGenericMethod(game.Type(type));
+        return (IList)load.Invoke(null, new object[] { json });
+    }
+
+    static int Count(object row, string field)
+    {
+        return ((IDictionary)row.GetType().GetField(field).GetValue(row)).Count;
+    }
+
+    [Fact]
+    public void RowsWithEmptyListsLoadAndATaskTableKeepsItsConditions()
+    {
+        using (var game = new GameSession(Prefs("\"Key_Daily\":2")))
+        {
+            // A reward row with no items, a task row with no conditions, one with no other conditions.
+            Assert.Equal(0, Count(Rows(game, "GameCommon.RewardData", "[{\"ID\":9,\"RewardID\":\"\",\"RewardCount\":\"\"}]")[0], "RewardList"));
+            Assert.Equal(0, Count(Rows(game, "GameCommon.TaskData",
+                "[{\"ID\":5,\"TaskType\":1,\"Name\":\"喂食\",\"ConditionID\":\"\",\"ConditionParam\":\"\"}]")[0], "Condition"));
+            Assert.Equal(0, Count(Rows(game, "GameCommon.TaskData",
+                "[{\"ID\":6,\"TaskType\":1,\"ConditionID\":\"[GetCoin]\",\"ConditionParam\":\"[10]\",\"Condition_OtherID\":\"\",\"Condition_OtherParam\":\"\"}]")[0], "Condition_Other"));
+
+            // A task written to its table (IDataCell.SerializeList, as DataFileManager.SetData) and read back.
+            IList tasks = Rows(game, "GameCommon.TaskData", "[{\"ID\":2,\"TaskType\":1,\"Name\":\"奔跑\",\"ConditionID\":\"[GameOneShot,RunOverMeter]\","
+                + "\"ConditionParam\":\"[1,300]\",\"Condition_OtherID\":\"[RoleSelected,LevelUp]\",\"Condition_OtherParam\":\"[2,1]\"}]");
+            MethodInfo save = game.Type("GameCommon.IDataCell").GetMethod("SerializeList").MakeGenericMethod(game.Type("GameCommon.TaskData"));
+            object task = Rows(game, "GameCommon.TaskData", (string)save.Invoke(null, new object[] { tasks }))[0];
+            Assert.Equal(2, Count(task, "Condition"));
+            Assert.Equal(300, ((IDictionary)task.GetType().GetField("Condition").GetValue(task))[Enum.Parse(game.Type("GameCommon.TaskData+eTaskConditionType"), "RunOverMeter")]);
+            Assert.Equal(2, Count(task, "Condition_Other"));
         }
     }
 }
