@@ -884,14 +884,12 @@ public class PetAssetManager : MonoBehaviour
 
         foreach (PetEvolveData.EvolveSkill i in Keys)
         {
-            // Rounding depends on the digit at index 2 of the default string form: a nonzero digit
-            // keeps one decimal, a zero keeps two. For 1.25 the digit is '2', so the value becomes
-            // 1.3 (or 1.2, depending on midpoint rounding); for 0.05 it is '0', so it stays 0.05.
-            // This assumes a "d.ddd" shape, so a value such as 12.5 reads the '.' at index 2 and
-            // int.Parse throws.
+            // Rounding depends on the first decimal digit: a nonzero digit keeps one decimal, a
+            // zero keeps two. For 1.25 the digit is 2, so the value becomes 1.3 (or 1.2, depending
+            // on midpoint rounding); for 0.05 it is 0, so it stays 0.05; 12.5 keeps 12.5.
             if (tempListBig[i].ToString().Length > 1)
             {
-                if (int.Parse(tempListBig[i].ToString().Substring(2, 1)) != 0)
+                if ((int)(tempListBig[i] * 10) % 10 != 0)
                 {
                     tempListBig[i] = float.Parse(tempListBig[i].ToString("F1"));
                 }

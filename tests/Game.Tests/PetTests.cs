@@ -134,6 +134,19 @@ public class PetTests
         }
     }
 
+    [Fact]
+    public void AnEvolvedSkillOfTenOrMoreIsShown()
+    {
+        // The penguin at level 2, evolved with 技能回复时间5 (group 1, skill 1), at the full intimacy of 1000:
+        // the evolved value doubles to 10.
+        using (var game = new GameSession(Prefs("\"Key_PetLevelID1\":2,\"Key_PetPosID2\":1,\"Key_PetSkillID11\":1,\"Key_PetIntimateID1\":1000")))
+        {
+            game.WaitFor("click UI_Menu_Pets", 20, 1);
+            game.Do("click UI_Menu_Pets", "wait 1", "click UI_PetItem1", "wait 1");
+            Assert.Contains("label Skill: 冰破星辰\\n技能回复", game.Screen());
+        }
+    }
+
     static void RunJumping(GameSession game, long state)
     {
         for (int i = 0; i < 120 && game.FlowState() != state; i++)
