@@ -521,40 +521,38 @@ public class SaveDataManager
     //宠物商店---设置宠物小游戏技能
     public static void SetPetSkill(int ID, int GID, int SkillID, int Level = 0)
     {
-        // The skill slot key also joins ID and GID with no separator, so different (ID, GID) pairs
-        // can produce the same key, for example (1, 23) and (12, 3).
-        PlayerPrefs.SetInt(Key_PetSkillID + ID.ToString() + GID.ToString(), SkillID);
-        // The first-level key joins ID and SkillID with no separator, so ID 1 with skill 23 and ID
-        // 12 with skill 3 both map to "Key_PetSkillID123Key_FirstLevel".
+        // The skill slot and first-level keys put "_" between ID and GID or SkillID, so (1, 23) and
+        // (12, 3) keep apart; the reads fall back to the joined keys that earlier saves hold.
+        PlayerPrefs.SetInt(Key_PetSkillID + ID.ToString() + "_" + GID.ToString(), SkillID);
         if (GetSkillFirstLevel(ID, SkillID) == 0 && PetDataInit == 1)
         {
             Debuger.LogError("current level:" + Level);
-            PlayerPrefs.SetInt(Key_PetSkillID + ID.ToString() + SkillID.ToString() + Key_FirstLevel, Level);
+            PlayerPrefs.SetInt(Key_PetSkillID + ID.ToString() + "_" + SkillID.ToString() + Key_FirstLevel, Level);
         }
     }
     
     //宠物商店---获取宠物小游戏技能
     public static int GetPetSkill(int ID,int GID)
     {
-        return PlayerPrefs.GetInt(Key_PetSkillID+ID.ToString()+GID.ToString(), 0);
+        return PlayerPrefs.GetInt(Key_PetSkillID+ID.ToString()+"_"+GID.ToString(), PlayerPrefs.GetInt(Key_PetSkillID+ID.ToString()+GID.ToString(), 0));
     }
 
     public static int GetSkillFirstLevel(int ID, int SkillID)
     {
-        return PlayerPrefs.GetInt(Key_PetSkillID + ID.ToString() + SkillID.ToString() + Key_FirstLevel, 0);
+        return PlayerPrefs.GetInt(Key_PetSkillID + ID.ToString() + "_" + SkillID.ToString() + Key_FirstLevel, PlayerPrefs.GetInt(Key_PetSkillID + ID.ToString() + SkillID.ToString() + Key_FirstLevel, 0));
     }
 
 	//宠物进化的状态
     public static  int GetEvolveState(int ID)
 	{
-		// This reads "Key_PetSkillID" plus the ID alone, the same prefix the skill slot keys use,
-		// so an evolve state for ID 12 shares its key with the skill slot for ID 1 and GID 2.
-		return PlayerPrefs.GetInt(Key_PetSkillID+ID.ToString(), 0);
+		// The state has its own key; earlier saves hold it under "Key_PetSkillID" plus the ID, which
+		// is read when the own key is not there.
+		return PlayerPrefs.GetInt(EvolvePetState+ID.ToString(), PlayerPrefs.GetInt(Key_PetSkillID+ID.ToString(), 0));
 	}
 	//宠物进化的状态
 	public static  void SetEvolveState(int ID,int Value)
 	{
-		PlayerPrefs.SetInt(Key_PetSkillID+ID.ToString(), Value);
+		PlayerPrefs.SetInt(EvolvePetState+ID.ToString(), Value);
 	}
     
     //宠物商店---设置宠物名字
@@ -587,9 +585,8 @@ public class SaveDataManager
     //宠物商店---删除食物的KEY--食用后
     public static void FoodKeyDelete(int ID,int FID)
     {
-        // This removes the key built from Key_PetFoodID plus ID plus FID. SetFoodCount writes
-        // under the same prefix followed by the type alone, so these two key spaces can collide.
-        PlayerPrefs.DeleteKey(Key_PetFoodID+ID.ToString()+FID.ToString());   
+        // This removes the desired-food key of the pet and food, as SetDesiredFood writes it.
+        PlayerPrefs.DeleteKey(Key_PetDesiredFoodID+ID.ToString()+FID.ToString());   
     }
     
     //宠物商店---设置宠物的渴望度

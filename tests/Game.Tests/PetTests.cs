@@ -59,7 +59,7 @@ public class PetTests
 
             game.Do("click UI_SelSkill_Sel1", "wait 1");
             screen = game.Screen();
-            Assert.Equal("1", game.Pref("Key_PetSkillID11"));
+            Assert.Equal("1", game.Pref("Key_PetSkillID1_1"));
             Assert.Contains("UI_Pets(Clone)", screen);
             Assert.DoesNotContain("click UI_Pets_Evolve", screen);
         }
@@ -144,6 +144,20 @@ public class PetTests
             game.WaitFor("click UI_Menu_Pets", 20, 1);
             game.Do("click UI_Menu_Pets", "wait 1", "click UI_PetItem1", "wait 1");
             Assert.Contains("label Skill: 冰破星辰\\n技能回复", game.Screen());
+        }
+    }
+
+    [Fact]
+    public void APetsEvolveStateLeavesTheSkillSlotsOfTheOthersAlone()
+    {
+        using (var game = new GameSession(Prefs("\"Key_PetLevelID1\":2")))
+        {
+            game.WaitFor("click UI_Menu_Pets", 20, 1);
+            // Pet 12's evolve state, then pet 1's second evolve group, as the pet screen reads them.
+            Type save = game.Type("SaveDataManager");
+            save.GetMethod("SetEvolveState").Invoke(null, new object[] { 12, 1 });
+            Assert.Equal(0, save.GetMethod("GetPetSkill").Invoke(null, new object[] { 1, 2 }));
+            Assert.Equal(1, save.GetMethod("GetEvolveState").Invoke(null, new object[] { 12 }));
         }
     }
 
