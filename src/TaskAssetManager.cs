@@ -522,11 +522,11 @@ public class TaskAssetManager : MonoBehaviour
 
             TaskData dailyData = CurrentDaily(dailyTaskId);
 
-            // This returns rather than continuing: one daily mission with progress above 1 stops
-            // the check for every later slot.
-            if (TmpSaveData.getDailyProgress(dailyTaskId) > 1)
+            // A slot with progress above 1, or claimed (-1), is skipped; the later slots are still
+            // checked.
+            if (TmpSaveData.getDailyProgress(dailyTaskId) > 1 || TmpSaveData.getDailyProgress(dailyTaskId) < 0)
             {
-                return;
+                continue;
             }
 
             if (dailyData.Condition_Other.ContainsKey(TaskData.eTaskConditionType_Other.BuyRandomItem))

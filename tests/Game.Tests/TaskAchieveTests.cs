@@ -159,6 +159,65 @@ public class TaskAchieveTests
         }
     }
 
+    /// <summary>
+    /// A copy of the game's folder (GAME_SRC_DIR) whose shipped tables (FileAssets) are changed by `edit`;
+    /// in their JSON a table is a string, where each quote is written \" (' stands for one in `edit`'s texts).
+    /// </summary>
+    static string SrcWithTables(params string[] edit)
+    {
+        string src = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(src, "src", "Game.csproj"))) src = Path.GetDirectoryName(src);
+        src = Path.Combine(src, "src");
+        string copy = Path.Combine(Path.GetTempPath(), "game-src-" + Guid.NewGuid().ToString("N"));
+        foreach (string file in Directory.GetFiles(Path.Combine(src, "StreamingAssets"), "*", SearchOption.AllDirectories))
+        {
+            string to = copy + file.Substring(src.Length);
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+        Directory.CreateSymbolicLink(Path.Combine(copy, "Resources"), Path.Combine(src, "Resources"));
+        Directory.CreateSymbolicLink(Path.Combine(copy, "Scenes"), Path.Combine(src, "Scenes"));
+        string tables = Path.Combine(copy, "StreamingAssets", "AssetBundles", "Config", "FileAssets.assetbundle");
+        string text = File.ReadAllText(tables);
+        for (int i = 0; i < edit.Length; i += 2) text = text.Replace(edit[i].Replace("'", "\\\""), edit[i + 1].Replace("'", "\\\""));
+        File.WriteAllText(tables, text);
+        return copy;
+    }
+
+    [Fact]
+    public void ADailyTaskOfGamesPlayedIsReachedBehindAnOverdoneSlotAndClaimedOnce()
+    {
+        // Daily task 4 (slot 3) asks for one game played, with no run condition.
+        string src = SrcWithTables("'Details':'踩3只怪','ConditionID':'[StampMonster]','ConditionParam':'[3]'",
+            "'Details':'玩1局游戏','ConditionID':'','ConditionParam':'','Condition_OtherID':'[PlayGameTimes]','Condition_OtherParam':'[1]'");
+        Environment.SetEnvironmentVariable("GAME_SRC_DIR", src);
+        try
+        {
+            // 26 coins taken earlier today: the run's first coin takes the daily coin task (slot 0) past its goal.
+            using (var game = new GameSession(Prefs("\"Key_Daily\":2,\"GetCoin\":26")))
+            {
+                game.WaitFor("click UI_Menu_StartButton", 20, 1);
+                RunALevel(game, true);
+                Assert.Contains("label Details: 玩1局游戏", Tab(game.Screen(), "DailyTab", null));
+                Assert.True(float.Parse(game.Pref("key_dailyProgress0"), System.Globalization.CultureInfo.InvariantCulture) > 1);
+                Assert.Equal("1.0", game.Pref("key_dailyProgress3"));
+
+                // Of the main task's, slot 0's and slot 3's rewards, the last is claimed; the next game (after
+                // the main task's reward, which opens level 2) leaves it so.
+                game.Do("click GetReward 3", "wait 1");
+                Assert.Equal("-1.0", game.Pref("key_dailyProgress3"));
+                game.Do("click GetReward 1", "wait 1", "click ReturnButton", "wait 2");
+                RunALevel(game, false);
+                Assert.Equal("-1.0", game.Pref("key_dailyProgress3"));
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_SRC_DIR", null);
+            Directory.Delete(src, true);
+        }
+    }
+
     /// <summary> Table rows (JSON) as the game's loader reads them: IDataCell.DeserializeList, as DataFileManager.GetData calls it. </summary>
     static IList Rows(GameSession game, string type, string json)
     {
