@@ -194,6 +194,9 @@ public class TaskAssetManager : MonoBehaviour
     bool startControl=false;
     void taskReceive()
     {
+        // The slot's own task and saved progress are taken, not those cached from an earlier slot.
+        TimeTask = null;
+        timeTaskProgressCache = TmpSaveData.getTimeProgress(TmpSaveData.getTimeID(TmpSaveData.currentTimeNum));
         // FailTime must be an integer string; int.Parse throws on anything else.
         timeFailing=  int.Parse(TimeTask.FailTime);
         timeGetting = 0;

@@ -159,6 +159,37 @@ public class TaskAchieveTests
         }
     }
 
+    [Fact]
+    public void TheThirtyMinuteSlotTakesItsOwnTaskAfterTheFirstTimedOutDone()
+    {
+        // 590 s online: time slot 0 (5分钟内收集50个金币) opens about 10 s after the start; with 45 coins
+        // taken earlier today, level 1's coins reach its goal. It is left unclaimed until it times out.
+        using (var game = new GameSession(Prefs("\"key_onlineTime\":590,\"GetCoin\":45")))
+        {
+            game.WaitFor("click UI_Menu_StartButton", 20, 1);
+            game.Do("wait 12");
+            RunALevel(game, true);
+            Assert.Contains("click GetReward", Tab(game.Screen(), "TimeTab", null));
+
+            // The main task's reward opens level 2, which starts at 1795 s online: time slot 1
+            // (5分钟内单局跑500米) opens during its run.
+            game.Do("click GetReward 1", "wait 1", "click ReturnButton", "wait 2");
+            LevelModeTests.OpenMap(game);
+            for (int i = 0; i < 2000 && float.Parse(game.Pref("key_onlineTime"), System.Globalization.CultureInfo.InvariantCulture) < 1795; i++)
+            {
+                game.Do("wait 1");
+            }
+            Assert.Equal("-1", game.Pref("key_currentTimeNum"));
+            game.Do("click Go");
+            LevelModeTests.WaitFor(game, "click Get", 60f);
+            game.Do("click ReturnButton", "wait 1", "click ReturnButton", "wait 3", "click UI_Menu_Task", "wait 1");
+            Assert.Equal("1", game.Pref("key_currentTimeNum"));
+            string timed = Tab(game.Screen(), "TimeTab", null);
+            Assert.Contains("label Details: 5分钟内单局跑500米", timed);
+            Assert.DoesNotContain("click GetReward", timed);
+        }
+    }
+
     /// <summary>
     /// A copy of the game's folder (GAME_SRC_DIR) whose shipped tables (FileAssets) are changed by `edit`;
     /// in their JSON a table is a string, where each quote is written \" (' stands for one in `edit`'s texts).
