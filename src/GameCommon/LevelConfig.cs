@@ -84,20 +84,21 @@ namespace GameCommon
 
         public object Clone()
         {
-            // Shallow copy: position, rotation and scale are shared with the source, so editing
-            // one vector on the clone also changes the original. simpleData2, simpleData3 and
-            // parameters are not copied; the clone starts with empty strings and an empty
-            // parameter list.
+            // The vectors are new copies, and the parameters are copied through their own table
+            // form, so editing the clone leaves the original as it was.
             return new InteractItem
             {
                 type = this.type,
                 modelId = this.modelId,
                 displayName = this.displayName,
-                position = this.position,
-                rotation = this.rotation,
-                scale = this.scale,
+                position = new InteractVector3<float>(this.position.x, this.position.y, this.position.z),
+                rotation = new InteractVector3<float>(this.rotation.x, this.rotation.y, this.rotation.z),
+                scale = new InteractVector3<float>(this.scale.x, this.scale.y, this.scale.z),
                 mode = this.mode,
-                simpleData = this.simpleData
+                simpleData = this.simpleData,
+                simpleData2 = this.simpleData2,
+                simpleData3 = this.simpleData3,
+                parameters = DeserializeParams(SerializeParams())
             };
         }
 

@@ -316,4 +316,26 @@ public class InRunItemTests
             Assert.Equal(coins + 6, Turn(game, "coins"));
         }
     }
+
+    [Fact]
+    public void ACloneOfALayoutItemIsAWholeCopyOfItsOwn()
+    {
+        using (var game = new GameSession(GameSession.MenuPrefs(GameSession.LoginTakenToday)))
+        {
+            // A layout row as the level loader reads it (IDataCell.DeserializeList, as DataFileManager.GetIIData).
+            string row = "[{\"type\":\"Mushroom\",\"position\":{\"x\":0,\"y\":0,\"z\":8},\"simpleData\":\"a\",\"simpleData2\":\"b\",\"simpleData3\":\"c\","
+                + "\"parameters\":[{\"paramType\":\"IIParam_Move\",\"costTime\":1,\"points\":[{\"x\":0,\"y\":3,\"z\":4}]}]}]";
+            object item = ((System.Collections.IList)game.Type("GameCommon.IDataCell").GetMethod("DeserializeList")
+                .MakeGenericMethod(game.Type("GameCommon.InteractItem")).Invoke(null, new object[] { row }))[0];
+            object clone = item.GetType().GetMethod("Clone").Invoke(item, null);
+            Assert.Equal("b", Get(clone, "simpleData2"));
+            Assert.Equal("c", Get(clone, "simpleData3"));
+            Assert.Equal(1, ((System.Collections.IList)Get(clone, "parameters")).Count);
+
+            // Moving the clone leaves the item where it was.
+            object position = Get(clone, "position");
+            position.GetType().GetField("z").SetValue(position, 20f);
+            Assert.Equal(8f, Get(Get(item, "position"), "z"));
+        }
+    }
 }
