@@ -52,9 +52,8 @@ namespace GameCommon
 			}
 			if(hash.ContainsKey("UnloadType"))
 			{
-				// The fallback here is default(UnstallType), numeric 0, not the Last the field
-				// starts with.
-				UnloadType = Utility.StringToEnum(hash["UnloadType"].ToString(),default(UnstallType));
+				// An empty value falls back to Last, the value the field starts with.
+				UnloadType = Utility.StringToEnum(hash["UnloadType"].ToString(),UnstallType.Last);
 			}
 			if(hash.ContainsKey("PlayerModel"))
 			{
