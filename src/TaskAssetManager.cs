@@ -194,6 +194,9 @@ public class TaskAssetManager : MonoBehaviour
     bool startControl=false;
     void taskReceive()
     {
+        // The slot's own task and saved progress are taken, not those cached from an earlier slot.
+        TimeTask = null;
+        timeTaskProgressCache = TmpSaveData.getTimeProgress(TmpSaveData.getTimeID(TmpSaveData.currentTimeNum));
         // FailTime must be an integer string; int.Parse throws on anything else.
         timeFailing=  int.Parse(TimeTask.FailTime);
         timeGetting = 0;
@@ -522,11 +525,11 @@ public class TaskAssetManager : MonoBehaviour
 
             TaskData dailyData = CurrentDaily(dailyTaskId);
 
-            // This returns rather than continuing: one daily mission with progress above 1 stops
-            // the check for every later slot.
-            if (TmpSaveData.getDailyProgress(dailyTaskId) > 1)
+            // A slot with progress above 1, or claimed (-1), is skipped; the later slots are still
+            // checked.
+            if (TmpSaveData.getDailyProgress(dailyTaskId) > 1 || TmpSaveData.getDailyProgress(dailyTaskId) < 0)
             {
-                return;
+                continue;
             }
 
             if (dailyData.Condition_Other.ContainsKey(TaskData.eTaskConditionType_Other.BuyRandomItem))

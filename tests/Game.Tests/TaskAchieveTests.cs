@@ -1,3 +1,7 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
 using Xunit;
 
 /// <summary>
@@ -184,6 +188,131 @@ public class TaskAchieveTests
             game.Do("click TimeTab", "click GetReward", "wait 1");
             Assert.Equal(coins + 1000, int.Parse(game.Pref("Key_CoinCount")));
             Assert.Equal("15", game.Pref("Key_DiamondCount"));
+        }
+    }
+
+    [Fact]
+    public void TheThirtyMinuteSlotTakesItsOwnTaskAfterTheFirstTimedOutDone()
+    {
+        // 590 s online: time slot 0 (5分钟内收集50个金币) opens about 10 s after the start; with 45 coins
+        // taken earlier today, level 1's coins reach its goal. It is left unclaimed until it times out.
+        using (var game = new GameSession(Prefs("\"key_onlineTime\":590,\"GetCoin\":45")))
+        {
+            game.WaitFor("click UI_Menu_StartButton", 20, 1);
+            game.Do("wait 12");
+            RunALevel(game, true);
+            Assert.Contains("click GetReward", Tab(game.Screen(), "TimeTab", null));
+
+            // The main task's reward opens level 2, which starts at 1795 s online: time slot 1
+            // (5分钟内单局跑500米) opens during its run.
+            game.Do("click GetReward 1", "wait 1", "click ReturnButton", "wait 2");
+            LevelModeTests.OpenMap(game);
+            for (int i = 0; i < 2000 && float.Parse(game.Pref("key_onlineTime"), System.Globalization.CultureInfo.InvariantCulture) < 1795; i++)
+            {
+                game.Do("wait 1");
+            }
+            Assert.Equal("-1", game.Pref("key_currentTimeNum"));
+            game.Do("click Go");
+            LevelModeTests.WaitFor(game, "click Get", 60f);
+            game.Do("click ReturnButton", "wait 1", "click ReturnButton", "wait 3", "click UI_Menu_Task", "wait 1");
+            Assert.Equal("1", game.Pref("key_currentTimeNum"));
+            string timed = Tab(game.Screen(), "TimeTab", null);
+            Assert.Contains("label Details: 5分钟内单局跑500米", timed);
+            Assert.DoesNotContain("click GetReward", timed);
+        }
+    }
+
+    /// <summary>
+    /// A copy of the game's folder (GAME_SRC_DIR) whose shipped tables (FileAssets) are changed by `edit`;
+    /// in their JSON a table is a string, where each quote is written \" (' stands for one in `edit`'s texts).
+    /// </summary>
+    static string SrcWithTables(params string[] edit)
+    {
+        string src = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(src, "src", "Game.csproj"))) src = Path.GetDirectoryName(src);
+        src = Path.Combine(src, "src");
+        string copy = Path.Combine(Path.GetTempPath(), "game-src-" + Guid.NewGuid().ToString("N"));
+        foreach (string file in Directory.GetFiles(Path.Combine(src, "StreamingAssets"), "*", SearchOption.AllDirectories))
+        {
+            string to = copy + file.Substring(src.Length);
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+        Directory.CreateSymbolicLink(Path.Combine(copy, "Resources"), Path.Combine(src, "Resources"));
+        Directory.CreateSymbolicLink(Path.Combine(copy, "Scenes"), Path.Combine(src, "Scenes"));
+        string tables = Path.Combine(copy, "StreamingAssets", "AssetBundles", "Config", "FileAssets.assetbundle");
+        string text = File.ReadAllText(tables);
+        for (int i = 0; i < edit.Length; i += 2) text = text.Replace(edit[i].Replace("'", "\\\""), edit[i + 1].Replace("'", "\\\""));
+        File.WriteAllText(tables, text);
+        return copy;
+    }
+
+    [Fact]
+    public void ADailyTaskOfGamesPlayedIsReachedBehindAnOverdoneSlotAndClaimedOnce()
+    {
+        // Daily task 4 (slot 3) asks for one game played, with no run condition.
+        string src = SrcWithTables("'Details':'踩3只怪','ConditionID':'[StampMonster]','ConditionParam':'[3]'",
+            "'Details':'玩1局游戏','ConditionID':'','ConditionParam':'','Condition_OtherID':'[PlayGameTimes]','Condition_OtherParam':'[1]'");
+        Environment.SetEnvironmentVariable("GAME_SRC_DIR", src);
+        try
+        {
+            // 26 coins taken earlier today: the run's first coin takes the daily coin task (slot 0) past its goal.
+            using (var game = new GameSession(Prefs("\"Key_Daily\":2,\"GetCoin\":26")))
+            {
+                game.WaitFor("click UI_Menu_StartButton", 20, 1);
+                RunALevel(game, true);
+                Assert.Contains("label Details: 玩1局游戏", Tab(game.Screen(), "DailyTab", null));
+                Assert.True(float.Parse(game.Pref("key_dailyProgress0"), System.Globalization.CultureInfo.InvariantCulture) > 1);
+                Assert.Equal("1.0", game.Pref("key_dailyProgress3"));
+
+                // Of the main task's, slot 0's and slot 3's rewards, the last is claimed; the next game (after
+                // the main task's reward, which opens level 2) leaves it so.
+                game.Do("click GetReward 3", "wait 1");
+                Assert.Equal("-1.0", game.Pref("key_dailyProgress3"));
+                game.Do("click GetReward 1", "wait 1", "click ReturnButton", "wait 2");
+                RunALevel(game, false);
+                Assert.Equal("-1.0", game.Pref("key_dailyProgress3"));
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_SRC_DIR", null);
+            Directory.Delete(src, true);
+        }
+    }
+
+    /// <summary> Table rows (JSON) as the game's loader reads them: IDataCell.DeserializeList, as DataFileManager.GetData calls it. </summary>
+    static IList Rows(GameSession game, string type, string json)
+    {
+        MethodInfo load = game.Type("GameCommon.IDataCell").GetMethod("DeserializeList").MakeGenericMethod(game.Type(type));
+        return (IList)load.Invoke(null, new object[] { json });
+    }
+
+    static int Count(object row, string field)
+    {
+        return ((IDictionary)row.GetType().GetField(field).GetValue(row)).Count;
+    }
+
+    [Fact]
+    public void RowsWithEmptyListsLoadAndATaskTableKeepsItsConditions()
+    {
+        using (var game = new GameSession(Prefs("\"Key_Daily\":2")))
+        {
+            // A reward row with no items, a task row with no conditions, one with no other conditions.
+            Assert.Equal(0, Count(Rows(game, "GameCommon.RewardData", "[{\"ID\":9,\"RewardID\":\"\",\"RewardCount\":\"\"}]")[0], "RewardList"));
+            Assert.Equal(0, Count(Rows(game, "GameCommon.TaskData",
+                "[{\"ID\":5,\"TaskType\":1,\"Name\":\"喂食\",\"ConditionID\":\"\",\"ConditionParam\":\"\"}]")[0], "Condition"));
+            Assert.Equal(0, Count(Rows(game, "GameCommon.TaskData",
+                "[{\"ID\":6,\"TaskType\":1,\"ConditionID\":\"[GetCoin]\",\"ConditionParam\":\"[10]\",\"Condition_OtherID\":\"\",\"Condition_OtherParam\":\"\"}]")[0], "Condition_Other"));
+
+            // A task written to its table (IDataCell.SerializeList, as DataFileManager.SetData) and read back.
+            IList tasks = Rows(game, "GameCommon.TaskData", "[{\"ID\":2,\"TaskType\":1,\"Name\":\"奔跑\",\"ConditionID\":\"[GameOneShot,RunOverMeter]\","
+                + "\"ConditionParam\":\"[1,300]\",\"Condition_OtherID\":\"[RoleSelected,LevelUp]\",\"Condition_OtherParam\":\"[2,1]\"}]");
+            MethodInfo save = game.Type("GameCommon.IDataCell").GetMethod("SerializeList").MakeGenericMethod(game.Type("GameCommon.TaskData"));
+            object task = Rows(game, "GameCommon.TaskData", (string)save.Invoke(null, new object[] { tasks }))[0];
+            Assert.Equal(2, Count(task, "Condition"));
+            Assert.Equal(300, ((IDictionary)task.GetType().GetField("Condition").GetValue(task))[Enum.Parse(game.Type("GameCommon.TaskData+eTaskConditionType"), "RunOverMeter")]);
+            Assert.Equal(2, Count(task, "Condition_Other"));
         }
     }
 }
