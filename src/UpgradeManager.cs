@@ -191,10 +191,6 @@ public class UpgradeManager : MonoSingleton<UpgradeManager>
             }
             else
             {
-                // Files that already exist are skipped, so a retried upgrade resumes where it left
-                // off.
-                if (File.Exists(savePath))  continue;
-
                 yield return StartCoroutine(AssetLoader.Instance.LoadWWWAsset(shortUrl, delegate(WWW w)
                 {
                     if (!string.IsNullOrEmpty(w.error) || null == w.assetBundle)

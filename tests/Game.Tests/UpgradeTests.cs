@@ -44,6 +44,28 @@ public class UpgradeTests
     }
 
     [Fact]
+    public void UpgradeReplacesABundleUnpackedAtTheFirstStart()
+    {
+        var files = new Dictionary<string, string>
+        {
+            { "/Assetbundles/ServerSetting.txt", "{\"resVersion\":2}" },
+            { "/Assetbundles/2/ReleaseList.txt", "[\"/Scene/haibian_4\"]" },
+            { "/Assetbundles/2/Scene/haibian_4.assetbundle", "{\"scene\":{\"name\":\"haibian_4\",\"children\":[]}}" },
+        };
+        using (var server = new UpdateServer(files))
+        using (var game = new GameSession(AtMenu))
+        {
+            game.ScreensUntil("发现新版本是否更新?");
+            game.Do("click UI_TipFrame_BtnYes");
+            game.ScreensUntil("UI_Menu(Clone)");
+
+            Assert.Contains("\"resVersion\":2", game.DataText("GameSetting.txt"));
+            string bundle = Path.Combine(game.DataDir, "AssetBundles", "Scene", "haibian_4.assetbundle");
+            Assert.Equal(files["/Assetbundles/2/Scene/haibian_4.assetbundle"], File.ReadAllText(bundle));
+        }
+    }
+
+    [Fact]
     public void AFailedDownloadStopsTheUpgradeAndItsVersionIsOfferedAgain()
     {
         var files = new Dictionary<string, string>(Version2);
