@@ -79,7 +79,14 @@ public class AssetLoader : MonoBehaviour
             while (_loadCache.Count > 0)
             {
                 Action act = _loadCache.Dequeue();
-                act();
+                try
+                {
+                    act();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
             yield return null;
         }
@@ -207,11 +214,15 @@ public class AssetLoader : MonoBehaviour
             Debuger.LogError(www.error);
             yield break;
         }
-        // The bundle is stored only after a download with no error. On error nothing is cached, so
+        // The bundle is stored only after a download with no error that gives a bundle (an
+        // overlapping call's second copy of a loaded bundle gives none). Else nothing is cached, so
         // a later call retries.
         yield return www.assetBundle;
 
-        _sharedAssetCache[fileName] = www.assetBundle;
+        if (www.assetBundle != null)
+        {
+            _sharedAssetCache[fileName] = www.assetBundle;
+        }
     }
 
     public void ClearSharedAsset()
@@ -348,6 +359,9 @@ public class AssetLoader : MonoBehaviour
         {
             callBack(www.assetBundle.mainAsset);
         }
+        // Unload(false) keeps the main asset handed to the callback.
+        www.assetBundle.Unload(false);
+        www.Dispose();
     }
 
 

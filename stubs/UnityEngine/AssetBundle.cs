@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.AssetBundle and AssetBundleRequest (Unity 4 engine): a *.assetbundle file is JSON
 // {"mainAsset": <tree or text>, "mainType": "<component on the main tree's root>", "assets": {"<name>": <tree or
 // "text">}, "scene": <tree named after the scene>}; text values are TextAssets, object values template trees.
+// As in Unity, a file whose bundle is still loaded (not yet unloaded) gives no second bundle.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -16,10 +17,17 @@ namespace UnityEngine
 		readonly Dictionary<string, Object> m_built = new Dictionary<string, Object>();
 		Object m_main;
 		bool m_mainBuilt;
+		string m_source;
 
 		internal static AssetBundle FromBytes(byte[] data, string source)
 		{
+			if (loaded.Exists(b => b.m_source == source))
+			{
+				Debug.LogError("The AssetBundle '" + source + "' can't be loaded because another AssetBundle with the same files is already loaded.");
+				return null;
+			}
 			AssetBundle bundle = new AssetBundle();
+			bundle.m_source = source;
 			try
 			{
 				bundle.m_root = AssetTree.Parse(TextAsset.Decode(data));

@@ -1,4 +1,7 @@
+using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using Xunit;
 
 /// <summary>
@@ -61,6 +64,56 @@ public class StartTests
             object preShow = game.Instance("UI_Menu_PreShow");
             Assert.NotNull(preShow.GetType().GetField("Role").GetValue(preShow));
             Assert.Equal(8L, game.FlowState());
+        }
+    }
+    /// <summary> A load callback of the given delegate type, which keeps what it is handed, or fails. </summary>
+    sealed class Callback
+    {
+        public object Got;
+        public void Take(object o) { Got = o; }
+        public void Fail(object o) { throw new InvalidOperationException("a load callback that fails"); }
+        public Delegate As(Type type, string method) { return Delegate.CreateDelegate(type, this, GetType().GetMethod(method)); }
+    }
+
+    [Fact]
+    public void LoadsGoOnAfterAFailingCallbackAndTheTablesBundleLoadsAgain()
+    {
+        using (var game = new GameSession(GameSession.MenuPrefs()))
+        {
+            game.ScreensUntil("UI_Menu(Clone)");
+            object loader = game.Type("AssetLoader").GetProperty("Instance").GetValue(null);
+
+            // Two queued loads, as the sound and effect managers queue them: the first one's callback fails.
+            MethodInfo queue = loader.GetType().GetMethod("LoadAssetAsy");
+            Type type = queue.GetParameters()[2].ParameterType;
+            var sound = new Callback();
+            queue.Invoke(loader, new object[] { "bgm_ui", "Prefabs/Audios/", new Callback().As(type, "Fail") });
+            queue.Invoke(loader, new object[] { "bgm_ui", "Prefabs/Audios/", sound.As(type, "Take") });
+            game.Do("wait 0.1");
+            Assert.Equal("AudioClip", sound.Got.GetType().Name);
+
+            // The tables' bundle, loaded at the start, loads again as FileAssets.PreloadAsset loads it.
+            MethodInfo cached = loader.GetType().GetMethod("LoadCachedAsset");
+            var tables = new Callback();
+            object routine = cached.Invoke(loader, new object[] { "/Config/FileAssets", tables.As(cached.GetParameters()[1].ParameterType, "Take") });
+            loader.GetType().GetMethod("StartCoroutine", new[] { typeof(IEnumerator) }).Invoke(loader, new[] { routine });
+            game.Do("wait 0.1");
+            Assert.Equal("FileAssets", tables.Got.GetType().Name);
+        }
+    }
+
+    [Fact]
+    public void AMapSharedBundleThatIsNoBundleIsNotKept()
+    {
+        using (var game = new GameSession(GameSession.MenuPrefs()))
+        {
+            game.ScreensUntil("UI_Menu(Clone)");
+            File.WriteAllText(Path.Combine(game.DataDir, "AssetBundles", "Scene", "xuantu_tex.assetbundle"), "not a bundle");
+            LevelModeTests.OpenMap(game);
+
+            // The end of a run releases the shared bundles, and the map loads them again.
+            object loader = game.Type("AssetLoader").GetProperty("Instance").GetValue(null);
+            loader.GetType().GetMethod("ClearSharedAsset").Invoke(loader, null);
         }
     }
 }
