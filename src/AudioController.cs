@@ -155,7 +155,7 @@ public class AudioController : MonoBehaviour
                 audio.clip = _audioDict[id.ToString() + roleID];
                 audio.loop = loop;
                 // PlayOneShot on a busy source is skipped too; pooled sources stay free because
-                // each is lent for only 0.2 s.
+                // each is lent only until its clip ends.
                 if (audio.clip != null && !audio.isPlaying)
                     audio.PlayOneShot(audio.clip);
             }
@@ -294,9 +294,14 @@ public class AudioController : MonoBehaviour
     private void RecyclePool(AudioSource a)
     {
         a.gameObject.SetActive(true);
-        // The source is handed back to the pool after 0.2 s even if its clip is longer.
+        // The source is handed back to the pool once its clip has ended, looked at every 0.2 s.
         CustomerUpdateMono.Instance.SetTimer(0.2f, () =>
         {
+            if (a.isPlaying)
+            {
+                RecyclePool(a);
+                return;
+            }
             a.gameObject.SetActive(false);
             this.ASPools.Enqueue(a);
         });

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -242,6 +244,32 @@ public class LevelModeTests
             // The runner goes on to the end of the level: the results, then the map with the task to claim.
             WaitFor(game, "click Get", 30f);
             Assert.Equal("1", game.Pref("Key_HasRunToEnd"));
+        }
+    }
+    [Fact]
+    public void ASoundOnAPooledSourcePlaysToItsEnd()
+    {
+        using (var game = new GameSession(GameSession.MenuPrefs(Coins)))
+        {
+            OpenMap(game);
+            game.Do("click Go");
+            WaitFor(game, "UI_Main(Clone)");
+            object audio = game.Type("AudioController").GetProperty("Instance").GetValue(null);
+            var pool = (ICollection)audio.GetType().GetField("ASPools").GetValue(audio);
+            object[] sources = pool.Cast<object>().ToArray();
+            Func<object, bool> playing = s => (bool)s.GetType().GetProperty("isPlaying").GetValue(s);
+
+            // The one-second death sound on one of the run's pooled sources (audio type 5).
+            Type id = game.Type("GameCommon.SoundID");
+            audio.GetType().GetMethod("Play", new[] { id, typeof(bool), typeof(int) }).Invoke(audio, new object[] { Enum.Parse(id, "Dead"), false, 5 });
+            game.Do("wait 0.6");
+            Assert.Single(sources, s => playing(s));
+            Assert.Equal(sources.Length - 1, pool.Count);
+
+            // Once it has ended, the source is back in the pool.
+            game.Do("wait 1");
+            Assert.DoesNotContain(sources, s => playing(s));
+            Assert.Equal(sources.Length, pool.Count);
         }
     }
 }
