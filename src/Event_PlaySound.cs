@@ -35,6 +35,8 @@ public class Event_PlaySound : CutsceneEvent {
             AS.clip = audio;
             AS.loop = loop;
             AS.Play();
+            // A stop still waiting from an earlier call would cut this clip short.
+            StopCoroutine("WaitForStop");
             if (durtion !=0)
             StartCoroutine("WaitForStop");
         }

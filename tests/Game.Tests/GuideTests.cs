@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -145,6 +146,29 @@ public class GuideTests
             Assert.Contains("label PetName: 小白", screen);
             Assert.Contains("sprite ShopFinger: UI_Guide_Finger", screen);
             Assert.Equal("%E5%B0%8F%E7%99%BD", game.Pref("Key_PetNameID3"));
+        }
+    }
+    [Fact]
+    public void APlaySoundEventCalledAgainIsNotStoppedByTheEarlierDuration()
+    {
+        using (var game = new GameSession(GameSession.MenuPrefs()))
+        {
+            game.ScreensUntil("UI_Set(Clone)");
+            Type goType = game.Type("UnityEngine.GameObject");
+            object go = Activator.CreateInstance(goType, "PlaySound");
+            object sound = goType.GetMethod("AddComponent", new[] { typeof(Type) }).Invoke(go, new object[] { game.Type("Event_PlaySound") });
+            object clip = game.Type("UnityEngine.Resources").GetMethod("Load", new[] { typeof(string), typeof(Type) })
+                .Invoke(null, new object[] { "Prefabs/Audios/bgm_sea", game.Type("UnityEngine.AudioClip") });
+            var play = sound.GetType().GetMethod("PlaySound");
+            game.Do("wait 0.1");
+
+            // A clip for 1 s, then within that second a looping one with no end of its own.
+            play.Invoke(sound, new object[] { clip, false, 1f });
+            game.Do("wait 0.5");
+            play.Invoke(sound, new object[] { clip, true, 0f });
+            game.Do("wait 1");
+            object source = goType.GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(go, new object[] { game.Type("UnityEngine.AudioSource") });
+            Assert.True((bool)source.GetType().GetProperty("isPlaying").GetValue(source));
         }
     }
 }
