@@ -110,10 +110,12 @@ public class StartTests
             game.ScreensUntil("UI_Menu(Clone)");
             File.WriteAllText(Path.Combine(game.DataDir, "AssetBundles", "Scene", "xuantu_tex.assetbundle"), "not a bundle");
             LevelModeTests.OpenMap(game);
+            game.Do("click Go");
+            LevelModeTests.WaitFor(game, "UI_LevelRevive(Clone)", 30f);
 
-            // The end of a run releases the shared bundles, and the map loads them again.
-            object loader = game.Type("AssetLoader").GetProperty("Instance").GetValue(null);
-            loader.GetType().GetMethod("ClearSharedAsset").Invoke(loader, null);
+            // The stamina plus ends the run, which releases the shared bundles, then opens the shop.
+            game.Do("click UI_Menu_BloodBtn+");
+            LevelModeTests.WaitFor(game, "UI_Shop(Clone)");
         }
     }
 }
