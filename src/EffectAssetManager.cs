@@ -93,12 +93,13 @@ public class EffectAssetManager : AssetBufferBase
         }
         Instance.GetAsset(name, (o) =>
         {
+            // A null asset is logged, and nothing is made.
             if (o == null)
             {
                 Debug.LogError(name);
+                return;
             }
 
-            // A null asset is logged, but Instantiate is still called with it.
             GameObject go = GameObject.Instantiate(o, pos, Quaternion.identity) as GameObject;
             if (callback != null)
             {
@@ -108,8 +109,8 @@ public class EffectAssetManager : AssetBufferBase
     }
 
     /// <summary>
-    /// This overload is not capped by coinEffectPool, so coin effects created here do not count
-    /// against the limit.
+    /// This overload is not capped by coinEffectPool, but a coin effect created here still takes a
+    /// slot, which DestroyEffect gives back.
     /// </summary>
     public static void CreateEffect(string name, Transform parent, Action<GameObject> callback = null)
     {
@@ -119,8 +120,16 @@ public class EffectAssetManager : AssetBufferBase
                 callback(new GameObject("Empty_Effect"));
             return;
         }
+        if (name.Equals(coinEffectName1) || name.Equals(coinEffectName2))
+        {
+            Instance.coinEffectPool[name]--;
+        }
         Instance.GetAsset(name, (o) =>
         {
+            if (o == null)
+            {
+                return;
+            }
             GameObject go = GameObject.Instantiate(o) as GameObject;
             go.transform.parent = parent;
             go.transform.localPosition = (o as GameObject).transform.localPosition;
@@ -141,6 +150,10 @@ public class EffectAssetManager : AssetBufferBase
     {
         Instance.GetAsset(name, (o) =>
         {
+            if (o == null)
+            {
+                return;
+            }
             GameObject go = GameObject.Instantiate(o) as GameObject;
             Transform parent = Helper.FindChildByName(player, pmp.ToString());
             if (parent != null)
