@@ -42,15 +42,13 @@ public class Art_LightControl : MonoBehaviour
             {
                 light.intensity = newintensity;
             }
-
-            if (Time.time - timer < newduration)
+            else if (Time.time - timer < newduration)
             {
                 light.intensity = newintensity;
             }
-
             // After the lit period it dims by FadeOut on every frame, so the fade depends on frame
             // rate.
-            if (Time.time - timer > newduration)
+            else if (Time.time - timer > newduration)
             {
                 if (light.intensity > 0)
                 {
