@@ -49,7 +49,7 @@ public class GoldConverterControl : MonoBehaviour
             }
         }
 
-        time += Time.deltaTime;
+        time += 0.02f;
 
         // Expiry also waits for the effect callback to have set effectObj, so the effect is never
         // left behind.

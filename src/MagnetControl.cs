@@ -59,7 +59,7 @@ public class MagnetControl : MonoBehaviour
             }
         }
 
-        time += Time.deltaTime;
+        time += 0.02f;
 
         // With allRoad set the magnet keeps running past its time and only stops when destroyed
         // elsewhere.
