@@ -223,15 +223,15 @@ public class PetSkillControl : MonoBehaviour
     }
 
     /// <summary>
-    /// When the runner enters any of the listed states the pet dismounts, and it remounts when the
-    /// state goes back to 0. The calls pass the flag before it flips, so entering passes false,
-    /// which dismounts, and leaving passes true, which mounts.
+    /// When the runner enters any of the listed states after the pet has mounted, the pet
+    /// dismounts, and it remounts when the state goes back to 0. The calls pass the flag before it
+    /// flips, so entering passes false, which dismounts, and leaving passes true, which mounts.
     /// </summary>
     private IEnumerator OnBeginCheck()
     {
         while (true)
         {
-            if (!enterFlag && (pb.CurrentState == 15 || pb.CurrentState == 19 || pb.CurrentState == 16 || pb.CurrentState == 8 || pb.CurrentState == 7 || pb.CurrentState == 22 || pb.CurrentState == 10))
+            if (m_obj != null && !enterFlag && (pb.CurrentState == 15 || pb.CurrentState == 19 || pb.CurrentState == 16 || pb.CurrentState == 8 || pb.CurrentState == 7 || pb.CurrentState == 22 || pb.CurrentState == 10))
             {
                 SetStatus(enterFlag);
                 enterFlag = true;
@@ -349,9 +349,12 @@ public class PetSkillControl : MonoBehaviour
         {
             CrossAnimation("run", WrapMode.Loop, 11);
             SetVisibleState(false);
-            // exist true skips the puff. If the runner was already dismounted by OnBeginCheck,
-            // this undoes the controller change a second time.
-            SetStatus(false, true);
+            // exist true skips the puff. A runner already dismounted by OnBeginCheck is not
+            // dismounted again.
+            if (!enterFlag)
+            {
+                SetStatus(false, true);
+            }
         }
     }
 }

@@ -134,6 +134,51 @@ public class PetTests
         }
     }
 
+    [Fact]
+    public void AMountCalledAsTheRunnerRunsIntoAMonsterLeavesHimAsHeWas()
+    {
+        // The wolf (mount, 40 s to charge) in slot 1.
+        using (var game = new GameSession(Prefs("\"Key_PetLevelID2\":1,\"Key_PetPosID1\":2,\"Key_EndlessMode_PlayerName\":\"Neo\"")))
+        {
+            game.WaitFor("click UI_Menu_Pets", 20, 1);
+            game.Do("click UI_Menu_StartButton", "wait 1", "click EndlessMode", "wait 1", "click UI_Ready_Go");
+            RunJumping(game, 6);
+            RunJumping(game, 4);
+            object player = InRunItemTests.Get(game.Instance("GameFlow"), "LocalPlayerObj");
+            object pb = player.GetType().GetMethod("GetComponent", new Type[] { typeof(Type) }).Invoke(player, new object[] { game.Type("PlayerBehaviour") });
+            object controller = InRunItemTests.Get(InRunItemTests.Get(pb, "PawnContorl"), "controller");
+            Func<float> z = () => (float)InRunItemTests.Get(InRunItemTests.Get(InRunItemTests.Get(player, "transform"), "position"), "z");
+            Func<object, float> itemZ = m => (float)InRunItemTests.Get(InRunItemTests.Get(InRunItemTests.Get(m, "transform"), "position"), "z");
+            // Jumping on to the next monster, then running at it: the wolf is called 3.5 m before it.
+            float monster = 0;
+            for (int i = 0; i < 60 && monster == 0; i++)
+            {
+                game.Do("swipe up", "wait 0.5");
+                foreach (object m in InRunItemTests.Items(game, "SmallMonster"))
+                {
+                    if (itemZ(m) > z() + 10) monster = itemZ(m);
+                }
+            }
+            for (int i = 0; i < 300 && z() < monster - 3.5f; i++)
+            {
+                game.Do("wait 0.1");
+            }
+            float height = (float)InRunItemTests.Get(controller, "height");
+            Func<float> centerY = () => (float)InRunItemTests.Get(InRunItemTests.Get(controller, "center"), "y");
+            float center = centerY();
+
+            // He dies while the wolf flies to him; the wolf mounts and leaves the dead runner at once.
+            game.Do("click PetMountButton", "wait 1.5");
+            Assert.Equal(10L, (long)InRunItemTests.Get(pb, "CurrentState"));
+            game.Do("wait 6");
+            Assert.Null(FindObject(game, game.Type("PetSkillControl")));
+            Assert.Equal(height, (float)InRunItemTests.Get(controller, "height"), 3);
+            Assert.Equal(center, centerY(), 3);
+            var errors = (System.Collections.Generic.List<string>)game.Type("UnityEngine.Host").GetField("Errors").GetValue(null);
+            Assert.DoesNotContain(errors, e => e.Contains("PetSkillControl"));
+        }
+    }
+
     static void RunJumping(GameSession game, long state)
     {
         for (int i = 0; i < 120 && game.FlowState() != state; i++)
