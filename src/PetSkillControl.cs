@@ -153,6 +153,7 @@ public class PetSkillControl : MonoBehaviour
                                 EffectAssetManager.DestroyEffect(o, 1f);
                             });
                             InteractAssetManager.Instance.RecycleItem(si);
+                            items.Remove(si);
                         }
                     }
                 });
