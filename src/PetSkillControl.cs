@@ -75,7 +75,7 @@ public class PetSkillControl : MonoBehaviour
                 skillEffects = new List<GameObject>();
                 items = new List<ScenceInteractItem>();
                 // The first shot fires at once. The ice bomb effect loads through a callback, so
-                // it may still be null on that first call.
+                // it may still be null on that first call, which then launches no shard.
                 InvokeRepeating("OnBeginSkill", 0f, 0.5f);
                 // Destroying the component on a timer, not on the invoke, also stops the repeating
                 // invoke together with the component.
@@ -123,11 +123,9 @@ public class PetSkillControl : MonoBehaviour
             {
                 continue;
             }
-            if (si.InnerData.type == GameCommon.InteractItemType.SmallMonster || si.InnerData.type == GameCommon.InteractItemType.BigMonster || si.InnerData.type == GameCommon.InteractItemType.Missile || si.InnerData.type == GameCommon.InteractItemType.Bramble)
+            if (skillEffect_IceBomb != null && (si.InnerData.type == GameCommon.InteractItemType.SmallMonster || si.InnerData.type == GameCommon.InteractItemType.BigMonster || si.InnerData.type == GameCommon.InteractItemType.Missile || si.InnerData.type == GameCommon.InteractItemType.Bramble))
             {
                 items.Add(si);
-                // This assumes the ice bomb callback has already run. If the effect has not loaded
-                // yet, skillEffect_IceBomb is null here.
                 GameObject iceTemplate = skillEffect_IceBomb.transform.GetChild(0).gameObject;
                 GameObject skillEffect = UnityEngine.Object.Instantiate(iceTemplate) as GameObject;
                 skillEffect.GetComponentInChildren<Animator>().enabled = false;
