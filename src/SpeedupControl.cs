@@ -59,7 +59,11 @@ public class SpeedupControl : MonoBehaviour
     {
         EffectAssetManager.DestroyEffect(effectObj);
         state.speedFactor--;
-        RuntimeGlobalValue.FollowCamera.targetTurboMode = false;
+        // Another boost still running keeps the turbo camera on.
+        if (System.Array.FindAll(pb.GetComponents<SpeedupControl>(), s => s != this).Length == 0)
+        {
+            RuntimeGlobalValue.FollowCamera.targetTurboMode = false;
+        }
         if (_MagnetControl)
         {
             Destroy(_MagnetControl);
