@@ -137,7 +137,7 @@ public class PetTests
     [Fact]
     public void AMountCalledAsTheRunnerRunsIntoAMonsterLeavesHimAsHeWas()
     {
-        // The wolf (mount, 40 s to charge) in slot 1.
+        // The wolf (mount, 40 s to charge) in slot 1: charged by the end of the reward ride.
         using (var game = new GameSession(Prefs("\"Key_PetLevelID2\":1,\"Key_PetPosID1\":2,\"Key_EndlessMode_PlayerName\":\"Neo\"")))
         {
             game.WaitFor("click UI_Menu_Pets", 20, 1);
@@ -167,7 +167,8 @@ public class PetTests
             Func<float> centerY = () => (float)InRunItemTests.Get(InRunItemTests.Get(controller, "center"), "y");
             float center = centerY();
 
-            // He dies while the wolf flies to him; the wolf mounts and leaves the dead runner at once.
+            // He dies while the wolf flies to him (1.5 s); when the ride's 5 s are over, his capsule is
+            // as it was and the pet skill threw nothing.
             game.Do("click PetMountButton", "wait 1.5");
             Assert.Equal(10L, (long)InRunItemTests.Get(pb, "CurrentState"));
             game.Do("wait 6");
