@@ -75,7 +75,7 @@ public class PetSkillControl : MonoBehaviour
                 skillEffects = new List<GameObject>();
                 items = new List<ScenceInteractItem>();
                 // The first shot fires at once. The ice bomb effect loads through a callback, so
-                // it may still be null on that first call.
+                // it may still be null on that first call, which then launches no shard.
                 InvokeRepeating("OnBeginSkill", 0f, 0.5f);
                 // Destroying the component on a timer, not on the invoke, also stops the repeating
                 // invoke together with the component.
@@ -123,11 +123,9 @@ public class PetSkillControl : MonoBehaviour
             {
                 continue;
             }
-            if (si.InnerData.type == GameCommon.InteractItemType.SmallMonster || si.InnerData.type == GameCommon.InteractItemType.BigMonster || si.InnerData.type == GameCommon.InteractItemType.Missile || si.InnerData.type == GameCommon.InteractItemType.Bramble)
+            if (skillEffect_IceBomb != null && (si.InnerData.type == GameCommon.InteractItemType.SmallMonster || si.InnerData.type == GameCommon.InteractItemType.BigMonster || si.InnerData.type == GameCommon.InteractItemType.Missile || si.InnerData.type == GameCommon.InteractItemType.Bramble))
             {
                 items.Add(si);
-                // This assumes the ice bomb callback has already run. If the effect has not loaded
-                // yet, skillEffect_IceBomb is null here.
                 GameObject iceTemplate = skillEffect_IceBomb.transform.GetChild(0).gameObject;
                 GameObject skillEffect = UnityEngine.Object.Instantiate(iceTemplate) as GameObject;
                 skillEffect.GetComponentInChildren<Animator>().enabled = false;
@@ -153,6 +151,7 @@ public class PetSkillControl : MonoBehaviour
                                 EffectAssetManager.DestroyEffect(o, 1f);
                             });
                             InteractAssetManager.Instance.RecycleItem(si);
+                            items.Remove(si);
                         }
                     }
                 });
@@ -223,15 +222,15 @@ public class PetSkillControl : MonoBehaviour
     }
 
     /// <summary>
-    /// When the runner enters any of the listed states the pet dismounts, and it remounts when the
-    /// state goes back to 0. The calls pass the flag before it flips, so entering passes false,
-    /// which dismounts, and leaving passes true, which mounts.
+    /// When the runner enters any of the listed states after the pet has mounted, the pet
+    /// dismounts, and it remounts when the state goes back to 0. The calls pass the flag before it
+    /// flips, so entering passes false, which dismounts, and leaving passes true, which mounts.
     /// </summary>
     private IEnumerator OnBeginCheck()
     {
         while (true)
         {
-            if (!enterFlag && (pb.CurrentState == 15 || pb.CurrentState == 19 || pb.CurrentState == 16 || pb.CurrentState == 8 || pb.CurrentState == 7 || pb.CurrentState == 22 || pb.CurrentState == 10))
+            if (m_obj != null && !enterFlag && (pb.CurrentState == 15 || pb.CurrentState == 19 || pb.CurrentState == 16 || pb.CurrentState == 8 || pb.CurrentState == 7 || pb.CurrentState == 22 || pb.CurrentState == 10))
             {
                 SetStatus(enterFlag);
                 enterFlag = true;
@@ -349,9 +348,12 @@ public class PetSkillControl : MonoBehaviour
         {
             CrossAnimation("run", WrapMode.Loop, 11);
             SetVisibleState(false);
-            // exist true skips the puff. If the runner was already dismounted by OnBeginCheck,
-            // this undoes the controller change a second time.
-            SetStatus(false, true);
+            // exist true skips the puff. A runner already dismounted by OnBeginCheck is not
+            // dismounted again.
+            if (!enterFlag)
+            {
+                SetStatus(false, true);
+            }
         }
     }
 }
