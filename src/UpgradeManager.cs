@@ -152,10 +152,10 @@ public class UpgradeManager : MonoSingleton<UpgradeManager>
         ArrayList downLoadList = new ArrayList();
         yield return StartCoroutine(AssetLoader.Instance.LoadWWWText(string.Format("/{0}/ReleaseList", version), delegate(string list)
         {
-            if (list.Equals("error"))
+            if (list.Equals("error") || !(MiniJSON_ForGC.JsonDecode(list) is ArrayList))
             {
-                // Zeroing stops the outer loop in Checking; downLoadList stays empty, so nothing
-                // downloads.
+                // A failed fetch or a list that is no list: zeroing stops the outer loop in
+                // Checking; downLoadList stays empty, so nothing downloads.
                 settingOnFly.resVersion = 0;
                 UI_LoadingStart.OnProgress("更新失败..", 1.0F);
             }

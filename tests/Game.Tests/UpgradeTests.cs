@@ -96,6 +96,24 @@ public class UpgradeTests
         }
     }
 
+    [Fact]
+    public void AReleaseListThatIsNoListStopsTheUpgrade()
+    {
+        var files = new Dictionary<string, string>(Version2);
+        files["/Assetbundles/2/ReleaseList.txt"] = "<html>busy</html>";
+        using (var server = new UpdateServer(files))
+        using (var game = new GameSession(AtMenu))
+        {
+            game.ScreensUntil("发现新版本是否更新?");
+            game.Do("click UI_TipFrame_BtnYes");
+            string seen = game.ScreensUntil("UI_Menu(Clone)");
+            Assert.Contains("更新失败..", seen);
+            Assert.Contains("UI_Menu(Clone)", game.Screen());
+            Assert.Contains("\"resVersion\":1", game.DataText("GameSetting.txt"));
+            Assert.Single(server.Requests, "/Assetbundles/2/ReleaseList.txt");
+        }
+    }
+
     /// <summary>
     /// A small update server on 127.0.0.1 (a free port) serving the given files. It sets
     /// GAME_SERVER for the game started after it, and stops on Dispose or after a minute at the latest.
