@@ -116,11 +116,13 @@ public class InteractAssetManager : AssetBufferBase
 
     public void RecycleItem(ScenceInteractItem sii)
     {
-        // The model is returned to the pool only if its name is a pool key. The wrapper object
-        // itself is always destroyed.
+        // The model is returned to the pool only if its name is a pool key, and only once: the item
+        // lets go of it, so a second recycle (a big coin's after its turn) does not queue it again.
+        // The wrapper object itself is always destroyed.
         if (sii.modelObj != null && itemCache.ContainsKey(sii.modelObj.name))
         {
             PushInPool(sii.modelObj);
+            sii.modelObj = null;
         }
         if (sii)
         {

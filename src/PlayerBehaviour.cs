@@ -208,7 +208,8 @@ public class PlayerBehaviour : UnitBehaviour
 		{
 			EffectAssetManager.DestroyEffect(o, 1.0f);
 		});
-		// The 0.2 s wait lets the turn and glow start before the item returns to the pool.
+		// The 0.2 s wait lets the turn and glow start. OnGetPoint has already returned the item's
+		// model to the pool, so this recycle only finds the item gone.
 		yield return new WaitForSeconds (0.2f);
 		
 		InteractAssetManager.Instance.RecycleItem(item);

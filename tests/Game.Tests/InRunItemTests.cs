@@ -105,6 +105,13 @@ public class InRunItemTests
             Assert.Empty(Items(game, "Key"));
             Assert.Equal(125, Turn(game, "coins"));
             Assert.Equal(1, Turn(game, "petDebris"));
+            // The big coin's model went back to its pool once, not again when its turn ended.
+            object pool = game.Type("InteractAssetManager").GetProperty("Instance").GetValue(null);
+            foreach (System.Collections.IEnumerable queue in ((System.Collections.IDictionary)Get(pool, "itemCache")).Values)
+            {
+                List<object> models = queue.Cast<object>().ToList();
+                Assert.Equal(models.Count, models.Distinct().Count());
+            }
 
             // Speed-up: the run speed its data gives (5) and the logo; speed-down: 2 less for 4 s.
             RunTo(game, 26.5f);
