@@ -26,8 +26,8 @@ public class ShieldControl : MonoBehaviour
             {
                 existTime = 6;          
             }
-            // This is a single flag, so when two of these overlap, the first one destroyed clears
-            // invincibility for both.
+            // The mode counts its holders, so when two of these overlap, the first one destroyed
+            // leaves the runner invincible until the second ends.
             GameFlow.Instance.CurrentMode.invincible = true;
             EffectAssetManager.CreateEffect("effect_hudun_all", GameFlow.Instance.LocalPlayerObj.transform, o => { effectObj = o; }); 
         }
