@@ -36,21 +36,21 @@ public class RewardMode_Shot : MonoBehaviour
 			// A new second touch wins over the first; each frame fires at most one tap.
 			if(Input.touchCount >= 2 && Input.GetTouch(1).phase == TouchPhase.Began)
 			{
-				TouchMoth();
+				TouchMoth(Input.GetTouch(1).position);
 			}
 			else if(Input.GetTouch(0).phase == TouchPhase.Began)
 			{
-				TouchMoth();
+				TouchMoth(Input.GetTouch(0).position);
 			}
 		}
 	}
 	
-	void TouchMoth()
+	void TouchMoth(Vector2 touchPos)
 	{
 		if(Camera3D != null)
 		{
 			Debuger.Log("点击？");
-			Ray ray = Camera3D.camera.ScreenPointToRay(Input.mousePosition);
+			Ray ray = Camera3D.camera.ScreenPointToRay(touchPos);
 			Debuger.Log(Camera3D.camera.name);
 			RaycastHit mylayer;
 			mylayer = new RaycastHit();

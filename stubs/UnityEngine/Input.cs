@@ -61,6 +61,7 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public Vector2 deltaPosition { get; set; }
+		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
