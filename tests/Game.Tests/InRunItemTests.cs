@@ -429,7 +429,7 @@ public class InRunItemTests
             object clone = item.GetType().GetMethod("Clone").Invoke(item, null);
             Assert.Equal("b", Get(clone, "simpleData2"));
             Assert.Equal("c", Get(clone, "simpleData3"));
-            Assert.Equal(1, ((System.Collections.IList)Get(clone, "parameters")).Count);
+            Assert.Single((System.Collections.IList)Get(clone, "parameters"));
 
             // Moving the clone leaves the item where it was.
             object position = Get(clone, "position");
