@@ -217,9 +217,7 @@ public class EndlessTests
 
             // No run dies past the loaded roads' revive points (the last at 282 m); the revive is
             // handed such a death point as the dead state hands it his.
-            object flow = game.Instance("GameFlow");
-            object player = flow.GetType().GetProperty("LocalPlayerObj").GetValue(flow);
-            object pb = player.GetType().GetMethod("GetComponent", new System.Type[] { typeof(System.Type) }).Invoke(player, new object[] { game.Type("PlayerBehaviour") });
+            object pb = InRunItemTests.Player(game);
             object diamond = System.Enum.Parse(game.Type("ReviveControl+ReviveType"), "Diamond");
             object deadPos = System.Activator.CreateInstance(game.Type("UnityEngine.Vector3"), 0f, 0f, 1000f);
             game.Type("ReviveControl").GetMethod("SetRevive").Invoke(null, new object[] { pb, diamond, deadPos, null });

@@ -28,7 +28,7 @@ public class InRunItemTests
         return go.GetType().GetMethod("GetComponent", new Type[] { typeof(Type) }).Invoke(go, new object[] { game.Type(type) });
     }
 
-    static object Player(GameSession game) { return Component(game, Get(Flow(game), "LocalPlayerObj"), "PlayerBehaviour"); }
+    internal static object Player(GameSession game) { return Component(game, Get(Flow(game), "LocalPlayerObj"), "PlayerBehaviour"); }
 
     static bool Has(GameSession game, string component)
     {

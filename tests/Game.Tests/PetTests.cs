@@ -197,7 +197,7 @@ public class PetTests
             RunJumping(game, 6);
             RunJumping(game, 4);
             object player = InRunItemTests.Get(game.Instance("GameFlow"), "LocalPlayerObj");
-            object pb = player.GetType().GetMethod("GetComponent", new Type[] { typeof(Type) }).Invoke(player, new object[] { game.Type("PlayerBehaviour") });
+            object pb = InRunItemTests.Player(game);
             object controller = InRunItemTests.Get(InRunItemTests.Get(pb, "PawnContorl"), "controller");
             Func<float> z = () => (float)InRunItemTests.Get(InRunItemTests.Get(InRunItemTests.Get(player, "transform"), "position"), "z");
             Func<object, float> itemZ = m => (float)InRunItemTests.Get(InRunItemTests.Get(InRunItemTests.Get(m, "transform"), "position"), "z");
