@@ -56,11 +56,11 @@ namespace GameCommon
 				string param = Utility.StringToString(dict["SkillParam"].ToString(), string.Empty).Trim('[', ']');
 				if (skills.Length > 0)
 				{
-					string[] items1 = skills.Split(',');
-					string[] items2 = param.Split(',');
-					for (int i = 0; i < items1.Length; i++)
+					string[] skillItems = skills.Split(',');
+					string[] paramItems = param.Split(',');
+					for (int i = 0; i < skillItems.Length; i++)
 					{
-						EvolveSkills.Add(Utility.StringToEnum<EvolveSkill>(items1[i].Trim(), EvolveSkill.E_CoolDown), Utility.StringToSingle(items2[i].Trim(), 0));
+						EvolveSkills.Add(Utility.StringToEnum<EvolveSkill>(skillItems[i].Trim(), EvolveSkill.E_CoolDown), Utility.StringToSingle(paramItems[i].Trim(), 0));
 					}
 				}
 			}

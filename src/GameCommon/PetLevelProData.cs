@@ -45,11 +45,11 @@ namespace GameCommon
 				string counts = Utility.StringToString(dict["UpgradeCounts"].ToString(), string.Empty).Trim('[', ']');
 				if (foods.Length > 0)
 				{
-					string[] items1 = foods.Split(',');
-					string[] items2 = counts.Split(',');
-					for (int i = 0; i < items1.Length; i++)
+					string[] foodItems = foods.Split(',');
+					string[] countItems = counts.Split(',');
+					for (int i = 0; i < foodItems.Length; i++)
 					{
-						UpgradeFoods.Add(Utility.StringToEnum<PetFoodData.FoodType>(items1[i].Trim(), PetFoodData.FoodType.Apple), int.Parse(items2[i]));
+						UpgradeFoods.Add(Utility.StringToEnum<PetFoodData.FoodType>(foodItems[i].Trim(), PetFoodData.FoodType.Apple), int.Parse(countItems[i]));
 					}
 				}
 			}

@@ -51,20 +51,20 @@ namespace GameCommon
 			if (dict.ContainsKey("RewardID") && dict.ContainsKey("RewardCount")) {
 				if (Utility.StringToString(dict["RewardID"].ToString(),string.Empty) != string.Empty)
 				{
-					int L1 = Utility.StringToString(dict["RewardID"].ToString(), string.Empty).Length;
-					int L2 = Utility.StringToString(dict["RewardCount"].ToString(), string.Empty).Length;
+					int idLength = Utility.StringToString(dict["RewardID"].ToString(), string.Empty).Length;
+					int countLength = Utility.StringToString(dict["RewardCount"].ToString(), string.Empty).Length;
 					if (Utility.StringToString(dict["RewardID"].ToString(), string.Empty).Contains(",") == true)
 					{
-						// Substring(1, L1 - 2) drops the first and last characters, assuming the
+						// Substring(1, idLength - 2) drops the first and last characters, assuming the
 						// list is wrapped in one bracket pair, e.g. "[0,1]" gives "0,1".
-						string[] items1 = Utility.StringToString(dict["RewardID"].ToString(), string.Empty).Substring(1, L1 - 2).Split(new char[1]{','});
-						string[] items2 = Utility.StringToString(dict["RewardCount"].ToString(), string.Empty).Substring(1, L2 - 2).Split(new char[1]{','});
-						for (int i = 0; i < items1.Length; i++)
+						string[] idItems = Utility.StringToString(dict["RewardID"].ToString(), string.Empty).Substring(1, idLength - 2).Split(new char[1]{','});
+						string[] countItems = Utility.StringToString(dict["RewardCount"].ToString(), string.Empty).Substring(1, countLength - 2).Split(new char[1]{','});
+						for (int i = 0; i < idItems.Length; i++)
 						{
-							eRewardType k = Utility.StringToEnum<eRewardType>(items1[i], eRewardType.Coin);
+							eRewardType k = Utility.StringToEnum<eRewardType>(idItems[i], eRewardType.Coin);
 							// Unlike the single-item branch, int.Parse has no default and throws
 							// on an empty or non-numeric count.
-							int v = int.Parse(items2[i]);
+							int v = int.Parse(countItems[i]);
 							// Dictionary.Add throws on a repeated reward type, so one row cannot
 							// list the same type twice.
 							this.RewardList.Add(k, v);
@@ -74,8 +74,8 @@ namespace GameCommon
 					{
 						// A single item still carries its wrapper characters; a value shorter than
 						// two characters makes Substring throw.
-						eRewardType k = Utility.StringToEnum<eRewardType>(Utility.StringToString(dict["RewardID"].ToString(), string.Empty).Substring(1, L1 - 2), eRewardType.Coin);
-						int v = Utility.StringToInt32(Utility.StringToString(dict["RewardCount"].ToString(), string.Empty).Substring(1, L2 - 2), 0);
+						eRewardType k = Utility.StringToEnum<eRewardType>(Utility.StringToString(dict["RewardID"].ToString(), string.Empty).Substring(1, idLength - 2), eRewardType.Coin);
+						int v = Utility.StringToInt32(Utility.StringToString(dict["RewardCount"].ToString(), string.Empty).Substring(1, countLength - 2), 0);
 						this.RewardList.Add(k, v);
 					}
 				}

@@ -138,18 +138,18 @@ namespace GameCommon
 			if (dict.ContainsKey("ConditionID") && dict.ContainsKey("ConditionParam") && dict["ConditionID"] != null ) {
 				if (Utility.StringToString(dict["ConditionID"].ToString(),string.Empty) != string.Empty)
 				{
-					int L1 = Utility.StringToString(dict["ConditionID"].ToString(), string.Empty).Length;
-					int L2 = Utility.StringToString(dict["ConditionParam"].ToString(), string.Empty).Length;
+					int idLength = Utility.StringToString(dict["ConditionID"].ToString(), string.Empty).Length;
+					int paramLength = Utility.StringToString(dict["ConditionParam"].ToString(), string.Empty).Length;
 					if (Utility.StringToString(dict["ConditionID"].ToString(), string.Empty).Contains(",") == true)
 					{
 						// The comma test decides the branch; a single-item list without a comma
 						// goes to the else branch.
-						string[] items1 = Utility.StringToString(dict["ConditionID"].ToString(), string.Empty).Substring(1, L1 - 2).Split(new char[1]{','});
-						string[] items2 = Utility.StringToString(dict["ConditionParam"].ToString(), string.Empty).Substring(1, L2 - 2).Split(new char[1]{','});
-						for (int i = 0; i < items1.Length; i++)
+						string[] idItems = Utility.StringToString(dict["ConditionID"].ToString(), string.Empty).Substring(1, idLength - 2).Split(new char[1]{','});
+						string[] paramItems = Utility.StringToString(dict["ConditionParam"].ToString(), string.Empty).Substring(1, paramLength - 2).Split(new char[1]{','});
+						for (int i = 0; i < idItems.Length; i++)
 						{
-							eTaskConditionType k = Utility.StringToEnum<eTaskConditionType>(items1[i], eTaskConditionType.GameOneShot);
-							int v = int.Parse(items2[i]);
+							eTaskConditionType k = Utility.StringToEnum<eTaskConditionType>(idItems[i], eTaskConditionType.GameOneShot);
+							int v = int.Parse(paramItems[i]);
 							// Add throws on a repeated condition type; Deserialize on a reused
 							// instance also adds to the old entries.
 							this.Condition.Add(k, v);
@@ -159,8 +159,8 @@ namespace GameCommon
 					{
 						// With one item the wrapper characters are still stripped; an empty param
 						// becomes 0 there, while the list branch throws.
-						eTaskConditionType k = Utility.StringToEnum<eTaskConditionType>(Utility.StringToString(dict["ConditionID"].ToString(), string.Empty).Substring(1, L1 - 2), eTaskConditionType.GameOneShot);
-						int v = Utility.StringToInt32(Utility.StringToString(dict["ConditionParam"].ToString(), string.Empty).Substring(1, L2 - 2), 0);
+						eTaskConditionType k = Utility.StringToEnum<eTaskConditionType>(Utility.StringToString(dict["ConditionID"].ToString(), string.Empty).Substring(1, idLength - 2), eTaskConditionType.GameOneShot);
+						int v = Utility.StringToInt32(Utility.StringToString(dict["ConditionParam"].ToString(), string.Empty).Substring(1, paramLength - 2), 0);
 						this.Condition.Add(k, v);
 					}
 				}
@@ -176,23 +176,23 @@ namespace GameCommon
 			if (dict.ContainsKey("Condition_OtherID") && dict.ContainsKey("Condition_OtherParam") && dict["Condition_OtherID"] != null ) {
 				if (Utility.StringToString(dict["Condition_OtherID"].ToString(),string.Empty) != string.Empty)
 				{
-					int L1 = Utility.StringToString(dict["Condition_OtherID"].ToString(), string.Empty).Length;
-					int L2 = Utility.StringToString(dict["Condition_OtherParam"].ToString(), string.Empty).Length;
+					int idLength = Utility.StringToString(dict["Condition_OtherID"].ToString(), string.Empty).Length;
+					int paramLength = Utility.StringToString(dict["Condition_OtherParam"].ToString(), string.Empty).Length;
 					if (Utility.StringToString(dict["Condition_OtherID"].ToString(), string.Empty).Contains(",") == true)
 					{
-						string[] items1 = Utility.StringToString(dict["Condition_OtherID"].ToString(), string.Empty).Substring(1, L1 - 2).Split(new char[1]{','});
-						string[] items2 = Utility.StringToString(dict["Condition_OtherParam"].ToString(), string.Empty).Substring(1, L2 - 2).Split(new char[1]{','});
-						for (int i = 0; i < items1.Length; i++)
+						string[] idItems = Utility.StringToString(dict["Condition_OtherID"].ToString(), string.Empty).Substring(1, idLength - 2).Split(new char[1]{','});
+						string[] paramItems = Utility.StringToString(dict["Condition_OtherParam"].ToString(), string.Empty).Substring(1, paramLength - 2).Split(new char[1]{','});
+						for (int i = 0; i < idItems.Length; i++)
 						{
-							eTaskConditionType_Other k = Utility.StringToEnum<eTaskConditionType_Other>(items1[i], eTaskConditionType_Other.RoleSelected);
-							int v = int.Parse(items2[i]);
+							eTaskConditionType_Other k = Utility.StringToEnum<eTaskConditionType_Other>(idItems[i], eTaskConditionType_Other.RoleSelected);
+							int v = int.Parse(paramItems[i]);
 							this.Condition_Other.Add(k, v);
 						}
 					}
 					else
 					{
-						eTaskConditionType_Other k = Utility.StringToEnum<eTaskConditionType_Other>(Utility.StringToString(dict["Condition_OtherID"].ToString(), string.Empty).Substring(1, L1 - 2), eTaskConditionType_Other.RoleSelected);
-						int v = Utility.StringToInt32(Utility.StringToString(dict["Condition_OtherParam"].ToString(), string.Empty).Substring(1, L2 - 2), 0);
+						eTaskConditionType_Other k = Utility.StringToEnum<eTaskConditionType_Other>(Utility.StringToString(dict["Condition_OtherID"].ToString(), string.Empty).Substring(1, idLength - 2), eTaskConditionType_Other.RoleSelected);
+						int v = Utility.StringToInt32(Utility.StringToString(dict["Condition_OtherParam"].ToString(), string.Empty).Substring(1, paramLength - 2), 0);
 						this.Condition_Other.Add(k, v);
 					}
 				}
