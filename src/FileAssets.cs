@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class FileAssets : MonoBehaviour
 {
-	private static FileAssets ta;
+	private static FileAssets _loaded;
 	public List<string> Keys = new List<string>();
 	public List<string> Values = new List<string>();
 
@@ -34,10 +34,10 @@ public class FileAssets : MonoBehaviour
 	public static string LoadFile(string name)
 	{
 		// Until PreloadAsset finishes, every lookup returns an empty string.
-		if (ta == null)
+		if (_loaded == null)
 			return string.Empty;
 
-		return ta.GetFile(name);
+		return _loaded.GetFile(name);
 	}
 	
 	public static IEnumerator PreloadAsset()
@@ -45,7 +45,7 @@ public class FileAssets : MonoBehaviour
 		yield return AssetLoader.Instance.StartCoroutine(AssetLoader.Instance.LoadCachedAsset(
             "/Config/FileAssets",
 			delegate(Object o) {
-				ta = o as FileAssets;
+				_loaded = o as FileAssets;
 			}));
 	}
 }

@@ -330,12 +330,12 @@ public class GameFlow : FSMOwner<GameFlow>
 
     public GameObject CreateBoss(float posY = 3000, int id = 0, Transform parent = null)
     {
-        ScenceInteractItem da = ScenceInteractObjectManager.Instance.CreatItem(InteractItemType.Boss, new Vector3(-4, posY, -5), -1);
-        BoxCollider bc = da.GetComponent<BoxCollider>();
+        ScenceInteractItem bossItem = ScenceInteractObjectManager.Instance.CreatItem(InteractItemType.Boss, new Vector3(-4, posY, -5), -1);
+        BoxCollider bc = bossItem.GetComponent<BoxCollider>();
         bc.size = new Vector3(0, 0, 0);
         bc.center = new Vector3(0, 1.08f, 0.29f);
-        da.gameObject.AddComponent<BossBehaviour>();
-        return da.gameObject;
+        bossItem.gameObject.AddComponent<BossBehaviour>();
+        return bossItem.gameObject;
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ using UnityEngine;
 public class FSMManager<T>
 {
     private T _owner;
-    private FSMState<T> _CurrrentState;
+    private FSMState<T> _CurrentState;
     private Dictionary<long, FSMState<T>> _States;
     /// <summary>
     /// -1 doubles as "no state", matching CurrentState.
@@ -18,7 +18,7 @@ public class FSMManager<T>
     public FSMManager(T owner)
     {
         _owner = owner;
-        _CurrrentState = null;
+        _CurrentState = null;
         _States = new Dictionary<long, FSMState<T>>();
     }
     
@@ -27,8 +27,8 @@ public class FSMManager<T>
     /// </summary>
     public void Run()
     {
-        if (_CurrrentState != null){
-            _CurrrentState.Run(_owner);
+        if (_CurrentState != null){
+            _CurrentState.Run(_owner);
         }
     }
 
@@ -113,7 +113,7 @@ public class FSMManager<T>
     {
         get
         {
-            return _CurrrentState == null ? -1 : _CurrrentState.ID;
+            return _CurrentState == null ? -1 : _CurrentState.ID;
         }
     }
 
@@ -132,12 +132,12 @@ public class FSMManager<T>
         }
         // Records the previous state before switching, so RevertLastState can return to it.
         lastStateId = CurrentState;        
-        if (_CurrrentState != null) {
-            _CurrrentState.Exit(_owner);
+        if (_CurrentState != null) {
+            _CurrentState.Exit(_owner);
         }
-        _CurrrentState = _States[stateId];
-        if (_CurrrentState != null) {
-            _CurrrentState.Enter(_owner);
+        _CurrentState = _States[stateId];
+        if (_CurrentState != null) {
+            _CurrentState.Enter(_owner);
         }
         // Assumes state ids map onto the PlayerState enum, which only affects the log text.
         Debuger.Log("State Change To " + (PlayerState)stateId);
@@ -161,9 +161,9 @@ public class FSMManager<T>
     /// </summary>
     /// <param name="stateId"></param>
     public void PerformTransition(long stateId) {
-        if (_CurrrentState != null) {
+        if (_CurrentState != null) {
             // An unregistered transition yields null, which the overload ignores.
-            SetCurrentState(_CurrrentState.GetTransition(stateId));
+            SetCurrentState(_CurrentState.GetTransition(stateId));
         }
     }
     
