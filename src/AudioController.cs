@@ -50,8 +50,8 @@ public class AudioController : MonoBehaviour
     public bool IsPlayPlayerAudio = true;
     public int ReplaceRoleID = 0;
     //procertyobjects
-    private GameObject ProAs;
-    private GameObject MouseAs;
+    private GameObject PropertyASObj;
+    private GameObject MouseASObj;
     private AudioSource MouseAS;
 
     void Start()
@@ -227,11 +227,11 @@ public class AudioController : MonoBehaviour
     //绑定指令音效
     private AudioSource SetMouseAudioSource()
     {
-        if (this.MouseAs == null)
+        if (this.MouseASObj == null)
         {
-            // Created once and kept for reuse; unlike ProAs it is not marked DontDestroyOnLoad.
-            this.MouseAs = new GameObject("MouseAs");
-            this.MouseAS = this.MouseAs.AddComponent<AudioSource>();
+            // Created once and kept for reuse; unlike PropertyASObj it is not marked DontDestroyOnLoad.
+            this.MouseASObj = new GameObject("MouseAs");
+            this.MouseAS = this.MouseASObj.AddComponent<AudioSource>();
         }
         return this.MouseAS;
     }
@@ -245,11 +245,11 @@ public class AudioController : MonoBehaviour
         this.PlayerAS = playerObj.AddComponent<AudioSource>();
 
         //绑定propertyAS
-        if (this.ProAs == null)
+        if (this.PropertyASObj == null)
         {
-            this.ProAs = new GameObject("ProPertyAs");
-            this.PropertyAS = this.ProAs.AddComponent<AudioSource>();
-            GameObject.DontDestroyOnLoad(this.ProAs);
+            this.PropertyASObj = new GameObject("ProPertyAs");
+            this.PropertyAS = this.PropertyASObj.AddComponent<AudioSource>();
+            GameObject.DontDestroyOnLoad(this.PropertyASObj);
         }
 
         // Pool is built once, with 6 sources that survive scene loads.
@@ -258,12 +258,12 @@ public class AudioController : MonoBehaviour
            
             for (int i = 0; i < 6; i++)
             {
-                GameObject temp = new GameObject("AS");
-                GameObject.DontDestroyOnLoad(temp);
-                AudioSource as1 = temp.AddComponent<AudioSource>();
-                as1.playOnAwake = false;
-                as1.gameObject.SetActive(false);
-                this.ASPools.Enqueue(as1);
+                GameObject sourceObj = new GameObject("AS");
+                GameObject.DontDestroyOnLoad(sourceObj);
+                AudioSource source = sourceObj.AddComponent<AudioSource>();
+                source.playOnAwake = false;
+                source.gameObject.SetActive(false);
+                this.ASPools.Enqueue(source);
             }
         }
     }
@@ -283,9 +283,9 @@ public class AudioController : MonoBehaviour
         // Returns null when all 6 are lent out; Play then drops the sound.
         if (ASPools.Count > 0)
         {
-            AudioSource as1 = this.ASPools.Dequeue();
-            this.RecyclePool(as1);
-            return as1;
+            AudioSource source = this.ASPools.Dequeue();
+            this.RecyclePool(source);
+            return source;
         }
         return null;
     }
