@@ -814,20 +814,20 @@ public class SaveDataManager
 		// The stored string has the form "roleId,flag;" repeated with a trailing ';', so Split
 		// leaves an empty last element; the loop stops at Length-1 to skip it and rebuilds the
 		// string with the trailing ';' restored.
-		string[] tmp = IshasClothers.Split (';');
+		string[] entries = IshasClothers.Split (';');
 		string currentStr = string.Empty;
-		for (int i = 0; i < tmp.Length-1; i++) {
+		for (int i = 0; i < entries.Length-1; i++) {
 			
-			string[] temTmp = tmp[i].Split(',');
+			string[] pair = entries[i].Split(',');
 			// Only entries whose role id matches are set to owned; a roleId missing from the list
 			// changes nothing and is not added.
-			if(temTmp[0].Equals(roleId.ToString()))
+			if(pair[0].Equals(roleId.ToString()))
 			{
-				tmp [i] = roleId+",1";
+				entries [i] = roleId+",1";
 			}
             // Every entry is copied back in its original order, so the list is rewritten in full
             // even when nothing matched.
-            currentStr += tmp[i] + ';';
+            currentStr += entries[i] + ';';
 		}
 		IshasClothers = currentStr;
 	}
@@ -835,18 +835,18 @@ public class SaveDataManager
 	//取消穿衣服的信息
 	public static void SetDelClothers(int roleId)
 	{
-		string[] tmp = IshasClothers.Split (';');
+		string[] entries = IshasClothers.Split (';');
 		string currentStr = string.Empty;
-		for (int i = 0; i < tmp.Length-1; i++) {
+		for (int i = 0; i < entries.Length-1; i++) {
 			
-			string[] temTmp = tmp[i].Split(',');
+			string[] pair = entries[i].Split(',');
 			// This mirrors SetHasClothers but sets the flag to 0; an unknown roleId leaves the
 			// string unchanged.
-			if(temTmp[0].Equals(roleId.ToString()))
+			if(pair[0].Equals(roleId.ToString()))
 			{
-				tmp [i] = roleId+",0";
+				entries [i] = roleId+",0";
 			}
-			currentStr+=tmp[i]+';';
+			currentStr+=entries[i]+';';
 		}
 		IshasClothers = currentStr;
 	}
@@ -855,16 +855,16 @@ public class SaveDataManager
 	{
 		
 		bool status = false;
-		string[] tmp = IshasClothers.Split (';');
-		for (int i = 0; i < tmp.Length-1; i++) {
+		string[] entries = IshasClothers.Split (';');
+		for (int i = 0; i < entries.Length-1; i++) {
 			
-			string[] temTmp = tmp[i].Split(',');
+			string[] pair = entries[i].Split(',');
 			// If a roleId appears more than once, the last matching entry decides the result.
-			if(temTmp[0].Equals(roleId.ToString()))
+			if(pair[0].Equals(roleId.ToString()))
 			{
 			  // int.Parse throws when an entry has no numeric flag after the comma, for example a
 			  // hand-edited "5;".
-			  if(int.Parse(temTmp[1])==0) {status = false;}
+			  if(int.Parse(pair[1])==0) {status = false;}
 			  else  {status = true;}
 			}
 			
