@@ -238,7 +238,7 @@ namespace GameCommon
             {
                 return false;
             }
-            parameters.Add(new T() as InteractItemParam);
+            parameters.Add(new T());
             return true;
         }
 
@@ -277,21 +277,21 @@ namespace GameCommon
                 // makes the foreach cast throw.
                 foreach (Hashtable item in list)
                 {
-                    InteractItemParam param = new InteractItemParam().DeserializeTable(item) as InteractItemParam;
+                    InteractItemParam param = new InteractItemParam().DeserializeTable(item);
                     // Matching is on the short type name written by the InteractItemParam
                     // constructor, so renaming IIParam_Collider, IIParam_Move or IIParam_Camera
                     // makes existing saved tables stop loading into that subclass.
                     if (param.paramType == typeof(IIParam_Collider).Name)
                     {
-                        items.Add( new IIParam_Collider().DeserializeTable(item) as IIParam_Collider);
+                        items.Add( new IIParam_Collider().DeserializeTable(item));
                     }
                     else if (param.paramType == typeof(IIParam_Move).Name)
                     {
-                        items.Add(new IIParam_Move().DeserializeTable(item) as IIParam_Move);
+                        items.Add(new IIParam_Move().DeserializeTable(item));
                     }
                     else if(param.paramType == typeof(IIParam_Camera).Name)
                     {
-                        items.Add(new IIParam_Camera().DeserializeTable(item) as IIParam_Camera);
+                        items.Add(new IIParam_Camera().DeserializeTable(item));
                     } 
                 }
             }
