@@ -70,7 +70,7 @@ public class P_ClimbingWallState : P_BaseState
 		if(ctr)
 		{
 			UnityEngine.Object.Destroy(ctr);
-			(owner.GetState(1L) as P_Jump_1State).isClimbingJump = true;
+			(owner.GetState((long)PlayerState.eJump_1) as P_Jump_1State).isClimbingJump = true;
 		}
 	}
 }

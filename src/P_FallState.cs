@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Airborne descent state. Lands on the first grounded frame, switches to state 0 and plays a
+/// Airborne descent state. Lands on the first grounded frame, switches to eRun and plays a
 /// landing animation chosen by how many jumps preceded the fall.
 /// </summary>
 public class P_FallState : P_BaseState {
@@ -40,9 +40,9 @@ public class P_FallState : P_BaseState {
 		{
 			AudioController.Instance.Play(GameCommon.SoundID.Landing, false, 4);
 			isExiting = true;
-			// Captured before SetState(0), because the next state may reset JumpingFlag.
+			// Captured before SetState(eRun), because the next state may reset JumpingFlag.
 			lastJumpFlag = owner.JumpingFlag;
-			owner.SetState(0);
+			owner.SetState((long)PlayerState.eRun);
 			owner.PawnContorl.fallSpeed = 0;
 
 			owner.AnimStats.StopAnimation();
@@ -68,7 +68,7 @@ public class P_FallState : P_BaseState {
 		}
 
 		// RunAnimation is only resumed if nothing else changed the state during the wait.
-		if (owner.CurrentState == 0)
+		if (owner.CurrentState == (long)PlayerState.eRun)
 		{
 			owner.AnimStats.RunAnimation();
 		}

@@ -41,7 +41,7 @@ public class P_GlidingState : P_BaseState
 		
 		if (owner.PawnContorl.isGrounded)
 		{
-			owner.SetState(0);
+			owner.SetState((long)PlayerState.eRun);
 		}
 	}
 
