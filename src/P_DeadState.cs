@@ -239,8 +239,8 @@ public class P_DeadState : P_BaseState
 				UIManager.Instance.CloseUI("UI_GiftSend", true);
 				while(UIManager.Instance.IsShowing("UI_TipFrame")) yield return null;
 				
-				(GameFlow.Instance.GetState(2L) as G_RunEndState).showReward = true;
-				GameFlow.Instance.SetState(2L);
+				(GameFlow.Instance.GetState(G_RunEndState.MODEID) as G_RunEndState).showReward = true;
+				GameFlow.Instance.SetState(G_RunEndState.MODEID);
 		}
 	}
 	
