@@ -15,26 +15,26 @@ public class PlayerBehaviour : UnitBehaviour
 	
 	public void Dead()
 	{
-		// When the game flow is in state 10, death does not touch DeathTimes; it either puts the
-		// player in state 10 or hands the flow back to state 4, depending on which state came
+		// When the game flow is in BossMode, death does not touch DeathTimes; it either puts the
+		// player in eDead or hands the flow back to EndlessMode, depending on which state came
 		// before.
-		if(GameFlow.Instance.CurrentState == 10)
+		if(GameFlow.Instance.CurrentState == StateType.BossMode)
 		{
 			JavaCommunication.Instance.OnTDEvent("BOSS战失败次数", "");
-			if(GameFlow.Instance.GetLastState() == 3)
+			if(GameFlow.Instance.GetLastState() == StateType.LevelMode)
 			{
-				SetState(10);
+				SetState((long)PlayerState.eDead);
 			}
-			else if(GameFlow.Instance.GetLastState() == 4)
+			else if(GameFlow.Instance.GetLastState() == StateType.EndlessMode)
 			{
-				GameFlow.Instance.SetState(4);
+				GameFlow.Instance.SetState(StateType.EndlessMode);
 			}
 			return;
 		}
-		else if(this.CurrentState != 10)
+		else if(this.CurrentState != (long)PlayerState.eDead)
 		{
 			SaveDataManager.DeathTimes++;
-			SetState(10);
+			SetState((long)PlayerState.eDead);
 		}
 		return;
 	}
@@ -115,11 +115,11 @@ public class PlayerBehaviour : UnitBehaviour
 		});
 		
 		
-		if((int)RuntimeGlobalValue.QALevel == 0)
+		if(RuntimeGlobalValue.QALevel == RuntimeGlobalValue.QualityLevel.Fuck)
 		{
 			UIManager.UIEventNotify(UIEventType.ShowPoints, point);
 		}
-		else if(GameFlow.Instance.CurrentState == 4 || GameFlow.Instance.CurrentState == 3)
+		else if(GameFlow.Instance.CurrentState == StateType.EndlessMode || GameFlow.Instance.CurrentState == StateType.LevelMode)
 		{
 			Vector3 pos = item.transform.position;
 			Vector3 ppos = RuntimeGlobalValue.FollowCamera.camera.WorldToScreenPoint(pos);
