@@ -8,7 +8,7 @@ public class P_RewardTimeState : P_BaseState {
 
 	public float speed = 4;
 	const float maxOffet = 2f;
-	float moveDeltaZ = 0;
+	float moveDeltaY = 0;
 	Transform followTarget;
 	Quaternion saveLightRotation;
 	float startPosY;
@@ -33,7 +33,7 @@ public class P_RewardTimeState : P_BaseState {
 		owner.transform.localPosition = Vector3.zero;
 		owner.transform.localRotation = Quaternion.identity;
 		startPosY = followTarget.position.y;
-		moveDeltaZ = 0f;
+		moveDeltaY = 0f;
 	}
 
 	void On_TouchDown(Gesture gesture)
@@ -42,11 +42,11 @@ public class P_RewardTimeState : P_BaseState {
 		{
 			// The increment depends on frame time, not drag distance, so each touch-down event
 			// moves about 5 units per second of frames.
-			moveDeltaZ += Time.deltaTime * 5f;
+			moveDeltaY += Time.deltaTime * 5f;
 		}
 		else if (gesture.deltaPosition.y < 0)
 		{
-			moveDeltaZ -= Time.deltaTime * 5f;
+			moveDeltaY -= Time.deltaTime * 5f;
 		}
 	}
 
@@ -56,8 +56,8 @@ public class P_RewardTimeState : P_BaseState {
 		if(RuntimeGlobalValue.GlbDirLit)
 			RuntimeGlobalValue.GlbDirLit.transform.rotation = followTarget.rotation;
 		Vector3 pos = followTarget.position + Vector3.forward * speed * Time.deltaTime;
-		// Only the clamped value is used, but moveDeltaZ itself can grow past the limits.
-		pos.y = startPosY + Mathf.Clamp(moveDeltaZ,0,maxOffet);
+		// Only the clamped value is used, but moveDeltaY itself can grow past the limits.
+		pos.y = startPosY + Mathf.Clamp(moveDeltaY,0,maxOffet);
 		// The 10 units per second cap smooths the height changes.
 		followTarget.position = Vector3.MoveTowards(followTarget.position,pos,Time.deltaTime * 10f);
 	}

@@ -11,7 +11,7 @@ public class PlayerBehaviour : UnitBehaviour
 	public MountBehaviour RideMount;
 	public BossBehaviour FightingBoss;
 	public bool RelayOrGhostState = false;
-	private int count = 0;
+	private int coinCount = 0;
 	
 	public void Dead()
 	{
@@ -87,13 +87,13 @@ public class PlayerBehaviour : UnitBehaviour
 			return;
 		}
 		
-		this.count++;
+		this.coinCount++;
 		// The high coin sound plays once per 50 coins; the counter starts again at zero after each
 		// one.
-		if(count >= 50)
+		if(coinCount >= 50)
 		{
 			AudioController.Instance.Play(SoundID.EatCoinHigh, SaveDataManager.CurrentRoleID, false, 2);
-			this.count = 0;
+			this.coinCount = 0;
 		}
 		
 		if(Effect)
@@ -122,9 +122,9 @@ public class PlayerBehaviour : UnitBehaviour
 		else if(GameFlow.Instance.CurrentState == StateType.EndlessMode || GameFlow.Instance.CurrentState == StateType.LevelMode)
 		{
 			Vector3 pos = item.transform.position;
-			Vector3 ppos = RuntimeGlobalValue.FollowCamera.camera.WorldToScreenPoint(pos);
-			ppos.z = 0.0001f;
-			Vector3 tPos = UICamera.currentCamera.ScreenToWorldPoint(ppos);
+			Vector3 screenPos = RuntimeGlobalValue.FollowCamera.camera.WorldToScreenPoint(pos);
+			screenPos.z = 0.0001f;
+			Vector3 uiPos = UICamera.currentCamera.ScreenToWorldPoint(screenPos);
 			
 			// No more than 6 flying coin effects at once; beyond that, points are shown at once
 			// with no flight.
@@ -134,7 +134,7 @@ public class PlayerBehaviour : UnitBehaviour
 				return;
 			}
 		
-			EffectAssetManager.CreateEffect("Effect_chijinbi_piao", tPos, 
+			EffectAssetManager.CreateEffect("Effect_chijinbi_piao", uiPos, 
 				(GameObject o) => {
 				// effectCount rises when the effect is created and falls only in the arrival
 				// action, so it counts coins still in flight.
@@ -167,15 +167,15 @@ public class PlayerBehaviour : UnitBehaviour
 					list.Add(v4);
 				}
 				
-				Vector3 l_pos = UI_Main._logoPos.position;
-				list.Add(l_pos);
+				Vector3 logoPos = UI_Main._logoPos.position;
+				list.Add(logoPos);
 				
 				
 				
 				System.Action action = () => {
 					EffectAssetManager.DestroyEffect(o, 0f);
 					effectCount--;
-					EffectAssetManager.CreateEffect("UI_jinbi_shan",l_pos, 
+					EffectAssetManager.CreateEffect("UI_jinbi_shan",logoPos, 
 					(GameObject s) =>
 					{
 						foreach(Renderer r in s.GetComponentsInChildren<Renderer>())
