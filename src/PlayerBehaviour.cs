@@ -11,30 +11,30 @@ public class PlayerBehaviour : UnitBehaviour
 	public MountBehaviour RideMount;
 	public BossBehaviour FightingBoss;
 	public bool RelayOrGhostState = false;
-	private int count = 0;
+	private int coinCount = 0;
 	
 	public void Dead()
 	{
-		// When the game flow is in state 10, death does not touch DeathTimes; it either puts the
-		// player in state 10 or hands the flow back to state 4, depending on which state came
+		// When the game flow is in BossMode, death does not touch DeathTimes; it either puts the
+		// player in eDead or hands the flow back to EndlessMode, depending on which state came
 		// before.
-		if(GameFlow.Instance.CurrentState == 10)
+		if(GameFlow.Instance.CurrentState == StateType.BossMode)
 		{
 			JavaCommunication.Instance.OnTDEvent("BOSS战失败次数", "");
-			if(GameFlow.Instance.GetLastState() == 3)
+			if(GameFlow.Instance.GetLastState() == StateType.LevelMode)
 			{
-				SetState(10);
+				SetState((long)PlayerState.eDead);
 			}
-			else if(GameFlow.Instance.GetLastState() == 4)
+			else if(GameFlow.Instance.GetLastState() == StateType.EndlessMode)
 			{
-				GameFlow.Instance.SetState(4);
+				GameFlow.Instance.SetState(StateType.EndlessMode);
 			}
 			return;
 		}
-		else if(this.CurrentState != 10)
+		else if(this.CurrentState != (long)PlayerState.eDead)
 		{
 			SaveDataManager.DeathTimes++;
-			SetState(10);
+			SetState((long)PlayerState.eDead);
 		}
 		return;
 	}
@@ -87,13 +87,13 @@ public class PlayerBehaviour : UnitBehaviour
 			return;
 		}
 		
-		this.count++;
+		this.coinCount++;
 		// The high coin sound plays once per 50 coins; the counter starts again at zero after each
 		// one.
-		if(count >= 50)
+		if(coinCount >= 50)
 		{
 			AudioController.Instance.Play(SoundID.EatCoinHigh, SaveDataManager.CurrentRoleID, false, 2);
-			this.count = 0;
+			this.coinCount = 0;
 		}
 		
 		if(Effect)
@@ -115,16 +115,16 @@ public class PlayerBehaviour : UnitBehaviour
 		});
 		
 		
-		if((int)RuntimeGlobalValue.QALevel == 0)
+		if(RuntimeGlobalValue.QALevel == RuntimeGlobalValue.QualityLevel.Fuck)
 		{
 			UIManager.UIEventNotify(UIEventType.ShowPoints, point);
 		}
-		else if(GameFlow.Instance.CurrentState == 4 || GameFlow.Instance.CurrentState == 3)
+		else if(GameFlow.Instance.CurrentState == StateType.EndlessMode || GameFlow.Instance.CurrentState == StateType.LevelMode)
 		{
 			Vector3 pos = item.transform.position;
-			Vector3 ppos = RuntimeGlobalValue.FollowCamera.camera.WorldToScreenPoint(pos);
-			ppos.z = 0.0001f;
-			Vector3 tPos = UICamera.currentCamera.ScreenToWorldPoint(ppos);
+			Vector3 screenPos = RuntimeGlobalValue.FollowCamera.camera.WorldToScreenPoint(pos);
+			screenPos.z = 0.0001f;
+			Vector3 uiPos = UICamera.currentCamera.ScreenToWorldPoint(screenPos);
 			
 			// No more than 6 flying coin effects at once; beyond that, points are shown at once
 			// with no flight.
@@ -134,7 +134,7 @@ public class PlayerBehaviour : UnitBehaviour
 				return;
 			}
 		
-			EffectAssetManager.CreateEffect("Effect_chijinbi_piao", tPos, 
+			EffectAssetManager.CreateEffect("Effect_chijinbi_piao", uiPos, 
 				(GameObject o) => {
 				// effectCount rises when the effect is created and falls only in the arrival
 				// action, so it counts coins still in flight.
@@ -167,15 +167,15 @@ public class PlayerBehaviour : UnitBehaviour
 					list.Add(v4);
 				}
 				
-				Vector3 l_pos = UI_Main._logoPos.position;
-				list.Add(l_pos);
+				Vector3 logoPos = UI_Main._logoPos.position;
+				list.Add(logoPos);
 				
 				
 				
 				System.Action action = () => {
 					EffectAssetManager.DestroyEffect(o, 0f);
 					effectCount--;
-					EffectAssetManager.CreateEffect("UI_jinbi_shan",l_pos, 
+					EffectAssetManager.CreateEffect("UI_jinbi_shan",logoPos, 
 					(GameObject s) =>
 					{
 						foreach(Renderer r in s.GetComponentsInChildren<Renderer>())
