@@ -207,18 +207,18 @@ public class PetSkillControl : MonoBehaviour
         {
             peb.gameObject.GetComponent<SphereCollider>().enabled = false;
             UnityEngine.Object.Destroy(peb.gameObject.GetComponent<Rigidbody>());
-            peb.RemoveState(3L);
-            peb.RemoveState(1L);
-            peb.RemoveState(0L);
-            peb.RemoveState(2L);
+            peb.RemoveState((long)PetState.eFall);
+            peb.RemoveState((long)PetState.eJump);
+            peb.RemoveState((long)PetState.eRun);
+            peb.RemoveState((long)PetState.eStand);
             return;
         }
         peb.gameObject.GetComponent<SphereCollider>().enabled = true;
         peb.gameObject.AddComponent<Rigidbody>();
-        peb.AddState(new Pet_RunState(0L));
-        peb.AddState(new Pet_JumpState(1L));
-        peb.AddState(new Pet_FallState(3L));
-        peb.AddState(new Pet_StandState(2L));
+        peb.AddState(new Pet_RunState((long)PetState.eRun));
+        peb.AddState(new Pet_JumpState((long)PetState.eJump));
+        peb.AddState(new Pet_FallState((long)PetState.eFall));
+        peb.AddState(new Pet_StandState((long)PetState.eStand));
     }
 
     /// <summary>
@@ -230,12 +230,12 @@ public class PetSkillControl : MonoBehaviour
     {
         while (true)
         {
-            if (m_obj != null && !enterFlag && (pb.CurrentState == 15 || pb.CurrentState == 19 || pb.CurrentState == 16 || pb.CurrentState == 8 || pb.CurrentState == 7 || pb.CurrentState == 22 || pb.CurrentState == 10))
+            if (m_obj != null && !enterFlag && (pb.CurrentState == (long)PlayerState.eChaining || pb.CurrentState == (long)PlayerState.eGraspingRope || pb.CurrentState == (long)PlayerState.eClimbingWall || pb.CurrentState == (long)PlayerState.eJumpFly || pb.CurrentState == (long)PlayerState.eFly || pb.CurrentState == (long)PlayerState.eIdle || pb.CurrentState == (long)PlayerState.eDead))
             {
                 SetStatus(enterFlag);
                 enterFlag = true;
             }
-            else if (enterFlag && pb.CurrentState == 0)
+            else if (enterFlag && pb.CurrentState == (long)PlayerState.eRun)
             {
                 SetStatus(enterFlag);
                 enterFlag = false;

@@ -16,7 +16,7 @@ public class PondingControl : MonoBehaviour
     {
         pb.JumpingFlag = -1;
         pb.SlideFlag = 0;
-        pb.PerformTransition(5L);
+        pb.PerformTransition((long)PlayerState.eSlide);
         pb.enabled = false;
         EffectAssetManager.CreateEffect("organ_17_jishui_jianshui", pb.gameObject.transform.position, delegate(GameObject o)
         {
@@ -33,8 +33,8 @@ public class PondingControl : MonoBehaviour
         pb.enabled = true;
         pb.JumpingFlag = 0;
         pb.SlideFlag = 1;
-        pb.AddTransition(5L, 0L);
-        pb.PerformTransition(0L);
-        pb.RemoveTransition(0L, 5L);
+        pb.AddTransition((long)PlayerState.eSlide, (long)PlayerState.eRun);
+        pb.PerformTransition((long)PlayerState.eRun);
+        pb.RemoveTransition((long)PlayerState.eRun, (long)PlayerState.eSlide);
     }
 }

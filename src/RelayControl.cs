@@ -33,13 +33,13 @@ public class RelayControl : MonoBehaviour
         (RuntimeGlobalValue.FollowCamera as FollowCamera_Normal).ForceSmoothY = false;
         FollowCameraBase.SetCamera(FollowCameraBase.CamType.Normal, n_pb.transform, 0f);
         n_pb.PawnContorl.enablePawnMove = true;
-        n_pb.SetState(0L);
+        n_pb.SetState((long)PlayerState.eRun);
         n_pb.PawnContorl.MoveDefault(-1f);
         // The collider was turned off in SetNewPlayer so the new runner could not collide before
         // it was placed at the revive point.
         n_pb.PawnContorl.collider.enabled = true;
         yield return null;
-        (GameFlow.Instance.GetState(4L) as G_EndlessMode).Resume(n_pb);
+        (GameFlow.Instance.GetState(StateType.EndlessMode) as G_EndlessMode).Resume(n_pb);
         Object.Destroy(this);
     }
 

@@ -84,7 +84,7 @@ public class ReviveControl : MonoBehaviour
                 (RuntimeGlobalValue.FollowCamera as FollowCamera_Normal).ForceSmoothY = false;
                 FollowCameraBase.SetCamera(FollowCameraBase.CamType.Normal, owner.transform, 0f);
                 owner.PawnContorl.enablePawnMove = true;
-                owner.SetState(0L);
+                owner.SetState((long)PlayerState.eRun);
                 owner.PawnContorl.MoveDefault(-1f);
                 yield return null;
                 UnityEngine.Object.Destroy(this);
