@@ -20,7 +20,7 @@ public class FullScreenCoinControl : MonoBehaviour
             });
             
             // Only layer 10 is searched; items on other layers are ignored.
-            int layerMask = 1 << 10;
+            int layerMask = 1 << GlobalEnumDefine.LayerIdForScenceInteract;
             colliders = Physics.OverlapSphere(this.transform.position, radius, layerMask);
             foreach (Collider c in colliders)
             {

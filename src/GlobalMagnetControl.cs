@@ -18,7 +18,7 @@ public class GlobalMagnetControl : MonoBehaviour
 
     void OnUpdate()
     {
-        int layerMask = 1 << 10;
+        int layerMask = 1 << GlobalEnumDefine.LayerIdForScenceInteract;
         colliders = Physics.OverlapSphere(this.transform.position, radius, layerMask);
         foreach (Collider c in colliders)
         {

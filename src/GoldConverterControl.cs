@@ -26,7 +26,7 @@ public class GoldConverterControl : MonoBehaviour
 
     void OnUpdate()
     {
-        int layerMask = 1 << 10;
+        int layerMask = 1 << GlobalEnumDefine.LayerIdForScenceInteract;
         // Casts downward from 100 units above and 3 units ahead, so only items in the player's
         // lane just ahead are converted.
         hits = Physics.RaycastAll(this.transform.position + new Vector3(0, 100f, 3), Vector3.down, 10000f, layerMask);

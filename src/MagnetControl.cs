@@ -35,7 +35,7 @@ public class MagnetControl : MonoBehaviour
 
     void OnUpdate()
     {
-        int layerMask = 1 << 10;
+        int layerMask = 1 << GlobalEnumDefine.LayerIdForScenceInteract;
         colliders = Physics.OverlapSphere(this.transform.position, radius, layerMask);
         count = colliders.Length;
         for (int i = 0; i < count; i++)

@@ -115,7 +115,7 @@ public class MissileControl : MonoBehaviour
             return;
         // Only a layer-0 object named Cube counts as ground; the missile is recycled after the
         // impact effect spawns.
-        if (collider.gameObject.name == "Cube" && collider.gameObject.layer == 0)
+        if (collider.gameObject.name == "Cube" && collider.gameObject.layer == GlobalEnumDefine.LayerIdForDefault)
         {
             EffectAssetManager.CreateEffect("BOSS_daodan_dimian", transform.position, o => 
             {

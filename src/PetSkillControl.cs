@@ -111,8 +111,8 @@ public class PetSkillControl : MonoBehaviour
         }
         AudioController.Instance.Play(GameCommon.SoundID.PetEmitBullet, false, 2);
         CrossAnimation("skill", WrapMode.Once, 11);
-        // 1024 is 1 << 10, so only colliders on layer 10 are hit within a 7 m radius.
-        int layerMask = 1024;
+        // Only colliders on layer 10 are hit within a 7 m radius.
+        int layerMask = 1 << GlobalEnumDefine.LayerIdForScenceInteract;
         colliders = Physics.OverlapSphere(base.transform.position, 7f, layerMask);
         for (int i = 0; i < colliders.Length; i++)
         {
