@@ -23,7 +23,7 @@ public class Action_ScreenBlack : CutsceneAction {
 	public void ScreenBlack(float value) {
 		// Reuses any camera already on this object. The new one sits at depth 100, renders no
 		// layers and clears to solid black, so it covers the views beneath it.
-		if (!(bool)gameObject.GetComponent<Camera>()) {
+		if (!gameObject.GetComponent<Camera>()) {
 			blackCamera = gameObject.AddComponent<Camera>();
 			blackCamera.depth = 100;
 			blackCamera.cullingMask = 0;

@@ -332,15 +332,15 @@ public class PetSkillControl : MonoBehaviour
             }
             skillEffects.Clear();
         }
-        if ((bool)skillEffect_IceBomb)
+        if (skillEffect_IceBomb)
         {
             EffectAssetManager.DestroyEffect(skillEffect_IceBomb, 0f);
         }
-        if ((bool)skillEffect_RealEye)
+        if (skillEffect_RealEye)
         {
             EffectAssetManager.DestroyEffect(skillEffect_RealEye, 0f);
         }
-        if ((bool)skillEffect_Shield)
+        if (skillEffect_Shield)
         {
             EffectAssetManager.DestroyEffect(skillEffect_Shield, 0f);
         }

@@ -15,7 +15,7 @@ public class ProduceDiamondControl : MonoBehaviour
 
     private void Start()
     {
-        if ((bool)GameFlow.Instance.LocalPlayerObj)
+        if (GameFlow.Instance.LocalPlayerObj)
         {
             EffectAssetManager.CreateEffect("effect_dianjin", GameFlow.Instance.LocalPlayerObj.transform, delegate(GameObject o)
             {
@@ -31,14 +31,14 @@ public class ProduceDiamondControl : MonoBehaviour
     {
         // The effect is destroyed on the first frame after its callback gives it to us, so it only
         // shows for a moment.
-        if ((bool)effectObj)
+        if (effectObj)
         {
             Object.Destroy(effectObj);
         }
         time += Time.deltaTime;
         if (time > existTime)
         {
-            if ((bool)Diamond)
+            if (Diamond)
             {
                 Object.Destroy(Diamond.gameObject);
             }

@@ -39,7 +39,7 @@ public class RandomBlockControl : MonoBehaviour
     {
         pb = GameFlow.Instance.LocalPlayerObj.GetComponent<PlayerBehaviour>();
         _ani = base.gameObject.GetComponentInChildren<Animation>();
-        if ((bool)_ani && _ani["run"] != null)
+        if (_ani && _ani["run"] != null)
         {
             _ani.Play("run");
             _ani["run"].wrapMode = WrapMode.Loop;
@@ -91,7 +91,7 @@ public class RandomBlockControl : MonoBehaviour
         time += Time.deltaTime;
         if (time > 0.65f)
         {
-            offset = 0f - offset;
+            offset = -offset;
             time = 0f;
         }
     }

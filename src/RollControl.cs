@@ -55,9 +55,9 @@ public class RollControl : MonoBehaviour
 			BlackHole.GetComponent<BoxCollider>().enabled = false;
 		}
 
-		(BlackHole as ScenceInteractItem).gameObject.transform.localScale = Vector3.one * 0.2f;
+		BlackHole.gameObject.transform.localScale = Vector3.one * 0.2f;
 		// The portal grows from 0.2 to full scale over 0.8 s.
-		TweenScale.Begin((BlackHole as ScenceInteractItem).gameObject, 0.8f, Vector3.one);
+		TweenScale.Begin(BlackHole.gameObject, 0.8f, Vector3.one);
 
 		SetTheHidden(false);
 
@@ -83,7 +83,7 @@ public class RollControl : MonoBehaviour
 		
 		pb.PawnContorl.MoveDefault(-1);
 
-		TweenScale.Begin((BlackHole as ScenceInteractItem).gameObject, 0.5f, Vector3.zero);
+		TweenScale.Begin(BlackHole.gameObject, 0.5f, Vector3.zero);
 		yield return new WaitForSeconds(0.4f);
 
 		pb.PawnContorl.Fall(0f);
