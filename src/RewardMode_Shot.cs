@@ -36,31 +36,31 @@ public class RewardMode_Shot : MonoBehaviour
 			// A new second touch wins over the first; each frame fires at most one tap.
 			if(Input.touchCount >= 2 && Input.GetTouch(1).phase == TouchPhase.Began)
 			{
-				TouchMoth(Input.GetTouch(1).position);
+				PopBubbleAt(Input.GetTouch(1).position);
 			}
 			else if(Input.GetTouch(0).phase == TouchPhase.Began)
 			{
-				TouchMoth(Input.GetTouch(0).position);
+				PopBubbleAt(Input.GetTouch(0).position);
 			}
 		}
 	}
 	
-	void TouchMoth(Vector2 touchPos)
+	void PopBubbleAt(Vector2 touchPos)
 	{
 		if(Camera3D != null)
 		{
 			Debuger.Log("点击？");
 			Ray ray = Camera3D.camera.ScreenPointToRay(touchPos);
 			Debuger.Log(Camera3D.camera.name);
-			RaycastHit mylayer;
-			mylayer = new RaycastHit();
-			if(Physics.Raycast(ray, out mylayer))
+			RaycastHit hit;
+			hit = new RaycastHit();
+			if(Physics.Raycast(ray, out hit))
 			{
 				// Only bubbles made from defeated birds, which are renamed to this, pop when
 				// tapped.
-				if(mylayer.collider.name == "paopao_guai(Clone)")
+				if(hit.collider.name == "paopao_guai(Clone)")
 				{
-					Destroy(mylayer.collider.gameObject);
+					Destroy(hit.collider.gameObject);
 				}
 			}
 		}
@@ -168,14 +168,14 @@ public class RewardMode_Shot : MonoBehaviour
 		for(int i = 0; i < Nums; i++)
 		{
 			int j = Random.Range(0,3);
-			GameObject Suai = Instantiate(AssetLoader.Instance.LoadAsset(BirdName[j], "Prefabs/Items/")
+			GameObject bird = Instantiate(AssetLoader.Instance.LoadAsset(BirdName[j], "Prefabs/Items/")
 				, new Vector3(0, Random.Range(2000.2f, 2002.5f), this.Shotpos.parent.parent.parent.localPosition.z + 6.0f), Quaternion.identity) as GameObject;
-			Suai.AddComponent<RewardMode_SmallBird>();
-			Suai.AddComponent<BoxCollider>().isTrigger = true;
-			Suai.GetComponent<BoxCollider>().size = new Vector3(0.48f,0.57f,0.5f);
-			Suai.transform.localEulerAngles = new Vector3(0,-180,0);
+			bird.AddComponent<RewardMode_SmallBird>();
+			bird.AddComponent<BoxCollider>().isTrigger = true;
+			bird.GetComponent<BoxCollider>().size = new Vector3(0.48f,0.57f,0.5f);
+			bird.transform.localEulerAngles = new Vector3(0,-180,0);
 			// Birds that are not hit leave after 4 s.
-			Destroy(Suai, 4.0f);
+			Destroy(bird, 4.0f);
 		}
 		
 	}

@@ -24,9 +24,9 @@ public class RewardMode_SmallBird : MonoBehaviour
 	{
 	}
 	
-	void OnTriggerEnter(Collider mycollider)
+	void OnTriggerEnter(Collider other)
 	{
-		if(mycollider.name == "paopao_gongji(Clone)" )
+		if(other.name == "paopao_gongji(Clone)" )
 		{
 			Debuger.Log("Duang,Duang");
 			EffectAssetManager.CreateEffect("paopao_baozha", transform.localPosition, 
@@ -49,11 +49,11 @@ public class RewardMode_SmallBird : MonoBehaviour
 					// A defeated bird becomes a trigger bubble that drifts away for 4 s, where a
 					// tap can pop it.
 					TweenPosition.Begin(gameObject, 4.0f, new Vector3(0, 2001.0f, transform.position.z + 8.0f));
-					Destroy(mycollider.gameObject);
+					Destroy(other.gameObject);
 				}
 			}
 		}
-		else if(mycollider.name == "item_04_hudun(Clone)")
+		else if(other.name == "item_04_hudun(Clone)")
 		{
 			EffectAssetManager.CreateEffect("paopao_baozha", transform.localPosition, 
 				(GameObject o) =>
@@ -67,10 +67,10 @@ public class RewardMode_SmallBird : MonoBehaviour
 				Destroy(gameObject);
 				EffectAssetManager.CreateEffect("paopao_guai", transform, null);
 				transform.name = "paopao_guai(Clone)";
-				Destroy(mycollider.gameObject);
+				Destroy(other.gameObject);
 			}
 		}
-		else if(mycollider.name == "role_01_grace")
+		else if(other.name == "role_01_grace")
 		{
 		}
 		
