@@ -18,9 +18,9 @@ public class Art_AlphaControl_ForAsia : MonoBehaviour {
     public float time = 2.0f;
 
     void Start() {
-        Renderer[] objs = gameObject.GetComponentsInChildren<Renderer>();
-        for (int i = 0; i < objs.Length; i++) {
-            mats.Add(objs[i].material);
+        Renderer[] renderers = gameObject.GetComponentsInChildren<Renderer>();
+        for (int i = 0; i < renderers.Length; i++) {
+            mats.Add(renderers[i].material);
         }
         if (autoStart)
             StartCoroutine("OnAlpha");

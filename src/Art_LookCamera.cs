@@ -14,25 +14,25 @@ public class Art_LookCamera : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        Vector3 origion = Vector3.zero;
+        Vector3 lookPoint = Vector3.zero;
         // Needs a camera tagged MainCamera. Because this runs in edit mode, the rotation changes
         // in the editor too.
         Vector3 target = Camera.main.transform.position;
         if (string.IsNullOrEmpty(limitAxis)) {
-            origion = target;
+            lookPoint = target;
         } else {
             if (limitAxis.Trim() == "x") {
                 // Keeps this object's own coordinate on the chosen axis, so the turn happens only
                 // around the other axes.
-                origion = new Vector3(transform.position.x, target.y, target.z);
+                lookPoint = new Vector3(transform.position.x, target.y, target.z);
             } else if (limitAxis.Trim() == "y") {
-                origion = new Vector3(target.x, transform.position.y, target.z);
+                lookPoint = new Vector3(target.x, transform.position.y, target.z);
             } else if (limitAxis.Trim() == "z") {
-                origion = new Vector3(target.x, target.y, transform.position.z);
+                lookPoint = new Vector3(target.x, target.y, transform.position.z);
             } else {
-                origion = target;
+                lookPoint = target;
             }
         }
-        transform.LookAt(origion);
+        transform.LookAt(lookPoint);
     }
 }

@@ -16,12 +16,12 @@ public class Event_PlayOrPauseAnim : CutsceneEvent {
     public void AnimPause(string animName,bool play) {
            
             if (play){
-                foreach (var i in animations){
-                    i[animName].speed = 1;
+                foreach (var anim in animations){
+                    anim[animName].speed = 1;
                 }
             }else{
-                foreach (var i in animations){
-                    i[animName].speed = 0;
+                foreach (var anim in animations){
+                    anim[animName].speed = 0;
                 }
             }
     }

@@ -13,16 +13,16 @@ public class Event_SpawnEffect : CutsceneEvent {
         // Only the prefab's name is passed, so the effect is found by name and not by reference.
         // The spawned effect is destroyed after time seconds, and this object's AssetLoader is
         // removed.
-        EffectAssetManager.CreateEffect(obj.name, overridetarget.transform.position, (objgo) => {
-            EffectAssetManager.DestroyEffect(objgo, time);
+        EffectAssetManager.CreateEffect(obj.name, overridetarget.transform.position, (effect) => {
+            EffectAssetManager.DestroyEffect(effect, time);
             Destroy(gameObject.GetComponent<AssetLoader>());
         });
     }
 
     public void SpawnEffect(GameObject obj,   float time) {
         // Spawns at this object's position.
-        EffectAssetManager.CreateEffect(obj.name, transform.position, (objgo) => {
-            EffectAssetManager.DestroyEffect(objgo, time);
+        EffectAssetManager.CreateEffect(obj.name, transform.position, (effect) => {
+            EffectAssetManager.DestroyEffect(effect, time);
             Destroy(gameObject.GetComponent<AssetLoader>());
         });
     }

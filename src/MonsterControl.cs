@@ -131,22 +131,22 @@ public class MonsterControl : MonoBehaviour
             return;
         }
 
-        GameCommon.IIParam_Move m = item.InnerData.GetParam<GameCommon.IIParam_Move>();
+        GameCommon.IIParam_Move move = item.InnerData.GetParam<GameCommon.IIParam_Move>();
 
-        if (m == null)
+        if (move == null)
         {
             return;
         }
 
         // WhiteCat mode uses a prefab Bezier path by key; all other modes use the item's own point
         // list through iTween.
-        if (m.moveMode == GameCommon.IIParam_Move.MoveModel.WhiteCat)
+        if (move.moveMode == GameCommon.IIParam_Move.MoveModel.WhiteCat)
         {
-            gameObject.AddComponent<PathMoveControl>().WhiteCatMove(m.whiteCatKey);
+            gameObject.AddComponent<PathMoveControl>().WhiteCatMove(move.whiteCatKey);
         }
         else
         {
-            gameObject.AddComponent<PathMoveControl>().Move(m);
+            gameObject.AddComponent<PathMoveControl>().Move(move);
         }
     }
 }

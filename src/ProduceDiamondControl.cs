@@ -22,9 +22,9 @@ public class ProduceDiamondControl : MonoBehaviour
                 effectObj = o;
             });
         }
-        Vector3 vector = base.transform.position;
+        Vector3 pos = base.transform.position;
         // The diamond spawns 0.7 up and 1.6 ahead of this object.
-        Diamond = ScenceInteractObjectManager.Instance.CreatItem(GameCommon.InteractItemType.Diamond, new Vector3(vector.x, vector.y + 0.7f, vector.z + 1.6f), -1);
+        Diamond = ScenceInteractObjectManager.Instance.CreatItem(GameCommon.InteractItemType.Diamond, new Vector3(pos.x, pos.y + 0.7f, pos.z + 1.6f), -1);
     }
 
     private void Update()

@@ -98,10 +98,10 @@ public class RandomBlockControl : MonoBehaviour
 
     private void StartMove()
     {
-        List<Vector3> list = new List<Vector3>();
-        list.Add(base.transform.position);
-        list.Add(targetItem.worldPos);
-        base.gameObject.AddComponent<PathMoveControl>().MoveInWorldSpace(1.5f, list, delegate
+        List<Vector3> path = new List<Vector3>();
+        path.Add(base.transform.position);
+        path.Add(targetItem.worldPos);
+        base.gameObject.AddComponent<PathMoveControl>().MoveInWorldSpace(1.5f, path, delegate
         {
             endMove = true;
         }, false);
@@ -113,12 +113,12 @@ public class RandomBlockControl : MonoBehaviour
     /// </summary>
     private ScenceInteractItem GetNearestItem(GameCommon.InteractItemType type)
     {
-        List<ScenceInteractItem> list = ScenceInteractObjectManager.Instance.GetItemsByType(type);
-        list = list.FindAll((ScenceInteractItem l) => l.worldPos.z > pb.transform.position.z);
-        if (list.Count == 0)
+        List<ScenceInteractItem> items = ScenceInteractObjectManager.Instance.GetItemsByType(type);
+        items = items.FindAll((ScenceInteractItem l) => l.worldPos.z > pb.transform.position.z);
+        if (items.Count == 0)
         {
             return null;
         }
-        return list.OrderBy((ScenceInteractItem l) => l.worldPos.z).ToList()[0];
+        return items.OrderBy((ScenceInteractItem l) => l.worldPos.z).ToList()[0];
     }
 }

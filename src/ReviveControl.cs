@@ -36,14 +36,14 @@ public class ReviveControl : MonoBehaviour
 
     private void Start()
     {
-        List<Vector3> list = ScenceInteractObjectManager.Instance.revivePoints;
+        List<Vector3> points = ScenceInteractObjectManager.Instance.revivePoints;
         Vector3 point = Vector3.zero;
-        if (list.Count > 0)
+        if (points.Count > 0)
         {
             // This picks the nearest revive point ahead of deadPos, or the nearest behind it if none
             // is ahead. If the list is empty the point stays at the origin.
-            List<Vector3> ahead = list.FindAll((Vector3 c) => c.z > deadPos.z);
-            point = ahead.Count > 0 ? ahead.OrderBy((Vector3 c) => c.z).ToList()[0] : list.OrderBy((Vector3 c) => c.z).Last();
+            List<Vector3> ahead = points.FindAll((Vector3 c) => c.z > deadPos.z);
+            point = ahead.Count > 0 ? ahead.OrderBy((Vector3 c) => c.z).ToList()[0] : points.OrderBy((Vector3 c) => c.z).Last();
         }
         revivePoint = point;
         StartCoroutine("setPosition");

@@ -160,7 +160,7 @@ public class RopeControl : MonoBehaviour
         {
             swinged = true;
             SetBoxcollider(eRopeState.Straight);
-            float oritem = GetAniTime("run");
+            float aniTime = GetAniTime("run");
             // The bone number is read from the name after the four-character "Bone" prefix, for
             // example "Bone006" gives 6. Bones further down the rope get shorter crossfades, from
             // 0.4 s down to 0.14 s.
@@ -168,19 +168,19 @@ public class RopeControl : MonoBehaviour
             {
                 // The new clip starts 0.1 earlier in the cycle than the idle swing so the blend
                 // stays in phase.
-                CrossAnimation("run01", WrapMode.Loop, 0.5f, 0.4f, oritem - 0.1f);
+                CrossAnimation("run01", WrapMode.Loop, 0.5f, 0.4f, aniTime - 0.1f);
             }
             else if (int.Parse(item.name.Substring(4)) == 5)
             {
-                CrossAnimation("run01", WrapMode.Loop, 0.5f, 0.27f, oritem - 0.1f);
+                CrossAnimation("run01", WrapMode.Loop, 0.5f, 0.27f, aniTime - 0.1f);
             }
             else if (int.Parse(item.name.Substring(4)) == 6)
             {
-                CrossAnimation("run01", WrapMode.Loop, 0.5f, 0.19f, oritem - 0.1f);
+                CrossAnimation("run01", WrapMode.Loop, 0.5f, 0.19f, aniTime - 0.1f);
             }
             else
             {
-                CrossAnimation("run01", WrapMode.Loop, 0.5f, 0.14f, oritem - 0.1f);
+                CrossAnimation("run01", WrapMode.Loop, 0.5f, 0.14f, aniTime - 0.1f);
             }
             P_GraspingRopeState pgrs = pb.GetState((int)PlayerState.eGraspingRope) as P_GraspingRopeState;
             pgrs.SetParam(axisObj);
@@ -193,8 +193,8 @@ public class RopeControl : MonoBehaviour
 
     public void OuttoIt()
     {
-        float oritem = GetAniTime("run01");
-        CrossAnimation("run", WrapMode.Loop, 1f, 0.75f, oritem + 0.1f);
+        float aniTime = GetAniTime("run01");
+        CrossAnimation("run", WrapMode.Loop, 1f, 0.75f, aniTime + 0.1f);
     }
 
     public void CatoffRope()
@@ -209,9 +209,9 @@ public class RopeControl : MonoBehaviour
 public class RopeNodeControl : MonoBehaviour
 {
     public RopeControl rope;
-    public void SetParent(RopeControl go)
+    public void SetParent(RopeControl owner)
     {
-        rope = go;
+        rope = owner;
     }
 
     public void IntoRope(ScenceInteractItem item)

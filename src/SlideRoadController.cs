@@ -27,7 +27,7 @@ public class SlideRoadController : MonoBehaviour
 
     bool IsSliding = true;
 
-    Vector3 positions;
+    Vector3 lastGroundPoint;
 
     public static int SlideRoadSpeed = 6;
 
@@ -87,7 +87,7 @@ public class SlideRoadController : MonoBehaviour
                 // The ground point is lower than last frame's, meaning the player is going
                 // downhill; speed rises by Addspeed per frame up to the cap, e.g. 0.3 per frame
                 // until 6.
-                if (positions.y - hit.point.y > 0)
+                if (lastGroundPoint.y - hit.point.y > 0)
                 {
                     if (pb.PawnContorl.moveSpeed >= SlideRoadSpeed)
                     {
@@ -98,7 +98,7 @@ public class SlideRoadController : MonoBehaviour
                         pb.PawnContorl.moveSpeed += Addspeed;
                     }
                 }
-                positions = hit.point;
+                lastGroundPoint = hit.point;
                 // Eases y toward the ground at 1 unit per second rather than snapping to it.
                 float y = Mathf.MoveTowards(Pos.y, hit.point.y, Time.deltaTime);
                 Pos.Set(Pos.x, y, Pos.z);
