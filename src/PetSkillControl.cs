@@ -25,9 +25,9 @@ public class PetSkillControl : MonoBehaviour
 
     private GameObject skillEffect_Shield;
 
-    private GameObject p_obj;
+    private GameObject playerModel;
 
-    private GameObject m_obj;
+    private GameObject mountObj;
 
     private bool returnNormal;
 
@@ -230,7 +230,7 @@ public class PetSkillControl : MonoBehaviour
     {
         while (true)
         {
-            if (m_obj != null && !enterFlag && (pb.CurrentState == (long)PlayerState.eChaining || pb.CurrentState == (long)PlayerState.eGraspingRope || pb.CurrentState == (long)PlayerState.eClimbingWall || pb.CurrentState == (long)PlayerState.eJumpFly || pb.CurrentState == (long)PlayerState.eFly || pb.CurrentState == (long)PlayerState.eIdle || pb.CurrentState == (long)PlayerState.eDead))
+            if (mountObj != null && !enterFlag && (pb.CurrentState == (long)PlayerState.eChaining || pb.CurrentState == (long)PlayerState.eGraspingRope || pb.CurrentState == (long)PlayerState.eClimbingWall || pb.CurrentState == (long)PlayerState.eJumpFly || pb.CurrentState == (long)PlayerState.eFly || pb.CurrentState == (long)PlayerState.eIdle || pb.CurrentState == (long)PlayerState.eDead))
             {
                 SetStatus(enterFlag);
                 enterFlag = true;
@@ -272,35 +272,35 @@ public class PetSkillControl : MonoBehaviour
             peb.PetRenderOff = true;
             peb.isFollow = false;
             GameFlow.Instance.CurrentMode.invincible = true;
-            m_obj = peb.gameObject;
-            m_obj.transform.parent = pb.transform;
-            m_obj.transform.localEulerAngles = Vector3.zero;
-            m_obj.transform.localPosition = Vector3.zero;
-            Transform spine = Helper.FindChildByName(m_obj.transform, "Bip001 Spine1");
+            mountObj = peb.gameObject;
+            mountObj.transform.parent = pb.transform;
+            mountObj.transform.localEulerAngles = Vector3.zero;
+            mountObj.transform.localPosition = Vector3.zero;
+            Transform spine = Helper.FindChildByName(mountObj.transform, "Bip001 Spine1");
             pb.PawnContorl.controller.center += Vector3.up * 0.1f;
             pb.PawnContorl.controller.height += 0.1f;
-            p_obj = pb.AnimStats._animation.gameObject;
+            playerModel = pb.AnimStats._animation.gameObject;
             // The runner's model is parented to the pet's spine so it rides along with the pet's
             // animation. The call to restore it sets the parent back to the runner.
-            p_obj.transform.parent = spine;
-            p_obj.transform.localPosition = Vector3.zero;
+            playerModel.transform.parent = spine;
+            playerModel.transform.localPosition = Vector3.zero;
             pb.AnimStats.CrossAnimation("ride", WrapMode.Loop, 0, 0f, 1f);
-            pb.AnimStats.SetInRideState(m_obj);
+            pb.AnimStats.SetInRideState(mountObj);
             pb.PawnContorl.moveSpeed = 5f;
         }
         else
         {
-            // Here p_obj and m_obj are assumed to have been set by an earlier mount.
+            // Here playerModel and mountObj are assumed to have been set by an earlier mount.
             EffectAssetManager.DestroyEffect(skillEffect_Shield, 0f);
-            p_obj.transform.parent = pb.transform;
-            p_obj.transform.localPosition = Vector3.zero;
-            p_obj.transform.localEulerAngles = Vector3.zero;
+            playerModel.transform.parent = pb.transform;
+            playerModel.transform.localPosition = Vector3.zero;
+            playerModel.transform.localEulerAngles = Vector3.zero;
             pb.PawnContorl.controller.center -= Vector3.up * 0.1f;
             pb.PawnContorl.controller.height -= 0.1f;
             pb.PawnContorl.MoveDefault(-1f);
             Debuger.LogError("speed all ready default");
             pb.AnimStats.SetInRideState(null);
-            m_obj.transform.parent = null;
+            mountObj.transform.parent = null;
             peb.isFollow = true;
             peb.PetRenderOff = false;
             GameFlow.Instance.CurrentMode.invincible = false;
