@@ -12,7 +12,7 @@ public class Event_PlayAnimation : CutsceneEvent {
         // return early.
         animation = GetComponent<Animation>();
     }
-    public void CrossAnimation(string animationName, bool wrapMode)
+    public void CrossAnimation(string animationName, bool loop)
     {
         if (animation == null)
             return;
@@ -20,7 +20,7 @@ public class Event_PlayAnimation : CutsceneEvent {
         if (animation[animationName] == null)
             return;
         // True loops the clip and false plays it once.
-        if (wrapMode)
+        if (loop)
         {
             animation[animationName].wrapMode = WrapMode.Loop;
 
@@ -35,13 +35,13 @@ public class Event_PlayAnimation : CutsceneEvent {
     /// Same as the overload above, and also sets the playback speed. A speed of 0 freezes the clip
     /// and a negative speed plays it backwards.
     /// </summary>
-    public void CrossAnimation(string animationName, bool wrapMode,float speed= 1)
+    public void CrossAnimation(string animationName, bool loop,float speed= 1)
     {
         if (animation == null)
             return;
         if (animation[animationName] == null)
             return;
-        if (wrapMode)
+        if (loop)
         {
             animation[animationName].wrapMode = WrapMode.Loop;
         }
