@@ -25,9 +25,9 @@ public class PetSkillControl : MonoBehaviour
 
     private GameObject skillEffect_Shield;
 
-    private GameObject p_obj;
+    private GameObject playerModel;
 
-    private GameObject m_obj;
+    private GameObject mountObj;
 
     private bool returnNormal;
 
@@ -111,8 +111,8 @@ public class PetSkillControl : MonoBehaviour
         }
         AudioController.Instance.Play(GameCommon.SoundID.PetEmitBullet, false, 2);
         CrossAnimation("skill", WrapMode.Once, 11);
-        // 1024 is 1 << 10, so only colliders on layer 10 are hit within a 7 m radius.
-        int layerMask = 1024;
+        // Only colliders on layer 10 are hit within a 7 m radius.
+        int layerMask = 1 << GlobalEnumDefine.LayerIdForScenceInteract;
         colliders = Physics.OverlapSphere(base.transform.position, 7f, layerMask);
         for (int i = 0; i < colliders.Length; i++)
         {
@@ -207,18 +207,18 @@ public class PetSkillControl : MonoBehaviour
         {
             peb.gameObject.GetComponent<SphereCollider>().enabled = false;
             UnityEngine.Object.Destroy(peb.gameObject.GetComponent<Rigidbody>());
-            peb.RemoveState(3L);
-            peb.RemoveState(1L);
-            peb.RemoveState(0L);
-            peb.RemoveState(2L);
+            peb.RemoveState((long)PetState.eFall);
+            peb.RemoveState((long)PetState.eJump);
+            peb.RemoveState((long)PetState.eRun);
+            peb.RemoveState((long)PetState.eStand);
             return;
         }
         peb.gameObject.GetComponent<SphereCollider>().enabled = true;
         peb.gameObject.AddComponent<Rigidbody>();
-        peb.AddState(new Pet_RunState(0L));
-        peb.AddState(new Pet_JumpState(1L));
-        peb.AddState(new Pet_FallState(3L));
-        peb.AddState(new Pet_StandState(2L));
+        peb.AddState(new Pet_RunState((long)PetState.eRun));
+        peb.AddState(new Pet_JumpState((long)PetState.eJump));
+        peb.AddState(new Pet_FallState((long)PetState.eFall));
+        peb.AddState(new Pet_StandState((long)PetState.eStand));
     }
 
     /// <summary>
@@ -230,12 +230,12 @@ public class PetSkillControl : MonoBehaviour
     {
         while (true)
         {
-            if (m_obj != null && !enterFlag && (pb.CurrentState == 15 || pb.CurrentState == 19 || pb.CurrentState == 16 || pb.CurrentState == 8 || pb.CurrentState == 7 || pb.CurrentState == 22 || pb.CurrentState == 10))
+            if (mountObj != null && !enterFlag && (pb.CurrentState == (long)PlayerState.eChaining || pb.CurrentState == (long)PlayerState.eGraspingRope || pb.CurrentState == (long)PlayerState.eClimbingWall || pb.CurrentState == (long)PlayerState.eJumpFly || pb.CurrentState == (long)PlayerState.eFly || pb.CurrentState == (long)PlayerState.eIdle || pb.CurrentState == (long)PlayerState.eDead))
             {
                 SetStatus(enterFlag);
                 enterFlag = true;
             }
-            else if (enterFlag && pb.CurrentState == 0)
+            else if (enterFlag && pb.CurrentState == (long)PlayerState.eRun)
             {
                 SetStatus(enterFlag);
                 enterFlag = false;
@@ -272,35 +272,35 @@ public class PetSkillControl : MonoBehaviour
             peb.PetRenderOff = true;
             peb.isFollow = false;
             GameFlow.Instance.CurrentMode.invincible = true;
-            m_obj = peb.gameObject;
-            m_obj.transform.parent = pb.transform;
-            m_obj.transform.localEulerAngles = Vector3.zero;
-            m_obj.transform.localPosition = Vector3.zero;
-            Transform spine = Helper.FindChildByName(m_obj.transform, "Bip001 Spine1");
+            mountObj = peb.gameObject;
+            mountObj.transform.parent = pb.transform;
+            mountObj.transform.localEulerAngles = Vector3.zero;
+            mountObj.transform.localPosition = Vector3.zero;
+            Transform spine = Helper.FindChildByName(mountObj.transform, "Bip001 Spine1");
             pb.PawnContorl.controller.center += Vector3.up * 0.1f;
             pb.PawnContorl.controller.height += 0.1f;
-            p_obj = pb.AnimStats._animation.gameObject;
+            playerModel = pb.AnimStats._animation.gameObject;
             // The runner's model is parented to the pet's spine so it rides along with the pet's
             // animation. The call to restore it sets the parent back to the runner.
-            p_obj.transform.parent = spine;
-            p_obj.transform.localPosition = Vector3.zero;
+            playerModel.transform.parent = spine;
+            playerModel.transform.localPosition = Vector3.zero;
             pb.AnimStats.CrossAnimation("ride", WrapMode.Loop, 0, 0f, 1f);
-            pb.AnimStats.SetInRideState(m_obj);
+            pb.AnimStats.SetInRideState(mountObj);
             pb.PawnContorl.moveSpeed = 5f;
         }
         else
         {
-            // Here p_obj and m_obj are assumed to have been set by an earlier mount.
+            // Here playerModel and mountObj are assumed to have been set by an earlier mount.
             EffectAssetManager.DestroyEffect(skillEffect_Shield, 0f);
-            p_obj.transform.parent = pb.transform;
-            p_obj.transform.localPosition = Vector3.zero;
-            p_obj.transform.localEulerAngles = Vector3.zero;
+            playerModel.transform.parent = pb.transform;
+            playerModel.transform.localPosition = Vector3.zero;
+            playerModel.transform.localEulerAngles = Vector3.zero;
             pb.PawnContorl.controller.center -= Vector3.up * 0.1f;
             pb.PawnContorl.controller.height -= 0.1f;
             pb.PawnContorl.MoveDefault(-1f);
             Debuger.LogError("speed all ready default");
             pb.AnimStats.SetInRideState(null);
-            m_obj.transform.parent = null;
+            mountObj.transform.parent = null;
             peb.isFollow = true;
             peb.PetRenderOff = false;
             GameFlow.Instance.CurrentMode.invincible = false;
@@ -332,15 +332,15 @@ public class PetSkillControl : MonoBehaviour
             }
             skillEffects.Clear();
         }
-        if ((bool)skillEffect_IceBomb)
+        if (skillEffect_IceBomb)
         {
             EffectAssetManager.DestroyEffect(skillEffect_IceBomb, 0f);
         }
-        if ((bool)skillEffect_RealEye)
+        if (skillEffect_RealEye)
         {
             EffectAssetManager.DestroyEffect(skillEffect_RealEye, 0f);
         }
-        if ((bool)skillEffect_Shield)
+        if (skillEffect_Shield)
         {
             EffectAssetManager.DestroyEffect(skillEffect_Shield, 0f);
         }

@@ -15,30 +15,30 @@ public class ProduceDiamondControl : MonoBehaviour
 
     private void Start()
     {
-        if ((bool)GameFlow.Instance.LocalPlayerObj)
+        if (GameFlow.Instance.LocalPlayerObj)
         {
             EffectAssetManager.CreateEffect("effect_dianjin", GameFlow.Instance.LocalPlayerObj.transform, delegate(GameObject o)
             {
                 effectObj = o;
             });
         }
-        Vector3 vector = base.transform.position;
+        Vector3 pos = base.transform.position;
         // The diamond spawns 0.7 up and 1.6 ahead of this object.
-        Diamond = ScenceInteractObjectManager.Instance.CreatItem(GameCommon.InteractItemType.Diamond, new Vector3(vector.x, vector.y + 0.7f, vector.z + 1.6f), -1);
+        Diamond = ScenceInteractObjectManager.Instance.CreatItem(GameCommon.InteractItemType.Diamond, new Vector3(pos.x, pos.y + 0.7f, pos.z + 1.6f), -1);
     }
 
     private void Update()
     {
         // The effect is destroyed on the first frame after its callback gives it to us, so it only
         // shows for a moment.
-        if ((bool)effectObj)
+        if (effectObj)
         {
             Object.Destroy(effectObj);
         }
         time += Time.deltaTime;
         if (time > existTime)
         {
-            if ((bool)Diamond)
+            if (Diamond)
             {
                 Object.Destroy(Diamond.gameObject);
             }
