@@ -156,8 +156,8 @@ public class G_BaseMode : FSMState<GameFlow> {
 								EffectAssetManager.DestroyEffect( o, 0.2f ) ;
 						} ) ;
 
-						( pb.GetState( 4L ) as P_Jump_MonsterState ).SetParam( true ) ;
-						pb.SetState( 4L ) ;
+						( pb.GetState( (long)PlayerState.eJump_Monster ) as P_Jump_MonsterState ).SetParam( true ) ;
+						pb.SetState( (long)PlayerState.eJump_Monster ) ;
 						PathMoveControl.FlyOff( item.gameObject, true, false ) ;
 
 						GlobalEvent.NotifyTaskChanged( TaskData.eTaskConditionType.StampMonster, 1 ) ;
@@ -170,8 +170,8 @@ public class G_BaseMode : FSMState<GameFlow> {
 				// coin spawned at the monster that flies to the player. A side hit kills unless
 				// invincibled.
 				if ( item.touchSide == ScenceInteractItem.TouchSide.Up ) {
-						( pb.GetState( 4L ) as P_Jump_MonsterState ).SetParam( true ) ;
-						pb.SetState( 4L ) ;
+						( pb.GetState( (long)PlayerState.eJump_Monster ) as P_Jump_MonsterState ).SetParam( true ) ;
+						pb.SetState( (long)PlayerState.eJump_Monster ) ;
 						GameFlow.Instance.OneTurnData.monsters++ ;
 
 						//添加击飞怪物的机制
@@ -211,14 +211,14 @@ public class G_BaseMode : FSMState<GameFlow> {
 						EffectAssetManager.CreateEffect( "zhuankuai_xiaoshi", item.transform.position + Vector3.up * 0.3f, delegate( GameObject o ) {
 								EffectAssetManager.DestroyEffect( o, 1f ) ;    // 上跳
 						} ) ;
-						pb.SetState( 13L ) ;
+						pb.SetState( (long)PlayerState.eFallForce ) ;
 				} else {
 						EffectAssetManager.CreateEffect( "zhuankuai_xiaoshi", item.transform.position, delegate( GameObject o ) {
 								EffectAssetManager.DestroyEffect( o, 1f ) ;    // 其他方向都飞走
 						} ) ;
 
-						( pb.GetState( 4L ) as P_Jump_MonsterState ).SetParam( false ) ;
-						pb.SetState( 4L ) ;
+						( pb.GetState( (long)PlayerState.eJump_Monster ) as P_Jump_MonsterState ).SetParam( false ) ;
+						pb.SetState( (long)PlayerState.eJump_Monster ) ;
 				}
 
 				GlobalEvent.NotifyTaskChanged( TaskData.eTaskConditionType.WipeBricks, 1 ) ;
@@ -233,14 +233,14 @@ public class G_BaseMode : FSMState<GameFlow> {
 								EffectAssetManager.DestroyEffect( o, 1f ) ;    // 上跳
 						} ) ;
 
-						pb.SetState( 13L ) ;
+						pb.SetState( (long)PlayerState.eFallForce ) ;
 				} else {
 						EffectAssetManager.CreateEffect( "organ_03_tanhuang_effect", pb.transform.position + Vector3.up * 0.1f, delegate( GameObject o ) {
 								EffectAssetManager.DestroyEffect( o, 1f ) ;    // 其他方向都飞走
 						} ) ;
 
-						( pb.GetState( 4L ) as P_Jump_MonsterState ).SetParam( false ) ;
-						pb.SetState( 4L ) ;
+						( pb.GetState( (long)PlayerState.eJump_Monster ) as P_Jump_MonsterState ).SetParam( false ) ;
+						pb.SetState( (long)PlayerState.eJump_Monster ) ;
 				}
 
 				// A random item is spawned where the block was before the block flies off, so the
@@ -311,7 +311,7 @@ public class G_BaseMode : FSMState<GameFlow> {
 
 				// Triggers are ignored entirely while in state 7 (flying), so props along a flight
 				// path do not interrupt it.
-				if ( pb.CurrentState == 7L ) {
+				if ( pb.CurrentState == (long)PlayerState.eFly ) {
 						return ; //飞行状态
 				}
 
@@ -336,38 +336,38 @@ public class G_BaseMode : FSMState<GameFlow> {
 
 						IIParam_Move move = item.InnerData.GetParam<IIParam_Move>() ;
 						if ( move != null ) {
-								( pb.GetState( 8L ) as P_JumpFlyState ).SetParam( item.InnerData.simpleData2, move.costTime, true ) ;
-								pb.SetState( 8L ) ;
+								( pb.GetState( (long)PlayerState.eJumpFly ) as P_JumpFlyState ).SetParam( item.InnerData.simpleData2, move.costTime, true ) ;
+								pb.SetState( (long)PlayerState.eJumpFly ) ;
 
 								if ( move.moveMode == IIParam_Move.MoveModel.WhiteCat ) {
 										pb.gameObject.AddComponent<PathMoveControl>().WhiteCatMove( move.whiteCatKey, delegate() {
-												pb.SetState( 12L ) ;
+												pb.SetState( (long)PlayerState.eFall ) ;
 										}, false, item.transform ) ;
 								} else {
 										// Default path speed depends on the game flow state: 22 in
 										// states 4 and 3, otherwise 7. A non-empty simpleData on
 										// the item overrides it, so it must parse as a float or
 										// float.Parse throws.
-										float speed = GameFlow.Instance.CurrentState == 4L || GameFlow.Instance.CurrentState == 3L ? 22f : 7f ;
+										float speed = GameFlow.Instance.CurrentState == StateType.EndlessMode || GameFlow.Instance.CurrentState == StateType.LevelMode ? 22f : 7f ;
 										string speedSt = item.InnerData.simpleData ;
 										if ( !string.IsNullOrEmpty( speedSt ) ) {
 												speed = float.Parse( speedSt ) ;
 										}
 
 										pb.gameObject.AddComponent<PathMoveControl>().MoveWorldBySpeed( speed, Helper.ToWorldPoints( item.transform, Helper.ToUnityVector3List( move.points ) ), delegate() {
-												pb.SetState( 12L ) ;
+												pb.SetState( (long)PlayerState.eFall ) ;
 										}, false ) ;
 								}
 						} else {
 								// A mushroom with no move parameter falls back to state 2.
-								pb.SetState( 2L ) ;
+								pb.SetState( (long)PlayerState.eJump_2 ) ;
 						}
 
 						AudioController.Instance.Play( SoundID.Pudding, false, 3 ) ;
 				} else if ( item.InnerData.type == InteractItemType.Fly ) {
 						//飞行道具
 						AudioController.Instance.Play( SoundID.Fly, false, 3 ) ;
-						pb.SetState( 7L ) ;
+						pb.SetState( (long)PlayerState.eFly ) ;
 						// Flight counts as one invincibility holder. It is released by the
 						// path-completion callbacks below, or at once with no move parameter.
 						invincible = true ;
@@ -377,12 +377,12 @@ public class G_BaseMode : FSMState<GameFlow> {
 
 								if ( move.moveMode == IIParam_Move.MoveModel.WhiteCat ) {
 										pb.gameObject.AddComponent<PathMoveControl>().WhiteCatMove( move.whiteCatKey, delegate() {
-												pb.SetState( 12L ) ;
+												pb.SetState( (long)PlayerState.eFall ) ;
 												invincible = false ;
 										}, true, item.transform ) ;
 								} else {
 										pb.gameObject.AddComponent<PathMoveControl>().MoveInWorldSpace( move.costTime, Helper.ToWorldPoints( item.transform, Helper.ToUnityVector3List( move.points ) ), delegate() {
-												pb.SetState( 12L ) ;
+												pb.SetState( (long)PlayerState.eFall ) ;
 												invincible = false ;
 										}, false ) ;
 								}
@@ -434,7 +434,7 @@ public class G_BaseMode : FSMState<GameFlow> {
 								return ;
 						}
 
-						GameFlow.Instance.SetState( 6L ) ;
+						GameFlow.Instance.SetState( StateType.RewardMode ) ;
 						GlobalEvent.NotifyTaskChanged( TaskData.eTaskConditionType.IntoSuperMode, 1 ) ;
 
 				} else if ( item.InnerData.type == InteractItemType.SceneStartPoint ) {
@@ -448,7 +448,7 @@ public class G_BaseMode : FSMState<GameFlow> {
 						// simpleData sets the shared static slide speed, which must parse as an
 						// int, and the existing controller is reset or a new one added.
 						if ( pb.SlideFlag == 0 ) {
-								pb.SetState( 21L ) ;
+								pb.SetState( (long)PlayerState.eSlideRoad ) ;
 						} else {
 								string speedSt = item.InnerData.simpleData ;
 								if ( !string.IsNullOrEmpty( speedSt ) ) {
@@ -503,7 +503,7 @@ public class G_BaseMode : FSMState<GameFlow> {
 								return ;
 						}
 
-						( GameFlow.Instance.GetState( 3L ) as G_LevelMode ).EndLevelGame( true, G_GuideMode.EnterMode.AfterLevel ) ;
+						( GameFlow.Instance.GetState( G_LevelMode.MODEID ) as G_LevelMode ).EndLevelGame( true, G_GuideMode.EnterMode.AfterLevel ) ;
 
 						AudioController.Instance.Play( SoundID.PassLevel, false, 1 ) ;
 
@@ -544,7 +544,7 @@ public class G_BaseMode : FSMState<GameFlow> {
 				} else if ( item.InnerData.type == InteractItemType.SpeedUp ) {//加速
 						AudioController.Instance.Play( SoundID.Sprint, false, 3 ) ;
 						InteractAssetManager.Instance.RecycleItem( item ) ;
-						if ( pb.CurrentState == 14L ) {
+						if ( pb.CurrentState == (long)PlayerState.eTimetravel ) {
 								pb.gameObject.AddComponent<SpeedupControl>().Begin( item.InnerData.simpleData ) ;
 						} else {
 								// simpleData must parse as a float. A value of 0 falls back to
