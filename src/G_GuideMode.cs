@@ -172,18 +172,18 @@ public class G_GuideMode : G_BaseMode
 				if (SaveDataManager.StoryProgress == 9)
 				{
 					SaveDataManager.GuideProgress = 8;
-					owner.SetState(2L);
+					owner.SetState(G_RunEndState.MODEID);
 					return;
 				}
 				else
 				{
-					(owner.GetState(3L) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
+					(owner.GetState(G_LevelMode.MODEID) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
 				}
 			}
 			else if (enterMode == EnterMode.AfterLevel)
 			{
 				SetParam(EnterMode.None, true);
-				(owner.GetState(3L) as G_LevelMode).EndLevelGame(true, EnterMode.OnGuide);
+				(owner.GetState(G_LevelMode.MODEID) as G_LevelMode).EndLevelGame(true, EnterMode.OnGuide);
 			}
 		}
 		else
@@ -207,7 +207,7 @@ public class G_GuideMode : G_BaseMode
 				UIManager.Instance.ShowUI("UI_SplashScreen", false, UIManager.UIRootType.Normal);
 				pb.DisableFollowPets(false);
 				SetParam(EnterMode.None, true);
-				(owner.GetState(3L) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
+				(owner.GetState(G_LevelMode.MODEID) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
 				EasyTouch.SetEnabled(true);
 			}
 		}
@@ -256,7 +256,7 @@ public class G_GuideMode : G_BaseMode
 			GameObject gameObject = LoadCutsceneAsset(enterMode);
 			if (gameObject == null)
 			{
-				(owner.GetState(3L) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
+				(owner.GetState(G_LevelMode.MODEID) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
 				return;
 			}
 			cutsceneObj = UnityEngine.Object.Instantiate(gameObject) as GameObject;
@@ -340,7 +340,7 @@ public class G_GuideMode : G_BaseMode
 			UIManager.Instance.CloseUI("UI_LevelConversation", true);
 			pb.DisableFollowPets(false);
 			SetParam(EnterMode.None, true);
-			(owner.GetState(3L) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
+			(owner.GetState(G_LevelMode.MODEID) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
 			EasyTouch.SetEnabled(true);
 		}
 		AudioController.Instance.SetBGAudiaoVolume(1f);
@@ -468,7 +468,7 @@ public class G_GuideMode : G_BaseMode
 		if (!skiped)
 		{
 			isGuideFinished = false;
-			pb.SetState(0L);
+			pb.SetState((long)PlayerState.eRun);
 			EasyTouch.SetEnabled(false);
 			yield return new WaitForSeconds(2.1f);
 			changing = true;
@@ -489,14 +489,14 @@ public class G_GuideMode : G_BaseMode
 			Time.timeScale = 0f;
 			// Time is frozen until the player reaches the expected state; the number matches the
 			// gesture taught by the finger hint shown before.
-			while (pb.CurrentState != 1)
+			while (pb.CurrentState != (long)PlayerState.eJump_1)
 			{
 				yield return null;
 			}
 			EasyTouch.SetEnabled(false);
 			Time.timeScale = 1f;
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
-			while (pb.CurrentState != 0)
+			while (pb.CurrentState != (long)PlayerState.eRun)
 			{
 				yield return null;
 			}
@@ -523,7 +523,7 @@ public class G_GuideMode : G_BaseMode
 			}
 			changing = false;
 			Time.timeScale = 0f;
-			while (pb.CurrentState != 5)
+			while (pb.CurrentState != (long)PlayerState.eSlide)
 			{
 				yield return null;
 			}
@@ -531,7 +531,7 @@ public class G_GuideMode : G_BaseMode
 			Time.timeScale = 1f;
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			yield return new WaitForSeconds(0.7f);
-			pb.SetState(0L);
+			pb.SetState((long)PlayerState.eRun);
 			SaveDataManager.FingerGuide_SlideStatus = 1;
 			SaveDataManager.FingerGuide_JumpStatus = 1;
 			UIManager.Instance.ShowUI("UI_Guide_Finger", 4, UIManager.UIRootType.Top);
@@ -558,7 +558,7 @@ public class G_GuideMode : G_BaseMode
 			deltaSpeed = 1f;
 			SaveDataManager.FingerGuide_JumpStatus = 0;
 			Time.timeScale = 0f;
-			while (pb.CurrentState != 1)
+			while (pb.CurrentState != (long)PlayerState.eJump_1)
 			{
 				yield return null;
 			}
@@ -569,14 +569,14 @@ public class G_GuideMode : G_BaseMode
 			UIManager.Instance.ShowUI("UI_Guide_Finger", 6, UIManager.UIRootType.Top);
 			EasyTouch.SetEnabled(true);
 			Time.timeScale = 0f;
-			while (pb.CurrentState != 2)
+			while (pb.CurrentState != (long)PlayerState.eJump_2)
 			{
 				yield return null;
 			}
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			EasyTouch.SetEnabled(false);
 			Time.timeScale = 1f;
-			while (pb.CurrentState != 0)
+			while (pb.CurrentState != (long)PlayerState.eRun)
 			{
 				yield return null;
 			}
@@ -604,7 +604,7 @@ public class G_GuideMode : G_BaseMode
 			changing = false;
 			EasyTouch.SetEnabled(true);
 			Time.timeScale = 0f;
-			while (pb.CurrentState != 1)
+			while (pb.CurrentState != (long)PlayerState.eJump_1)
 			{
 				yield return null;
 			}
@@ -615,7 +615,7 @@ public class G_GuideMode : G_BaseMode
 			UIManager.Instance.ShowUI("UI_Guide_Finger", 9, UIManager.UIRootType.Top);
 			EasyTouch.SetEnabled(true);
 			Time.timeScale = 0f;
-			while (pb.CurrentState != 1)
+			while (pb.CurrentState != (long)PlayerState.eJump_1)
 			{
 				yield return null;
 			}
@@ -626,14 +626,14 @@ public class G_GuideMode : G_BaseMode
 			UIManager.Instance.ShowUI("UI_Guide_Finger", 10, UIManager.UIRootType.Top);
 			EasyTouch.SetEnabled(true);
 			Time.timeScale = 0f;
-			while (pb.CurrentState != 1)
+			while (pb.CurrentState != (long)PlayerState.eJump_1)
 			{
 				yield return null;
 			}
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			EasyTouch.SetEnabled(false);
 			Time.timeScale = 1f;
-			while (pb.CurrentState != 0)
+			while (pb.CurrentState != (long)PlayerState.eRun)
 			{
 				yield return null;
 			}
@@ -694,8 +694,8 @@ public class G_GuideMode : G_BaseMode
 		SaveDataManager.GuideProgress = 99;
 		SaveDataManager.GuideProgress = 2;
 		SetParam(EnterMode.OnGuide, true);
-		(GameFlow.Instance.GetState(2L) as G_RunEndState).showReward = false;
-		GameFlow.Instance.SetState(2L);
+		(GameFlow.Instance.GetState(G_RunEndState.MODEID) as G_RunEndState).showReward = false;
+		GameFlow.Instance.SetState(G_RunEndState.MODEID);
 	}
 
 	private IEnumerator OnGuide02(GameFlow owner)
@@ -714,7 +714,7 @@ public class G_GuideMode : G_BaseMode
 			yield return null;
 		}
 		SaveDataManager.FingerGuide_TaskStatus = 2;
-		UIManager.SetLayerRecursively(startButton, 5);
+		UIManager.SetLayerRecursively(startButton, GlobalEnumDefine.LayerIdFor2DUI);
 		UIManager.Instance.CloseUI("UI_Guide_Finger");
 		yield return null;
 		SetAllButtonEnable(false, "LevelMode");
@@ -735,7 +735,7 @@ public class G_GuideMode : G_BaseMode
 		}
 		if ((bool)levelButton)
 		{
-			UIManager.SetLayerRecursively(levelButton, 5);
+			UIManager.SetLayerRecursively(levelButton, GlobalEnumDefine.LayerIdFor2DUI);
 		}
 		UIManager.Instance.ShowUI("UI_Guide_Finger", null, UIManager.UIRootType.Top);
 		// Guide step 2 leaves only the Go button active; step 3 leaves only Get. Every scene
@@ -889,7 +889,7 @@ public class G_GuideMode : G_BaseMode
 			{
 				yield return null;
 			}
-			UIManager.SetLayerRecursively(buyButton, 5);
+			UIManager.SetLayerRecursively(buyButton, GlobalEnumDefine.LayerIdFor2DUI);
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			UIManagerHelper.RecoverDisplayOrder_All();
 			SaveDataManager.SetGuideProgress_Step(3, 3);
@@ -922,7 +922,7 @@ public class G_GuideMode : G_BaseMode
 				yield return null;
 			}
 			UIManagerHelper.RecoverDisplayOrder(foodIcon);
-			UIManager.SetLayerRecursively(foodIcon, 5);
+			UIManager.SetLayerRecursively(foodIcon, GlobalEnumDefine.LayerIdFor2DUI);
 			GameObject successBox = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "UI_BuySuccess(Clone)").gameObject;
 			UIManagerHelper.ChangeDisplayOrder_2D(successBox, 1);
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
@@ -956,7 +956,7 @@ public class G_GuideMode : G_BaseMode
 			{
 				yield return null;
 			}
-			UIManager.SetLayerRecursively(returnButton, 5);
+			UIManager.SetLayerRecursively(returnButton, GlobalEnumDefine.LayerIdFor2DUI);
 			UIManagerHelper.RecoverDisplayOrder_All();
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			SaveDataManager.SetGuideProgress_Step(3, 5);
@@ -1066,7 +1066,7 @@ public class G_GuideMode : G_BaseMode
 			if ((bool)UIManager.Instance.GetUI("UI_SelectMode"))
 			{
 				GameObject levelButton = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "LevelMode").gameObject;
-				UIManager.SetLayerRecursively(levelButton, 5);
+				UIManager.SetLayerRecursively(levelButton, GlobalEnumDefine.LayerIdFor2DUI);
 			}
 			SetAllButtonEnable(false, "UI_Menu_StartButton");
 			GameObject startButton = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "StartButton").gameObject;
@@ -1076,7 +1076,7 @@ public class G_GuideMode : G_BaseMode
 			{
 				yield return null;
 			}
-			UIManager.SetLayerRecursively(startButton, 5);
+			UIManager.SetLayerRecursively(startButton, GlobalEnumDefine.LayerIdFor2DUI);
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			yield return new WaitForSeconds(0.5f);
 			if (UIManager.Instance.IsShowing(typeof(UI_SelectMode).Name))
@@ -1101,7 +1101,7 @@ public class G_GuideMode : G_BaseMode
 			}
 			GameObject nameButton = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "UI_Name4Sex(Clone)").gameObject;
 			UIManagerHelper.ChangeDisplayOrder_2D(nameButton, 1);
-			UIManager.SetLayerRecursively(endlessButton, 5);
+			UIManager.SetLayerRecursively(endlessButton, GlobalEnumDefine.LayerIdFor2DUI);
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			while (!UIManager.Instance.IsShowing("UI_Ready"))
 			{
@@ -1122,7 +1122,7 @@ public class G_GuideMode : G_BaseMode
 			{
 				yield return null;
 			}
-			UIManager.SetLayerRecursively(readyButton, 5);
+			UIManager.SetLayerRecursively(readyButton, GlobalEnumDefine.LayerIdFor2DUI);
 			UIManager.Instance.CloseUI("UI_Guide_Finger", true);
 			UIManager.Instance.CloseUI("UI_Mask_Common");
 			UIManager.Instance.CloseUI("UI_SelectMode", true);
@@ -1172,7 +1172,7 @@ public class G_GuideMode : G_BaseMode
 		}
 		if (taskButton != null)
 		{
-			UIManager.SetLayerRecursively(taskButton, 5);
+			UIManager.SetLayerRecursively(taskButton, GlobalEnumDefine.LayerIdFor2DUI);
 		}
 		UIManagerHelper.RecoverDisplayOrder_All();
 		SaveDataManager.FingerGuide_TaskStatus = 5;
@@ -1201,7 +1201,7 @@ public class G_GuideMode : G_BaseMode
 			yield return null;
 		}
 		SetAllButtonEnable(true);
-		UIManager.SetLayerRecursively(roleButton, 5);
+		UIManager.SetLayerRecursively(roleButton, GlobalEnumDefine.LayerIdFor2DUI);
 		UIManager.Instance.CloseUI("UI_Guide_Finger");
 		yield return new WaitForSeconds(0.3f);
 		while (UIManager.Instance.IsShowing("UI_TipFrame"))
@@ -1219,7 +1219,7 @@ public class G_GuideMode : G_BaseMode
 			yield return null;
 		}
 		SetAllButtonEnable(true);
-		UIManager.SetLayerRecursively(clothesButton, 5);
+		UIManager.SetLayerRecursively(clothesButton, GlobalEnumDefine.LayerIdFor2DUI);
 		UIManager.Instance.CloseUI("UI_Guide_Finger");
 		yield return new WaitForSeconds(0.3f);
 		SetAllButtonEnable(false, "UI_Clothers2Btn");
@@ -1238,10 +1238,10 @@ public class G_GuideMode : G_BaseMode
 		}
 		UIManagerHelper.RecoverDisplayOrder(clothesIcon);
 		SetAllButtonEnable(true);
-		UIManager.SetLayerRecursively(clothesIcon, 5);
+		UIManager.SetLayerRecursively(clothesIcon, GlobalEnumDefine.LayerIdFor2DUI);
 		UIManager.Instance.CloseUI("UI_Guide_Finger");
 		yield return new WaitForSeconds(0.3f);
-		AudioController.Instance.Play(SoundID.Unlock, false, 2);
+		AudioController.Instance.Play(SoundID.Unlock, false, AudioType.Sound);
 		SetAllButtonEnable(false, "UI_UseBtn");
 		SaveDataManager.SetGuideProgress_Step(8, 4);
 		GameObject useButton = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "UI_UseBtn").gameObject;
@@ -1252,17 +1252,17 @@ public class G_GuideMode : G_BaseMode
 			yield return null;
 		}
 		UI_ShowClothers.IsChange = false;
-		UIManager.SetLayerRecursively(useButton, 5);
+		UIManager.SetLayerRecursively(useButton, GlobalEnumDefine.LayerIdFor2DUI);
 		UIManager.Instance.CloseUI("UI_Guide_Finger", true);
 		SaveDataManager.SetGuideProgress_Step(8, 5);
 		// Guide 11 is set before entering level 9, so the glide lesson runs after that level's
 		// cutscene.
 		SaveDataManager.GuideProgress = 11;
 		SetParam(EnterMode.BeforeLevel);
-		(GameFlow.Instance.GetState(3L) as G_LevelMode).SetLevelId(9);
+		(GameFlow.Instance.GetState(G_LevelMode.MODEID) as G_LevelMode).SetLevelId(9);
 		UIManager.Instance.CloseAllUI();
 		GameFlow.Instance.mode = GameFlow.GameMode.Level;
-		owner.SetState(1L);
+		owner.SetState(StateType.RunReady);
 		SaveDataManager.CurUseClothers = 0;
 		SetAllButtonEnable(true);
 	}
@@ -1276,7 +1276,7 @@ public class G_GuideMode : G_BaseMode
 		pb.transform.position = ScenceInteractObjectManager.Instance.spawnPoint;
 		pb.transform.rotation = Quaternion.identity;
 		yield return null;
-		pb.SetState(0L);
+		pb.SetState((long)PlayerState.eRun);
 		// The glide lesson starts once the player is within 1.2 units of the nearest silver coin
 		// ahead.
 		ScenceInteractItem item = GetNearestItem(InteractItemType.SilverCoin);
@@ -1304,7 +1304,7 @@ public class G_GuideMode : G_BaseMode
 		deltaSpeed = 1f;
 		SaveDataManager.FingerGuide_JumpStatus = 0;
 		Time.timeScale = 0f;
-		while (pb.CurrentState != 1)
+		while (pb.CurrentState != (long)PlayerState.eJump_1)
 		{
 			yield return null;
 		}
@@ -1315,7 +1315,7 @@ public class G_GuideMode : G_BaseMode
 		UIManager.Instance.ShowUI("UI_Guide_Finger", 13, UIManager.UIRootType.Top);
 		EasyTouch.SetEnabled(true);
 		Time.timeScale = 0f;
-		while (pb.CurrentState != 2)
+		while (pb.CurrentState != (long)PlayerState.eJump_2)
 		{
 			yield return null;
 		}
@@ -1327,7 +1327,7 @@ public class G_GuideMode : G_BaseMode
 		UIManager.Instance.ShowUI("UI_Guide_Finger", 14, UIManager.UIRootType.Top);
 		EasyTouch.SetEnabled(true);
 		Time.timeScale = 0f;
-		while (pb.CurrentState != 9)
+		while (pb.CurrentState != (long)PlayerState.eGliding)
 		{
 			yield return null;
 		}
@@ -1337,10 +1337,10 @@ public class G_GuideMode : G_BaseMode
 		while (glideTime > 0f)
 		{
 			glideTime -= Time.deltaTime;
-			pb.PerformTransition(9L);
+			pb.PerformTransition((long)PlayerState.eGliding);
 			yield return null;
 		}
-		while (pb.CurrentState != 0)
+		while (pb.CurrentState != (long)PlayerState.eRun)
 		{
 			yield return null;
 		}
@@ -1350,7 +1350,7 @@ public class G_GuideMode : G_BaseMode
 		SetParam(EnterMode.None, true);
 		SaveDataManager.GuideProgress = 12;
 		SetAllButtonEnable(true);
-		(owner.GetState(3L) as G_LevelMode).Resume(owner, true, pb.transform.position);
+		(owner.GetState(G_LevelMode.MODEID) as G_LevelMode).Resume(owner, true, pb.transform.position);
 	}
 
 	private ScenceInteractItem GetNearestItem(InteractItemType type)
