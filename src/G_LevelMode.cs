@@ -140,11 +140,11 @@ public class G_LevelMode : G_BaseMode
 		{
 			if (NowLevelId == 10)
 			{
-				GameFlow.Instance.SetState(10);
+				GameFlow.Instance.SetState(StateType.BossMode);
 			}
 			else
 			{
-				pb.SetState(0);
+				pb.SetState((long)PlayerState.eRun);
 
 				UIManager.Instance.ShowUI("UI_Main");
 
@@ -220,7 +220,7 @@ public class G_LevelMode : G_BaseMode
 			
 			yield return new WaitForSeconds(0.5f);
 			
-			pb.SetState(6);
+			pb.SetState((long)PlayerState.eStand);
 			pb.AnimStats.VictoryAnimation();
 			yield return new WaitForSeconds(1.1f);
 			

@@ -38,7 +38,7 @@ public class G_RewardMode : G_BaseMode
 		Reset();
 		
 		pb = owner.LocalPlayerObj.GetComponent<PlayerBehaviour>();
-		pb.SetState(6);
+		pb.SetState((long)PlayerState.eStand);
 		pb.PawnContorl.Freeze();
 		pb.AnimStats.StopAnimation();
 
@@ -113,7 +113,7 @@ public class G_RewardMode : G_BaseMode
 		};
 
 		AudioController.Instance.Play(SoundID.Background_Reward,true);
-		pb.SetState(17L);
+		pb.SetState((long)PlayerState.eRewardTime);
 	}
 
 	public override void Run(GameFlow owner)
@@ -122,7 +122,7 @@ public class G_RewardMode : G_BaseMode
 		
 		if(overrunDistance > rewardDistance)
 		{
-			owner.SetState(4);
+			owner.SetState(StateType.EndlessMode);
 		}
 	}
 

@@ -108,7 +108,7 @@ public class G_TravelMode : G_BaseMode
 		};
 
 		AudioController.Instance.Play(SoundID.Background_Travel,true);
-		pb.SetState(14L);
+		pb.SetState((long)PlayerState.eTimetravel);
 	}
 	
 	public override void Run(GameFlow owner)
