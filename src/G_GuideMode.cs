@@ -95,15 +95,15 @@ public class G_GuideMode : G_BaseMode
 	private GameObject LoadCutsceneAsset(EnterMode appointMode = EnterMode.None)
 	{
 		int storyProgress = SaveDataManager.StoryProgress;
-		GameObject gameObject = null;
+		GameObject cutsceneAsset = null;
 		// Story numbers below 10 are zero-padded to two digits, e.g. 3 loads Cutscene_03 and 12
 		// loads Cutscene_12.
-		gameObject = ((storyProgress >= 10) ? AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_{0}", storyProgress)) : AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_0{0}", storyProgress)));
-		if (gameObject == null)
+		cutsceneAsset = ((storyProgress >= 10) ? AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_{0}", storyProgress)) : AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_0{0}", storyProgress)));
+		if (cutsceneAsset == null)
 		{
 			// With no plain cutscene for this story step, a mode-specific one is tried, named with
 			// the enum's integer value, e.g. Cutscene_03_1 for BeforeLevel.
-			gameObject = ((storyProgress >= 10) ? AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_{0}_{1}", storyProgress, (int)appointMode)) : AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_0{0}_{1}", storyProgress, (int)appointMode)));
+			cutsceneAsset = ((storyProgress >= 10) ? AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_{0}_{1}", storyProgress, (int)appointMode)) : AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_0{0}_{1}", storyProgress, (int)appointMode)));
 		}
 		else
 		{
@@ -111,14 +111,12 @@ public class G_GuideMode : G_BaseMode
 			// OnConversation.
 			enterModeMovie = true;
 		}
-		return gameObject;
+		return cutsceneAsset;
 	}
 
 	private GameObject LoadCutsceneAsset(string name)
 	{
-		GameObject result = null;
-		result = AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_{0}", name));
-		return result;
+		return AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_{0}", name));
 	}
 
 	public bool HasCutsceneAsset
@@ -127,8 +125,7 @@ public class G_GuideMode : G_BaseMode
 		{
 			// This loads the asset and, if found without a suffix, sets enterModeMovie as a side
 			// effect.
-			GameObject gameObject = LoadCutsceneAsset(enterMode);
-			return gameObject ? true : false;
+			return LoadCutsceneAsset(enterMode) ? true : false;
 		}
 	}
 
@@ -136,14 +133,14 @@ public class G_GuideMode : G_BaseMode
 	{
 		if (!isStory)
 		{
-			if ((bool)UIManager.Instance.GetUI("UI_LevelConversation"))
+			if (UIManager.Instance.GetUI("UI_LevelConversation"))
 			{
 				(UIManager.Instance.GetUI("UI_LevelConversation") as UI_LevelConversation).UnloadAsset();
 				UIManager.Instance.CloseUI("UI_LevelConversation", true);
 			}
 			// A UI-only conversation was running; destroying it ends the loop in
 			// OnConversation(cut, owner) and the rest of the level flow is left alone.
-			if ((bool)cutsceneObj_UI)
+			if (cutsceneObj_UI)
 			{
 				UnityEngine.Object.Destroy(cutsceneObj_UI);
 				return;
@@ -218,7 +215,7 @@ public class G_GuideMode : G_BaseMode
 	public override void Enter(GameFlow owner)
 	{
 		base.Enter(owner);
-		if ((bool)owner.LocalPlayerObj)
+		if (owner.LocalPlayerObj)
 		{
 			pb = owner.LocalPlayerObj.GetComponent<PlayerBehaviour>();
 		}
@@ -253,13 +250,13 @@ public class G_GuideMode : G_BaseMode
 				return;
 			}
 			// With no cutscene for this step the level simply resumes.
-			GameObject gameObject = LoadCutsceneAsset(enterMode);
-			if (gameObject == null)
+			GameObject cutsceneAsset = LoadCutsceneAsset(enterMode);
+			if (cutsceneAsset == null)
 			{
 				(owner.GetState(G_LevelMode.MODEID) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
 				return;
 			}
-			cutsceneObj = UnityEngine.Object.Instantiate(gameObject) as GameObject;
+			cutsceneObj = UnityEngine.Object.Instantiate(cutsceneAsset) as GameObject;
 			allCuts = cutsceneObj.GetComponent<CutSceneList>().CutScenes;
 			if (enterMode == EnterMode.BeforeLevel && enterModeMovie)
 			{
@@ -362,9 +359,9 @@ public class G_GuideMode : G_BaseMode
 		pb.PawnContorl.enablePawnMove = false;
 		pb.AnimStats._animation.gameObject.SetActive(false);
 		pb.DisableFollowPets(true);
-		foreach (Cutscene allCut in allCuts)
+		foreach (Cutscene cutscene in allCuts)
 		{
-			allCut.Stop();
+			cutscene.Stop();
 		}
 		for (int i = 0; i < allCuts.Count; i++)
 		{
@@ -397,9 +394,9 @@ public class G_GuideMode : G_BaseMode
 	{
 		cutsceneObj_UI = (UnityEngine.Object.Instantiate(cut) as GameObject);
 		List<Cutscene> cuts = cutsceneObj_UI.GetComponent<CutSceneList>().CutScenes;
-		foreach (Cutscene cut2 in cuts)
+		foreach (Cutscene cutscene in cuts)
 		{
-			cut2.Stop();
+			cutscene.Stop();
 		}
 		for (int i = 0; i < cuts.Count; i++)
 		{
@@ -436,7 +433,7 @@ public class G_GuideMode : G_BaseMode
 	private IEnumerator OnGuide(GameFlow owner)
 	{
 		ScenceInteractObjectManager.Instance.SetVisible(true);
-		if ((bool)UIManager.Instance.GetUI("UI_LevelConversation"))
+		if (UIManager.Instance.GetUI("UI_LevelConversation"))
 		{
 			(UIManager.Instance.GetUI("UI_LevelConversation") as UI_LevelConversation).UnloadAsset();
 			UIManager.Instance.CloseUI("UI_LevelConversation", true);
@@ -668,11 +665,11 @@ public class G_GuideMode : G_BaseMode
 			// This runs right after the create call; if the effect is created later through the
 			// callback, the field may still be empty here.
 			EffectAssetManager.DestroyEffect(effectYanhua_Caidai, 2f);
-			EffectAssetManager.CreateEffect("LOGO_yanhua", sii.transform.position + new Vector3(0f - sii.transform.position.x, 0f, -3f), delegate(GameObject o)
+			EffectAssetManager.CreateEffect("LOGO_yanhua", sii.transform.position + new Vector3(-sii.transform.position.x, 0f, -3f), delegate(GameObject o)
 			{
 				effectYanhua1 = o;
 			});
-			EffectAssetManager.CreateEffect("LOGO_yanhua", sii.transform.position + new Vector3(0f - sii.transform.position.x, 0f, 3f), delegate(GameObject o)
+			EffectAssetManager.CreateEffect("LOGO_yanhua", sii.transform.position + new Vector3(-sii.transform.position.x, 0f, 3f), delegate(GameObject o)
 			{
 				effectYanhua2 = o;
 			});
@@ -733,7 +730,7 @@ public class G_GuideMode : G_BaseMode
 		{
 			yield return null;
 		}
-		if ((bool)levelButton)
+		if (levelButton)
 		{
 			UIManager.SetLayerRecursively(levelButton, GlobalEnumDefine.LayerIdFor2DUI);
 		}
@@ -757,8 +754,8 @@ public class G_GuideMode : G_BaseMode
 		{
 			UIManagerHelper.ChangeDisplayOrder_2D(UIManager.Instance.GetUI("UI_LevelReady").gameObject, 1);
 			SetAllButtonEnable(false, "Get");
-			UnityEngine.BoxCollider[] colliders2 = UnityEngine.Object.FindObjectsOfType<UnityEngine.BoxCollider>();
-			colliders2.ToList().ForEach(delegate(UnityEngine.BoxCollider c)
+			UnityEngine.BoxCollider[] colliders = UnityEngine.Object.FindObjectsOfType<UnityEngine.BoxCollider>();
+			colliders.ToList().ForEach(delegate(UnityEngine.BoxCollider c)
 			{
 				if (c.name != "Get")
 				{
@@ -964,8 +961,8 @@ public class G_GuideMode : G_BaseMode
 		if (SaveDataManager.GetGuideProgress_Step(3) == 5)
 		{
 			UIManager.Instance.ShowUI("UI_Guide_Finger", fingerType_food, UIManager.UIRootType.Top);
-			GameObject Levels = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "UI_Pets_Levels").gameObject;
-			UIManagerHelper.ChangeDisplayOrder_2D(Levels, 2);
+			GameObject levels = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "UI_Pets_Levels").gameObject;
+			UIManagerHelper.ChangeDisplayOrder_2D(levels, 2);
 			string foodName = string.Empty;
 			if (fingerType_food == 1)
 			{
@@ -1003,7 +1000,7 @@ public class G_GuideMode : G_BaseMode
 			UnityEngine.Object.FindObjectOfType<UICamera>().GetComponent<PeteatFood>().savefood = new GameObject("_GuideModeTmpObj");
 			while (true)
 			{
-				if (!(bool)UnityEngine.Object.FindObjectOfType<UICamera>().GetComponent<PeteatFood>().savefood)
+				if (!UnityEngine.Object.FindObjectOfType<UICamera>().GetComponent<PeteatFood>().savefood)
 				{
 					break;
 				}
@@ -1063,7 +1060,7 @@ public class G_GuideMode : G_BaseMode
 			{
 				yield return null;
 			}
-			if ((bool)UIManager.Instance.GetUI("UI_SelectMode"))
+			if (UIManager.Instance.GetUI("UI_SelectMode"))
 			{
 				GameObject levelButton = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "LevelMode").gameObject;
 				UIManager.SetLayerRecursively(levelButton, GlobalEnumDefine.LayerIdFor2DUI);
@@ -1165,7 +1162,7 @@ public class G_GuideMode : G_BaseMode
 			yield return new WaitForSeconds(0.5f);
 			yield return owner.StartCoroutine(OnConversation(LoadCutsceneAsset("UnlockTask"), owner));
 		}
-		if ((bool)UIManager.Instance.GetUI("UI_Guide_Finger"))
+		if (UIManager.Instance.GetUI("UI_Guide_Finger"))
 		{
 			UIManager.Instance.CloseUI("UI_Mask_Common", true);
 			UIManager.Instance.CloseUI("UI_Guide_Finger", true);
@@ -1231,7 +1228,7 @@ public class G_GuideMode : G_BaseMode
 		{
 			yield return null;
 			// The costume step ends once the preview role's name contains "huanzhuang".
-			if ((bool)UI_Menu_PreShow.Instance.Role && UI_Menu_PreShow.Instance.Role.name.Contains("huanzhuang"))
+			if (UI_Menu_PreShow.Instance.Role && UI_Menu_PreShow.Instance.Role.name.Contains("huanzhuang"))
 			{
 				break;
 			}
@@ -1370,8 +1367,8 @@ public class G_GuideMode : G_BaseMode
 	/// </summary>
 	private void SetAllButtonEnable(bool enable, string expendName = "")
 	{
-		UIButton[] componentsInChildren = UIManager.Instance.UIRoot.GetComponentsInChildren<UIButton>(true);
-		componentsInChildren.ToList().ForEach(delegate(UIButton b)
+		UIButton[] buttons = UIManager.Instance.UIRoot.GetComponentsInChildren<UIButton>(true);
+		buttons.ToList().ForEach(delegate(UIButton b)
 		{
 			if (b.name == expendName)
 			{
@@ -1382,8 +1379,8 @@ public class G_GuideMode : G_BaseMode
 				b.enabled = enable;
 			}
 		});
-		UnityEngine.BoxCollider[] componentsInChildren2 = UIManager.Instance.UIRoot.GetComponentsInChildren<UnityEngine.BoxCollider>(true);
-		componentsInChildren2.ToList().ForEach(delegate(UnityEngine.BoxCollider c)
+		UnityEngine.BoxCollider[] colliders = UIManager.Instance.UIRoot.GetComponentsInChildren<UnityEngine.BoxCollider>(true);
+		colliders.ToList().ForEach(delegate(UnityEngine.BoxCollider c)
 		{
 			if (c.name == expendName)
 			{
@@ -1394,8 +1391,8 @@ public class G_GuideMode : G_BaseMode
 				c.enabled = enable;
 			}
 		});
-		UIDragDropItem[] componentsInChildren3 = UIManager.Instance.UIRoot.GetComponentsInChildren<UIDragDropItem>(true);
-		componentsInChildren3.ToList().ForEach(delegate(UIDragDropItem d)
+		UIDragDropItem[] dragItems = UIManager.Instance.UIRoot.GetComponentsInChildren<UIDragDropItem>(true);
+		dragItems.ToList().ForEach(delegate(UIDragDropItem d)
 		{
 			if (d.name == expendName)
 			{
