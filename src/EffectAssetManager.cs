@@ -56,15 +56,15 @@ public class EffectAssetManager : AssetBufferBase
             return;
         }
         // Instantiated copies carry "(Clone)". Removing it maps an instance back to its pool key.
-        string _name = obj.name.Replace("(Clone)", string.Empty);
-        if (_name.Equals(coinEffectName1) || _name.Equals(coinEffectName2))
+        string poolKey = obj.name.Replace("(Clone)", string.Empty);
+        if (poolKey.Equals(coinEffectName1) || poolKey.Equals(coinEffectName2))
         {
             // The pool slot is given back only when the delayed destroy actually happens, so the
             // count matches the live effects.
             CustomerUpdateMono.Instance.SetTimer(t, () =>
             {
                 // This throws if PreLoadAsset has not yet filled coinEffectPool.
-                Instance.coinEffectPool[_name]++;
+                Instance.coinEffectPool[poolKey]++;
             });
         }
         GameObject.Destroy(obj, t);
@@ -176,8 +176,8 @@ public class EffectAssetManager : AssetBufferBase
 
     public IEnumerator PreLoadAsset()
     {
-        GameObject[] ojbs = Resources.LoadAll<GameObject>(AssetLoader.EffectPath);
-        foreach (GameObject go in ojbs)
+        GameObject[] effects = Resources.LoadAll<GameObject>(AssetLoader.EffectPath);
+        foreach (GameObject go in effects)
         {
             GetAsset(go.name);
         }
@@ -186,7 +186,7 @@ public class EffectAssetManager : AssetBufferBase
         coinEffectPool[coinEffectName1] = 6;
         coinEffectPool[coinEffectName2] = 4;
         // This waits a rough time estimate. For example, 100 effects at 0.01 s each gives 1 s.
-        yield return new WaitForSeconds(AssetLoader.loadInterval * ojbs.Length);
+        yield return new WaitForSeconds(AssetLoader.loadInterval * effects.Length);
     }
 
     public enum PlayerMountPoint

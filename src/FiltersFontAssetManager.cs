@@ -72,19 +72,19 @@ public class FiltersFontAssetManager : MonoBehaviour
 
         bool Isout = false;
 
-        char[] Inbuts = Inputvalue.ToCharArray();
+        char[] inputChars = Inputvalue.ToCharArray();
 
-        for (int i = 0; i < Inbuts.Length; i++)
+        for (int i = 0; i < inputChars.Length; i++)
         {
 
             // 12288 is U+3000, the full-width ideographic space.
-            if (Inbuts[i] == 12288)
+            if (inputChars[i] == 12288)
             {
                 Isout = true;
 
                 break;
             }
-            else if (Inbuts[i] == ' ')
+            else if (inputChars[i] == ' ')
             {
 
                 Isout = true;
@@ -104,7 +104,7 @@ public class FiltersFontAssetManager : MonoBehaviour
     private  bool IshasFiltersfont(string q)
     {
         bool IsHas = false;
-        string Debuggerme = null;
+        string gathered = null;
 
         //首先将原始数据转换为字符数组
         char[] cs = q.ToCharArray();
@@ -125,21 +125,21 @@ public class FiltersFontAssetManager : MonoBehaviour
                     {
                         // Example: banned "ab" with input "xaby" gathers "ab", which is a match.
                         // The same banned "ab" with input "bxa" gathers "ba", which is not.
-                        Debuggerme += cs[j];
+                        gathered += cs[j];
                     }
                 }
 
-                if (null != Debuggerme)
+                if (null != gathered)
                 {
                     //说明数据库中有包含在允许字符集合中的字符
-                    if (Debuggerme.Contains(fliters[i]))
+                    if (gathered.Contains(fliters[i]))
                     {
                         IsHas = true;
                         break;
                     }
                     else
                     {
-                        Debuggerme = null;
+                        gathered = null;
                     }
                 }
             }

@@ -60,15 +60,15 @@ public class MountAssetManager : MonoBehaviour
     //加载生成坐骑
     public static GameObject CreateMount(string name, int layer)
     {
-        UnityEngine.Object temp = AssetLoader.Instance.LoadAsset(name, AssetLoader.PetPath);
+        UnityEngine.Object asset = AssetLoader.Instance.LoadAsset(name, AssetLoader.PetPath);
 
-        if (temp == null)
+        if (asset == null)
         {
             return new GameObject("EmptyMount");
         }
 
-        GameObject tempO = UnityEngine.Object.Instantiate(temp) as GameObject;
-        UIManager.SetLayerRecursively(tempO, layer);
-        return tempO;
+        GameObject mount = UnityEngine.Object.Instantiate(asset) as GameObject;
+        UIManager.SetLayerRecursively(mount, layer);
+        return mount;
     }
 }

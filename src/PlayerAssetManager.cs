@@ -46,8 +46,8 @@ public class PlayerAssetManager
     /// </summary>
     public static GameObject CreatRole(string name, int layer)
     {
-        UnityEngine.Object temp = AssetLoader.Instance.LoadAsset(name, AssetLoader.PlayerPath);
-        if (temp == null)
+        UnityEngine.Object asset = AssetLoader.Instance.LoadAsset(name, AssetLoader.PlayerPath);
+        if (asset == null)
         {
             Debuger.Log("Not Find Player Model=" + name);
             GameObject empty = new GameObject(name);
@@ -55,10 +55,10 @@ public class PlayerAssetManager
             return empty;
         }
 
-        GameObject tempO = UnityEngine.Object.Instantiate(temp) as GameObject;
-        tempO.transform.localPosition = Vector3.zero;
-        UIManager.SetLayerRecursively(tempO, layer);
-        return tempO;
+        GameObject role = UnityEngine.Object.Instantiate(asset) as GameObject;
+        role.transform.localPosition = Vector3.zero;
+        UIManager.SetLayerRecursively(role, layer);
+        return role;
     }
 
     /// <summary>
