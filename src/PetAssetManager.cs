@@ -100,9 +100,8 @@ public class PetAssetManager : MonoBehaviour
     public float GetCoinAddtion()
     {
         int mountID = GetPetIDInPos(3);
-        float petCoinAddtionValue = GetEvolveSkills(mountID).ToList().Find
+        return GetEvolveSkills(mountID).ToList().Find
                (pet => pet.Key == PetEvolveData.EvolveSkill.E_CoinAddtion).Value;
-        return petCoinAddtionValue;
     }
 
     /// <summary>
@@ -199,10 +198,10 @@ public class PetAssetManager : MonoBehaviour
     //获取宠物价格
     public KeyValuePair<PetFoodData.CostType, int> GetCostPrice(int ID)
     {
-        PetFoodData.CostType First = GetData(ID).CType;
-        int Second = GetData(ID).Price;
+        PetFoodData.CostType costType = GetData(ID).CType;
+        int price = GetData(ID).Price;
 
-        return new KeyValuePair<PetFoodData.CostType, int>(First, Second);
+        return new KeyValuePair<PetFoodData.CostType, int>(costType, price);
     }
 
     //获取宠物技能数据
@@ -218,28 +217,28 @@ public class PetAssetManager : MonoBehaviour
     //获取宠物技能冷却时间
     public float GetSkillCoolDown(int ID)
     {
-        float First = GetData(ID).SkillCoolDown;
-        if (First == 0)
+        float coolDown = GetData(ID).SkillCoolDown;
+        if (coolDown == 0)
         {
             return 0;
         }
         // Each level above 1 cuts one second from the cooldown. Intimacy then raises the result by
         // intimacy/10 percent. For example, a base of 20 at level 4 with intimacy 100 gives
         // (20-3)*1.1 = 18.7.
-        First += (GetPetLevel(ID) - 1) * -1;
-        float intimate = (float)SaveDataManager.GetPetIntimate(ID) / 10f * 0.01f;
-        First += First * intimate;
+        coolDown += (GetPetLevel(ID) - 1) * -1;
+        float intimate = SaveDataManager.GetPetIntimate(ID) / 10f * 0.01f;
+        coolDown += coolDown * intimate;
 
         // The result is rounded to two decimals by formatting and parsing it back. This assumes
         // the current culture parses the string it formatted.
-        return float .Parse (First.ToString("F2"));
+        return float .Parse (coolDown.ToString("F2"));
     }
 
     //获取宠物技能持续时间
     public float GetSkillDuration(int ID)
     {
-        float First = GetData(ID).SkillDuration;
-        if (First == 0)
+        float duration = GetData(ID).SkillDuration;
+        if (duration == 0)
         {
             return 0;
         }
@@ -248,16 +247,16 @@ public class PetAssetManager : MonoBehaviour
         // scaling.
         if (GetPetType(ID) == PetType.Mount)
         {
-            First += (GetPetLevel(ID) - 1) * 0.2f;
+            duration += (GetPetLevel(ID) - 1) * 0.2f;
         }
         else
         {
-            First += (GetPetLevel(ID) - 1) * 0.1f;
+            duration += (GetPetLevel(ID) - 1) * 0.1f;
         }
-        float intimate = (float)SaveDataManager.GetPetIntimate(ID) / 10f * 0.01f;
-        First += First * intimate;
+        float intimate = SaveDataManager.GetPetIntimate(ID) / 10f * 0.01f;
+        duration += duration * intimate;
 
-        return float.Parse(First.ToString("F2"));
+        return float.Parse(duration.ToString("F2"));
     }
 
     //获取表现加成
@@ -265,14 +264,14 @@ public class PetAssetManager : MonoBehaviour
     {
         if (GetPetType(ID) == PetType.PropertyAddtion)
         {
-            float First = GetSkillData(ID);
+            float bonus = GetSkillData(ID);
             //根据等级加成
-            First += (GetPetLevel(ID) - 1) * 0.005f;
+            bonus += (GetPetLevel(ID) - 1) * 0.005f;
             //根据亲密度加成
-            float intimate = (float)SaveDataManager.GetPetIntimate(ID) / 10f * 0.01f;
-            First += First *intimate;
+            float intimate = SaveDataManager.GetPetIntimate(ID) / 10f * 0.01f;
+            bonus += bonus *intimate;
 
-            return float.Parse(First.ToString("F2"));
+            return float.Parse(bonus.ToString("F2"));
         }
         return 0;
     }
@@ -503,9 +502,7 @@ public class PetAssetManager : MonoBehaviour
         // Progress is 1 minus the share of food still wanted. For example, 3 left out of 10 gives
         // 0.7. A pet with no upgrade food returns 0.
         float progress = 1 - ((float)DesireEatCount/ (float)Count);
-        string temp = progress.ToString("F2");
-
-        return float.Parse(temp);
+        return float.Parse(progress.ToString("F2"));
     }
 
     //获取食物消耗类型
@@ -559,9 +556,7 @@ public class PetAssetManager : MonoBehaviour
         // Stored intimacy is divided by 1000, so 300 shows as 0.3.
         float intimate = SaveDataManager.GetPetIntimate(ID) / 1000f;
 
-        string tempS = intimate.ToString("F2");
-
-        return float.Parse(tempS);
+        return float.Parse(intimate.ToString("F2"));
     }
 
     //获取宠物进化参数
@@ -569,15 +564,15 @@ public class PetAssetManager : MonoBehaviour
     {
         // Throws if the group has no entry for SkillID. GetEvolveData may also return null for an
         // unknown group.
-        PetEvolveData tempProData = GetEvolveData(ID, GroupID);
-        float temp = tempProData.EvolveSkills[(PetEvolveData.EvolveSkill)SkillID];
+        PetEvolveData evolveData = GetEvolveData(ID, GroupID);
+        float value = evolveData.EvolveSkills[(PetEvolveData.EvolveSkill)SkillID];
 
         if (Addtion)
         {
             // With Addtion set, a tenth of the table value is returned.
-            return temp = temp * 0.1f;
+            return value * 0.1f;
         }
-        return temp;
+        return value;
     }
 
     /// <summary>
@@ -588,52 +583,49 @@ public class PetAssetManager : MonoBehaviour
     /// <returns>返回该宠物所有的已进化类型，并返回一个用Key进化属性类型 ID为进化表ID</returns>
     public List<KeyValuePair<int, int>> GetPetEvolved(int ID)
     {
-        List<KeyValuePair<int, int>> Temp = new List<KeyValuePair<int, int>>();
+        List<KeyValuePair<int, int>> evolved = new List<KeyValuePair<int, int>>();
 
         // Evolve group IDs are assumed to run from 1 to the table count. Each pair holds the group
         // ID and the chosen skill ID.
         for (int i = 1; i < PetEvolveDataList.Count + 1; i++)
         {
-            int evolvedTemp = SaveDataManager.GetPetSkill(ID, i);
-            if (evolvedTemp != 0)
+            int skillId = SaveDataManager.GetPetSkill(ID, i);
+            if (skillId != 0)
             {
-                Temp.Add(new KeyValuePair<int, int>(i, evolvedTemp));
+                evolved.Add(new KeyValuePair<int, int>(i, skillId));
             }
         }
 
-        Temp = Temp.OrderBy(c => c.Key).ToList();
-
-        return Temp;
+        return evolved.OrderBy(c => c.Key).ToList();
     }
 
     //取出最后一次进化的进化属性
     public string GetLastEvolved(int ID)
     {
-        List<KeyValuePair<int, int>> Temp = GetPetEvolved(ID);
-        if (Temp.Count == 0)
+        List<KeyValuePair<int, int>> evolved = GetPetEvolved(ID);
+        if (evolved.Count == 0)
         {
             // "0" matches the default Relate, so a pet with no evolutions reads the first-tier
             // evolve row.
             return "0";
         }
 
-        KeyValuePair<int, int> TempP = Temp[Temp.Count - 1];
+        KeyValuePair<int, int> last = evolved[evolved.Count - 1];
         // The "group,skill" string must match the RelateID format in the evolve table.
-        string str = TempP.Key.ToString() + "," + TempP.Value.ToString();
-        return str;
+        return last.Key.ToString() + "," + last.Value.ToString();
     }
 
     //取出进化项
     public Dictionary<PetEvolveData.EvolveSkill, int> GetEvolvingSkills(int ID)
     {
-        Dictionary<PetEvolveData.EvolveSkill, int> Temp = new Dictionary<PetEvolveData.EvolveSkill, int>();
+        Dictionary<PetEvolveData.EvolveSkill, int> skills = new Dictionary<PetEvolveData.EvolveSkill, int>();
 
         string LastEvolved = GetLastEvolved(ID);
         foreach (KeyValuePair<PetEvolveData.EvolveSkill, float> i in GetEvolveData(ID, LastEvolved).EvolveSkills)
         {
-            Temp.Add(i.Key, GetEvolveData(ID, LastEvolved).ID);
+            skills.Add(i.Key, GetEvolveData(ID, LastEvolved).ID);
         }
-        return Temp;
+        return skills;
     }
 
     //进化属性文字描述
@@ -808,7 +800,7 @@ public class PetAssetManager : MonoBehaviour
         foreach (PetEvolveData.EvolveSkill Keycode in Keys)
         {
             int Level = GetPetLevel(ID);
-            float intimate = (float)SaveDataManager.GetPetIntimate(ID) / 10 * 0.01f;//亲密度转换率
+            float intimate = SaveDataManager.GetPetIntimate(ID) / 10 * 0.01f;//亲密度转换率
 
 
 
@@ -966,9 +958,9 @@ public class PetAssetManager : MonoBehaviour
             return false;
         }
 
-        int temp = GetData(PetID).IsGround;
+        int isGround = GetData(PetID).IsGround;
 
-        if (temp == 0)
+        if (isGround == 0)
         {
             return false;
         }
@@ -1062,9 +1054,9 @@ public class PetAssetManager : MonoBehaviour
                 break;
         }
 
-        float temp = SaveDataManager.GetPetIntimate(ID);
+        float intimate = SaveDataManager.GetPetIntimate(ID);
 
-        SaveDataManager.SetPetIntimate(ID, alter + temp);
+        SaveDataManager.SetPetIntimate(ID, alter + intimate);
 
 
         // These are exact float comparisons against GetPetIntimate, which rounds stored/1000 to
@@ -1099,15 +1091,15 @@ public class PetAssetManager : MonoBehaviour
         }
         else
         {
-            int temp = GetPetLevel(ID);
+            int currentLevel = GetPetLevel(ID);
 
             // A pet already at MaxLevel is left unchanged. Reaching MaxLevel returns early, so no
             // intimacy change, desired-food reset or evolve-state update happens for the final
             // level.
-            if (temp + 1 <= GetMaxLevel(ID))
+            if (currentLevel + 1 <= GetMaxLevel(ID))
             {
-                SaveDataManager.SetPetLevel(ID, temp + 1);
-                if (temp + 1 >= GetMaxLevel(ID))
+                SaveDataManager.SetPetLevel(ID, currentLevel + 1);
+                if (currentLevel + 1 >= GetMaxLevel(ID))
                 {
                     GlobalEvent.NotifyAchieveChanged(AchieveData.eAchieveConditionType.PetLevelcapCount, 1);
                     return;
@@ -1118,7 +1110,7 @@ public class PetAssetManager : MonoBehaviour
                 return;
             }
             //亲密度惩罚
-            if (temp != 0)
+            if (currentLevel != 0)
             {
                 SetPetIntimate(ID, 2);
             }
@@ -1204,32 +1196,32 @@ public class PetAssetManager : MonoBehaviour
 
     public static GameObject CreatPet(string name, int layer, bool useInGame = false)
     {
-        GameObject tempO;
+        GameObject pet;
 
-        UnityEngine.Object temp = null;
+        UnityEngine.Object asset = null;
 
         if (!useInGame)
         {
             // UI copies use the "ui_" prefab variant. A missing asset yields an empty placeholder
             // object instead of null.
-            temp = AssetLoader.Instance.LoadAsset("ui_" + name, "Prefabs/Pets/");
+            asset = AssetLoader.Instance.LoadAsset("ui_" + name, "Prefabs/Pets/");
         }
         else
         {
-            temp = AssetLoader.Instance.LoadAsset(name, "Prefabs/Pets/");
+            asset = AssetLoader.Instance.LoadAsset(name, "Prefabs/Pets/");
         }
        
 
-        if (temp == null)
+        if (asset == null)
         {
             return new GameObject("EmptyPet");
         }
 
-        tempO =  UnityEngine.Object.Instantiate(temp) as GameObject;
-        tempO.transform.localPosition = new Vector3(0f,0f,0f );
+        pet =  UnityEngine.Object.Instantiate(asset) as GameObject;
+        pet.transform.localPosition = new Vector3(0f,0f,0f );
         // The model is turned 180° on Y so it faces the camera.
-        tempO.transform.eulerAngles = new Vector3(0, 180f ,0 );
-        UIManager.SetLayerRecursively(tempO, layer);
-        return tempO;
+        pet.transform.eulerAngles = new Vector3(0, 180f ,0 );
+        UIManager.SetLayerRecursively(pet, layer);
+        return pet;
     }
 }
