@@ -467,9 +467,9 @@ public class SceneAssetManager : MonoBehaviour
         // The backdrop is reloaded when the segment needs a different backdrop or when overrun
         // reaches its far edge, e.g. a backdrop at z=100 with length 50 is replaced once overrun
         // reaches 150.
-        bool check1 = overrun >= (rootBG.transform.position.z + rootBG.length);
+        bool pastBackdrop = overrun >= (rootBG.transform.position.z + rootBG.length);
 
-        if (!backName.Equals(rootBG.resName) || check1)
+        if (!backName.Equals(rootBG.resName) || pastBackdrop)
         {
             StartCoroutine("OnLoadBackground", root);
         }

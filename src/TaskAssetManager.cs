@@ -699,29 +699,28 @@ public class TaskAssetManager : MonoBehaviour
 
     public void OnCompleteData(TaskData.eTaskType type,int id = -1)
     {
-        TaskData tmp = null;
+        TaskData task = null;
         switch (type)
         {
             case TaskData.eTaskType.Main:
-                tmp = MainTask;
+                task = MainTask;
                 break;
             case TaskData.eTaskType.Daily:
                 // Callers pass the task's own ID here, and CurrentDaily adds 1 back. SetUIPrams
                 // instead takes the stored index directly.
-                tmp = CurrentDaily(id-1);
+                task = CurrentDaily(id-1);
                 break;
             case TaskData.eTaskType.Time:
                 // This reads the backing field, so no lookup is done. It is null unless TimeTask
                 // was read earlier.
-                tmp =timeTask;
+                task =timeTask;
                 break;
             default:
-                tmp = MainTask;
+                task = MainTask;
                 break;
         }
 
-        int itemId = tmp.RewardID;
-        RewardAssetManager.Instance.DrawRewardItem(itemId);
+        RewardAssetManager.Instance.DrawRewardItem(task.RewardID);
         if (type == TaskData.eTaskType.Main)
         {
             // Moving to the next main mission also clears its progress and build-up values.
@@ -753,41 +752,41 @@ public class TaskAssetManager : MonoBehaviour
 
     public Dictionary<string, string> SetUIPrams(TaskData.eTaskType type, int id)
     {
-        TaskData tmp = null;
+        TaskData task = null;
         switch (type)
         {
             case TaskData.eTaskType.Main:
-                tmp = MainTask;
+                task = MainTask;
                 break;
             case TaskData.eTaskType.Daily:
-                tmp = CurrentDaily(id);
+                task = CurrentDaily(id);
                 break;
             case TaskData.eTaskType.Time:
-                tmp =timeTask;
+                task =timeTask;
                 break;
             default:
-                tmp = MainTask;
+                task = MainTask;
                 break;
         }
 
         Dictionary<string, string> uiIndex = new Dictionary<string, string>();
 
-        uiIndex.Add("id", tmp.ID.ToString());
-        uiIndex.Add("type", tmp.TaskType.ToString());
-        uiIndex.Add("name", tmp.Name);
-        uiIndex.Add("details", tmp.Details);
-        uiIndex.Add("description", tmp.Description);
-        uiIndex.Add("rewardid", tmp.RewardID.ToString());
-        uiIndex.Add("direction", GetDirectionUI(tmp));
-        if (tmp.Condition.Count != 0)
+        uiIndex.Add("id", task.ID.ToString());
+        uiIndex.Add("type", task.TaskType.ToString());
+        uiIndex.Add("name", task.Name);
+        uiIndex.Add("details", task.Details);
+        uiIndex.Add("description", task.Description);
+        uiIndex.Add("rewardid", task.RewardID.ToString());
+        uiIndex.Add("direction", GetDirectionUI(task));
+        if (task.Condition.Count != 0)
         {
-            uiIndex.Add("progress_c", SaveDataManager.GetSavaData(GetCondition(tmp).Key.ToString()).ToString());
-            uiIndex.Add("progress_m", GetCondition(tmp).Value.ToString());
+            uiIndex.Add("progress_c", SaveDataManager.GetSavaData(GetCondition(task).Key.ToString()).ToString());
+            uiIndex.Add("progress_m", GetCondition(task).Value.ToString());
         }
         else
         {
-            uiIndex.Add("progress_c", SaveDataManager.GetSavaData(GetCondition_Other(tmp).Key.ToString()).ToString());
-            uiIndex.Add("progress_m", GetCondition_Other(tmp).Value.ToString());
+            uiIndex.Add("progress_c", SaveDataManager.GetSavaData(GetCondition_Other(task).Key.ToString()).ToString());
+            uiIndex.Add("progress_m", GetCondition_Other(task).Value.ToString());
         }
 
         if (type == TaskData.eTaskType.Main)
