@@ -163,7 +163,7 @@ public class ScenceInteractObjectManager : MonoBehaviour
             return;
         }
 
-        // Cave levels and the Headside state in Endless mode load everything at once in AddObject,
+        // Cave levels and the BossMode state in Endless mode load everything at once in AddObject,
         // so streaming is skipped.
         if (GameFlow.Instance.CurrentState == StateType.TravelMode || (GameFlow.Instance.CurrentState == StateType.BossMode && GameFlow.Instance.mode == GameFlow.GameMode.Endless))
         {
@@ -391,7 +391,7 @@ public class ScenceInteractObjectManager : MonoBehaviour
                 break;
             case InteractItemType.Mushroom:
                 {
-                    // In Headside state the mushroom's skinned mesh is hidden; it is checked first
+                    // In BossMode state the mushroom's skinned mesh is hidden; it is checked first
                     // since not every model has one.
                     if (GameFlow.Instance.CurrentState == StateType.BossMode)
                     {
