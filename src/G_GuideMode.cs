@@ -95,15 +95,15 @@ public class G_GuideMode : G_BaseMode
 	private GameObject LoadCutsceneAsset(EnterMode appointMode = EnterMode.None)
 	{
 		int storyProgress = SaveDataManager.StoryProgress;
-		GameObject gameObject = null;
+		GameObject cutsceneAsset = null;
 		// Story numbers below 10 are zero-padded to two digits, e.g. 3 loads Cutscene_03 and 12
 		// loads Cutscene_12.
-		gameObject = ((storyProgress >= 10) ? AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_{0}", storyProgress)) : AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_0{0}", storyProgress)));
-		if (gameObject == null)
+		cutsceneAsset = ((storyProgress >= 10) ? AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_{0}", storyProgress)) : AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_0{0}", storyProgress)));
+		if (cutsceneAsset == null)
 		{
 			// With no plain cutscene for this story step, a mode-specific one is tried, named with
 			// the enum's integer value, e.g. Cutscene_03_1 for BeforeLevel.
-			gameObject = ((storyProgress >= 10) ? AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_{0}_{1}", storyProgress, (int)appointMode)) : AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_0{0}_{1}", storyProgress, (int)appointMode)));
+			cutsceneAsset = ((storyProgress >= 10) ? AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_{0}_{1}", storyProgress, (int)appointMode)) : AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_0{0}_{1}", storyProgress, (int)appointMode)));
 		}
 		else
 		{
@@ -111,14 +111,12 @@ public class G_GuideMode : G_BaseMode
 			// OnConversation.
 			enterModeMovie = true;
 		}
-		return gameObject;
+		return cutsceneAsset;
 	}
 
 	private GameObject LoadCutsceneAsset(string name)
 	{
-		GameObject result = null;
-		result = AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_{0}", name));
-		return result;
+		return AssetLoader.Instance.LoadAsset<GameObject>(string.Format("Cutscenes/Cutscene_{0}", name));
 	}
 
 	public bool HasCutsceneAsset
@@ -127,8 +125,7 @@ public class G_GuideMode : G_BaseMode
 		{
 			// This loads the asset and, if found without a suffix, sets enterModeMovie as a side
 			// effect.
-			GameObject gameObject = LoadCutsceneAsset(enterMode);
-			return gameObject ? true : false;
+			return LoadCutsceneAsset(enterMode) ? true : false;
 		}
 	}
 
@@ -136,14 +133,14 @@ public class G_GuideMode : G_BaseMode
 	{
 		if (!isStory)
 		{
-			if ((bool)UIManager.Instance.GetUI("UI_LevelConversation"))
+			if (UIManager.Instance.GetUI("UI_LevelConversation"))
 			{
 				(UIManager.Instance.GetUI("UI_LevelConversation") as UI_LevelConversation).UnloadAsset();
 				UIManager.Instance.CloseUI("UI_LevelConversation", true);
 			}
 			// A UI-only conversation was running; destroying it ends the loop in
 			// OnConversation(cut, owner) and the rest of the level flow is left alone.
-			if ((bool)cutsceneObj_UI)
+			if (cutsceneObj_UI)
 			{
 				UnityEngine.Object.Destroy(cutsceneObj_UI);
 				return;
@@ -172,18 +169,18 @@ public class G_GuideMode : G_BaseMode
 				if (SaveDataManager.StoryProgress == 9)
 				{
 					SaveDataManager.GuideProgress = 8;
-					owner.SetState(2L);
+					owner.SetState(G_RunEndState.MODEID);
 					return;
 				}
 				else
 				{
-					(owner.GetState(3L) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
+					(owner.GetState(G_LevelMode.MODEID) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
 				}
 			}
 			else if (enterMode == EnterMode.AfterLevel)
 			{
 				SetParam(EnterMode.None, true);
-				(owner.GetState(3L) as G_LevelMode).EndLevelGame(true, EnterMode.OnGuide);
+				(owner.GetState(G_LevelMode.MODEID) as G_LevelMode).EndLevelGame(true, EnterMode.OnGuide);
 			}
 		}
 		else
@@ -207,7 +204,7 @@ public class G_GuideMode : G_BaseMode
 				UIManager.Instance.ShowUI("UI_SplashScreen", false, UIManager.UIRootType.Normal);
 				pb.DisableFollowPets(false);
 				SetParam(EnterMode.None, true);
-				(owner.GetState(3L) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
+				(owner.GetState(G_LevelMode.MODEID) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
 				EasyTouch.SetEnabled(true);
 			}
 		}
@@ -218,7 +215,7 @@ public class G_GuideMode : G_BaseMode
 	public override void Enter(GameFlow owner)
 	{
 		base.Enter(owner);
-		if ((bool)owner.LocalPlayerObj)
+		if (owner.LocalPlayerObj)
 		{
 			pb = owner.LocalPlayerObj.GetComponent<PlayerBehaviour>();
 		}
@@ -253,13 +250,13 @@ public class G_GuideMode : G_BaseMode
 				return;
 			}
 			// With no cutscene for this step the level simply resumes.
-			GameObject gameObject = LoadCutsceneAsset(enterMode);
-			if (gameObject == null)
+			GameObject cutsceneAsset = LoadCutsceneAsset(enterMode);
+			if (cutsceneAsset == null)
 			{
-				(owner.GetState(3L) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
+				(owner.GetState(G_LevelMode.MODEID) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
 				return;
 			}
-			cutsceneObj = UnityEngine.Object.Instantiate(gameObject) as GameObject;
+			cutsceneObj = UnityEngine.Object.Instantiate(cutsceneAsset) as GameObject;
 			allCuts = cutsceneObj.GetComponent<CutSceneList>().CutScenes;
 			if (enterMode == EnterMode.BeforeLevel && enterModeMovie)
 			{
@@ -340,7 +337,7 @@ public class G_GuideMode : G_BaseMode
 			UIManager.Instance.CloseUI("UI_LevelConversation", true);
 			pb.DisableFollowPets(false);
 			SetParam(EnterMode.None, true);
-			(owner.GetState(3L) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
+			(owner.GetState(G_LevelMode.MODEID) as G_LevelMode).Resume(owner, true, ScenceInteractObjectManager.Instance.spawnPoint);
 			EasyTouch.SetEnabled(true);
 		}
 		AudioController.Instance.SetBGAudiaoVolume(1f);
@@ -362,9 +359,9 @@ public class G_GuideMode : G_BaseMode
 		pb.PawnContorl.enablePawnMove = false;
 		pb.AnimStats._animation.gameObject.SetActive(false);
 		pb.DisableFollowPets(true);
-		foreach (Cutscene allCut in allCuts)
+		foreach (Cutscene cutscene in allCuts)
 		{
-			allCut.Stop();
+			cutscene.Stop();
 		}
 		for (int i = 0; i < allCuts.Count; i++)
 		{
@@ -397,9 +394,9 @@ public class G_GuideMode : G_BaseMode
 	{
 		cutsceneObj_UI = (UnityEngine.Object.Instantiate(cut) as GameObject);
 		List<Cutscene> cuts = cutsceneObj_UI.GetComponent<CutSceneList>().CutScenes;
-		foreach (Cutscene cut2 in cuts)
+		foreach (Cutscene cutscene in cuts)
 		{
-			cut2.Stop();
+			cutscene.Stop();
 		}
 		for (int i = 0; i < cuts.Count; i++)
 		{
@@ -436,7 +433,7 @@ public class G_GuideMode : G_BaseMode
 	private IEnumerator OnGuide(GameFlow owner)
 	{
 		ScenceInteractObjectManager.Instance.SetVisible(true);
-		if ((bool)UIManager.Instance.GetUI("UI_LevelConversation"))
+		if (UIManager.Instance.GetUI("UI_LevelConversation"))
 		{
 			(UIManager.Instance.GetUI("UI_LevelConversation") as UI_LevelConversation).UnloadAsset();
 			UIManager.Instance.CloseUI("UI_LevelConversation", true);
@@ -468,7 +465,7 @@ public class G_GuideMode : G_BaseMode
 		if (!skiped)
 		{
 			isGuideFinished = false;
-			pb.SetState(0L);
+			pb.SetState((long)PlayerState.eRun);
 			EasyTouch.SetEnabled(false);
 			yield return new WaitForSeconds(2.1f);
 			changing = true;
@@ -489,14 +486,14 @@ public class G_GuideMode : G_BaseMode
 			Time.timeScale = 0f;
 			// Time is frozen until the player reaches the expected state; the number matches the
 			// gesture taught by the finger hint shown before.
-			while (pb.CurrentState != 1)
+			while (pb.CurrentState != (long)PlayerState.eJump_1)
 			{
 				yield return null;
 			}
 			EasyTouch.SetEnabled(false);
 			Time.timeScale = 1f;
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
-			while (pb.CurrentState != 0)
+			while (pb.CurrentState != (long)PlayerState.eRun)
 			{
 				yield return null;
 			}
@@ -523,7 +520,7 @@ public class G_GuideMode : G_BaseMode
 			}
 			changing = false;
 			Time.timeScale = 0f;
-			while (pb.CurrentState != 5)
+			while (pb.CurrentState != (long)PlayerState.eSlide)
 			{
 				yield return null;
 			}
@@ -531,7 +528,7 @@ public class G_GuideMode : G_BaseMode
 			Time.timeScale = 1f;
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			yield return new WaitForSeconds(0.7f);
-			pb.SetState(0L);
+			pb.SetState((long)PlayerState.eRun);
 			SaveDataManager.FingerGuide_SlideStatus = 1;
 			SaveDataManager.FingerGuide_JumpStatus = 1;
 			UIManager.Instance.ShowUI("UI_Guide_Finger", 4, UIManager.UIRootType.Top);
@@ -558,7 +555,7 @@ public class G_GuideMode : G_BaseMode
 			deltaSpeed = 1f;
 			SaveDataManager.FingerGuide_JumpStatus = 0;
 			Time.timeScale = 0f;
-			while (pb.CurrentState != 1)
+			while (pb.CurrentState != (long)PlayerState.eJump_1)
 			{
 				yield return null;
 			}
@@ -569,14 +566,14 @@ public class G_GuideMode : G_BaseMode
 			UIManager.Instance.ShowUI("UI_Guide_Finger", 6, UIManager.UIRootType.Top);
 			EasyTouch.SetEnabled(true);
 			Time.timeScale = 0f;
-			while (pb.CurrentState != 2)
+			while (pb.CurrentState != (long)PlayerState.eJump_2)
 			{
 				yield return null;
 			}
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			EasyTouch.SetEnabled(false);
 			Time.timeScale = 1f;
-			while (pb.CurrentState != 0)
+			while (pb.CurrentState != (long)PlayerState.eRun)
 			{
 				yield return null;
 			}
@@ -604,7 +601,7 @@ public class G_GuideMode : G_BaseMode
 			changing = false;
 			EasyTouch.SetEnabled(true);
 			Time.timeScale = 0f;
-			while (pb.CurrentState != 1)
+			while (pb.CurrentState != (long)PlayerState.eJump_1)
 			{
 				yield return null;
 			}
@@ -615,7 +612,7 @@ public class G_GuideMode : G_BaseMode
 			UIManager.Instance.ShowUI("UI_Guide_Finger", 9, UIManager.UIRootType.Top);
 			EasyTouch.SetEnabled(true);
 			Time.timeScale = 0f;
-			while (pb.CurrentState != 1)
+			while (pb.CurrentState != (long)PlayerState.eJump_1)
 			{
 				yield return null;
 			}
@@ -626,14 +623,14 @@ public class G_GuideMode : G_BaseMode
 			UIManager.Instance.ShowUI("UI_Guide_Finger", 10, UIManager.UIRootType.Top);
 			EasyTouch.SetEnabled(true);
 			Time.timeScale = 0f;
-			while (pb.CurrentState != 1)
+			while (pb.CurrentState != (long)PlayerState.eJump_1)
 			{
 				yield return null;
 			}
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			EasyTouch.SetEnabled(false);
 			Time.timeScale = 1f;
-			while (pb.CurrentState != 0)
+			while (pb.CurrentState != (long)PlayerState.eRun)
 			{
 				yield return null;
 			}
@@ -668,11 +665,11 @@ public class G_GuideMode : G_BaseMode
 			// This runs right after the create call; if the effect is created later through the
 			// callback, the field may still be empty here.
 			EffectAssetManager.DestroyEffect(effectYanhua_Caidai, 2f);
-			EffectAssetManager.CreateEffect("LOGO_yanhua", sii.transform.position + new Vector3(0f - sii.transform.position.x, 0f, -3f), delegate(GameObject o)
+			EffectAssetManager.CreateEffect("LOGO_yanhua", sii.transform.position + new Vector3(-sii.transform.position.x, 0f, -3f), delegate(GameObject o)
 			{
 				effectYanhua1 = o;
 			});
-			EffectAssetManager.CreateEffect("LOGO_yanhua", sii.transform.position + new Vector3(0f - sii.transform.position.x, 0f, 3f), delegate(GameObject o)
+			EffectAssetManager.CreateEffect("LOGO_yanhua", sii.transform.position + new Vector3(-sii.transform.position.x, 0f, 3f), delegate(GameObject o)
 			{
 				effectYanhua2 = o;
 			});
@@ -694,8 +691,8 @@ public class G_GuideMode : G_BaseMode
 		SaveDataManager.GuideProgress = 99;
 		SaveDataManager.GuideProgress = 2;
 		SetParam(EnterMode.OnGuide, true);
-		(GameFlow.Instance.GetState(2L) as G_RunEndState).showReward = false;
-		GameFlow.Instance.SetState(2L);
+		(GameFlow.Instance.GetState(G_RunEndState.MODEID) as G_RunEndState).showReward = false;
+		GameFlow.Instance.SetState(G_RunEndState.MODEID);
 	}
 
 	private IEnumerator OnGuide02(GameFlow owner)
@@ -714,7 +711,7 @@ public class G_GuideMode : G_BaseMode
 			yield return null;
 		}
 		SaveDataManager.FingerGuide_TaskStatus = 2;
-		UIManager.SetLayerRecursively(startButton, 5);
+		UIManager.SetLayerRecursively(startButton, GlobalEnumDefine.LayerIdFor2DUI);
 		UIManager.Instance.CloseUI("UI_Guide_Finger");
 		yield return null;
 		SetAllButtonEnable(false, "LevelMode");
@@ -733,9 +730,9 @@ public class G_GuideMode : G_BaseMode
 		{
 			yield return null;
 		}
-		if ((bool)levelButton)
+		if (levelButton)
 		{
-			UIManager.SetLayerRecursively(levelButton, 5);
+			UIManager.SetLayerRecursively(levelButton, GlobalEnumDefine.LayerIdFor2DUI);
 		}
 		UIManager.Instance.ShowUI("UI_Guide_Finger", null, UIManager.UIRootType.Top);
 		// Guide step 2 leaves only the Go button active; step 3 leaves only Get. Every scene
@@ -757,8 +754,8 @@ public class G_GuideMode : G_BaseMode
 		{
 			UIManagerHelper.ChangeDisplayOrder_2D(UIManager.Instance.GetUI("UI_LevelReady").gameObject, 1);
 			SetAllButtonEnable(false, "Get");
-			UnityEngine.BoxCollider[] colliders2 = UnityEngine.Object.FindObjectsOfType<UnityEngine.BoxCollider>();
-			colliders2.ToList().ForEach(delegate(UnityEngine.BoxCollider c)
+			UnityEngine.BoxCollider[] colliders = UnityEngine.Object.FindObjectsOfType<UnityEngine.BoxCollider>();
+			colliders.ToList().ForEach(delegate(UnityEngine.BoxCollider c)
 			{
 				if (c.name != "Get")
 				{
@@ -889,7 +886,7 @@ public class G_GuideMode : G_BaseMode
 			{
 				yield return null;
 			}
-			UIManager.SetLayerRecursively(buyButton, 5);
+			UIManager.SetLayerRecursively(buyButton, GlobalEnumDefine.LayerIdFor2DUI);
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			UIManagerHelper.RecoverDisplayOrder_All();
 			SaveDataManager.SetGuideProgress_Step(3, 3);
@@ -922,7 +919,7 @@ public class G_GuideMode : G_BaseMode
 				yield return null;
 			}
 			UIManagerHelper.RecoverDisplayOrder(foodIcon);
-			UIManager.SetLayerRecursively(foodIcon, 5);
+			UIManager.SetLayerRecursively(foodIcon, GlobalEnumDefine.LayerIdFor2DUI);
 			GameObject successBox = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "UI_BuySuccess(Clone)").gameObject;
 			UIManagerHelper.ChangeDisplayOrder_2D(successBox, 1);
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
@@ -956,7 +953,7 @@ public class G_GuideMode : G_BaseMode
 			{
 				yield return null;
 			}
-			UIManager.SetLayerRecursively(returnButton, 5);
+			UIManager.SetLayerRecursively(returnButton, GlobalEnumDefine.LayerIdFor2DUI);
 			UIManagerHelper.RecoverDisplayOrder_All();
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			SaveDataManager.SetGuideProgress_Step(3, 5);
@@ -964,8 +961,8 @@ public class G_GuideMode : G_BaseMode
 		if (SaveDataManager.GetGuideProgress_Step(3) == 5)
 		{
 			UIManager.Instance.ShowUI("UI_Guide_Finger", fingerType_food, UIManager.UIRootType.Top);
-			GameObject Levels = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "UI_Pets_Levels").gameObject;
-			UIManagerHelper.ChangeDisplayOrder_2D(Levels, 2);
+			GameObject levels = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "UI_Pets_Levels").gameObject;
+			UIManagerHelper.ChangeDisplayOrder_2D(levels, 2);
 			string foodName = string.Empty;
 			if (fingerType_food == 1)
 			{
@@ -1003,7 +1000,7 @@ public class G_GuideMode : G_BaseMode
 			UnityEngine.Object.FindObjectOfType<UICamera>().GetComponent<PeteatFood>().savefood = new GameObject("_GuideModeTmpObj");
 			while (true)
 			{
-				if (!(bool)UnityEngine.Object.FindObjectOfType<UICamera>().GetComponent<PeteatFood>().savefood)
+				if (!UnityEngine.Object.FindObjectOfType<UICamera>().GetComponent<PeteatFood>().savefood)
 				{
 					break;
 				}
@@ -1063,10 +1060,10 @@ public class G_GuideMode : G_BaseMode
 			{
 				yield return null;
 			}
-			if ((bool)UIManager.Instance.GetUI("UI_SelectMode"))
+			if (UIManager.Instance.GetUI("UI_SelectMode"))
 			{
 				GameObject levelButton = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "LevelMode").gameObject;
-				UIManager.SetLayerRecursively(levelButton, 5);
+				UIManager.SetLayerRecursively(levelButton, GlobalEnumDefine.LayerIdFor2DUI);
 			}
 			SetAllButtonEnable(false, "UI_Menu_StartButton");
 			GameObject startButton = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "StartButton").gameObject;
@@ -1076,7 +1073,7 @@ public class G_GuideMode : G_BaseMode
 			{
 				yield return null;
 			}
-			UIManager.SetLayerRecursively(startButton, 5);
+			UIManager.SetLayerRecursively(startButton, GlobalEnumDefine.LayerIdFor2DUI);
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			yield return new WaitForSeconds(0.5f);
 			if (UIManager.Instance.IsShowing(typeof(UI_SelectMode).Name))
@@ -1101,7 +1098,7 @@ public class G_GuideMode : G_BaseMode
 			}
 			GameObject nameButton = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "UI_Name4Sex(Clone)").gameObject;
 			UIManagerHelper.ChangeDisplayOrder_2D(nameButton, 1);
-			UIManager.SetLayerRecursively(endlessButton, 5);
+			UIManager.SetLayerRecursively(endlessButton, GlobalEnumDefine.LayerIdFor2DUI);
 			UIManager.Instance.CloseUI("UI_Guide_Finger");
 			while (!UIManager.Instance.IsShowing("UI_Ready"))
 			{
@@ -1122,7 +1119,7 @@ public class G_GuideMode : G_BaseMode
 			{
 				yield return null;
 			}
-			UIManager.SetLayerRecursively(readyButton, 5);
+			UIManager.SetLayerRecursively(readyButton, GlobalEnumDefine.LayerIdFor2DUI);
 			UIManager.Instance.CloseUI("UI_Guide_Finger", true);
 			UIManager.Instance.CloseUI("UI_Mask_Common");
 			UIManager.Instance.CloseUI("UI_SelectMode", true);
@@ -1165,14 +1162,14 @@ public class G_GuideMode : G_BaseMode
 			yield return new WaitForSeconds(0.5f);
 			yield return owner.StartCoroutine(OnConversation(LoadCutsceneAsset("UnlockTask"), owner));
 		}
-		if ((bool)UIManager.Instance.GetUI("UI_Guide_Finger"))
+		if (UIManager.Instance.GetUI("UI_Guide_Finger"))
 		{
 			UIManager.Instance.CloseUI("UI_Mask_Common", true);
 			UIManager.Instance.CloseUI("UI_Guide_Finger", true);
 		}
 		if (taskButton != null)
 		{
-			UIManager.SetLayerRecursively(taskButton, 5);
+			UIManager.SetLayerRecursively(taskButton, GlobalEnumDefine.LayerIdFor2DUI);
 		}
 		UIManagerHelper.RecoverDisplayOrder_All();
 		SaveDataManager.FingerGuide_TaskStatus = 5;
@@ -1201,7 +1198,7 @@ public class G_GuideMode : G_BaseMode
 			yield return null;
 		}
 		SetAllButtonEnable(true);
-		UIManager.SetLayerRecursively(roleButton, 5);
+		UIManager.SetLayerRecursively(roleButton, GlobalEnumDefine.LayerIdFor2DUI);
 		UIManager.Instance.CloseUI("UI_Guide_Finger");
 		yield return new WaitForSeconds(0.3f);
 		while (UIManager.Instance.IsShowing("UI_TipFrame"))
@@ -1219,7 +1216,7 @@ public class G_GuideMode : G_BaseMode
 			yield return null;
 		}
 		SetAllButtonEnable(true);
-		UIManager.SetLayerRecursively(clothesButton, 5);
+		UIManager.SetLayerRecursively(clothesButton, GlobalEnumDefine.LayerIdFor2DUI);
 		UIManager.Instance.CloseUI("UI_Guide_Finger");
 		yield return new WaitForSeconds(0.3f);
 		SetAllButtonEnable(false, "UI_Clothers2Btn");
@@ -1231,17 +1228,17 @@ public class G_GuideMode : G_BaseMode
 		{
 			yield return null;
 			// The costume step ends once the preview role's name contains "huanzhuang".
-			if ((bool)UI_Menu_PreShow.Instance.Role && UI_Menu_PreShow.Instance.Role.name.Contains("huanzhuang"))
+			if (UI_Menu_PreShow.Instance.Role && UI_Menu_PreShow.Instance.Role.name.Contains("huanzhuang"))
 			{
 				break;
 			}
 		}
 		UIManagerHelper.RecoverDisplayOrder(clothesIcon);
 		SetAllButtonEnable(true);
-		UIManager.SetLayerRecursively(clothesIcon, 5);
+		UIManager.SetLayerRecursively(clothesIcon, GlobalEnumDefine.LayerIdFor2DUI);
 		UIManager.Instance.CloseUI("UI_Guide_Finger");
 		yield return new WaitForSeconds(0.3f);
-		AudioController.Instance.Play(SoundID.Unlock, false, 2);
+		AudioController.Instance.Play(SoundID.Unlock, false, AudioType.Sound);
 		SetAllButtonEnable(false, "UI_UseBtn");
 		SaveDataManager.SetGuideProgress_Step(8, 4);
 		GameObject useButton = Helper.FindChildByName(UIManager.Instance.UIRoot.transform, "UI_UseBtn").gameObject;
@@ -1252,17 +1249,17 @@ public class G_GuideMode : G_BaseMode
 			yield return null;
 		}
 		UI_ShowClothers.IsChange = false;
-		UIManager.SetLayerRecursively(useButton, 5);
+		UIManager.SetLayerRecursively(useButton, GlobalEnumDefine.LayerIdFor2DUI);
 		UIManager.Instance.CloseUI("UI_Guide_Finger", true);
 		SaveDataManager.SetGuideProgress_Step(8, 5);
 		// Guide 11 is set before entering level 9, so the glide lesson runs after that level's
 		// cutscene.
 		SaveDataManager.GuideProgress = 11;
 		SetParam(EnterMode.BeforeLevel);
-		(GameFlow.Instance.GetState(3L) as G_LevelMode).SetLevelId(9);
+		(GameFlow.Instance.GetState(G_LevelMode.MODEID) as G_LevelMode).SetLevelId(9);
 		UIManager.Instance.CloseAllUI();
 		GameFlow.Instance.mode = GameFlow.GameMode.Level;
-		owner.SetState(1L);
+		owner.SetState(StateType.RunReady);
 		SaveDataManager.CurUseClothers = 0;
 		SetAllButtonEnable(true);
 	}
@@ -1276,7 +1273,7 @@ public class G_GuideMode : G_BaseMode
 		pb.transform.position = ScenceInteractObjectManager.Instance.spawnPoint;
 		pb.transform.rotation = Quaternion.identity;
 		yield return null;
-		pb.SetState(0L);
+		pb.SetState((long)PlayerState.eRun);
 		// The glide lesson starts once the player is within 1.2 units of the nearest silver coin
 		// ahead.
 		ScenceInteractItem item = GetNearestItem(InteractItemType.SilverCoin);
@@ -1304,7 +1301,7 @@ public class G_GuideMode : G_BaseMode
 		deltaSpeed = 1f;
 		SaveDataManager.FingerGuide_JumpStatus = 0;
 		Time.timeScale = 0f;
-		while (pb.CurrentState != 1)
+		while (pb.CurrentState != (long)PlayerState.eJump_1)
 		{
 			yield return null;
 		}
@@ -1315,7 +1312,7 @@ public class G_GuideMode : G_BaseMode
 		UIManager.Instance.ShowUI("UI_Guide_Finger", 13, UIManager.UIRootType.Top);
 		EasyTouch.SetEnabled(true);
 		Time.timeScale = 0f;
-		while (pb.CurrentState != 2)
+		while (pb.CurrentState != (long)PlayerState.eJump_2)
 		{
 			yield return null;
 		}
@@ -1327,7 +1324,7 @@ public class G_GuideMode : G_BaseMode
 		UIManager.Instance.ShowUI("UI_Guide_Finger", 14, UIManager.UIRootType.Top);
 		EasyTouch.SetEnabled(true);
 		Time.timeScale = 0f;
-		while (pb.CurrentState != 9)
+		while (pb.CurrentState != (long)PlayerState.eGliding)
 		{
 			yield return null;
 		}
@@ -1337,10 +1334,10 @@ public class G_GuideMode : G_BaseMode
 		while (glideTime > 0f)
 		{
 			glideTime -= Time.deltaTime;
-			pb.PerformTransition(9L);
+			pb.PerformTransition((long)PlayerState.eGliding);
 			yield return null;
 		}
-		while (pb.CurrentState != 0)
+		while (pb.CurrentState != (long)PlayerState.eRun)
 		{
 			yield return null;
 		}
@@ -1350,7 +1347,7 @@ public class G_GuideMode : G_BaseMode
 		SetParam(EnterMode.None, true);
 		SaveDataManager.GuideProgress = 12;
 		SetAllButtonEnable(true);
-		(owner.GetState(3L) as G_LevelMode).Resume(owner, true, pb.transform.position);
+		(owner.GetState(G_LevelMode.MODEID) as G_LevelMode).Resume(owner, true, pb.transform.position);
 	}
 
 	private ScenceInteractItem GetNearestItem(InteractItemType type)
@@ -1370,8 +1367,8 @@ public class G_GuideMode : G_BaseMode
 	/// </summary>
 	private void SetAllButtonEnable(bool enable, string expendName = "")
 	{
-		UIButton[] componentsInChildren = UIManager.Instance.UIRoot.GetComponentsInChildren<UIButton>(true);
-		componentsInChildren.ToList().ForEach(delegate(UIButton b)
+		UIButton[] buttons = UIManager.Instance.UIRoot.GetComponentsInChildren<UIButton>(true);
+		buttons.ToList().ForEach(delegate(UIButton b)
 		{
 			if (b.name == expendName)
 			{
@@ -1382,8 +1379,8 @@ public class G_GuideMode : G_BaseMode
 				b.enabled = enable;
 			}
 		});
-		UnityEngine.BoxCollider[] componentsInChildren2 = UIManager.Instance.UIRoot.GetComponentsInChildren<UnityEngine.BoxCollider>(true);
-		componentsInChildren2.ToList().ForEach(delegate(UnityEngine.BoxCollider c)
+		UnityEngine.BoxCollider[] colliders = UIManager.Instance.UIRoot.GetComponentsInChildren<UnityEngine.BoxCollider>(true);
+		colliders.ToList().ForEach(delegate(UnityEngine.BoxCollider c)
 		{
 			if (c.name == expendName)
 			{
@@ -1394,8 +1391,8 @@ public class G_GuideMode : G_BaseMode
 				c.enabled = enable;
 			}
 		});
-		UIDragDropItem[] componentsInChildren3 = UIManager.Instance.UIRoot.GetComponentsInChildren<UIDragDropItem>(true);
-		componentsInChildren3.ToList().ForEach(delegate(UIDragDropItem d)
+		UIDragDropItem[] dragItems = UIManager.Instance.UIRoot.GetComponentsInChildren<UIDragDropItem>(true);
+		dragItems.ToList().ForEach(delegate(UIDragDropItem d)
 		{
 			if (d.name == expendName)
 			{
