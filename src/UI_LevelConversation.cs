@@ -449,8 +449,8 @@ public class UI_LevelConversation : UIBase
     {
         if(clickedObj.name=="UI_SkipButton")
         {
-            // State 9 must be a G_GuideMode; the cast gives null otherwise.
-            G_GuideMode guideState = GameFlow.Instance.GetState(9L) as G_GuideMode;
+            // The GuideMode state must be a G_GuideMode; the cast gives null otherwise.
+            G_GuideMode guideState = GameFlow.Instance.GetState(StateType.GuideMode) as G_GuideMode;
             guideState.OnSkipCutscene(GameFlow.Instance, onlySkipButton);
             Hide();
         }

@@ -122,7 +122,7 @@ public class UI_LevelMode : UIBase {
         if (mode == EnterMode.OpenLast)
         {
             // Stage ids are treated as 1-based here, so id 5 focuses index 4.
-            int lastLevel = (GameFlow.Instance.GetState(3L) as G_LevelMode).NowLevelId - 1;
+            int lastLevel = (GameFlow.Instance.GetState(StateType.LevelMode) as G_LevelMode).NowLevelId - 1;
             if (lastLevel >= 0 && lastLevel < points.Count)
             {
                 yield return StartCoroutine(OnFocusPoint(lastLevel, true));
@@ -293,7 +293,7 @@ public class UI_LevelMode : UIBase {
 		{
             AudioController.Instance.Play(GameCommon.SoundID.ReturnKey, false, AudioType.Button);
             Hide();
-			GameFlow.Instance.SetState(8L);
+			GameFlow.Instance.SetState(StateType.Wait);
             UIManager.Instance.ShowUI("UI_Menu");
         }
 	}

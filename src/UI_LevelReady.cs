@@ -174,7 +174,7 @@ public class UI_LevelReady : UIBase
 			}
 
 			// 设置收到指南进入机制
-			(GameFlow.Instance.GetState(9L) as G_GuideMode).SetParam(G_GuideMode.EnterMode.BeforeLevel,false);
+			(GameFlow.Instance.GetState(StateType.GuideMode) as G_GuideMode).SetParam(G_GuideMode.EnterMode.BeforeLevel,false);
 			GlobalEvent.NotifyLevelMode(levelPoint.levelId);
 
 			UIManager.UIEventNotify(UIEventType.PlayTilieffect, clickedObj);
@@ -186,11 +186,11 @@ public class UI_LevelReady : UIBase
 			                                     {
 			                                     RuntimeGlobalValue.DisableInputEvent(false);
 
-			                                     (GameFlow.Instance.GetState(3L) as G_LevelMode).SetLevelId(levelPoint.levelId);
+			                                     (GameFlow.Instance.GetState(StateType.LevelMode) as G_LevelMode).SetLevelId(levelPoint.levelId);
 			                                     
 			                                     UIManager.Instance.CloseAllUI(false);
 			                                     
-			                                     GameFlow.Instance.SetState(1L);
+			                                     GameFlow.Instance.SetState(StateType.RunReady);
 			                                     }
 			                                     );
 		}

@@ -41,9 +41,9 @@ public class UI_LevelRevive : UIBase
 			
 			Destroy(addblood);
 			// The run ends first (its teardown), as the pause menu's return does.
-			GameFlow.Instance.SetState(2L);
+			GameFlow.Instance.SetState(StateType.RunEnd);
 			UIManager.Instance.CloseAllUI(false);
-			GameFlow.Instance.SetState(8L);
+			GameFlow.Instance.SetState(StateType.Wait);
 			UIManager.Instance.ShowUI(typeof(UI_Shop).Name, UI_Shop.UI_Shop2_Type.Blood);
 			RuntimeGlobalValue.IsGo=true;
 		};
@@ -63,7 +63,7 @@ public class UI_LevelRevive : UIBase
 		
 		if (clickedObj.name == "UI_Retrun_Btn")
 		{ 
-			(GameFlow.Instance.GetState(3L) as G_LevelMode).EndLevelGame(false, G_GuideMode.EnterMode.OnGuide);
+			(GameFlow.Instance.GetState(StateType.LevelMode) as G_LevelMode).EndLevelGame(false, G_GuideMode.EnterMode.OnGuide);
 		}
 		else if (clickedObj.name == "UI_Again_Btn")
 		{
@@ -75,7 +75,7 @@ public class UI_LevelRevive : UIBase
 			}
 
 			SaveDataManager.BloodCount--;
-			(GameFlow.Instance.GetState(3L) as G_LevelMode).ReStart();
+			(GameFlow.Instance.GetState(StateType.LevelMode) as G_LevelMode).ReStart();
 		}
 	}
 }

@@ -40,7 +40,7 @@ public class UI_LevelReward : UIBase
 	
 	IEnumerator OnOpenBox()
 	{
-		int levelid=(GameFlow.Instance.GetState(3L) as G_LevelMode).NowLevelId;
+		int levelid=(GameFlow.Instance.GetState(StateType.LevelMode) as G_LevelMode).NowLevelId;
 		
 		
 		int rewardid=RewardAssetManager.Instance.GetLevelReward(levelid);
@@ -96,7 +96,7 @@ public class UI_LevelReward : UIBase
 		if (clickedObj.name == "Continue")
 		{
 			Hide();
-			GameFlow.Instance.SetState(8L);
+			GameFlow.Instance.SetState(StateType.Wait);
 			UIManager.Instance.ShowUI("UI_LevelMode", UI_LevelMode.EnterMode.OpenLast);
 		}
 	}

@@ -166,9 +166,8 @@ public class UI_Main : UIBase
 		base.OnClickEventEntry(clickedObj);
 		if (clickedObj.name == "PauseButton")
 		{
-			// State 9 blocks the pause menu. Only the numeric value is shown, so it is left as it
-			// is.
-			if (GameFlow.Instance.CurrentState != 9L)
+			// The guide mode blocks the pause menu.
+			if (GameFlow.Instance.CurrentState != StateType.GuideMode)
 			{
 				UIManager.Instance.ShowUI("UI_PauseMenu", null, UIManager.UIRootType.Normal);
 			}

@@ -21,7 +21,7 @@ public class UI_PauseMenu : UIBase
 
          // Normal mode goes back to the ready screen; in other modes only the state is changed
          // here.
-         GameFlow.Instance.SetState(2);
+         GameFlow.Instance.SetState(StateType.RunEnd);
          if (GameFlow.Instance.mode == GameFlow.GameMode.Endless)
          {
             UIManager.Instance.CloseUI("UI_PauseMenu",false);
@@ -35,21 +35,21 @@ public class UI_PauseMenu : UIBase
      {
 		 Time.timeScale = 1;
 
-         GameFlow.Instance.SetState(2);
+         GameFlow.Instance.SetState(StateType.RunEnd);
          if (GameFlow.Instance.mode == GameFlow.GameMode.Endless)
          {
              UIManager.Instance.CloseUI("UI_PauseMenu", false);
              UIManager.Instance.CloseUI("UI_Main", false);
              UIManager.Instance.ShowUI("UI_Menu",null,UIManager.UIRootType.Normal);
-             // State 8 is set after UI_Menu is shown in Normal mode but before it in the other
+             // The Wait state is set after UI_Menu is shown in Normal mode but before it in the other
              // branch.
-             GameFlow.Instance.SetState(8);
+             GameFlow.Instance.SetState(StateType.Wait);
          }
          else
          {
              // Outside Normal mode all windows are closed, not just the pause and main ones.
              UIManager.Instance.CloseAllUI(false);
-             GameFlow.Instance.SetState(8);
+             GameFlow.Instance.SetState(StateType.Wait);
              UIManager.Instance.ShowUI("UI_Menu", null, UIManager.UIRootType.Normal);
          }
  
