@@ -61,7 +61,7 @@ public class UI_Blood : UIBase {
 					{
 						AudioController.Instance.BackgroundAS.Stop();
 					}
-					AudioController.Instance.Play(SoundID.HeartBoom,-1,false,2);
+					AudioController.Instance.Play(SoundID.HeartBoom,-1,false,AudioType.Sound);
 					EffectAssetManager.CreateEffect("UI_tili_xiaohao",tilitarget.transform.position,o =>
 					                                {
 						if(o.renderer!=null&&o.renderer.sharedMaterial!=null)

@@ -143,7 +143,7 @@ public class UI_LevelReady : UIBase
 
 		if (clickedObj.name == "ReturnButton")
 		{
-			AudioController.Instance.Play(GameCommon.SoundID.ReturnKey, false, 6);
+			AudioController.Instance.Play(GameCommon.SoundID.ReturnKey, false, AudioType.Button);
 			Moveto();
 		}
 		else if(clickedObj.name == "_Background2")

@@ -86,7 +86,7 @@ public class UI_LevelReward : UIBase
 		// Assumes at least one reward slot, and that all slots share a parent with a UIGrid.
 		rewards[0].transform.parent.GetComponent<UIGrid>().Reposition();
 		
-		AudioController.Instance.Play(GameCommon.SoundID.ShowProps, false, 2);
+		AudioController.Instance.Play(GameCommon.SoundID.ShowProps, false, AudioType.Sound);
 	}
 	
 	public override void OnClickEventEntry(GameObject clickedObj)

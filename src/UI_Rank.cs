@@ -65,7 +65,7 @@ public class UI_Rank : UIBase
 
 		if (clickedObj.name == "ReturnButton")
 		{
-			AudioController.Instance.Play(SoundID.ReturnKey, false, 6);
+			AudioController.Instance.Play(SoundID.ReturnKey, false, AudioType.Button);
 			Hide();
 		}
 	}

@@ -62,7 +62,7 @@ public class UI_Ready : UIBase
 		if (GameFlow.Pay(payType, price))
 		{
 			ItemsAssetManageer.Instance.AddItemsCount(item.name);
-			AudioController.Instance.Play(SoundID.PressKey, false, 6);
+			AudioController.Instance.Play(SoundID.PressKey, false, AudioType.Button);
 			UIManager.UIEventNotify(UIEventType.UpdataCoinData, true);
 			RefreshItems();
 		}
@@ -81,7 +81,7 @@ public class UI_Ready : UIBase
 		}
 		if (clickedObj.name == "ReturnButton")
 		{
-			AudioController.Instance.Play(SoundID.ReturnKey, false, 6);
+			AudioController.Instance.Play(SoundID.ReturnKey, false, AudioType.Button);
 			Hide();
 			UIManager.UIEventNotify(UIEventType.UIMenuPart, true);
 			UIManager.Instance.ShowUI(typeof(UI_Menu).Name);

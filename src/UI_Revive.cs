@@ -72,7 +72,7 @@ public class UI_Revive : UIBase
 		}
 		else if (clickedObj.name == "UI_Revive_No")
 		{
-			AudioController.Instance.Play(SoundID.ReturnKey, false, 6);
+			AudioController.Instance.Play(SoundID.ReturnKey, false, AudioType.Button);
 			Answer(false);
 		}
 	}

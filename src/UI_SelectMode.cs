@@ -49,7 +49,7 @@ public class UI_SelectMode : UIBase
                 a.CrossFade("sui");
             }
 
-            AudioController.Instance.Play(SoundID.Unlock, false, 2);
+            AudioController.Instance.Play(SoundID.Unlock, false, AudioType.Sound);
             GameObject.Destroy(EndlessmodeLock, 0.7f);
         }
     }
@@ -61,7 +61,7 @@ public class UI_SelectMode : UIBase
         // 返回
         if (clickedObj.name == "ReturnButton")
         {
-            AudioController.Instance.Play(SoundID.ReturnKey, false, 6);
+            AudioController.Instance.Play(SoundID.ReturnKey, false, AudioType.Button);
 
             Hide();
 

@@ -124,7 +124,7 @@ public class UI_Shop : UIBase
 
         if (clickedObj.name.Equals("ReturnButton"))
         {
-            AudioController.Instance.Play(SoundID.ReturnKey, false, 6);
+            AudioController.Instance.Play(SoundID.ReturnKey, false, AudioType.Button);
             UIManager.Instance.CloseUI(typeof(UI_Shop).Name, true);
         }
     }
