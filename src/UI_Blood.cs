@@ -76,7 +76,7 @@ public class UI_Blood : UIBase {
 				EffectAssetManager.CreateEffect("UI_tilizhi",TiliGame.transform,o =>
 				                                {
 					// Layer 5 is Unity's built-in UI layer.
-					o.layer = 5;
+					o.layer = GlobalEnumDefine.LayerIdFor2DUI;
 				});
 				
 			}else{
