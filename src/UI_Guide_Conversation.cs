@@ -10,7 +10,7 @@ public class UI_Guide_Conversation : UIBase
 	public UISprite DialogBG;
 	public UISprite EffectLog;
 	List<ConversationContent> Conversations;
-	Transform camera;
+	Transform targetCamera;
 
 	protected override void Init ()
 	{
@@ -40,7 +40,7 @@ public class UI_Guide_Conversation : UIBase
 		while (curId < totalId) {
 			ConversationContent cc = Conversations [curId];
 			if (cc.isFace) {
-				camera = cc.TargetCamera;
+				targetCamera = cc.TargetCamera;
 				// The emote sprite is reparented under the target, so the target needs a UIPanel
 				// of its own for the sprite to be drawn there.
 				if (!cc.TargetTrans.gameObject.GetComponent<UIPanel> ()) {
@@ -125,14 +125,14 @@ public class UI_Guide_Conversation : UIBase
 
 		Destroy (Dialog.gameObject);
 		Destroy (EffectLog.gameObject);
-		Cutscene c = null;
+		Cutscene nextCutscene = null;
 		// When several entries set NextCutscene, the last one in the list wins.
 		Conversations.ForEach(delegate(ConversationContent e) {
-			if(e.NextCutscene != null)c = e.NextCutscene;
+			if(e.NextCutscene != null)nextCutscene = e.NextCutscene;
 		});
-		if (c != null) {
-			G_GuideMode.currentCut = c;
-			c.Play();
+		if (nextCutscene != null) {
+			G_GuideMode.currentCut = nextCutscene;
+			nextCutscene.Play();
 		}
 		UIManager.Instance.CloseUI ("UI_Guide_Conversation");
 
@@ -145,8 +145,8 @@ public class UI_Guide_Conversation : UIBase
 	/// </summary>
 	private void Update ()
 	{
-		if(camera){
-			EffectLog.transform.rotation = camera.rotation;
+		if(targetCamera){
+			EffectLog.transform.rotation = targetCamera.rotation;
 			EffectLog.transform.localPosition = Vector3.zero;
 		}
 	}

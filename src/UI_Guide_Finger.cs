@@ -53,9 +53,9 @@ public class UI_Guide_Finger : UIBase
 	public GameObject[] ShowClick;
 	
 	bool BeginFlashAnimation;
-	int touchCount;
-	float angle;
-	float desAngle;
+	int swipeCount;
+	float movedRight;
+	float movedLeft;
 	GameObject UI_Guide_FingerEffect;
 	string ModelName = string.Empty; 
 
@@ -332,26 +332,26 @@ public class UI_Guide_Finger : UIBase
 				if (Input.GetMouseButton (0) && Input.touchCount > 0) {
 					// GetTouch(0) is read only while a touch exists, as a held mouse button alone
 					// has none.
-					float t = Input.GetTouch (0).deltaPosition.x;
-					if (t > 0 || t < 0) {
+					float deltaX = Input.GetTouch (0).deltaPosition.x;
+					if (deltaX > 0 || deltaX < 0) {
 						if (Input.touchCount > 0) {
 							if (Input.GetTouch (0).phase == TouchPhase.Moved) {
 								
-								if (t > 0)
-									angle += t;
-								if (t < 0)
-									desAngle += t;	
+								if (deltaX > 0)
+									movedRight += deltaX;
+								if (deltaX < 0)
+									movedLeft += deltaX;	
 							}
 						}
 					}
 				}
-				if (angle >= 7 && desAngle <= -7) {
-					touchCount++;
-					desAngle = 0;
-					angle = 0;
+				if (movedRight >= 7 && movedLeft <= -7) {
+					swipeCount++;
+					movedLeft = 0;
+					movedRight = 0;
 					
 				}
-				if (touchCount >= 4) {
+				if (swipeCount >= 4) {
 					TouchFinger.SetActive (false);
 					BeginFlashAnimation = true;
 					break;

@@ -47,8 +47,8 @@ public class UI_LevelBalance : UIBase
 	{
 		base.OnShow();
 		// The level id is treated as one ahead of CurrentMainID.
-		int nolevelId = (GameFlow.Instance.GetState(StateType.LevelMode) as G_LevelMode).NowLevelId;
-		if(SaveDataManager.CurrentMainID == nolevelId - 1){
+		int nowLevelId = (GameFlow.Instance.GetState(StateType.LevelMode) as G_LevelMode).NowLevelId;
+		if(SaveDataManager.CurrentMainID == nowLevelId - 1){
 			if(TaskAssetManager.Instance.GetMainTaskState){
 				isCompleteTask = true;
 			}else{

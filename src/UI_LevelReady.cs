@@ -86,22 +86,22 @@ public class UI_LevelReady : UIBase
 	
 	private void InitTaskInfo(int levelId)
 	{
-		bool  notime=false;
+		bool  taskDone=false;
 		// Any level other than the current main one (CurrentMainID + 1) counts as done. It shows
 		// the generic goal and the level's random reward pool instead of the task reward.
 		if (SaveDataManager.CurrentMainID != levelId - 1)
 		{
-			notime=true;
+			taskDone=true;
 		}
 
 		GameCommon.TaskData taskData = TaskAssetManager.Instance.GetMainTaskByLevelId(levelId);
 
-		taskTitle.text = taskData.Name+ (notime ? "(已完成)" :  string.Empty);
-		taskTarget.text = notime ? "跑至终点" : taskData.Details;
-		taskDesc.text = notime ? "随机获得以下奖励中的一个" : taskData.Description;
+		taskTitle.text = taskData.Name+ (taskDone ? "(已完成)" :  string.Empty);
+		taskTarget.text = taskDone ? "跑至终点" : taskData.Details;
+		taskDesc.text = taskDone ? "随机获得以下奖励中的一个" : taskData.Description;
 		taskId = taskData.ID;
 		
-		Dictionary<GameCommon.RewardData.eRewardType, int> dict = notime ?  RewardAssetManager.Instance.GetLevelRewardList(levelId) :  RewardAssetManager.Instance.GetRewardList(taskData.RewardID);
+		Dictionary<GameCommon.RewardData.eRewardType, int> dict = taskDone ?  RewardAssetManager.Instance.GetLevelRewardList(levelId) :  RewardAssetManager.Instance.GetRewardList(taskData.RewardID);
 
 
 		// Keys are copied into a list so they can be indexed in step with the reward slots. Slots

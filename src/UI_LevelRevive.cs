@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class UI_LevelRevive : UIBase
 {
-	private const string addBtin = "UI_Menu_BloodBtn+";
+	private const string addBtnName = "UI_Menu_BloodBtn+";
 	public GameObject playerObject;
 	
 	protected override void OnShow()
@@ -31,7 +31,7 @@ public class UI_LevelRevive : UIBase
 
 		UI_Blood bloodFrame = UIManager.Instance.GetUI("UI_Blood") as UI_Blood;
 
-		Transform addTran = Helper.FindChildByName(bloodFrame.transform,addBtin);
+		Transform addTran = Helper.FindChildByName(bloodFrame.transform,addBtnName);
 		
 		// A new listener is added on each show. The click handler destroys it, so a later show
 		// does not run the handler twice.

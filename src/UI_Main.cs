@@ -83,8 +83,7 @@ public class UI_Main : UIBase
 			// "{0:0}" rounds the distance to a whole number. Every distance update also pushes the
 			// current score, so the score label refreshes at the same rate.
 			this._distanceLabel.text = string.Format("{0:0}", parma);
-			int num = RewardAssetManager.Instance.CurrentScore();
-			UIManager.UIEventNotify(UIEventType.ShowPoints, num);
+			UIManager.UIEventNotify(UIEventType.ShowPoints, RewardAssetManager.Instance.CurrentScore());
 		}
 		else if (eventType == UIEventType.ShowRewardProgress)
 		{
@@ -197,8 +196,8 @@ public class UI_Main : UIBase
 		GameObject[] anchors = this.Anchors;
 		for (int i = 0; i < anchors.Length; i++)
 		{
-			GameObject gameObject = anchors[i];
-			gameObject.SetActive(true);
+			GameObject anchor = anchors[i];
+			anchor.SetActive(true);
 		}
 		UIManager.Instance.CloseUI("UI_TaskAndAchieve", false);
 		// Pet buttons stay hidden until their first cooldown event turns them on.
@@ -211,8 +210,8 @@ public class UI_Main : UIBase
 		GameObject[] anchors = this.Anchors;
 		for (int i = 0; i < anchors.Length; i++)
 		{
-			GameObject gameObject = anchors[i];
-			gameObject.SetActive(false);
+			GameObject anchor = anchors[i];
+			anchor.SetActive(false);
 		}
 	}
 

@@ -63,13 +63,13 @@ public class UI_MessageBox : UIBase
     protected override void OnHide()
     {
         UIImageButton[] buttons = gameObject.GetComponentsInChildren<UIImageButton>();
-        foreach (UIImageButton script in buttons)
+        foreach (UIImageButton button in buttons)
         {
             // Everything but the template is a clone from the last OnShow, removed so the next
             // show starts with no buttons.
-            if (script.name != this._buttonTemplate.name)
+            if (button.name != this._buttonTemplate.name)
             {
-                GameObject.DestroyImmediate(script.gameObject);
+                GameObject.DestroyImmediate(button.gameObject);
             }
         }
 

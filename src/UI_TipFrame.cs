@@ -17,7 +17,7 @@ public class UI_TipFrame : UIBase
     public UILabel Tiptext;
 
     public UISprite btnNo;
-    string defbtnno = "未标题-1";
+    string noBtnSprite = "未标题-1";
     Action<bool> _callback;
     /// <summary>
     /// Static and set by ShowTip before the page opens. A Btncount other than 1 or 2 keeps the
@@ -68,9 +68,9 @@ public class UI_TipFrame : UIBase
             if (SaveDataManager.GuideProgress == 1)
             {
                 // This change persists on the instance, so later two-button tips keep SkipBtn.
-                defbtnno = "SkipBtn";
+                noBtnSprite = "SkipBtn";
             }
-            btnNo.spriteName = defbtnno;
+            btnNo.spriteName = noBtnSprite;
         }
     }
 
