@@ -116,12 +116,12 @@ public class UI_LevelConversation : UIBase
             levelMask.transform.eulerAngles = _conversationCamera.transform.eulerAngles;
         }
 
-        string tName = "{0}(Clone)";
+        string cloneNameFormat = "{0}(Clone)";
         // Instantiate names copies "<prefab>(Clone)", so this is the key used to find an existing
         // figure.
-        string targetName = string.Format(tName,content.FollowTarget.name);
+        string targetName = string.Format(cloneNameFormat,content.FollowTarget.name);
         // A new speaker is spawned; one already on stage is only moved.
-        if (ContainsObj(targetName) == null)
+        if (FindObj(targetName) == null)
         {
             
             SetObject(content.FollowTarget, content.TargetPosition);
@@ -140,8 +140,8 @@ public class UI_LevelConversation : UIBase
 
         // Removal runs after the speaker is placed, so a speaker listed in RemoveList is destroyed
         // in the same step.
-        content.RemoveList.ForEach(o=> { string removeName = string.Format(tName, o.name);
-            if (ContainsObj(removeName) != null)
+        content.RemoveList.ForEach(o=> { string removeName = string.Format(cloneNameFormat, o.name);
+            if (FindObj(removeName) != null)
             {
                 
                 RemoveObject(removeName);
@@ -149,8 +149,8 @@ public class UI_LevelConversation : UIBase
         });
 
 
-        others.ForEach(o=> { string otherName = string.Format(tName,o.AddedObject.name);
-            if(ContainsObj(otherName)==null)
+        others.ForEach(o=> { string otherName = string.Format(cloneNameFormat,o.AddedObject.name);
+            if(FindObj(otherName)==null)
             {
                 SetObject(o.AddedObject, o.AddedPosition);
             }
@@ -168,7 +168,7 @@ public class UI_LevelConversation : UIBase
     /// Returns null when no figure has that name; callers that dereference it rely on the figure
     /// existing.
     /// </summary>
-    GameObject ContainsObj(string name)
+    GameObject FindObj(string name)
     {
         return targetObjs.Find(o=>o.gameObject.name==name);
     }
@@ -332,17 +332,17 @@ public class UI_LevelConversation : UIBase
     }
     void RemoveObject(string name)
     {
-        if(ContainsObj(name))
+        if(FindObj(name))
         {
-            Destroy(ContainsObj(name));
+            Destroy(FindObj(name));
             // Destroy is deferred to frame end, so the object is still found here and removed from
             // the list.
-            targetObjs.Remove(ContainsObj(name));
+            targetObjs.Remove(FindObj(name));
         }
     }
     void MoveObject(string name, LocalPosition type)
     {        
-        ContainsObj(name).transform.localPosition = GetPosition(type);
+        FindObj(name).transform.localPosition = GetPosition(type);
 
     }
     /// <summary>
@@ -397,7 +397,7 @@ public class UI_LevelConversation : UIBase
 
     void SetAnimation(string name,string animName, bool loop)
     {
-        Animation anim = ContainsObj(name).GetComponent<Animation>();
+        Animation anim = FindObj(name).GetComponent<Animation>();
         if (anim != null)
         {
             // Started before the requested clip plays, so it waits on whatever is already playing.
