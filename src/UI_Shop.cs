@@ -20,16 +20,16 @@ public class UI_Shop : UIBase
     private GameObject[] mParticleFire;
 
     private UI_Shop2_Type mShopType;
-    private int LAYER_PARTICLE_BACK = 3004;
-    private int LAYER_PARTICLE_FRONT = 3017;
+    private int RENDER_QUEUE_PARTICLE_BACK = 3004;
+    private int RENDER_QUEUE_PARTICLE_FRONT = 3017;
 
     public static void Show(UI_Shop2_Type type)
     {
         if (UIManager.Instance.IsShowing(typeof(UI_Shop).Name))
         {
-            UI_Shop mUI_Shop2 = UIManager.Instance.GetUI(typeof(UI_Shop).Name) as UI_Shop;
-            mUI_Shop2.mShopType = type;
-            mUI_Shop2.EnableToggle();
+            UI_Shop shop = UIManager.Instance.GetUI(typeof(UI_Shop).Name) as UI_Shop;
+            shop.mShopType = type;
+            shop.EnableToggle();
         }
         else
         {
@@ -72,7 +72,7 @@ public class UI_Shop : UIBase
             for (int i = 0, l = mParticleFire.Length; i < l; i++)
             {
                 mParticleFire[i].SetActive(isVisible);
-                mParticleFire[i].gameObject.renderer.sharedMaterial.renderQueue = LAYER_PARTICLE_BACK;
+                mParticleFire[i].gameObject.renderer.sharedMaterial.renderQueue = RENDER_QUEUE_PARTICLE_BACK;
             }
         }
         else

@@ -61,8 +61,8 @@ public class UI_Shop_Dispatcher : MonoBehaviour
     {
         for (int i = 0, l = mGrid.transform.childCount; i < l; i++)
         {
-            UI_Shop_Item mItem = mGrid.GetChild(i).GetComponent<UI_Shop_Item>();
-            mItem.mGameObjectVisible = isVisible;
+            UI_Shop_Item item = mGrid.GetChild(i).GetComponent<UI_Shop_Item>();
+            item.mGameObjectVisible = isVisible;
         }
     }
 

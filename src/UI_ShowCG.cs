@@ -9,7 +9,7 @@ public class UI_ShowCG : UIBase
 {
     public UITexture CGPhoto;
     private TweenAlpha ta;
-    private int SoftCg;
+    private int cgIndex;
     public List<Texture2D> CGPhotoNameList = new List<Texture2D>();
     public UISprite Aside;
     public UISprite RefeshWhite;
@@ -31,16 +31,16 @@ public class UI_ShowCG : UIBase
 
     IEnumerator ControlAlpha()
     {
-        while (SoftCg < 3)
+        while (cgIndex < 3)
         {
-            CGPhoto.mainTexture = CGPhotoNameList[SoftCg];
+            CGPhoto.mainTexture = CGPhotoNameList[cgIndex];
             ta = TweenAlpha.Begin(CGPhoto.gameObject, 1.0f, 1.0f);
             yield return new WaitForSeconds(2.5f);
             TweenAlpha.Begin(CGPhoto.gameObject, 2.0f, 0.0f);
             yield return new WaitForSeconds(2);
-            SoftCg += 1;
+            cgIndex += 1;
         }
-        if (SoftCg >= 3)
+        if (cgIndex >= 3)
         {
             CGPhoto.gameObject.SetActive(false);
             StartCoroutine("WaitForAside");
@@ -60,11 +60,11 @@ public class UI_ShowCG : UIBase
         }
         if (clickedObj.name == "Background")
         {
-            if (SoftCg < 3)
+            if (cgIndex < 3)
             {
                 StopCoroutine("ControlAlpha");
                 CGPhoto.alpha = 0;
-                SoftCg++;
+                cgIndex++;
                 StartCoroutine("ControlAlpha");
             }
             else
