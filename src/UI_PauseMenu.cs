@@ -19,7 +19,7 @@ public class UI_PauseMenu : UIBase
      {
 		 Time.timeScale = 1;
 
-         // Normal mode goes back to the ready screen; in other modes only the state is changed
+         // Endless mode goes back to the ready screen; in other modes only the state is changed
          // here.
          GameFlow.Instance.SetState(StateType.RunEnd);
          if (GameFlow.Instance.mode == GameFlow.GameMode.Endless)
@@ -41,13 +41,13 @@ public class UI_PauseMenu : UIBase
              UIManager.Instance.CloseUI("UI_PauseMenu", false);
              UIManager.Instance.CloseUI("UI_Main", false);
              UIManager.Instance.ShowUI("UI_Menu",null,UIManager.UIRootType.Normal);
-             // The Wait state is set after UI_Menu is shown in Normal mode but before it in the other
+             // The Wait state is set after UI_Menu is shown in Endless mode but before it in the other
              // branch.
              GameFlow.Instance.SetState(StateType.Wait);
          }
          else
          {
-             // Outside Normal mode all windows are closed, not just the pause and main ones.
+             // Outside Endless mode all windows are closed, not just the pause and main ones.
              UIManager.Instance.CloseAllUI(false);
              GameFlow.Instance.SetState(StateType.Wait);
              UIManager.Instance.ShowUI("UI_Menu", null, UIManager.UIRootType.Normal);
