@@ -61,7 +61,7 @@ public class UI_Blood : UIBase {
 					{
 						AudioController.Instance.BackgroundAS.Stop();
 					}
-					AudioController.Instance.Play(SoundID.HeartBoom,-1,false,2);
+					AudioController.Instance.Play(SoundID.HeartBoom,-1,false,AudioType.Sound);
 					EffectAssetManager.CreateEffect("UI_tili_xiaohao",tilitarget.transform.position,o =>
 					                                {
 						if(o.renderer!=null&&o.renderer.sharedMaterial!=null)
@@ -76,7 +76,7 @@ public class UI_Blood : UIBase {
 				EffectAssetManager.CreateEffect("UI_tilizhi",TiliGame.transform,o =>
 				                                {
 					// Layer 5 is Unity's built-in UI layer.
-					o.layer = 5;
+					o.layer = GlobalEnumDefine.LayerIdFor2DUI;
 				});
 				
 			}else{

@@ -40,7 +40,7 @@ public class UI_LevelReward : UIBase
 	
 	IEnumerator OnOpenBox()
 	{
-		int levelid=(GameFlow.Instance.GetState(3L) as G_LevelMode).NowLevelId;
+		int levelid=(GameFlow.Instance.GetState(StateType.LevelMode) as G_LevelMode).NowLevelId;
 		
 		
 		int rewardid=RewardAssetManager.Instance.GetLevelReward(levelid);
@@ -86,7 +86,7 @@ public class UI_LevelReward : UIBase
 		// Assumes at least one reward slot, and that all slots share a parent with a UIGrid.
 		rewards[0].transform.parent.GetComponent<UIGrid>().Reposition();
 		
-		AudioController.Instance.Play(GameCommon.SoundID.ShowProps, false, 2);
+		AudioController.Instance.Play(GameCommon.SoundID.ShowProps, false, AudioType.Sound);
 	}
 	
 	public override void OnClickEventEntry(GameObject clickedObj)
@@ -96,7 +96,7 @@ public class UI_LevelReward : UIBase
 		if (clickedObj.name == "Continue")
 		{
 			Hide();
-			GameFlow.Instance.SetState(8L);
+			GameFlow.Instance.SetState(StateType.Wait);
 			UIManager.Instance.ShowUI("UI_LevelMode", UI_LevelMode.EnterMode.OpenLast);
 		}
 	}
