@@ -79,7 +79,7 @@ public class UI_Achieve_Item : MonoBehaviour {
 	}
 	public void Clickit()
 	{
-		AudioController.Instance.Play(SoundID.PressKey, false, 6);
+		AudioController.Instance.Play(SoundID.PressKey, false, AudioType.Button);
 		ReadData();	
 		AchieveAssetManager.Instance.DrawReward(ID);
 

@@ -34,14 +34,14 @@ public class UI_Achievement : UIBase {
 
 		if (clickedObj.name == "ReturnButton") 
 		{
-			AudioController.Instance.Play(SoundID.ReturnKey, false, 6);
+			AudioController.Instance.Play(SoundID.ReturnKey, false, AudioType.Button);
 			StopCoroutine("Changescale");
 			StartCoroutine("Changescale");
 		}
 	}
 	IEnumerator Changescale()
 	{
-		AudioController.Instance.Play(SoundID.UI_Back, false, 2);	
+		AudioController.Instance.Play(SoundID.UI_Back, false, AudioType.Sound);	
 		TweenScale.Begin(base.gameObject, 0.07f, Maxscale);
 		yield return new WaitForSeconds(0.07f);
 		TweenScale.Begin(base.gameObject, 0.1f, Minscale);

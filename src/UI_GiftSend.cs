@@ -320,7 +320,7 @@ public class UI_GiftSend : UIBase
         }
         else if (clickedObj.name == "ReturnButton")
         {
-            AudioController.Instance.Play(GameCommon.SoundID.ReturnKey, false, 6);
+            AudioController.Instance.Play(GameCommon.SoundID.ReturnKey, false, AudioType.Button);
             UIManager.Instance.CloseUI("UI_GiftSend", false);
         }
         else if (clickedObj.name == string.Empty)

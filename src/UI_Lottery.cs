@@ -147,7 +147,7 @@ public class UI_Lottery : UIBase
 					SaveDataManager.LuckyCoinCount -= expendCount;
 					// 刷新幸运金币显示
 					ShowUpdate();
-					AudioController.Instance.Play(GameCommon.SoundID.LuckyWheelStart, true, 2);
+					AudioController.Instance.Play(GameCommon.SoundID.LuckyWheelStart, true, AudioType.Sound);
 
 				}
 			}
@@ -165,7 +165,7 @@ public class UI_Lottery : UIBase
 	//按钮按下 收缩
 	IEnumerator Changescale ()
 	{
-		AudioController.Instance.Play(GameCommon.SoundID.UI_Back, false, 2);
+		AudioController.Instance.Play(GameCommon.SoundID.UI_Back, false, AudioType.Sound);
 
 		TweenScale.Begin(gameObject,0.07f,Maxscale);
 		yield return new WaitForSeconds(0.07f);
@@ -213,11 +213,11 @@ public class UI_Lottery : UIBase
 		// 停止缓冲
 		StopCoroutine("RotateBuffer");
 
-		AudioController.Instance.Play(GameCommon.SoundID.LuckyWheelStop, false, 2);
+		AudioController.Instance.Play(GameCommon.SoundID.LuckyWheelStop, false, AudioType.Sound);
 		// 开始匀速转动 几秒回来 显示结果
 
 		yield return new WaitForSeconds(0.5f);
-			 AudioController.Instance.Play(GameCommon.SoundID.ShowProps, false, 2);
+			 AudioController.Instance.Play(GameCommon.SoundID.ShowProps, false, AudioType.Sound);
 
 			// 根据物品给予玩家奖励
 			switch((eLotteryType)result)

@@ -285,7 +285,7 @@ public class UI_Menu : UIBase
 				componentInChildren["sui"].wrapMode = WrapMode.Once;
 				componentInChildren.Play("sui");
 			}
-			AudioController.Instance.Play(GameCommon.SoundID.Unlock, false, 2);
+			AudioController.Instance.Play(GameCommon.SoundID.Unlock, false, AudioType.Sound);
 			// Destroyed after 0.7s so the unlock animation can finish.
 			UnityEngine.Object.Destroy(this.PetLockobj, 0.7f);
 		}

@@ -73,7 +73,7 @@ public class UI_Menu_Preview : MonoBehaviour
                     if (MenuPart != null && MenuPart.active==true  &&!AudioController.Instance.UIAudioIsPlay())
                     {
                         AudioController.Instance.Stop(2);
-                        AudioController.Instance.Play(GameCommon.SoundID.UI_TouchRole, SaveDataManager.CurrentRoleID,false,2);
+                        AudioController.Instance.Play(GameCommon.SoundID.UI_TouchRole, SaveDataManager.CurrentRoleID,false,AudioType.Sound);
                     }
 
                 }

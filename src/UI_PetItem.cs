@@ -50,7 +50,7 @@ public class UI_PetItem : MonoBehaviour
     public void Clickit()
     {
         //音效
-        AudioController.Instance.Play(GameCommon.SoundID.PressKey, false, 6);
+        AudioController.Instance.Play(GameCommon.SoundID.PressKey, false, AudioType.Button);
         // A level of 0 means the pet isn't owned yet.
         if (PetAssetManager.Instance.GetPetLevel(ID) != 0)//有该宠物
         {

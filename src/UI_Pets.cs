@@ -65,7 +65,7 @@ public class UI_Pets : UIBase
 	{
 		base.OnShow();
 		UIManager.UIEventNotify(UIEventType.UIMenuPart, false);
-		AudioController.Instance.Play(SoundID.UI_Pets, false, 2);
+		AudioController.Instance.Play(SoundID.UI_Pets, false, AudioType.Sound);
 
 		// Food is fed through the UI camera's PeteatFood, which the feeding lesson of the guide watches.
 		UICamera uiCamera = FindObjectOfType<UICamera>();
@@ -227,7 +227,7 @@ public class UI_Pets : UIBase
 		eater.savefood = food;
 		if (eater.EatFood(ID))
 		{
-			AudioController.Instance.Play(SoundID.PetEatfood, false, 2);
+			AudioController.Instance.Play(SoundID.PetEatfood, false, AudioType.Sound);
 			RefreshPet();
 		}
 	}
@@ -270,7 +270,7 @@ public class UI_Pets : UIBase
 
 		if (clickedObj.name == "ReturnButton")
 		{
-			AudioController.Instance.Play(SoundID.ReturnKey, false, 6);
+			AudioController.Instance.Play(SoundID.ReturnKey, false, AudioType.Button);
 			Hide();
 			if (petShow != null)
 			{
@@ -292,7 +292,7 @@ public class UI_Pets : UIBase
 		if (clickedObj.name == "UI_Pets_Upgrade")
 		{
 			PetAssetManager.Instance.Upgrade(ID);
-			AudioController.Instance.Play(SoundID.Success, false, 2);
+			AudioController.Instance.Play(SoundID.Success, false, AudioType.Sound);
 			UIManager.UIEventNotify(UIEventType.Playlveffect, ID);
 			Refresh();
 			return;

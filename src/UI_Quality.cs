@@ -45,13 +45,13 @@ public class UI_Quality : UIBase
 
 		if (clickedObj.name == "ReturnButton")
 		{
-			AudioController.Instance.Play(SoundID.ReturnKey, false, 6);
+			AudioController.Instance.Play(SoundID.ReturnKey, false, AudioType.Button);
 			Hide();
 			return;
 		}
 		if (clickedObj.name.StartsWith(Prefix))
 		{
-			AudioController.Instance.Play(SoundID.PressKey, false, 6);
+			AudioController.Instance.Play(SoundID.PressKey, false, AudioType.Button);
 			SetQuality(Utility.StringToEnum<RuntimeGlobalValue.QualityLevel>(clickedObj.name.Substring(Prefix.Length)));
 		}
 	}

@@ -269,7 +269,7 @@ public class UI_SelRole : UIBase
 			// The UI audio source is stopped first so a switch sound from an earlier click does
 			// not overlap this one. Linshi is passed as the clip variant, so it must already hold
 			// the new role id at this point.
-			AudioController.Instance.Play(SoundID.UI_SwithRole, Linshi, false, 2);
+			AudioController.Instance.Play(SoundID.UI_SwithRole, Linshi, false, AudioType.Sound);
             
 		}
         else if (clickedObj.name == "UI_SelRole_Role2")
@@ -287,7 +287,7 @@ public class UI_SelRole : UIBase
 			{
 				AudioController.Instance.UIAudio.Stop();
 			}
-			AudioController.Instance.Play(SoundID.UI_SwithRole, Linshi, false, 2);
+			AudioController.Instance.Play(SoundID.UI_SwithRole, Linshi, false, AudioType.Sound);
             
             // A level of 0 or below means the role is still locked. The unlock button is then
             // shown with role 2's fixed price of 38000 coins.
@@ -319,7 +319,7 @@ public class UI_SelRole : UIBase
 			{
 				AudioController.Instance.UIAudio.Stop();
 			}
-			AudioController.Instance.Play(SoundID.UI_SwithRole, Linshi, false, 2);
+			AudioController.Instance.Play(SoundID.UI_SwithRole, Linshi, false, AudioType.Sound);
 			
             // Role 3 unlocks for 340 diamonds.
             if (SaveDataManager.AiJiLevel <= 0)
@@ -350,7 +350,7 @@ public class UI_SelRole : UIBase
 			{
 				AudioController.Instance.UIAudio.Stop();
 			}
-			AudioController.Instance.Play(SoundID.UI_SwithRole, Linshi, false, 2);
+			AudioController.Instance.Play(SoundID.UI_SwithRole, Linshi, false, AudioType.Sound);
 			
             Debuger.Log("~~" + SaveDataManager.YeShouLevel);
             // Role 4 unlocks for 400 diamonds.
@@ -368,7 +368,7 @@ public class UI_SelRole : UIBase
         }
         else if (clickedObj.name == "ReturnButton")
         {
-			AudioController.Instance.Play(SoundID.ReturnKey, false, 6);
+			AudioController.Instance.Play(SoundID.ReturnKey, false, AudioType.Button);
             // The coroutine is stopped before it is started, so a double tap does not run two
             // overlapping close animations.
             StopCoroutine("Changescale");
@@ -503,7 +503,7 @@ public class UI_SelRole : UIBase
     //改变上一个界面按钮缩放显示
     IEnumerator Changescale()
     {
-		AudioController.Instance.Play(SoundID.UI_Back, false, 2);
+		AudioController.Instance.Play(SoundID.UI_Back, false, AudioType.Sound);
         // The screen first grows to 1.1 over 0.07 s, then shrinks to 0.8 and fades out over the
         // next 0.1 s, and only then swaps to the menu screens.
         TweenScale.Begin(this.gameObject, 0.07f, Maxscale);

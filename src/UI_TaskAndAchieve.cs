@@ -98,7 +98,7 @@ public class UI_TaskAndAchieve : UIBase
 
         if (clickedObj.name == "ReturnButton")
         {
-            AudioController.Instance.Play(SoundID.ReturnKey,false,6);
+            AudioController.Instance.Play(SoundID.ReturnKey,false,AudioType.Button);
             // Stopping before starting means repeated taps restart the close animation instead of
             // running it twice.
             StopCoroutine("Changescale");
@@ -149,7 +149,7 @@ public class UI_TaskAndAchieve : UIBase
     /// </summary>
     IEnumerator Changescale()
     {
-        AudioController.Instance.Play(SoundID.UI_Back,false,2);
+        AudioController.Instance.Play(SoundID.UI_Back,false,AudioType.Sound);
         TweenScale.Begin(this.gameObject, 0.07f,Maxscale);
         yield return new WaitForSeconds(0.07f);
         TweenScale.Begin(this.gameObject, 0.1f, Minscale);

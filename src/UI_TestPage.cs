@@ -42,7 +42,7 @@ public class UI_TestPage : UIBase
         base.OnClickEventEntry(clickedObj);
         if (clickedObj.name == "ReturnButton")
         {
-            AudioController.Instance.Play(SoundID.ReturnKey,false,6);
+            AudioController.Instance.Play(SoundID.ReturnKey,false,AudioType.Button);
             Hide();
         }
 
