@@ -14,12 +14,12 @@ public class UI_SelSkill : UIBase
     /// 命名图片切换
     /// </summary>
     public UISprite[] skillfont;
-    private GameObject cm;//摄像机
+    private GameObject mainCamera;//摄像机
     public List<UI_SelSkill_Item> selskillitem;//选择技能脚本
     public UIGrid itemgrid;//Grid组件
     public GameObject obj;
-    GameObject cmpet;//摄像机
-    float timescontrol;//摄像机控制
+    GameObject petShow;//摄像机
+    float cameraX;//摄像机控制
     int ID = 1;
     /// <summary>
     /// Hides the skill items and closes the pet screen, then pans both cameras right. obj is
@@ -33,8 +33,8 @@ public class UI_SelSkill : UIBase
         InsData();
         
         
-        cm = GameObject.FindGameObjectWithTag("MainCamera");
-        cmpet = GameObject.FindGameObjectWithTag("RoleShow");
+        mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
+        petShow = GameObject.FindGameObjectWithTag("RoleShow");
         InvokeRepeating("Cameracontrol", 0.1f, 0.01f);
         
     }
@@ -46,25 +46,25 @@ public class UI_SelSkill : UIBase
     {
         // Each tick adds 0.008 and stops at 0.6, which takes about 75 ticks. The invoke is
         // cancelled once x reaches 0.6, and the mask is closed at that point.
-        timescontrol += 0.008f;
-        if(timescontrol>=0.6f)
+        cameraX += 0.008f;
+        if(cameraX>=0.6f)
         {
-            timescontrol = 0.6f;
-            cm.transform.localPosition = new Vector3(timescontrol, cm.transform.localPosition.y, cm.transform.localPosition.z);
-            cmpet.transform.localPosition = new Vector3(timescontrol, cmpet.transform.localPosition.y, cmpet.transform.localPosition.z);
+            cameraX = 0.6f;
+            mainCamera.transform.localPosition = new Vector3(cameraX, mainCamera.transform.localPosition.y, mainCamera.transform.localPosition.z);
+            petShow.transform.localPosition = new Vector3(cameraX, petShow.transform.localPosition.y, petShow.transform.localPosition.z);
             obj.SetActive(true);
             UIManager.Instance.CloseUI("UI_Mask", false);
             CancelInvoke("Cameracontrol");
         }
-        cm.transform.localPosition = new Vector3(timescontrol, cm.transform.localPosition.y, cm.transform.localPosition.z);
-        cmpet.transform.localPosition = new Vector3(timescontrol, cmpet.transform.localPosition.y, cmpet.transform.localPosition.z);
+        mainCamera.transform.localPosition = new Vector3(cameraX, mainCamera.transform.localPosition.y, mainCamera.transform.localPosition.z);
+        petShow.transform.localPosition = new Vector3(cameraX, petShow.transform.localPosition.y, petShow.transform.localPosition.z);
     }
     /// <summary>
     /// 从表格中加载UI相关数据
     /// </summary>
     private void InsData()
     {
-        int num = 0;
+        int index = 0;
 
         // The pet id comes from the show parameter's text and falls back to 1, or to the last id
         // used, when no parameter is given.
@@ -73,7 +73,7 @@ public class UI_SelSkill : UIBase
             ID = int.Parse(_parameterExtend.ToString());
         }
 
-        Dictionary<GameCommon.PetEvolveData.EvolveSkill, int> pe = PetAssetManager.Instance.GetEvolvingSkills(ID);
+        Dictionary<GameCommon.PetEvolveData.EvolveSkill, int> skills = PetAssetManager.Instance.GetEvolvingSkills(ID);
         
         //初始化，清空选择状态
         foreach (var item in selskillitem)
@@ -84,9 +84,9 @@ public class UI_SelSkill : UIBase
             }
         }
         // With zero or one skill, the second item is destroyed and the grid is re-laid out. The
-        // loop below writes into selskillitem by index, so pe must hold no more entries than the
+        // loop below writes into selskillitem by index, so skills must hold no more entries than the
         // items still alive.
-        if (pe.Count <= 1)
+        if (skills.Count <= 1)
         {
             Destroy(selskillitem[1].gameObject);
             selskillitem[0].Btnstate[1].gameObject.SetActive(true);
@@ -109,13 +109,13 @@ public class UI_SelSkill : UIBase
                 skillfont[1].gameObject.SetActive(true);
             }
         }
-        foreach (var i in pe)
+        foreach (var skill in skills)
         {
-            selskillitem[num].ID = ID;
-            selskillitem[num].GID = i.Value;
-            selskillitem[num].SkillID = (int)i.Key;
-            selskillitem[num].SkillDescript.text = PetAssetManager.Instance.GetSkillDescriptionForEvolve(ID,i.Value,(int)i.Key);
-            num++;
+            selskillitem[index].ID = ID;
+            selskillitem[index].GID = skill.Value;
+            selskillitem[index].SkillID = (int)skill.Key;
+            selskillitem[index].SkillDescript.text = PetAssetManager.Instance.GetSkillDescriptionForEvolve(ID,skill.Value,(int)skill.Key);
+            index++;
         }
         
 
@@ -132,8 +132,8 @@ public class UI_SelSkill : UIBase
     protected override void OnHide()
     {
         base.OnHide();
-        cm.transform.localPosition = new Vector3(0, cm.transform.localPosition.y, cm.transform.localPosition.z);
-        GameObject.Destroy(cmpet);
+        mainCamera.transform.localPosition = new Vector3(0, mainCamera.transform.localPosition.y, mainCamera.transform.localPosition.z);
+        GameObject.Destroy(petShow);
         UIManager.Instance.ShowUI(typeof(UI_Pets).Name, null, UIManager.UIRootType.Normal);
         UIManager.Instance.ShowUI(typeof(UI_Set).Name, null, UIManager.UIRootType.Normal);
         UIManager.Instance.ShowUI(typeof(UI_Coin).Name, null, UIManager.UIRootType.Normal);
