@@ -74,12 +74,12 @@ public class UI_Menu : UIBase
 		UI_Position[] components = this.mPetModelPosition.GetComponents<UI_Position>();
 		for (int i = 0; i < components.Length; i++)
 		{
-			UI_Position uI_Position = components[i];
+			UI_Position position = components[i];
 			// Only builds a model where one is missing, so calling it again does not duplicate
 			// pets.
-			if (!uI_Position.IsExistModel4Pet())
+			if (!position.IsExistModel4Pet())
 			{
-				uI_Position.ShowModel(UI_Position.LAYER_DEFAULT);
+				position.ShowModel(UI_Position.LAYER_DEFAULT);
 			}
 		}
 	}
@@ -89,8 +89,8 @@ public class UI_Menu : UIBase
 		UI_Position[] components = this.mPetModelPosition.GetComponents<UI_Position>();
 		for (int i = 0; i < components.Length; i++)
 		{
-			UI_Position uI_Position = components[i];
-			uI_Position.DestoryModel();
+			UI_Position position = components[i];
+			position.DestoryModel();
 		}
 	}
 
@@ -212,12 +212,12 @@ public class UI_Menu : UIBase
 			UIManager.UIEventNotify(UIEventType.UIMenuPart, false);
 			UIManager.Instance.ShowUI("UI_Loading", null, UIManager.UIRootType.Normal);
             yield return null;
-			AsyncOperation asy = Application.LoadLevelAsync("UI_xuanren");
+			AsyncOperation load = Application.LoadLevelAsync("UI_xuanren");
 			while (true)
 			{
 				yield return null;
 				// progress == 1 is also accepted as finished, as well as isDone.
-				if (asy.isDone || asy.progress == 1f)
+				if (load.isDone || load.progress == 1f)
 				{
 					UIManager.Instance.CloseUI("UI_Loading", true);
                     // Needs at least two mask entries.
@@ -263,7 +263,7 @@ public class UI_Menu : UIBase
 		this.Taskhasreward.gameObject.SetActive(TaskAssetManager.Instance.HasRewardAllItem);
 		this.Achieventhasreward.gameObject.SetActive(AchieveAssetManager.Instance.HasRewardAllItem);
 		this.TimetaskIconbtn.gameObject.SetActive(UI_Menu.Isshowtimeiconbtn);
-		if ((int)RuntimeGlobalValue.QALevel == 0)
+		if (RuntimeGlobalValue.QALevel == RuntimeGlobalValue.QualityLevel.Fuck)
 		{
 			this.EnableAllLight(false);
 		}
@@ -279,11 +279,11 @@ public class UI_Menu : UIBase
 		{
 			SaveDataManager.UnlockSelmode = 1;
 			this.PetLockobj.SetActive(true);
-			Animation componentInChildren = this.PetLockobj.GetComponentInChildren<Animation>();
-			if (componentInChildren["sui"] != null)
+			Animation unlockAnimation = this.PetLockobj.GetComponentInChildren<Animation>();
+			if (unlockAnimation["sui"] != null)
 			{
-				componentInChildren["sui"].wrapMode = WrapMode.Once;
-				componentInChildren.Play("sui");
+				unlockAnimation["sui"].wrapMode = WrapMode.Once;
+				unlockAnimation.Play("sui");
 			}
 			AudioController.Instance.Play(GameCommon.SoundID.Unlock, false, AudioType.Sound);
 			// Destroyed after 0.7s so the unlock animation can finish.
@@ -291,14 +291,14 @@ public class UI_Menu : UIBase
 		}
 	}
 
-	private void EnableAllLight(bool b)
+	private void EnableAllLight(bool enable)
 	{
 		// Toggles every Light in the scene, not just this menu's.
-		Light[] array = UnityEngine.Object.FindObjectsOfType<Light>();
-		for (int i = 0; i < array.Length; i++)
+		Light[] lights = UnityEngine.Object.FindObjectsOfType<Light>();
+		for (int i = 0; i < lights.Length; i++)
 		{
-			Light light = array[i];
-			light.enabled = b;
+			Light light = lights[i];
+			light.enabled = enable;
 		}
 	}
 }
