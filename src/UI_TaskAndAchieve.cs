@@ -15,7 +15,7 @@ public class UI_TaskAndAchieve : UIBase
     public GameObject listGrid;
 
     GameObject mainItem;
-    GameObject go;
+    GameObject goTask;
     GameObject goAch;
 
     public GameObject TaskPanel;
@@ -41,7 +41,7 @@ public class UI_TaskAndAchieve : UIBase
         UIManager.RegisterUIEventHander(UIEventType.ShowTaskTimeout, OnEvent);
         UIManager.RegisterUIEventHander(UIEventType.NotifyTimeTaskChanged, OnEvent);
 
-        go = AssetLoader.Instance.LoadPreAsset("TaskItems");
+        goTask = AssetLoader.Instance.LoadPreAsset("TaskItems");
         goAch = AssetLoader.Instance.LoadPreAsset("AchieveItems");
 	}
     protected override void Dispose()
@@ -55,12 +55,12 @@ public class UI_TaskAndAchieve : UIBase
     {
         if (eventType == UIEventType.ShowTaskTimeout)
         {
-            string str = "{0}分{1}秒以后任务结束";
+            string format = "{0}分{1}秒以后任务结束";
             // param is a total number of seconds as text; 125 gives 2 minutes and 5 seconds.
             int minutes = int.Parse(param.ToString()) / 60;
             int seconds = int.Parse(param.ToString()) % 60;
 
-            timeItem.Timeout.text = string.Format(str, minutes, seconds);
+            timeItem.Timeout.text = string.Format(format, minutes, seconds);
         }
 
         if (eventType == UIEventType.NotifyTimeTaskChanged)
@@ -128,8 +128,8 @@ public class UI_TaskAndAchieve : UIBase
             // The row's ID and Type, set when it was filled, pick which task is completed; the
             // coin display is then told to refresh.
             int taskId = clickedObj.transform.parent.GetComponent<UI_Task_Items>().ID;
-            GameCommon.TaskData.eTaskType taskTyle = clickedObj.transform.parent.GetComponent<UI_Task_Items>().Type;
-            TaskAssetManager.Instance.OnCompleteData(taskTyle, taskId);
+            GameCommon.TaskData.eTaskType taskType = clickedObj.transform.parent.GetComponent<UI_Task_Items>().Type;
+            TaskAssetManager.Instance.OnCompleteData(taskType, taskId);
             UIManager.UIEventNotify(UIEventType.UpdataCoinData, true);
             
         }
@@ -260,10 +260,10 @@ public class UI_TaskAndAchieve : UIBase
             }
             // There is only one reward slot, so with several rewards the last one enumerated is
             // shown.
-            foreach(var rl in rewardList)
+            foreach(var reward in rewardList)
             {
-                item.RewardsCount[0].text = rl.Value.ToString();
-                item.Rewards[0].spriteName = rl.Key.ToString();
+                item.RewardsCount[0].text = reward.Value.ToString();
+                item.Rewards[0].spriteName = reward.Key.ToString();
                 item.Rewards[0].MakePixelPerfect();
             }
             
@@ -403,14 +403,14 @@ public class UI_TaskAndAchieve : UIBase
         // it.
         SaveDataManager.SetUnlockStatus("Key_Daily", 2);
 
-        Animation anim1 = dailyLockedObj.GetComponentInChildren<Animation>();
+        Animation lockAnimation = dailyLockedObj.GetComponentInChildren<Animation>();
         // If there is no "sui" clip, isPlaying is false and the lock is removed straight away.
-        if (anim1["sui"] != null)
+        if (lockAnimation["sui"] != null)
         {
-            anim1.Play("sui");
+            lockAnimation.Play("sui");
         }
 
-        while (anim1.isPlaying)
+        while (lockAnimation.isPlaying)
         {
             yield return null;
         }
