@@ -22,16 +22,16 @@ public class UI_Name : UIBase
     [SerializeField]
     private UILabel mLabelTitle;
 
-    private Action<string> mBackback;
+    private Action<string> mCallback;
 
     private string[] mSrc;
 
-    public static void ShowName(string title,string [] src,Action<string> mBackback)
+    public static void ShowName(string title,string [] src,Action<string> callback)
     {
         Hashtable hashtable = new Hashtable();
         hashtable.Add(KEY_TITLE, title);
         hashtable.Add(KEY_SRC, src);
-        hashtable.Add(KEY_EVENT_CALLBACK, mBackback);
+        hashtable.Add(KEY_EVENT_CALLBACK, callback);
         UIManager.Instance.ShowUI(typeof(UI_Name).Name, hashtable, UIManager.UIRootType.Normal);
     }
     
@@ -57,7 +57,7 @@ public class UI_Name : UIBase
         {
             Hashtable hashtable = (Hashtable)this._parameterExtend;
             this.mLabelTitle.text = (string)hashtable[KEY_TITLE];
-            this.mBackback = (Action<string>)hashtable[KEY_EVENT_CALLBACK];
+            this.mCallback = (Action<string>)hashtable[KEY_EVENT_CALLBACK];
             this.mSrc = (string[])hashtable[KEY_SRC];
         }
     }
@@ -90,9 +90,9 @@ public class UI_Name : UIBase
             string name = mInput.value.Trim();
             // The callback runs for every OK press, including empty or filtered names, so the
             // callback has to check the name itself.
-            if (this.mBackback != null)
+            if (this.mCallback != null)
             {
-                mBackback(name);
+                mCallback(name);
             }
             // Closes only on a non-empty name that passes the filter; both the plain and the
             // gender window are closed, whichever is open.

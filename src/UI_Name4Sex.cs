@@ -7,12 +7,12 @@ using System.Collections;
 /// </summary>
 public class UI_Name4Sex : UI_Name
 {
-    public static void ShowName(string title, string[] src, Action<string> mBackback)
+    public static void ShowName(string title, string[] src, Action<string> callback)
     {
         Hashtable hashtable = new Hashtable();
         hashtable.Add(KEY_TITLE, title);
         hashtable.Add(KEY_SRC, src);
-        hashtable.Add(KEY_EVENT_CALLBACK, mBackback);
+        hashtable.Add(KEY_EVENT_CALLBACK, callback);
         UIManager.Instance.ShowUI(typeof(UI_Name4Sex).Name, hashtable, UIManager.UIRootType.Normal);
     }
     protected override void Init()
