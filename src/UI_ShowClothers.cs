@@ -170,7 +170,7 @@ public class UI_ShowClothers : UIBase {
         UIManager.Instance.ShowUI("UI_Loading", null, UIManager.UIRootType.Normal);
         yield return UnityEngine.Application.LoadLevelAsync("UI_huanzhuang");
         UIManager.Instance.CloseUI("UI_Loading", false);
-        UIManager.Instance.ShowUI(((System.Type)(typeof(UI_Set))).Name, null, UIManager.UIRootType.Normal);
+        UIManager.Instance.ShowUI(typeof(UI_Set).Name, null, UIManager.UIRootType.Normal);
         this.BtnControl(0);
         // In guide mode (roleidtoGuide not 0) the first role's data is used whatever clo holds.
         if (roleidtoGuide == 0) {
@@ -322,18 +322,18 @@ public class UI_ShowClothers : UIBase {
     /// role 3, 14..16 role 4; when the worn outfit matches the current role, an already-worn outfit
     /// shows neither button.
     /// </summary>
-    private void BtnControl(int roleid) {
+    private void BtnControl(int clothesId) {
         if (UI_ShowClothers.roleidtoGuide == 0) {
             if (clo == SaveDataManager.CurrentRoleID) {
                 // && binds tighter than ||, so each range test pairs only with its own role check;
                 // only the first range also excludes 0.
                 if (SaveDataManager.CurUseClothers != 0 && SaveDataManager.CurUseClothers <= 7 && SaveDataManager.CurrentRoleID == 1 || SaveDataManager.CurUseClothers > 7 && SaveDataManager.CurUseClothers <= 10 && SaveDataManager.CurrentRoleID == 2 || SaveDataManager.CurUseClothers > 10 && SaveDataManager.CurUseClothers <= 13 && SaveDataManager.CurrentRoleID == 3 || SaveDataManager.CurUseClothers > 13 && SaveDataManager.CurUseClothers <= 16 && SaveDataManager.CurrentRoleID == 4) {
-                    // roleid 0 stands for the base look, which is never bought.
-                    if (roleid != 0) {
-                        if (!SaveDataManager.GethasClothers(roleid)) {
+                    // clothesId 0 stands for the base look, which is never bought.
+                    if (clothesId != 0) {
+                        if (!SaveDataManager.GethasClothers(clothesId)) {
                             this.BuyBtn.active = true;
                             this.UseBtn.active = false;
-                        } else if (SaveDataManager.CurUseClothers == roleid) {
+                        } else if (SaveDataManager.CurUseClothers == clothesId) {
                             this.BuyBtn.active = false;
                             this.UseBtn.active = false;
                         } else {
@@ -344,8 +344,8 @@ public class UI_ShowClothers : UIBase {
                         this.BuyBtn.active = false;
                         this.UseBtn.active = true;
                     }
-                } else if (roleid != 0) {
-                    if (!SaveDataManager.GethasClothers(roleid)) {
+                } else if (clothesId != 0) {
+                    if (!SaveDataManager.GethasClothers(clothesId)) {
                         this.BuyBtn.active = true;
                         this.UseBtn.active = false;
                     } else {
@@ -357,11 +357,11 @@ public class UI_ShowClothers : UIBase {
                     this.UseBtn.active = false;
                 }
             } else if (SaveDataManager.CurUseClothers != 0 && SaveDataManager.CurUseClothers <= 7 && SaveDataManager.CurrentRoleID == 1 || SaveDataManager.CurUseClothers > 7 && SaveDataManager.CurUseClothers <= 10 && SaveDataManager.CurrentRoleID == 2 || SaveDataManager.CurUseClothers > 10 && SaveDataManager.CurUseClothers <= 13 && SaveDataManager.CurrentRoleID == 3 || SaveDataManager.CurUseClothers > 13 && SaveDataManager.CurUseClothers <= 16 && SaveDataManager.CurrentRoleID == 4) {
-                if (roleid != 0) {
-                    if (!SaveDataManager.GethasClothers(roleid)) {
+                if (clothesId != 0) {
+                    if (!SaveDataManager.GethasClothers(clothesId)) {
                         this.BuyBtn.active = true;
                         this.UseBtn.active = false;
-                    } else if (SaveDataManager.CurUseClothers == roleid) {
+                    } else if (SaveDataManager.CurUseClothers == clothesId) {
                         this.BuyBtn.active = false;
                         this.UseBtn.active = false;
                     } else {
@@ -372,8 +372,8 @@ public class UI_ShowClothers : UIBase {
                     this.BuyBtn.active = false;
                     this.UseBtn.active = true;
                 }
-            } else if (roleid != 0) {
-                if (!SaveDataManager.GethasClothers(roleid)) {
+            } else if (clothesId != 0) {
+                if (!SaveDataManager.GethasClothers(clothesId)) {
                     this.BuyBtn.active = true;
                     this.UseBtn.active = false;
                 } else {
