@@ -357,7 +357,7 @@ public class UI_GiftSend : UIBase
     IEnumerator ShowThing()
     {
         yield return new WaitForSeconds(1);
-        for (int kj = 0; kj < 9; kj++)
+        for (int draw = 0; draw < 9; draw++)
         {
             IsContinue = false;
             int rad = UnityEngine.Random.Range(1, 1001);

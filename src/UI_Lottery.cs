@@ -116,13 +116,13 @@ public class UI_Lottery : UIBase
 					GlobalEvent.NotyfyTaskChangedOther(GameCommon.TaskData.eTaskConditionType_Other.LuckyDraw,1);
 
 					// 取得随机中奖物品
-					int GetRandomTest=		UnityEngine.Random.Range(0,100);
+					int roll=		UnityEngine.Random.Range(0,100);
 					
 					for(int i=0;i<PropsWeights.Length;i++)
 					{
 						if (i == 0)
 						{
-							if (GetRandomTest >= 0 && GetRandomTest < PropsWeights[i])
+							if (roll >= 0 && roll < PropsWeights[i])
 							{
 								result = i;
 								break;
@@ -130,7 +130,7 @@ public class UI_Lottery : UIBase
 						}
 						else
 						{
-							if (GetRandomTest >= PropsWeights[i - 1] && GetRandomTest < PropsWeights[i])
+							if (roll >= PropsWeights[i - 1] && roll < PropsWeights[i])
 							{
 								result = i;
 								break;

@@ -12,7 +12,7 @@ public class UI_Menu_Preview : MonoBehaviour
     private GameObject MenuPart;
     private Animation _animation;
     //滚动时的角度
-    private float rotateaAngle = 1;
+    private float rotateAngle = 1;
     private string[] Roleaction = new string[] { "ui_2", "ui_3" };
     public static UI_Menu_Preview Instance = null;
 
@@ -36,7 +36,7 @@ public class UI_Menu_Preview : MonoBehaviour
                     if (Input.GetTouch(0).phase == TouchPhase.Moved)
                     {
                         //转动多少移动的1.1倍
-                        rotateaAngle = DeltaX * 1.1f;
+                        rotateAngle = DeltaX * 1.1f;
                         setRolePosition();
                     }
                     
@@ -86,10 +86,10 @@ public class UI_Menu_Preview : MonoBehaviour
         zhuantai = GameObject.FindGameObjectWithTag("Zhuantai");
         // Turns around its own position, so the model spins in place; the stage tagged "Zhuantai"
         // turns with it.
-        transform.RotateAround(transform.position, Vector3.down, rotateaAngle);
+        transform.RotateAround(transform.position, Vector3.down, rotateAngle);
         if (zhuantai != null)
         {
-            zhuantai.transform.RotateAround(zhuantai.transform.position, Vector3.down, rotateaAngle);
+            zhuantai.transform.RotateAround(zhuantai.transform.position, Vector3.down, rotateAngle);
         }
     }
  

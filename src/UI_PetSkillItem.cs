@@ -23,7 +23,7 @@ public class UI_PetSkillItem : MonoBehaviour
 		new Vector3(63.45f,-88,0f)
 	};
 
-	private int h;			//行数
+	private int lineCount;			//行数
 	private string labeltext; //文本描述
 	private int posy;   //计算Y轴坐标值
 	private Vector3 npos;	
@@ -53,27 +53,27 @@ public class UI_PetSkillItem : MonoBehaviour
 	void Setpetskilldescript()
 	{
 		//label的一个大小行数
-		h = (int)petskills.height / 20;
+		lineCount = (int)petskills.height / 20;
 		//判读当前多少行
-		if(h == 3)
+		if(lineCount == 3)
 		{
 			petskillssel.gameObject.SetActive(true);
 			petskillssel.height = 64;
 			petskillssel.transform.localPosition = labelpos[0];//设置背景的坐标
 		}
-		else if(h == 4)
+		else if(lineCount == 4)
 		{
 			petskillssel.gameObject.SetActive(true);
 			petskillssel.height = 80;
 			petskillssel.transform.localPosition = labelpos[1];
 		}
-		else if(h == 5)
+		else if(lineCount == 5)
 		{
 			petskillssel.gameObject.SetActive(true);
 			petskillssel.height = 99;
 			petskillssel.transform.localPosition = labelpos[2];
 		}
-		else if(h == 6)
+		else if(lineCount == 6)
 		{
 			petskillssel.gameObject.SetActive(true);
 			petskillssel.height = 120;
@@ -85,7 +85,7 @@ public class UI_PetSkillItem : MonoBehaviour
 		}
 
 		// posy is set but not read in this class; for 4 lines it is -80.
-		posy = -(h * 20);
+		posy = -(lineCount * 20);
 	}
 
 	void OnDestroy()

@@ -15,14 +15,14 @@ public class UI_TestPage : UIBase
 
         // The template is detached, cloned once per level and then destroyed, so only the clones
         // stay under the parent.
-        Transform t = levelItemObj.transform.parent;
+        Transform parent = levelItemObj.transform.parent;
         Vector3 pos = levelItemObj.transform.localPosition;
         levelItemObj.transform.parent = null;
         for (int i = 0; i < levelDatas.Count; i++)
         {
             GameObject obj = Instantiate(levelItemObj) as GameObject;
             obj.name = "LevelItem";
-            obj.transform.parent = t;
+            obj.transform.parent = parent;
             obj.transform.localScale = Vector3.one;
             // Each clone sits 100 units further right; level 3 at index 2 is 200 units from the
             // template.
