@@ -244,7 +244,7 @@ public class UI_BuySuccess : UIBase
         }
         else
         {
-            pet = PetAssetManager.CreatPet(objName, 5, false);
+            pet = PetAssetManager.CreatPet(objName, GlobalEnumDefine.LayerIdFor2DUI, false);
             pet.transform.localPosition = new Vector3(0, -0.1f, -0.4f);
         }
     }

@@ -254,7 +254,7 @@ public class UI_Menu : UIBase
 		else
 		{
 			// A nonzero role id from the guide overrides the default role preview.
-			UI_Menu_PreShow.Instance.RoleShow(UI_Menu.roleidtoGuide, 0, 16);
+			UI_Menu_PreShow.Instance.RoleShow(UI_Menu.roleidtoGuide, 0, GlobalEnumDefine.LayerIdForPreVew);
 		}
 		if (SaveDataManager.GuideProgress > 3 && SaveDataManager.UnlockSelmode >= 1 && this.PetLockobj != null)
 		{

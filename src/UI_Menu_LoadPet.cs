@@ -28,28 +28,28 @@ public class UI_Menu_LoadPet : MonoBehaviour
 			// object, and the transform calls after it then fail.
 			if (PetID == 1)
 			{
-				this.Pet = PetAssetManager.CreatPet("chongwu02", 16, false);
+				this.Pet = PetAssetManager.CreatPet("chongwu02", GlobalEnumDefine.LayerIdForPreVew, false);
 				PlayerPrefs.SetInt("Currentpet", 1);
 			}
 			if (PetID == 2)
 			{
-				this.Pet = PetAssetManager.CreatPet("chongwu02", 16, false);
+				this.Pet = PetAssetManager.CreatPet("chongwu02", GlobalEnumDefine.LayerIdForPreVew, false);
 				PlayerPrefs.SetInt("Currentpet", 2);
 			}
 			if (PetID == 3)
 			{
-				this.Pet = PetAssetManager.CreatPet("chongwu02", 16, false);
+				this.Pet = PetAssetManager.CreatPet("chongwu02", GlobalEnumDefine.LayerIdForPreVew, false);
 				PlayerPrefs.SetInt("Currentpet", 3);
 			}
 			if (PetID == 4)
 			{
-				this.Pet = PetAssetManager.CreatPet("chongwu02", 16, false);
+				this.Pet = PetAssetManager.CreatPet("chongwu02", GlobalEnumDefine.LayerIdForPreVew, false);
 				PlayerPrefs.SetInt("Currentpet", 4);
 			}
 		}
 		else
 		{
-			this.Pet = PetAssetManager.CreatPet("chongwu02", 16, false);
+			this.Pet = PetAssetManager.CreatPet("chongwu02", GlobalEnumDefine.LayerIdForPreVew, false);
 			PlayerPrefs.SetInt("Currentpet", 1);
 		}
 		Debuger.Log("Pet  Ins");

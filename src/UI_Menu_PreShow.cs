@@ -53,7 +53,7 @@ public class UI_Menu_PreShow : MonoBehaviour
     /// <param name="RoleID">角色ID</param>
     /// <param name="Showobj">  0为解锁，1为未解锁 </param>
     /// <param name="Layers"> 默认为16 ，生成角色图层 </param>
-    public void RoleShow(int RoleID, int Showobj, int Layers = 16)
+    public void RoleShow(int RoleID, int Showobj, int Layers = GlobalEnumDefine.LayerIdForPreVew)
     {
         if (Role != null)
         {
@@ -108,7 +108,7 @@ public class UI_Menu_PreShow : MonoBehaviour
         {
             DestroyImmediate(Role);
         }
-        Role = PlayerAssetManager.CreatRole(RoleAssetmanager.Instance.GetRoleData(useclothid),16);
+        Role = PlayerAssetManager.CreatRole(RoleAssetmanager.Instance.GetRoleData(useclothid),GlobalEnumDefine.LayerIdForPreVew);
         if (Role.GetComponent<UI_Menu_Preview>() == null)
         {
             Role.AddComponent<UI_Menu_Preview>();
@@ -129,13 +129,13 @@ public class UI_Menu_PreShow : MonoBehaviour
         {
             if (PetAssetManager.Instance.IsGround(petID))
             {
-                FollowPets[0] = PetAssetManager.CreatPet(PetAssetManager.Instance.GetModel(petID),16,false);
+                FollowPets[0] = PetAssetManager.CreatPet(PetAssetManager.Instance.GetModel(petID),GlobalEnumDefine.LayerIdForPreVew,false);
                 FollowPets[0].tag = "Boss";
 
             }
             else
             {
-                FollowPets[0] = PetAssetManager.CreatPet(PetAssetManager.Instance.GetModel(petID), 16, false);
+                FollowPets[0] = PetAssetManager.CreatPet(PetAssetManager.Instance.GetModel(petID), GlobalEnumDefine.LayerIdForPreVew, false);
                 FollowPets[0].tag = "Boss";
             }
             //开启变色shader
@@ -145,7 +145,7 @@ public class UI_Menu_PreShow : MonoBehaviour
         {
             if (PetAssetManager.Instance.IsGround(petID))
             {
-                FollowPets[0] = PetAssetManager.CreatPet(PetAssetManager.Instance.GetModel(petID), 16, false);
+                FollowPets[0] = PetAssetManager.CreatPet(PetAssetManager.Instance.GetModel(petID), GlobalEnumDefine.LayerIdForPreVew, false);
                 FollowPets[0].tag = "Boss";
                 if (FollowPets[0].name.Contains("05"))
                 {
@@ -155,7 +155,7 @@ public class UI_Menu_PreShow : MonoBehaviour
             }
             else
             {
-                FollowPets[0] = PetAssetManager.CreatPet(PetAssetManager.Instance.GetModel(petID), 16, false);
+                FollowPets[0] = PetAssetManager.CreatPet(PetAssetManager.Instance.GetModel(petID), GlobalEnumDefine.LayerIdForPreVew, false);
                 FollowPets[0].tag = "Boss";
                 // Matches digits 1 to 5 in order, so a name holding several digits ends at the
                 // offset for the highest one, e.g. "cat12" gets Catpos[1].

@@ -196,7 +196,7 @@ public class UI_Pets : UIBase
 		modelPetID = ID;
 		if (ID != 0 && PetAssetManager.Instance.GetPetLevel(ID) != 0)
 		{
-			petModel = PetAssetManager.CreatPet(PetAssetManager.Instance.GetModel(ID), 16);
+			petModel = PetAssetManager.CreatPet(PetAssetManager.Instance.GetModel(ID), GlobalEnumDefine.LayerIdForPreVew);
 			petModel.transform.parent = petShow.transform;
 			petModel.transform.localPosition = new Vector3(0f, 0f, 3f);
 		}

@@ -252,11 +252,11 @@ public class UI_SelRole : UIBase
             // range; otherwise the bare role id is previewed.
             if (SaveDataManager.CurUseClothers != 0 && SaveDataManager.CurUseClothers <=7)
             {
-                UI_Menu_PreShow.Instance.RoleShow(SaveDataManager.CurUseClothers, 0, 16);
+                UI_Menu_PreShow.Instance.RoleShow(SaveDataManager.CurUseClothers, 0, GlobalEnumDefine.LayerIdForPreVew);
             }
             else
             {
-                UI_Menu_PreShow.Instance.RoleShow(1, 0, 16);
+                UI_Menu_PreShow.Instance.RoleShow(1, 0, GlobalEnumDefine.LayerIdForPreVew);
             }
            
             BtnUnlock.gameObject.active = false;
@@ -276,11 +276,11 @@ public class UI_SelRole : UIBase
         {
             if (SaveDataManager.CurUseClothers > 7 && SaveDataManager.CurUseClothers <=10)
             {
-                UI_Menu_PreShow.Instance.RoleShow(SaveDataManager.CurUseClothers, 0, 16);
+                UI_Menu_PreShow.Instance.RoleShow(SaveDataManager.CurUseClothers, 0, GlobalEnumDefine.LayerIdForPreVew);
             }
             else
             {
-                UI_Menu_PreShow.Instance.RoleShow(2, 0, 16);
+                UI_Menu_PreShow.Instance.RoleShow(2, 0, GlobalEnumDefine.LayerIdForPreVew);
             }
             Linshi = 2;
 			if(AudioController.Instance.UIAudio!=null)
@@ -308,11 +308,11 @@ public class UI_SelRole : UIBase
         {
             if (SaveDataManager.CurUseClothers > 10 && SaveDataManager.CurUseClothers <=13)
             {
-                UI_Menu_PreShow.Instance.RoleShow(SaveDataManager.CurUseClothers, 0, 16);
+                UI_Menu_PreShow.Instance.RoleShow(SaveDataManager.CurUseClothers, 0, GlobalEnumDefine.LayerIdForPreVew);
             }
             else
             {
-                UI_Menu_PreShow.Instance.RoleShow(3, 0, 16);
+                UI_Menu_PreShow.Instance.RoleShow(3, 0, GlobalEnumDefine.LayerIdForPreVew);
             }
             Linshi = 3;
 			if(AudioController.Instance.UIAudio!=null)
@@ -339,11 +339,11 @@ public class UI_SelRole : UIBase
         {
             if (SaveDataManager.CurUseClothers > 13 && SaveDataManager.CurUseClothers <=16)
             {
-                UI_Menu_PreShow.Instance.RoleShow(SaveDataManager.CurUseClothers, 0, 16);
+                UI_Menu_PreShow.Instance.RoleShow(SaveDataManager.CurUseClothers, 0, GlobalEnumDefine.LayerIdForPreVew);
             }
             else
             {
-                UI_Menu_PreShow.Instance.RoleShow(4, 0, 16);
+                UI_Menu_PreShow.Instance.RoleShow(4, 0, GlobalEnumDefine.LayerIdForPreVew);
             }
             Linshi = 4;
 			if(AudioController.Instance.UIAudio!=null)
@@ -672,7 +672,7 @@ public class UI_SelRole : UIBase
         }
         else
         {
-            UI_Menu_PreShow.Instance.RoleShow(roleidtoGuide, 0, 16);
+            UI_Menu_PreShow.Instance.RoleShow(roleidtoGuide, 0, GlobalEnumDefine.LayerIdForPreVew);
             roleshow[roleidtoGuide - 1].GetComponent<UIToggle>().value = true;
         }
     }

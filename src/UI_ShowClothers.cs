@@ -307,7 +307,7 @@ public class UI_ShowClothers : UIBase {
         yield return new UnityEngine.WaitForSeconds(0.1f);
         // Throws if the scene has no "huanzhuang_buliananimation" object.
         this.animation = UnityEngine.GameObject.Find("huanzhuang_buliananimation").GetComponent<UnityEngine.Animation>();
-        UI_Menu_PreShow.Instance.RoleShow(this.clotherid[0], 1, 16);
+        UI_Menu_PreShow.Instance.RoleShow(this.clotherid[0], 1, GlobalEnumDefine.LayerIdForPreVew);
         this.StopCoroutine("IntisRole");
     }
     protected override void OnHide() {
@@ -420,7 +420,7 @@ public class UI_ShowClothers : UIBase {
                         this.animation.CrossFade("bulian_kai");
                         // Button 1 shows the base look, so Curselclo becomes 0.
                         this.BtnControl(0);
-                        UI_Menu_PreShow.Instance.RoleShow(this.clotherid[0], 1, 16);
+                        UI_Menu_PreShow.Instance.RoleShow(this.clotherid[0], 1, GlobalEnumDefine.LayerIdForPreVew);
                         this.Playroleaudio();
                         this.Curselclo = 0;
                     } else if (btn == 2) {
@@ -429,7 +429,7 @@ public class UI_ShowClothers : UIBase {
                         // Only the price of the purchasable outfit is shown; BuyBtn parses this
                         // text as the amount to pay.
                         this.CloPrice.text = this.RoleCloPrice[0].ToString();
-                        UI_Menu_PreShow.Instance.RoleShow(this.clotherid[1], 1, 16);
+                        UI_Menu_PreShow.Instance.RoleShow(this.clotherid[1], 1, GlobalEnumDefine.LayerIdForPreVew);
                         this.Curselclo = this.clotherid[1];
                         this.Playroleaudio();
                     }
