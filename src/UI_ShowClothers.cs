@@ -170,7 +170,7 @@ public class UI_ShowClothers : UIBase {
         UIManager.Instance.ShowUI("UI_Loading", null, UIManager.UIRootType.Normal);
         yield return UnityEngine.Application.LoadLevelAsync("UI_huanzhuang");
         UIManager.Instance.CloseUI("UI_Loading", false);
-        UIManager.Instance.ShowUI(((System.Type)(typeof(UI_Set))).Name, null, UIManager.UIRootType.Normal);
+        UIManager.Instance.ShowUI(typeof(UI_Set).Name, null, UIManager.UIRootType.Normal);
         this.BtnControl(0);
         // In guide mode (roleidtoGuide not 0) the first role's data is used whatever clo holds.
         if (roleidtoGuide == 0) {
@@ -307,7 +307,7 @@ public class UI_ShowClothers : UIBase {
         yield return new UnityEngine.WaitForSeconds(0.1f);
         // Throws if the scene has no "huanzhuang_buliananimation" object.
         this.animation = UnityEngine.GameObject.Find("huanzhuang_buliananimation").GetComponent<UnityEngine.Animation>();
-        UI_Menu_PreShow.Instance.RoleShow(this.clotherid[0], 1, 16);
+        UI_Menu_PreShow.Instance.RoleShow(this.clotherid[0], 1, GlobalEnumDefine.LayerIdForPreVew);
         this.StopCoroutine("IntisRole");
     }
     protected override void OnHide() {
@@ -322,18 +322,18 @@ public class UI_ShowClothers : UIBase {
     /// role 3, 14..16 role 4; when the worn outfit matches the current role, an already-worn outfit
     /// shows neither button.
     /// </summary>
-    private void BtnControl(int roleid) {
+    private void BtnControl(int clothesId) {
         if (UI_ShowClothers.roleidtoGuide == 0) {
             if (clo == SaveDataManager.CurrentRoleID) {
                 // && binds tighter than ||, so each range test pairs only with its own role check;
                 // only the first range also excludes 0.
                 if (SaveDataManager.CurUseClothers != 0 && SaveDataManager.CurUseClothers <= 7 && SaveDataManager.CurrentRoleID == 1 || SaveDataManager.CurUseClothers > 7 && SaveDataManager.CurUseClothers <= 10 && SaveDataManager.CurrentRoleID == 2 || SaveDataManager.CurUseClothers > 10 && SaveDataManager.CurUseClothers <= 13 && SaveDataManager.CurrentRoleID == 3 || SaveDataManager.CurUseClothers > 13 && SaveDataManager.CurUseClothers <= 16 && SaveDataManager.CurrentRoleID == 4) {
-                    // roleid 0 stands for the base look, which is never bought.
-                    if (roleid != 0) {
-                        if (!SaveDataManager.GethasClothers(roleid)) {
+                    // clothesId 0 stands for the base look, which is never bought.
+                    if (clothesId != 0) {
+                        if (!SaveDataManager.GethasClothers(clothesId)) {
                             this.BuyBtn.active = true;
                             this.UseBtn.active = false;
-                        } else if (SaveDataManager.CurUseClothers == roleid) {
+                        } else if (SaveDataManager.CurUseClothers == clothesId) {
                             this.BuyBtn.active = false;
                             this.UseBtn.active = false;
                         } else {
@@ -344,8 +344,8 @@ public class UI_ShowClothers : UIBase {
                         this.BuyBtn.active = false;
                         this.UseBtn.active = true;
                     }
-                } else if (roleid != 0) {
-                    if (!SaveDataManager.GethasClothers(roleid)) {
+                } else if (clothesId != 0) {
+                    if (!SaveDataManager.GethasClothers(clothesId)) {
                         this.BuyBtn.active = true;
                         this.UseBtn.active = false;
                     } else {
@@ -357,11 +357,11 @@ public class UI_ShowClothers : UIBase {
                     this.UseBtn.active = false;
                 }
             } else if (SaveDataManager.CurUseClothers != 0 && SaveDataManager.CurUseClothers <= 7 && SaveDataManager.CurrentRoleID == 1 || SaveDataManager.CurUseClothers > 7 && SaveDataManager.CurUseClothers <= 10 && SaveDataManager.CurrentRoleID == 2 || SaveDataManager.CurUseClothers > 10 && SaveDataManager.CurUseClothers <= 13 && SaveDataManager.CurrentRoleID == 3 || SaveDataManager.CurUseClothers > 13 && SaveDataManager.CurUseClothers <= 16 && SaveDataManager.CurrentRoleID == 4) {
-                if (roleid != 0) {
-                    if (!SaveDataManager.GethasClothers(roleid)) {
+                if (clothesId != 0) {
+                    if (!SaveDataManager.GethasClothers(clothesId)) {
                         this.BuyBtn.active = true;
                         this.UseBtn.active = false;
-                    } else if (SaveDataManager.CurUseClothers == roleid) {
+                    } else if (SaveDataManager.CurUseClothers == clothesId) {
                         this.BuyBtn.active = false;
                         this.UseBtn.active = false;
                     } else {
@@ -372,8 +372,8 @@ public class UI_ShowClothers : UIBase {
                     this.BuyBtn.active = false;
                     this.UseBtn.active = true;
                 }
-            } else if (roleid != 0) {
-                if (!SaveDataManager.GethasClothers(roleid)) {
+            } else if (clothesId != 0) {
+                if (!SaveDataManager.GethasClothers(clothesId)) {
                     this.BuyBtn.active = true;
                     this.UseBtn.active = false;
                 } else {
@@ -420,7 +420,7 @@ public class UI_ShowClothers : UIBase {
                         this.animation.CrossFade("bulian_kai");
                         // Button 1 shows the base look, so Curselclo becomes 0.
                         this.BtnControl(0);
-                        UI_Menu_PreShow.Instance.RoleShow(this.clotherid[0], 1, 16);
+                        UI_Menu_PreShow.Instance.RoleShow(this.clotherid[0], 1, GlobalEnumDefine.LayerIdForPreVew);
                         this.Playroleaudio();
                         this.Curselclo = 0;
                     } else if (btn == 2) {
@@ -429,7 +429,7 @@ public class UI_ShowClothers : UIBase {
                         // Only the price of the purchasable outfit is shown; BuyBtn parses this
                         // text as the amount to pay.
                         this.CloPrice.text = this.RoleCloPrice[0].ToString();
-                        UI_Menu_PreShow.Instance.RoleShow(this.clotherid[1], 1, 16);
+                        UI_Menu_PreShow.Instance.RoleShow(this.clotherid[1], 1, GlobalEnumDefine.LayerIdForPreVew);
                         this.Curselclo = this.clotherid[1];
                         this.Playroleaudio();
                     }
@@ -437,40 +437,5 @@ public class UI_ShowClothers : UIBase {
                 }
             }
         }
-    }
-}
-
-public class UI_SplashScreen : UIBase {
-    public UnityEngine.GameObject _TweenAlpha;
-    protected override void OnShow() {
-        base.OnShow();
-        this.StartCoroutine("Play");
-    }
-    private System.Collections.IEnumerator Play() {
-        // _parameterExtend selects the long run: logo hidden, after 1.52 s fades in over 0.15 s,
-        // holds, fades out over 1 s. The short run only fades out over 0.5 s after 0.4 s.
-        if ((bool)_parameterExtend)
-        {
-            this._TweenAlpha.GetComponent<UISprite>().alpha = 0f;
-            yield return new UnityEngine.WaitForSeconds(1.52f);
-            TweenAlpha.Begin(this._TweenAlpha, 0.15f, 1f);
-            yield return new UnityEngine.WaitForSeconds(0.9f);
-            TweenAlpha.Begin(this._TweenAlpha, 1f, 0f);
-            yield return new UnityEngine.WaitForSeconds(1f);
-            this.Hide();
-        } else {
-            yield return new UnityEngine.WaitForSeconds(0.4f);
-            TweenAlpha.Begin(this._TweenAlpha, 0.5f, 0f);
-            yield return new UnityEngine.WaitForSeconds(0.5f);
-            this.Hide();
-        }
-    }
-    protected override void OnHide() {
-        this.StopCoroutine("Play");
-        // Alpha is put back to 1 and the tween component is destroyed, so a later show starts from
-        // a visible logo with no tween still running.
-        this._TweenAlpha.GetComponent<UISprite>().alpha = 1f;
-        UnityEngine.Object.Destroy(this._TweenAlpha.GetComponent<TweenAlpha>());
-        base.OnHide();
     }
 }
